@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text.RegularExpressions;
+
+namespace Norlerex.Ast.Communication.FinalResults.DownloadPathProvider.Implementations
+{
+    public class DownloadPathProviderAst40 : IDownloadPathProvider
+    {
+        #region RegexExpression
+        //<a class="download" href="../cgi-bin/cgiread?site=fvalues&dlfile=/norlerex/finaldata/1.csv">1.csv (14-12-2021)</a>
+        public static readonly Regex RegexSiteTitle = new Regex(
+            "<a class=\"download\" href=\"\\.\\./cgi-bin/cgiread\\?site=fvalues&dlfile=/norlerex/finaldata/(\\d)\\.csv\">\\d\\.csv \\((\\d+\\-\\d+\\-\\d+)\\)");
+        #endregion
+
+        private const int FinalResultFileCount = 7;
+
+        /// <summary>
+        /// This download path is identical to the Ast11 path, even though the Ast40 listing regex
+        /// expects a different path.
+        /// </summary>
+        private const string PathToFinalResults = @"/cgi-bin/cgiread?site=13&dlfile=/mnt/mmc/finaldata/{0}.csv";
+
+        private const string PathToFinalResultsSite = @"/cgi-bin/cgiread?site=-&request=fvalues&args=&mode=2-";
+
+        public Dictionary<string, DateTime> GetPathsWithDates(string basePath, string siteContent)
+        {
+            var filePathsWithDate = new Dictionary<string, DateTime>();
+            if (!RegexSiteTitle.IsMatch(siteContent))
+            {
+                return filePathsWithDate;
+            }
+
+            var matches = RegexSiteTitle.Matches(siteContent);
+            foreach (Match match in matches)
+            {
+                var uri = new Uri(new Uri(basePath), string.Format(CultureInfo.InvariantCulture, PathToFinalResults, match.Groups[1].Value));
+                // The date is parsed with the current culture, so the dd-MM-yyyy order may be
+                // misread. A date that cannot be parsed becomes DateTime.MaxValue, which is always
+                // kept by the date filter. A duplicate link makes Add throw.
+                filePathsWithDate.Add(uri.ToString(), DateTime.TryParse(match.Groups[2].Value, out var parsedTime) ? parsedTime : DateTime.MaxValue);
+            }
+
+            return filePathsWithDate;
+        }
+
+        public List<string> GetPaths(string basePath)
+        {
+            var paths = new List<string>();
+
+            for (var i = 1; i <= FinalResultFileCount; i++)
+            {
+                var uri = new Uri(new Uri(basePath), string.Format(CultureInfo.InvariantCulture, PathToFinalResults, i));
+                paths.Add(uri.ToString());
+            }
+
+            return paths;
+        }
+
+        public string GetSitePath(string basePath)
+        {
+            var uri = new Uri(new Uri(basePath), PathToFinalResultsSite);
+            return uri.ToString();
+        }
+    }
+}

@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Norlerex.Ast.Communication.Infrastructure.DownloadService
+{
+    ///<inheritdoc cref="IDownloadService"/>
+    public class DefaultDownloadService : IDownloadService
+    {
+        private const int BufferSize4K = 4096;
+        private const int DefaultTimeOut = 20;
+
+        ///<inheritdoc cref="IDownloadService"/>
+        public async Task<string> DownloadSiteAsync(string url, CancellationToken cancellationToken)
+        {
+            var site = await ReadAsStringAsync(url, cancellationToken, DefaultTimeOut);
+            return site;
+        }
+
+        ///<inheritdoc cref="IDownloadService"/>
+        public async Task<string> DownloadSiteAsync(string url, CancellationToken cancellationToken, int timeout)
+        {
+            var site = await ReadAsStringAsync(url, cancellationToken, timeout);
+            return site;
+        }
+
+        ///<inheritdoc cref="IDownloadService"/>
+        private static async Task<string> ReadAsStringAsync(string url, CancellationToken cancellationToken, int timeout)
+        {
+            using HttpClient webClient = new HttpClient();
+            webClient.Timeout = TimeSpan.FromSeconds(timeout);
+            var uri = new Uri(url);
+
+            using HttpResponseMessage response = await webClient.GetAsync(uri, cancellationToken);
+
+            if(response.StatusCode == HttpStatusCode.NoContent)
+            {
+                return string.Empty;
+            }
+
+            var content = await response.Content.ReadAsStringAsync();
+            return content;
+        }
+
+        ///<inheritdoc cref="IDownloadService"/>
+        public Task<byte[]> DownloadFileAsync(string url, CancellationToken cancellationToken)
+        {
+            return DownloadFileAsync(url, string.Empty, cancellationToken);
+        }
+
+        ///<inheritdoc cref="IDownloadService"/>
+        public async Task<byte[]> DownloadFileAsync(string url, string apiToken, CancellationToken cancellationToken)
+        {
+            var uri = new Uri(url);
+
+            if (uri.Scheme.ToUpperInvariant() == "FILE")
+            {
+                var data = await LoadFromLocalFile(uri, cancellationToken);
+                return data;
+            }
+
+            using HttpClient webClient = new HttpClient();
+            AddApiToken(apiToken, webClient);
+            webClient.Timeout = TimeSpan.FromSeconds(10);
+
+            using HttpResponseMessage response = await webClient.GetAsync(uri, cancellationToken);
+            var bytes = await response.Content.ReadAsByteArrayAsync();
+            return bytes;
+        }
+
+        private static void AddApiToken(string apiToken, HttpClient webClient)
+        {
+            if (!string.IsNullOrWhiteSpace(apiToken))
+            {
+                byte[] credentials = Encoding.UTF8.GetBytes(apiToken);
+                var base64Credentials = Convert.ToBase64String(credentials);
+                webClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(base64Credentials);
+            }
+        }
+
+        private static async Task<byte[]> LoadFromLocalFile(Uri uri, CancellationToken cancellationToken)
+        {
+            await using var sourceStream = new FileStream(uri.LocalPath,
+                                                          FileMode.Open, FileAccess.Read, FileShare.Read,
+                                                          BufferSize4K, true);
+
+            var result = new byte[sourceStream.Length];
+
+            await sourceStream.ReadAsync(result, 0, (int)sourceStream.Length, cancellationToken);
+            return result;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Norlerex.Domain.Models.Topics.ProcessMessages.SystemMessages;
+using System.Collections.Generic;
+
+namespace Norlerex.Ast.Communication.SystemMessages.Parser
+{
+    /// <summary>
+    /// Turns a system messages page into records.
+    /// </summary>
+    public interface ISystemMessageParser
+    {
+        /// <summary>
+        /// Despite the name, the input is the HTML page text.
+        /// </summary>
+        public List<SystemMessage> GetSystemMessageFromStringList(string htmlPage);
+    }
+}

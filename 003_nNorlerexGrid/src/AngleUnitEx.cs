@@ -1,0 +1,29 @@
+#region using
+
+using System;
+using nNorlerexGrid;
+
+#endregion
+
+namespace nNorlerexGrid
+{
+    /// <summary>
+    /// Tags a grid value with its angle unit; getUnit returns the stored unit boxed as Object.
+    /// </summary>
+    [Serializable]
+    [System.Diagnostics.DebuggerDisplay("AngleUnitEx: Unit={unit}")]
+    public class AngleUnitEx : Attribute, UnitEx, iAngleUnitEx
+    {
+        private AngleStuff unit;
+
+        public AngleUnitEx(AngleStuff Base)
+        {
+            unit = Base;
+        }
+
+        public Object getUnit()
+        {
+            return unit;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+#region using
+
+using System;
+using nNorlerexGrid;
+
+#endregion
+
+namespace nNorlerexGrid
+{
+    /// <summary>
+    /// Tags a grid value with its length unit; getUnit returns the stored unit boxed as Object.
+    /// </summary>
+    [Serializable]
+    [System.Diagnostics.DebuggerDisplay("LengthUnitEx: Unit={unit}")]
+    public class LengthUnitEx : Attribute, UnitEx, iLengthUnitEx
+    {
+        private Lengthes unit;
+
+        public LengthUnitEx(Lengthes Base)
+        {
+            unit = Base;
+        }
+
+        public Object getUnit()
+        {
+            return unit;
+        }
+    }
+}

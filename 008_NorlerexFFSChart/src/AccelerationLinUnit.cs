@@ -1,0 +1,46 @@
+using nNorlerexGrid;
+namespace Norlerex.FFS.Chart
+{
+    /// <summary>
+    /// Every linear acceleration unit is shown with two decimal places.
+    /// </summary>
+    [System.Serializable]
+    public class AccelerationLinUnit : AccelerationLinEx, IUnit
+    {
+        public AccelerationLinUnit(nNorlerexGrid.AccelerationLin lin) : base(lin)
+        {
+            fraction = 2;
+        }
+
+        int fraction;
+
+        public int Fraction { get { return fraction; } }
+
+        #region override
+        // Overrides System.Object's Equals.
+
+        public override bool Equals(object obj)
+        {
+            // If obj refers to a UnitEx,
+            // the UnitEx is compared to the current UnitEx.
+            UnitEx pExpObj = obj as UnitEx;
+            // Null and any object that is not a UnitEx never compare equal.
+            if (pExpObj == null)
+                return false;
+
+            if (object.ReferenceEquals(this, obj))
+                return true;
+
+            // Equality follows getUnit() alone, not the concrete class of obj.
+            return getUnit() == pExpObj.getUnit();
+        }
+
+        // Used by Dictionary.
+        public override int GetHashCode()
+        {
+            // Must stay in step with Equals: both use only getUnit().
+            return getUnit().GetHashCode();
+        }
+        #endregion override
+    }
+}

@@ -1,0 +1,25 @@
+using System.IO;
+
+namespace Norlerex.OperatorGuidance.Services.Logic.Plugin
+{
+  /// <summary>
+  /// Plugins live in a "Plugins" folder next to this assembly's file.
+  /// </summary>
+  public class PluginExecutionBase
+  {
+    protected const string PluginPath = "Plugins";
+
+    public static string PluginFolder
+    {
+      get
+      {
+        // DirectoryInfo of the assembly file path makes Parent the folder holding the assembly.
+        var location = typeof(PluginExecutionBase).Assembly.Location;
+        var otherInfo = new DirectoryInfo(location);
+
+        var parentPath = Path.Combine(otherInfo.Parent.FullName, PluginPath);
+        return parentPath;
+      }
+    }
+  }
+}

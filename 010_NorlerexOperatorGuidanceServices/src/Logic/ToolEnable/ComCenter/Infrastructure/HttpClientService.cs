@@ -1,0 +1,59 @@
+using Norlerex.Ast.Communication.Infrastructure.Extensions;
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace Norlerex.OperatorGuidance.Services.Logic.ToolEnable.ComCenter.Infrastructure
+{
+  /// <summary>
+  /// Wraps a shared HttpClient for reading device pages and posting settings forms to the
+  /// communication box.
+  /// </summary>
+  public class HttpClientService : IHttpClientService
+  {
+    private const string SettingsUrl = "/cgi-bin/cgiread";
+
+    private readonly HttpClient HttpClient;
+
+    public HttpClientService(HttpClient httpClient)
+    {
+      HttpClient = httpClient;
+    }
+
+    /// <summary>
+    /// Static, so cached page contents are shared by every instance for the process lifetime; a
+    /// page is fetched once per address and path and later reads return the stored copy.
+    /// </summary>
+    private static readonly Dictionary<string, string> SiteContents = new Dictionary<string, string>();
+
+    public async Task<string> GetSiteContent(string address, string urlPart)
+    {
+      var completeAdress = address + urlPart;
+
+      if (SiteContents.ContainsKey(completeAdress))
+      {
+        return SiteContents[completeAdress];
+      }
+
+      var url = address.HttpUrlWithPath(urlPart);
+
+      var siteContent = await HttpClient.GetStringAsync(url);
+      SiteContents[completeAdress] = siteContent;
+
+      return siteContent;
+    }
+
+    /// <summary>
+    /// Posts to the fixed settings path over plain HTTP; true only for a success status code.
+    /// </summary>
+    public async Task<bool> PostHtmlFormData(string address, IDictionary<string, string> formParams)
+    {
+      var formUrlEncodeSettings = new FormUrlEncodedContent(formParams);
+
+      var result = await HttpClient.PostAsync("http://" + address + SettingsUrl, formUrlEncodeSettings);
+
+      return result.IsSuccessStatusCode;
+    }
+  }
+}

@@ -1,0 +1,16 @@
+using System.Threading.Tasks;
+using Norlerex.Pks.Services.Hardware.Settings.SecuritySettings.Model;
+
+namespace Norlerex.Pks.Services.Hardware.Settings.SecuritySettings
+{
+    /// <summary>
+    /// HttpIsAllowed and WanAccessIsAllowed each answer for a single security setting.
+    /// </summary>
+    public interface ISecuritySettingsService
+    {
+        Task<bool> HttpIsAllowed();
+        Task<SecuritySettings> GetSecuritySettings();
+        Task SaveSecuritySetting(SecuritySettings securitySettings);
+        Task<bool> WanAccessIsAllowed();
+    }
+}

@@ -1,0 +1,40 @@
+using Norlerex.Pks.WebApi.Domain.Internal.KeyValue.Storage;
+using Microsoft.AspNetCore.Mvc;
+
+namespace Norlerex.Pks.WebApi.Domain.Internal.KeyValue.Api;
+
+[ApiController]
+[Route("/api/v1.0/internal/keyvaluestorage")]
+public sealed class KeyValueController:ControllerBase
+{
+    private readonly IKeyValueDbService KeyValueDbService;
+
+    public KeyValueController(IKeyValueDbService keyValueDbService)
+    {
+        KeyValueDbService = keyValueDbService;
+    }
+
+    [HttpGet]
+    public IActionResult Get()
+    {
+        var allKeys = KeyValueDbService.GetAll();
+        return Ok(allKeys);
+    }
+
+    [HttpGet]
+    [Route("/api/v1.0/internal/keyvaluestorage/{key}")]
+    public IActionResult GetByKey(string key)
+    {
+        var keyValue = KeyValueDbService.GetByKey(key);
+        if (keyValue == null) return NotFound();
+        return Ok(keyValue.Value);
+    }
+    
+    [HttpPost]
+    public IActionResult Post(Norlerex.Pks.Services.Hardware.Internal.KeyValueStorage.Model.KeyValue keyValue)
+    {
+        KeyValueDbService.Update(keyValue);
+        return Ok();
+    }
+    
+}

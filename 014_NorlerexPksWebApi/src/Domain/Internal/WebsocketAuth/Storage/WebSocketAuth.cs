@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+
+namespace Norlerex.Pks.WebApi.Domain.Internal.WebsocketAuth.Storage
+{
+    public class WebSocketAuth : IWebSocketAuth
+    {
+        private const int MaxQueueSize = 20;
+
+        private static readonly object SyncRoot = new();
+
+        private readonly Queue<string> Queue = new(MaxQueueSize);
+
+        public string CreateNewToken()
+        {
+            var token = Guid.NewGuid().ToString().Replace("-", string.Empty);
+            lock (SyncRoot)
+            {
+                if (Queue.Count == MaxQueueSize)
+                {
+                    Queue.Dequeue();
+                }
+
+                Queue.Enqueue(token);
+            }
+
+            return token;
+        }
+
+        public bool IsTokenValid(string token)
+        {
+            lock (SyncRoot)
+            {
+                return Queue.Contains(token);
+            }
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using Norlerex.Core.Internationalisation.Language;
+using Norlerex.Pks.Services.Hardware.SystemOverview.SystemMessages.Rest.Model;
+
+namespace Norlerex.Pks.WebApi.Domain.SystemOverview.Messages.Storage
+{
+    public static class PossibleSystemMessageDbCreater
+    {
+        private static int MessageVersion = PossibleSystemMessageDbCreaterAll.MessageVersion;
+
+        public static PossibleSystemMessageDb ForDbUpgradeFailure(Exception exception)
+        {
+            var possibleSystemMessage = new PossibleSystemMessageDb
+            {
+                OccuredOn = DateTime.Now,
+                ErrorCode = PossibleSystemMessageDbCreaterAll.ErrorDbMigration.Code,
+                MessageTitle = PossibleSystemMessageDbCreaterAll.ErrorDbMigration.Title,
+                PossibleSolution = "ErrorDbMigrationSolution" + Environment.NewLine + exception,
+                Category = ErrorCategory.Error,
+                MessageVersion = MessageVersion
+            };
+            return possibleSystemMessage;
+        }
+        public static PossibleSystemMessageDb ForAstLink(Exception e)
+        {
+            var possibleSystemMessage = new PossibleSystemMessageDb
+            {
+                OccuredOn = DateTime.Now,
+                ErrorCode = PossibleSystemMessageDbCreaterAll.AstLink.Code,
+                MessageTitle = PossibleSystemMessageDbCreaterAll.AstLink.Title,
+                PossibleSolution = "ErrorAstLinkSolution" + Environment.NewLine + e,
+                Category = ErrorCategory.Error,
+                MessageVersion = MessageVersion
+            };
+            return possibleSystemMessage;
+        }
+
+        public static PossibleSystemMessageDb ForDebug(Exception e)
+        {
+            var possibleSystemMessage = new PossibleSystemMessageDb
+            {
+                OccuredOn = DateTime.Now,
+                ErrorCode = PossibleSystemMessageDbCreaterAll.Debug.Code,
+                MessageTitle = PossibleSystemMessageDbCreaterAll.Debug.Title,
+                PossibleSolution = e.ToString(),
+                Category = ErrorCategory.Error,
+                MessageVersion = MessageVersion
+            };
+            return possibleSystemMessage;
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Net.WebSockets;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Norlerex.Pks.WebApi.EventHub.WebSockets.WebSocketAbstraction
+{
+    public sealed class WebSocketAdapter : IWebSocket
+    {
+        private readonly WebSocket WebSocket;
+
+        public WebSocketAdapter(WebSocket webSocket)
+        {
+            WebSocket = webSocket;
+        }
+
+        public WebSocketState State
+        {
+            get => WebSocket.State;
+        }
+
+        public Task SendAsync(ArraySegment<byte> buffer, WebSocketMessageType messageType, bool endOfMessage, CancellationToken cancellationToken)
+        {
+            return WebSocket.SendAsync(buffer, messageType, endOfMessage, cancellationToken);
+        }
+    }
+}

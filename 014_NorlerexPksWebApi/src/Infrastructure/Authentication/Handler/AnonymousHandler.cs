@@ -1,0 +1,26 @@
+using Norlerex.Pks.Services.Hardware.Settings.Users.Model;
+using Microsoft.AspNetCore.Http;
+using System.Threading.Tasks;
+
+namespace Norlerex.Pks.WebApi.Infrastructure.Authentication.Handler
+{
+    public class AnonymousHandler : IApiAuthenticationHandler
+    {
+        public Task<User> GetUserFromHandlerOrNull(HttpRequest request)
+        {
+            return Task.FromResult(DefaultUser());
+        }
+
+        private static User DefaultUser()
+        {
+            User user = new User()
+            {
+                UserId = "System",
+                UserName = "System",
+                UserGroup = UserGroup.Expert,
+                IsUserActive = true
+            };
+            return user;
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System.Device.Gpio;
+using Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Infrastructure.Gpio;
+
+namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PartUnlocking
+{
+    public class PartUnLockRequestedByPinService : IPartUnLockRequestedByPinService
+    {
+        private readonly IGpioController GpioController;
+
+        public PartUnLockRequestedByPinService(IGpioController gpioController)
+        {
+            GpioController = gpioController;
+            
+            // Pin 44 is opened as an input here, so the pin is ready before IsUnlockRequested is
+            // first called.
+            GpioController.OpenPin(44, PinMode.Input);
+        }
+
+        /// <summary>
+        /// Returns pin 44 as read through the inverted-logic path.
+        /// </summary>
+        public bool IsUnlockRequested()
+        { var value = GpioController.GetValueWithInvertedLogic(44);
+        
+         return value;
+        }
+    }
+}

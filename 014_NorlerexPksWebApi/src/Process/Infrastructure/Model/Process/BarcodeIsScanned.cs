@@ -1,0 +1,17 @@
+using Norlerex.Pks.Services.Hardware.Softkeyboard.Model;
+
+namespace Norlerex.Pks.WebApi.Process.Infrastructure.Model.Process
+{
+    /// <summary>
+    /// Immutable carrier of a scanned barcode.
+    /// </summary>
+    public class BarcodeIsScanned
+    {
+        public string BarCode { get; }
+
+        public BarcodeIsScanned(string barCode)
+        {
+            BarCode = barCode;
+        }
+    }
+}

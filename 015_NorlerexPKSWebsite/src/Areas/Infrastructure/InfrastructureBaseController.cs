@@ -1,0 +1,12 @@
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Mvc;
+
+namespace Norlerex.Pks.Website.Areas.Infrastructure
+{
+    [Area("Infrastructure")]
+    [Authorize(Policy = "SettingsPolicy")]
+    public class InfrastructureBaseController : Controller
+    {
+        public const string AreaName = "Infrastructure";
+    }
+}

@@ -1,0 +1,30 @@
+using System.Collections.Generic;
+
+using Norlerex.Pks.Services.Hardware.Settings.Users.Model;
+
+namespace Norlerex.Pks.Website.Areas.Settings.UserAdministration.Infrastructure.UserGroups
+{
+    public sealed class VisibleUserGroups
+    {
+        public List<UserGroup> Groups
+        {
+            get
+            {
+            	var visibleUserGroups = new List<UserGroup>();
+	            visibleUserGroups.Add(UserGroup.SuperSupport);
+	            visibleUserGroups.Add(UserGroup.GroupAdmin);
+                visibleUserGroups.Add(UserGroup.Operator);
+            	return visibleUserGroups;
+            }
+        }
+
+        public bool IsVisible(UserGroup userGroup)
+        {
+            if (userGroup == UserGroup.SuperSupport) return true;
+            if (userGroup == UserGroup.GroupAdmin) return true;
+            if (userGroup == UserGroup.Operator) return true;
+
+            return false;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using Microsoft.AspNetCore.Mvc;
+
+namespace Norlerex.PKS.Website.Areas.Start
+{
+    [Area(AreaName)]
+    public class StartBaseController : Controller
+    {
+        public const string AreaName = "Start";
+    }
+}

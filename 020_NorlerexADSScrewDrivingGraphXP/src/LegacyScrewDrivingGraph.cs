@@ -1,0 +1,142 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Norlerex.Common;
+using Norlerex.DCON.Server;
+
+namespace Norlerex.ADS.ScrewDrivingGraphXP
+{
+    internal sealed class LegacyScrewDrivingGraph
+    {
+        private static readonly ProcessStartInfo StartInfoGraphViewer;
+        private static Process ProcessGraphViewer;
+
+        private static readonly string ExecutablePath;
+        private static ScrewDrivingGraphParams ScrewDrivingGraphParams;
+
+        static LegacyScrewDrivingGraph()
+        {
+            // The older viewer is looked up in the Plugins folder below the application path; Show
+            // only logs an error if the file is missing there.
+            ExecutablePath = Path.Combine(Tools.ApplicationPath, @"Plugins\Norlerex.Schraubkurve.exe");
+            Instance = new LegacyScrewDrivingGraph();
+            StartInfoGraphViewer = new ProcessStartInfo
+            {
+                FileName = ExecutablePath,
+                UseShellExecute = false,
+                WorkingDirectory = Path.GetDirectoryName(ExecutablePath) ?? Tools.ApplicationPath
+            };
+        }
+        
+        
+        public static LegacyScrewDrivingGraph Instance { get; }
+
+        public static bool Visible { get; private set; }
+
+        /// <summary>
+        /// Restarts the older viewer with the last parameters passed to Show. The running process
+        /// is killed first, so the new one starts with the current arguments.
+        /// </summary>
+        public static void Refresh()
+        {
+            try
+            {
+                // Kill only ends the process; Visible is cleared later by the Exited handler, so
+                // Show may still see Visible as true if that handler has not yet run.
+                if (ProcessGraphViewer != null) Hide();
+                Show(ScrewDrivingGraphParams);
+            }
+            catch (Exception e)
+            {
+                Logger.LogError("[LegacyScrewDrivingGraph] Refresh Exception:" + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Starts the older viewer with the given parameters unless it is already marked visible.
+        /// The parameters are stored first, so a later Refresh reuses them even if starting fails.
+        /// </summary>
+        public static void Show(ScrewDrivingGraphParams parameters )
+        {
+            try
+            {
+                ScrewDrivingGraphParams = parameters;
+                if (File.Exists(ExecutablePath))
+                {
+                    // Quotes are stripped and trailing backslashes trimmed from every quoted
+                    // value; a trailing backslash would otherwise escape the closing quote, e.g.
+                    // C:\data\ becomes "C:\data".
+                    StartInfoGraphViewer.Arguments = "/File:\"" + ToQuotedArgument(parameters.Path) + "\" /Language:\"" + ToQuotedArgument(parameters.Language) + "\"" +
+                                                     $" /X:{parameters.X} /Y:{parameters.Y} /Width:{parameters.Width}" +
+                                                     $" /Height:{parameters.Height} /ShowFileBtn:{parameters.ShowSelectFileBtn}" +
+                                                     $" /FileBtnPath:\"{ToQuotedArgument(parameters.SelectFilePath)}\"";
+
+                    if (!Visible )
+                    {
+                        try
+                        {
+                            ProcessGraphViewer = Process.Start(StartInfoGraphViewer);
+
+                            if (ProcessGraphViewer != null)
+                            {
+                                ProcessGraphViewer.EnableRaisingEvents = true;
+                                // Runs when the viewer process ends for any reason; it resets the
+                                // shared state so that the next Show starts a new process.
+                                ProcessGraphViewer.Exited += (sender, e) =>
+                                {
+                                    ProcessGraphViewer.Dispose();
+                                    ProcessGraphViewer = null;
+                                    Visible = false;
+                                    Logger.LogDebug("[LegacyScrewDrivingGraph] Graph window was closed");
+                                };
+                            }
+                        }
+                        catch (Exception e)
+                        {
+                            Logger.LogError("[LegacyScrewDrivingGraph] Exception:" + e.Message);
+                        }
+
+                        // Visible is set only if the process already has a main window at this
+                        // moment. A viewer that is still starting up stays not visible, and the
+                        // next Show starts another process.
+                        if (ProcessGraphViewer != null && ProcessGraphViewer.MainWindowHandle != IntPtr.Zero)
+                        {
+                            Visible = true;
+                            Logger.LogDebug("[LegacyScrewDrivingGraph] Show graph window");
+                        }
+                    }
+                    else
+                        Logger.LogDebug("[LegacyScrewDrivingGraph] Window was already visible!");
+                }
+                else
+                {
+                    Logger.LogError("[LegacyScrewDrivingGraph] ERROR: Graph viewer executable was not found. Search-Location: " + ExecutablePath);
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.LogError("[LegacyScrewDrivingGraph] Exception:" + e.Message);
+            }
+        }
+
+        public static void Hide()
+        {
+            try
+            {
+                if (ProcessGraphViewer == null) return;
+                Logger.LogDebug("[LegacyScrewDrivingGraph] Closing Graph window...");
+                ProcessGraphViewer.Kill();
+            }
+            catch (Exception e)
+            {
+                Logger.LogError("[LegacyScrewDrivingGraph] Hide Exception:" + e.Message);
+            }
+        }
+
+        private static string ToQuotedArgument(string value)
+        {
+            // Returns null for null input.
+            return value?.Replace("\"", string.Empty).TrimEnd('\\');
+        }
+    }
+}

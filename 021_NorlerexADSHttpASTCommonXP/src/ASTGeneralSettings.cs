@@ -1,0 +1,17 @@
+using System.IO;
+
+namespace Norlerex.ADSHttp.ASTCommon.XP
+{
+	/// <summary>
+	/// Placeholder for general settings. Convert ignores the response, so Html and Params stay as
+	/// the base leaves them.
+	/// </summary>
+	public class ASTGeneralSettings : ASTData
+	{
+		protected ASTGeneralSettings() { }
+
+		public ASTGeneralSettings(string aURL, string aReadPostData) : base(aURL, aReadPostData) { }
+
+		protected override void Convert(MemoryStream ms) { }
+	}
+}

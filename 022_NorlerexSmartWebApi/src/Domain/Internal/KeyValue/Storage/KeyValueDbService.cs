@@ -1,0 +1,39 @@
+using Norlerex.Smart.Services.Hardware.Internal.KeyValueStorage.Model;
+using Norlerex.Smart.WebApi.Infrastructure.Database.Access;
+
+namespace Norlerex.Smart.WebApi.Domain.Internal.KeyValue.Storage;
+
+public sealed class KeyValueDbService : IKeyValueDbService
+{
+    private readonly IDataAccess DataAccess;
+
+    public KeyValueDbService(IDataAccess dataAccess)
+    {
+        DataAccess = dataAccess;
+    }
+
+    public List<Services.Hardware.Internal.KeyValueStorage.Model.KeyValue> GetAll()
+    {
+        var keyValue = DataAccess.ToList<Services.Hardware.Internal.KeyValueStorage.Model.KeyValue>("Select * from KeyValues");
+        return keyValue;
+    }
+
+    public void Update(Services.Hardware.Internal.KeyValueStorage.Model.KeyValue value)
+    {
+        var keyValue = GetByKey(value.Key);
+
+        if (keyValue is null)
+        {
+            DataAccess.Execute("INSERT INTO KeyValues (Key, VALUE) VALUES (@Key, @Value)", new { value.Key, value.Value });
+            return;
+        }
+
+        DataAccess.Execute("UPDATE KeyValues SET VALUE = @Value where Key = @Key;", new { value.Key, value.Value });
+    }
+
+    public Services.Hardware.Internal.KeyValueStorage.Model.KeyValue GetByKey(string key)
+    {
+        var keyValue = DataAccess.FirstOrDefault<Services.Hardware.Internal.KeyValueStorage.Model.KeyValue>("Select * from KeyValues where Key = @key", new { key });
+        return keyValue;
+    }
+}

@@ -1,0 +1,23 @@
+using Norlerex.Smart.WebApi.Domain.Internal.WebsocketAuth.Storage;
+using Microsoft.AspNetCore.Mvc;
+
+namespace Norlerex.Smart.WebApi.Domain.Internal.WebsocketAuth.Api;
+
+[ApiController]
+public sealed class WebSocketAuthController : ControllerBase
+{
+    private readonly IWebSocketAuth WebSocketAuth;
+
+    public WebSocketAuthController(IWebSocketAuth webSocketAuth)
+    {
+        WebSocketAuth = webSocketAuth;
+    }
+
+    [HttpGet]
+    [Route("/api/v1.0/internal/websocketauth/generate")]
+    public IActionResult GenerateToken()
+    {
+        var token = WebSocketAuth.CreateNewToken();
+        return Ok(token);
+    }
+}

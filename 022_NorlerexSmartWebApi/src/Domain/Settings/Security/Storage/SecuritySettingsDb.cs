@@ -1,0 +1,18 @@
+using System.Text.Json.Serialization;
+using Norlerex.Smart.Services.Hardware.Settings.SecuritySettings.Model;
+
+namespace Norlerex.Smart.WebApi.Domain.Settings.Security.Storage;
+
+public sealed class SecuritySettingsDb : SecuritySettings
+{
+   [JsonIgnore]
+   public int SecuritySettingsId { get; set; }
+
+   public void MapProperties(SecuritySettings viewModel)
+   {
+      HttpsCertificate = viewModel.HttpsCertificate;
+      AllowHttpRequests = viewModel.AllowHttpRequests;
+      AllowNetworkRequestsFromWan = viewModel.AllowNetworkRequestsFromWan;
+      HttpsPassword = viewModel.HttpsPassword;
+   }
+}

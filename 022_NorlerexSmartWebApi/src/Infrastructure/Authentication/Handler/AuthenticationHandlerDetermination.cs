@@ -1,0 +1,49 @@
+using Norlerex.Smart.WebApi.Infrastructure.Extensions;
+using Microsoft.AspNetCore.Http;
+
+namespace Norlerex.Smart.WebApi.Infrastructure.Authentication.Handler
+{
+    public class AuthenticationHandlerDetermination
+    {
+        private readonly BasicAuthenticationHandler BasicAuthenticationHandler;
+        private readonly ApiKeyAuthenticationHandler ApiKeyAuthenticationHandler;
+        private readonly LocalAuthenticationHandler LocalAuthenticationHandler;
+        private readonly WebSocketAuthHandler WebSocketAuthHandler;
+        private readonly HttpRequestFunctions HttpRequestFunctions;
+        private readonly AnonymousHandler AnonymousHandler;
+
+        public AuthenticationHandlerDetermination(
+            BasicAuthenticationHandler basicAuthenticationHandler,
+            ApiKeyAuthenticationHandler apiKeyAuthenticationHandler,
+            LocalAuthenticationHandler localAuthenticationHandler,
+            WebSocketAuthHandler webSocketAuthHandler,
+            HttpRequestFunctions httpRequestFunctions,
+            AnonymousHandler anonymousHandler)
+        {
+            LocalAuthenticationHandler = localAuthenticationHandler;
+            WebSocketAuthHandler = webSocketAuthHandler;
+            HttpRequestFunctions = httpRequestFunctions;
+            AnonymousHandler = anonymousHandler;
+            ApiKeyAuthenticationHandler = apiKeyAuthenticationHandler;
+            this.BasicAuthenticationHandler = basicAuthenticationHandler;
+        }
+
+        public virtual IApiAuthenticationHandler FindAuthenticationHandlerForRequest(HttpRequest request)
+        {
+            if (HttpRequestFunctions.IsLocal(request))
+                return LocalAuthenticationHandler;
+            else if (request.HttpContext.WebSockets.IsWebSocketRequest)
+                return WebSocketAuthHandler;
+            else if (request.Path.ToString().Contains("/systemstatus/", StringComparison.InvariantCultureIgnoreCase))
+                return LocalAuthenticationHandler;
+            else if (request.Path.ToString().Contains("/internal/", StringComparison.InvariantCultureIgnoreCase))
+                return LocalAuthenticationHandler;
+            else if (request.Path.ToString().Contains("/backup/filedownload", StringComparison.InvariantCultureIgnoreCase))
+                return AnonymousHandler;
+            else if (request.Headers.ContainsKey("X-API-Key"))
+                return ApiKeyAuthenticationHandler;
+            else
+                return BasicAuthenticationHandler;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using Norlerex.Smart.Infrastructure.OperatingSystem.FileAccessWrapper;
+
+namespace Norlerex.Smart.WebApi.Infrastructure.Configuration.Static;
+
+public sealed class ConfigurationService : IConfigurationService
+{
+    public string ConnectionString
+    {
+        get
+        {
+            var path = FileAccessWrapper.GetExistingDirectoryPathFor();
+            path += "Smart.db";
+            return $"Data Source={path};Cache=Shared";
+        }
+    }
+}

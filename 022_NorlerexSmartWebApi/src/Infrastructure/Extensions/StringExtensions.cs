@@ -1,0 +1,37 @@
+namespace Norlerex.Smart.WebApi.Infrastructure.Extensions;
+
+using System;
+using System.Text;
+
+public static class StringExtensions
+{
+    public static string RemoveDbSuffix(this string theString)
+    {
+        return theString.EndsWith("db", StringComparison.InvariantCultureIgnoreCase) ?
+            theString.Substring(0, theString.Length - "db".Length)
+            : theString;
+    }
+
+    public static string CleanFieldBusString(this string theString)
+    {
+        if (string.IsNullOrEmpty(theString))
+        {
+            return theString;
+        }
+
+        var bytes = Encoding.UTF8.GetBytes(theString);
+
+        // skip trailing zero bytes (0x00)
+        var offset = bytes.Length - 1;
+        while (offset >= 0 && bytes[offset] == 0)
+            offset--;
+
+        var cleanBytes = new byte[offset + 1];
+        Array.Copy(bytes, 0, cleanBytes, 0, offset + 1);
+
+        var filteredString = Encoding.UTF8.GetString(cleanBytes);
+        var trimmedStrings = filteredString.TrimEnd();
+
+        return trimmedStrings;
+    }
+}

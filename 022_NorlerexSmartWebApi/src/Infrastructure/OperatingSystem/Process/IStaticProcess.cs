@@ -1,0 +1,16 @@
+using System;
+using System.Diagnostics;
+
+namespace Norlerex.Smart.WebApi.Infrastructure.OperatingSystem.Process;
+
+/// <summary>
+/// Abstraction over starting a process, so callers can be given substitutes.
+/// </summary>
+public interface IStaticProcess
+{
+    IProcess Start(ProcessStartInfo processStartInfo);
+}
+public interface IProcess
+{
+    bool WaitForExit(int milliseconds);
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace Norlerex.Smart.WebApi.OpcUa.Objects.Devices.General.OpenProtocol.EventData;
+
+public class KeepAliveNotReceivedEventArgs : EventArgs
+{
+}

@@ -1,0 +1,13 @@
+namespace Norlerex.Core.Base.Crosscutting.Logging.Model.ExcelSheetMappings
+{
+    /// <summary>
+    /// Zero-based column indexes for the notification sheet, in the same layout as debug.
+    /// </summary>
+    public static class NotificationExcelSheetMapping
+    {
+        public const int Date = 0;
+        public const int Title = 1;
+        public const int Message = 2;
+        public const int Parameters = 3;
+    }
+}

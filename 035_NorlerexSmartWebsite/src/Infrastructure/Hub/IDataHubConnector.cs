@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Norlerex.Smart.Website.Infrastructure.Hub
+{
+  public interface IDataHubConnector
+  {
+    Task Connect();    
+  }
+}

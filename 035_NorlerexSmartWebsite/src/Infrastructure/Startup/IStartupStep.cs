@@ -1,0 +1,7 @@
+namespace Norlerex.Smart.Website.Infrastructure.Startup
+{
+  public interface IStartupStep
+  {
+    void Execute();
+  }
+}

@@ -1,0 +1,139 @@
+using Norlerex.Domain.OpcUa.Infrastructure;
+using Norlerex.NodeProvider.Models;
+using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json;
+using Opc.UaFx;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Threading.Tasks;
+
+namespace Norlerex.Domain.OpcUa.DynamicNodes.OperationExecution
+{
+    public sealed class OperationExecutor : IOperationExecutor
+    {
+        private readonly FunctionModel OperationModel;
+        private readonly JsonSerializerSettings JsonSerializerSettings;
+        private readonly IServiceProvider ServiceProvider;
+
+        public object InvokeResult { get; set; } = null;
+
+        public OperationExecutor(FunctionModel operationModel, IServiceProvider serviceProvider)
+        {
+            ServiceProvider = serviceProvider;
+            OperationModel = operationModel;
+            JsonSerializerSettings = ServiceProvider.GetService<JsonSerializerSettings>();
+        }
+
+        public bool CanExecute(OpcContext context)
+        {
+            return true;
+        }
+
+        public bool CanUserExecute(OpcContext context)
+        {
+            return true;
+        }
+
+        public async Task Execute(IList<object> inputArguments, IList<object> outputArguments)
+        {
+            var arg = PrepareInputArguments(inputArguments);
+
+            var serviceInstance = GetServiceInstance();
+            InvokeResult = await CallServiceFunction(serviceInstance, arg);
+        }
+
+        private object[] PrepareInputArguments(IList<object> inputArguments)
+        {
+            var arg = new object[inputArguments.Count];
+
+            var parameters = OperationModel.FunctionInfo.GetParameters();
+
+            for (int i = 0; i < inputArguments.Count; i++)
+            {
+                var argument = inputArguments[i];
+
+                if (argument != null)
+                {
+                    if (parameters[i].ParameterType.Namespace.StartsWith("System", StringComparison.InvariantCultureIgnoreCase))
+                    {
+                        arg[i] = argument;
+                    }
+                    else
+                    {
+                        HandleNonSystemTypeParameter(parameters, i, argument, arg);
+                    }
+                }
+            }
+
+            return arg;
+        }
+
+        private void HandleNonSystemTypeParameter(IReadOnlyList<ParameterInfo> parameters, int index, object argument, IList<object> arg)
+        {
+            if (parameters[index].ParameterType.IsStandardType() && !(argument is string))
+            {
+                arg[index] = JsonConvert.DeserializeObject(argument.ToString(), parameters[index].ParameterType, JsonSerializerSettings);
+                return;
+            }
+
+            if (argument.TryParseJson() && argument is string json)
+            {
+                arg[index] = JsonConvert.DeserializeObject(json, parameters[index].ParameterType, JsonSerializerSettings);
+                return;
+            }
+
+            var parameter = Convert.ChangeType(argument, parameters[index].ParameterType, CultureInfo.InvariantCulture);
+
+            arg[index] = parameter;
+        }
+
+        private object GetServiceInstance()
+        {
+            var serviceType = OperationModel.FunctionInfo.DeclaringType.GetCorrectTypeWithoutArrayInformation();
+            var serviceInstance = ServiceProvider.GetService(serviceType);
+            if (serviceInstance == null)
+            {
+                throw new KeyNotFoundException("Interface instance is NULL");
+            }
+
+            return serviceInstance;
+        }
+
+        private async Task<object> CallServiceFunction(object serviceInstance, object[] arg)
+        {
+            object result;
+
+            if (OperationModel.FunctionInfo.IsAwaitable())
+            {
+                if (OperationModel.FunctionInfo.ReturnParameter?.ParameterType == typeof(Task))
+                {
+                    await (dynamic)OperationModel.FunctionInfo.Invoke(serviceInstance, arg);
+                    result = null;
+                }
+                else if (OperationModel.FunctionInfo.ReturnParameter?.ParameterType.GetGenericTypeDefinition() == typeof(Task<>))
+                {
+                    result = await (dynamic)OperationModel.FunctionInfo.Invoke(serviceInstance, arg);
+                }
+                else
+                {
+                    result = (dynamic)OperationModel.FunctionInfo.Invoke(serviceInstance, arg);
+                }
+            }
+            else
+            {
+                if (OperationModel.FunctionInfo.ReturnType == typeof(void))
+                {
+                    OperationModel.FunctionInfo.Invoke(serviceInstance, arg);
+                    result = null;
+                }
+                else
+                {
+                    result = OperationModel.FunctionInfo.Invoke(serviceInstance, arg);
+                }
+            }
+            return result;
+        }
+    }
+}

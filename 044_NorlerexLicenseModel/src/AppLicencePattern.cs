@@ -1,0 +1,13 @@
+namespace Norlerex.License.Model;
+
+/// <summary>
+/// Values are explicit and not contiguous, so keep existing numbers unchanged when adding members.
+/// </summary>
+public enum AppLicencePattern
+{
+    None = 0,
+    Activation = 4,
+    Demo = 9,
+    LicenseTerm30Days = 12,        //rent
+    LicenseTermProductRelated = 13 //product-related
+}

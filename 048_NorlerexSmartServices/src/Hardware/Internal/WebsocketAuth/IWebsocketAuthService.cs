@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace Norlerex.Smart.Services.Hardware.Internal.WebsocketAuth;
+
+/// <summary>
+/// Creates a token for websocket authentication.
+/// </summary>
+public interface IWebsocketAuthService
+{
+    Task<string> CreateANewToken();
+}

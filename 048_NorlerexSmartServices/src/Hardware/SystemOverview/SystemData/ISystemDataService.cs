@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Norlerex.Smart.Services.Hardware.SystemOverview.SystemData.Model;
+
+namespace Norlerex.Smart.Services.Hardware.SystemOverview.SystemData;
+
+/// <summary>
+/// Loads the list of system data items.
+/// </summary>
+public interface ISystemDataService
+{
+    Task<List<SystemDataItem>> LoadSystemDataList();
+}

@@ -1,0 +1,11 @@
+using System.Net.Http.Headers;
+
+namespace Norlerex.Smart.Services.Infrastructure.DataAccess.HttpElements;
+
+/// <summary>
+/// Supplies the authentication header for API requests.
+/// </summary>
+public interface IAuthentificationProvider
+{
+    AuthenticationHeaderValue GetAuthentification();
+}

@@ -1,0 +1,55 @@
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+
+namespace Norlerex.Smart.Services.Infrastructure.NetworkHelpers;
+
+public static class NetworkHelper
+{
+    private const string LocalIP = "127.0.0.1";
+
+    /// <summary>
+    /// Falls back to the loopback address only when no interface qualifies; a qualifying interface
+    /// without an IPv4 unicast address yields null.
+    /// </summary>
+    public static string GetIpAddress()
+    {
+        var interfaceProperties = GetNetworkInterface();
+        if (interfaceProperties == default) return LocalIP;
+
+        var item = interfaceProperties.GetIPProperties();
+        var ipMacConfig = item.UnicastAddresses.FirstOrDefault(x => x.Address.AddressFamily == AddressFamily.InterNetwork);
+        var ipMacConfigResult = ipMacConfig?.Address.ToString();
+        return ipMacConfigResult;
+    }
+
+    /// <summary>
+    /// Picks the first non-loopback interface that is up, so the result depends on the order the
+    /// operating system lists interfaces.
+    /// </summary>
+    private static NetworkInterface GetNetworkInterface()
+    {
+        if (!RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
+        {
+            var result = NetworkInterface
+                                .GetAllNetworkInterfaces()
+                                .FirstOrDefault(c => c.NetworkInterfaceType != NetworkInterfaceType.Loopback
+                                          && c.OperationalStatus == OperationalStatus.Up);
+            return result;
+        }
+        else
+        {
+            // On Windows, interfaces whose names contain "virtual", "vEthernet" or "Switch" are
+            // skipped so a virtual adapter is not reported as the machine address.
+            var result = NetworkInterface
+                                .GetAllNetworkInterfaces()
+                                .FirstOrDefault(c => c.NetworkInterfaceType != NetworkInterfaceType.Loopback
+                                                     && c.OperationalStatus == OperationalStatus.Up
+                                                     && !c.Name.Contains("virtual",
+                                                         StringComparison.OrdinalIgnoreCase)
+                                                     && !c.Name.Contains("vEthernet", StringComparison.OrdinalIgnoreCase)
+                                                     && !c.Name.Contains("Switch", StringComparison.OrdinalIgnoreCase));
+            return result;
+        }
+    }
+}
