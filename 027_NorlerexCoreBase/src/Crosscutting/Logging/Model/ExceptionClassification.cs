@@ -7,6 +7,9 @@ namespace Norlerex.Core.Base.Crosscutting.Logging.Model
     {
         None,
         Expected,
-        Runtime
+        Runtime,
+        Manually,
+        Warning,
+        HardError
     }
 }

@@ -6,6 +6,7 @@ using Norlerex.Core.Base.DataAccess.Excel.Abstraction.Contract.Cells;
 using Norlerex.Core.Base.DataAccess.Excel.Abstraction.Contract.Columns;
 using Norlerex.Core.Base.DataAccess.Excel.Abstraction.Contract.Rows;
 using Norlerex.Core.Base.DataAccess.Excel.Abstraction.Contract.Sheets;
+using Range = Norlerex.Core.Base.DataAccess.Excel.Abstraction.Contract.Sheets.Range;
 
 namespace Norlerex.Core.Base.DataAccess.Excel.Abstraction.Implementation.Csv;
 

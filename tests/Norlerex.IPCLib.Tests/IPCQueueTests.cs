@@ -1,0 +1,37 @@
+using System;
+using System.Threading;
+using Xunit;
+
+namespace Norlerex.IPCLib.Tests
+{
+    public class IPCQueueTests
+    {
+        [Fact]
+        public void Message_TravelsFromClientToServerOverLoopback()
+        {
+            const ushort slot = 731;
+            using (var server = new IPCQueue(slot, true))
+            using (var client = new IPCQueue(slot, false))
+            {
+                object received = null;
+                var done = new ManualResetEventSlim();
+                server.Recieved += obj => { received = obj; done.Set(); };
+
+                client.StartClient();
+                client.Send(new MessageDataWrite { netID = "127.0.0.1.1.1", port = 851, invokeId = 7, aGroup = 0x4020, aIndex = 4, data = new byte[] { 1, 2, 3 } }, IPCQueue.SendTimeout);
+
+                Assert.True(done.Wait(TimeSpan.FromSeconds(10)));
+                var message = Assert.IsType<MessageDataWrite>(received);
+                Assert.Equal(0x4020u, message.aGroup);
+                Assert.Equal(new byte[] { 1, 2, 3 }, message.data);
+            }
+        }
+
+        [Fact]
+        public void ObjectSerializer_RefusesTypesOfOtherAssemblies()
+        {
+            Assert.Equal(IPCCommands.Cmd_EndApplication, ObjectSerializer.ToObject(ObjectSerializer.ToByteArray(IPCCommands.Cmd_EndApplication)));
+            Assert.Null(ObjectSerializer.ToObject(ObjectSerializer.ToByteArray(new System.Collections.Generic.List<int> { 1 })));
+        }
+    }
+}
