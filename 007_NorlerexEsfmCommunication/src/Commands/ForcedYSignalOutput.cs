@@ -66,19 +66,19 @@ public class ForcedYSignalOutput : IEsfmCommand
 
         if (receivedBytes.Length < 3)
         {
-            throw new InvalidDataException("Invalid data received");
+            throw new System.IO.InvalidDataException("Invalid data received");
         }
 
         // Byte 1 must echo the flag that was sent, otherwise the reply belongs to another contact.
         if (receivedBytes[1] != (byte)StateChangeFlag)
         {
-            throw new InvalidDataException($"Invalid return status change flag:{receivedBytes[1]} ");
+            throw new System.IO.InvalidDataException($"Invalid return status change flag:{receivedBytes[1]} ");
         }
 
         // Byte 2 must match the requested state, 0xFF for on and 0x00 for off.
         if (receivedBytes[2] != (byte)(ContactState ? 255 : 0))
         {
-            throw new InvalidDataException(
+            throw new System.IO.InvalidDataException(
                 $"Current State was not set: returned State {receivedBytes[2]}. Forced state {ContactState}");
         }
 

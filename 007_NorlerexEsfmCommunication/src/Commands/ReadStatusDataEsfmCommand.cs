@@ -57,7 +57,7 @@ public class ReadStatusDataEsfmCommand : IEsfmCommand
         // OnFailure.
         if (dataBytes.Count != 15)
         {
-            throw new InvalidDataException(nameof(dataBytes));
+            throw new System.IO.InvalidDataException(nameof(dataBytes));
         }
 
         try

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Norlerex.Esfm.Communication.Commands.Model;
 using Norlerex.Esfm.Communication.Infrastructure;
 using Norlerex.Esfm.Communication.Infrastructure.Extensions;
 

@@ -10,5 +10,5 @@ public interface IEsfmCommandFunctions
     /// </summary>
     void DoReceived(byte[] receivedBytes);
 
-    void DoError(ErrorCode errorCode, Exception exception);
+    void DoError(ErrorCode errorCode, Exception exception = null);
 }

@@ -23,4 +23,8 @@ public enum UnitType
     Temperature,
     Time,
     Torque,
+    NM,
+    ScrewTime,
+    msec,
+    rpm,
 }

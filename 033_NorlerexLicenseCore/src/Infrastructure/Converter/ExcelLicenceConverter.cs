@@ -13,7 +13,7 @@ namespace Norlerex.License.Core.Infrastructure.Converter
         /// converts appllicence to excellicense objects
         /// </summary>
         /// <param name="appLicence"></param>
-        public static ExcelLicence ConvertToExcelLicence(AppLicence appLicence)
+        public static ExcelLicence ConvertToExcelLicence(this AppLicence appLicence)
         {
             // every field maps back to the same column as the row model's order attribute, so a
             // round trip keeps the spreadsheet layout; appLicence, its feature and its keys must

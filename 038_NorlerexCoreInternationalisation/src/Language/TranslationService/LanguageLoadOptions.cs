@@ -7,5 +7,12 @@ namespace Norlerex.Core.Internationalisation.Language.TranslationService
     {
         Excel,
         Csv,
+        LoadFromPlainCode,
+        MicrosoftACGUpdateTranslationLibrary,
+        UserLanguage,
+        LoadEmbeddedResources,
+        OVERWRITE_WITH_NEW,
+        FromAllAssemblies,
+        OnlyFileSystem,
     }
 }

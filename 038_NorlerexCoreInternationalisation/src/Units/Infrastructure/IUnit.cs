@@ -1,6 +1,5 @@
 #nullable enable
 
-using Norlerex.Core.Base.Models;
 
 namespace Norlerex.Core.Internationalisation.Units.Infrastructure;
 

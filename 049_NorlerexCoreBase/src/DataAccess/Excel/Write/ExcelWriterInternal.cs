@@ -14,6 +14,7 @@ using Norlerex.Core.Base.Utilitites.Attributes;
 using Norlerex.Core.Base.Utilitites.Extensions;
 
 using Workbook = Aspose.Cells.Workbook;
+using BackgroundType = Aspose.Cells.BackgroundType;
 using ColorConverter = Norlerex.Core.Base.DataAccess.Excel.Abstraction.Implementation.Excel.ColorConverter;
 
 namespace Norlerex.Core.Base.DataAccess.Excel.Write
@@ -74,6 +75,10 @@ namespace Norlerex.Core.Base.DataAccess.Excel.Write
             WriteHeader(sheet, annotations);
 
             WriteContent(sheet, content, annotations);
+            if (shouldOptimizeLayout)
+            {
+                sheet.AutoFitColumns();
+            }
         }
 
         private static List<AnnotationResult<OrderAttribute>> ReadProperties<T>() where T : class, new()

@@ -13,7 +13,7 @@ namespace Norlerex.Core.Base.DataAccess.Excel.Abstraction.Implementation.Excel
         private readonly Aspose.Cells.Workbook Workbook;
         private bool Disposed;
 
-        public ExcelFormat FileFormat => this.Workbook.FileFormat;
+        public ExcelFormat FileFormat => (ExcelFormat)this.Workbook.FileFormat;
         public IExcelWorkSheetCollection Sheets => new ExcelWorkSheetCollection(this.Workbook);
 
         public ExcelWorkBook()
@@ -66,7 +66,7 @@ namespace Norlerex.Core.Base.DataAccess.Excel.Abstraction.Implementation.Excel
 
         public void Save(string fileName, ExcelFormat format)
         {
-            this.Workbook.Save(fileName, format);
+            this.Workbook.Save(fileName, (Aspose.Cells.SaveFormat)format);
         }
 
         public void Save(string fileName, CsvSaveOptions options)
@@ -94,7 +94,7 @@ namespace Norlerex.Core.Base.DataAccess.Excel.Abstraction.Implementation.Excel
         public MemoryStream SaveToStream(ExcelFormat format)
         {
             var stream = new MemoryStream();
-            this.Workbook.Save(stream, format);
+            this.Workbook.Save(stream, (Aspose.Cells.SaveFormat)format);
             stream.Position = 0;
             return stream;
         }

@@ -15,7 +15,7 @@ namespace Norlerex.Core.Base.DataAccess.Excel.Abstraction.Implementation.Excel
         /// A new engine options object is built on every access, so changes made to it are not
         /// kept.
         /// </summary>
-        internal Aspose.Cells.LoadOptions AsAsposeLoadOptions => new Aspose.Cells.LoadOptions(Format)
+        internal Aspose.Cells.LoadOptions AsAsposeLoadOptions => new Aspose.Cells.LoadOptions((Aspose.Cells.LoadFormat)Format)
         {
             ParsingFormulaOnOpen = ShouldParseFormulaOnOpen,
             Password = Password

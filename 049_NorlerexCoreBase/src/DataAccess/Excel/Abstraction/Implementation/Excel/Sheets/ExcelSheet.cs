@@ -7,6 +7,7 @@ using Norlerex.Core.Base.DataAccess.Excel.Abstraction.Implementation.Excel.CellR
 using Norlerex.Core.Base.DataAccess.Excel.Abstraction.Implementation.Excel.Cells;
 using Norlerex.Core.Base.DataAccess.Excel.Abstraction.Implementation.Excel.Columns;
 using Norlerex.Core.Base.DataAccess.Excel.Abstraction.Implementation.Excel.Rows;
+using Range = Norlerex.Core.Base.DataAccess.Excel.Abstraction.Contract.Sheets.Range;
 
 namespace Norlerex.Core.Base.DataAccess.Excel.Abstraction.Implementation.Excel.Sheets
 {

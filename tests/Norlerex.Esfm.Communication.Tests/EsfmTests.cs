@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using System.Threading.Tasks;
+using EsfmActuatorStandIn;
+using Norlerex.Core.Base.Crosscutting.Events;
+using Norlerex.Esfm.Communication;
+using Norlerex.Esfm.Communication.Commands;
+using Norlerex.Esfm.Communication.Commands.Model;
+using Norlerex.Esfm.Communication.Controller;
+using Norlerex.Esfm.Communication.Infrastructure.CrcCalculation;
+using Norlerex.Esfm.Communication.Infrastructure.PhysicalConnection;
+using Norlerex.Esfm.Communication.Monitor;
+using Xunit;
+
+namespace Norlerex.Esfm.Communication.Tests
+{
+    public sealed class EsfmTests : IDisposable
+    {
+        private readonly Process Socat;
+        private readonly string ControllerSide = Path.Combine(Path.GetTempPath(), $"esfm-{Guid.NewGuid():N}-a");
+        private readonly string DeviceSide;
+        private readonly EsfmActuator Actuator;
+        private readonly Connection Connection = new Connection(new SerialPortFactory(), new Crc16());
+        private readonly EsfmController Controller;
+
+        public EsfmTests()
+        {
+            DeviceSide = ControllerSide.Replace("-a", "-b");
+            Socat = Process.Start("socat", $"pty,raw,echo=0,link={ControllerSide} pty,raw,echo=0,link={DeviceSide}");
+            for (var i = 0; i < 100 && !(File.Exists(ControllerSide) && File.Exists(DeviceSide)); i++) Thread.Sleep(50);
+            Actuator = new EsfmActuator(DeviceSide);
+            Controller = new EsfmController(Connection);
+            Controller.Connect(ControllerSide, 50, 5000);
+        }
+
+        [Fact]
+        public void Crc16_AppendsRtuCrcAndChecksIt()
+        {
+            var frame = new Crc16().GetCrc(new byte[] { 0x01, 0x03, 0x00, 0x00, 0x00, 0x0A });
+
+            Assert.Equal(new byte[] { 0xC5, 0xCD }, frame[6..]);
+            Assert.True(new Crc16().CheckCrc(frame));
+            frame[2] ^= 1;
+            Assert.False(new Crc16().CheckCrc(frame));
+        }
+
+        [Fact]
+        public async Task MoveAbsoluteThenRelative_ReachesPositionReadInState()
+        {
+            await Controller.SetServoOn(true);
+            await Controller.MoveAbsolute(12.5, 100, 50);
+            await Controller.MoveRelative(2.25, 100, 50);
+
+            var state = await Controller.GetCurrentState();
+
+            Assert.Equal(14.75, state.CurrentPosition);
+            Assert.Equal(14.75, Actuator.PositionMm);
+        }
+
+        [Fact]
+        public async Task GoHome_ReturnsToOrigin()
+        {
+            await Controller.MoveAbsolute(5, 100, 50);
+            await Controller.GoHome(5);
+
+            Assert.Equal(0, (await Controller.GetCurrentState()).CurrentPosition);
+        }
+
+        [Fact]
+        public void AnswerWithBadCrc_IsRefused()
+        {
+            ErrorCode? error = null;
+            var done = new ManualResetEventSlim();
+            var command = new ReadStatusDataEsfmCommand(Connection);
+            command.OnSuccess += (s, e) => done.Set();
+            command.OnFailure += (s, e) => { error = e.ErrorResult.ErrorCode; done.Set(); };
+
+            Actuator.CorruptNextAnswer = true;
+            command.Execute();
+
+            Assert.True(done.Wait(5000));
+            Assert.NotNull(error);
+        }
+
+        [Fact]
+        public void StateMonitor_PublishesServoReadyWhenServoIsOn()
+        {
+            var publisher = new RecordingPublisher();
+            using var monitor = new StateMonitor(Connection, publisher) { ReadXSignals = true };
+            Controller.SetServoOn(true).Wait();
+
+            monitor.Start(o => o.IntervalMilliseconds = 50);
+
+            Assert.True(SpinWait.SpinUntil(() => publisher.Published.Exists(p => p is XSignals x && x.ServoReady), 5000));
+        }
+
+        public void Dispose()
+        {
+            Controller.Dispose();
+            Actuator.Dispose();
+            Socat.Kill();
+        }
+
+        private sealed class RecordingPublisher : IEventPublisher
+        {
+            public List<object> Published { get; } = new List<object>();
+
+            public void Publish<T>(T eventMessage)
+            {
+                lock (Published) Published.Add(eventMessage);
+            }
+        }
+    }
+}
