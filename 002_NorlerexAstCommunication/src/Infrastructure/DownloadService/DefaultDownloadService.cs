@@ -9,6 +9,8 @@ using System.Threading.Tasks;
 
 namespace Norlerex.Ast.Communication.Infrastructure.DownloadService
 {
+    using HttpClient = System.Net.Http.HttpClient;
+
     ///<inheritdoc cref="IDownloadService"/>
     public class DefaultDownloadService : IDownloadService
     {

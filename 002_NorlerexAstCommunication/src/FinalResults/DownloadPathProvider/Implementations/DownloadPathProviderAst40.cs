@@ -15,11 +15,7 @@ namespace Norlerex.Ast.Communication.FinalResults.DownloadPathProvider.Implement
 
         private const int FinalResultFileCount = 7;
 
-        /// <summary>
-        /// This download path is identical to the Ast11 path, even though the Ast40 listing regex
-        /// expects a different path.
-        /// </summary>
-        private const string PathToFinalResults = @"/cgi-bin/cgiread?site=13&dlfile=/mnt/mmc/finaldata/{0}.csv";
+        private const string PathToFinalResults = @"/cgi-bin/cgiread?site=fvalues&dlfile=/norlerex/finaldata/{0}.csv";
 
         private const string PathToFinalResultsSite = @"/cgi-bin/cgiread?site=-&request=fvalues&args=&mode=2-";
 

@@ -96,7 +96,7 @@ namespace Norlerex.Ast.Communication.FinalResults.ValueProcessor.Implementations
             var processStatus = values[this.ProcessStatusColumnIndex];
             // Only status "0" counts as Ok; any other value, including an empty string, counts as
             // Nok.
-            finalResult.ProcessStatus = processStatus.IsTheSameIgnoreCase("0") ? ProcessStatus.Ok : ProcessStatus.Nok;
+            finalResult.ProcessStatus = processStatus.IsTheSameIgnoreCase("0") ? ProcessStatus.Io : ProcessStatus.Nio;
 
             finalResult.HardwareType = this.GetHardwareType();
             // Duration is read from the file and multiplied by 1000; for example, "1.25" becomes

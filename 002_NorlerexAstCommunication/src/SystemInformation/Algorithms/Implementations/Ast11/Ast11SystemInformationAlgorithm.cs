@@ -53,7 +53,7 @@ namespace Norlerex.Ast.Communication.SystemInformation.Algorithms.Implementation
             var systemDataForAst11 = new SystemData()
             {
                 DeviceName = serialNumber,
-                DeviceType = KnownDeviceType.AST40,
+                DeviceType = KnownDeviceType.Ast11,
                 IpAdress = ipAdress,
                 SerialNumber = serialNumber,
                 SoftwareVersion = deviceType

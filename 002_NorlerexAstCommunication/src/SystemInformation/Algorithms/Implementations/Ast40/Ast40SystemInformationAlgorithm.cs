@@ -54,7 +54,7 @@ namespace Norlerex.Ast.Communication.SystemInformation.Algorithms.Implementation
             var systemDataForAst40 = new SystemData()
             {
                 DeviceName = serialNumber,
-                DeviceType = KnownDeviceType.AST40,
+                DeviceType = KnownDeviceType.Ast40,
                 IpAdress = ipAdress,
                 SerialNumber = serialNumber,
                 SoftwareVersion = deviceType
