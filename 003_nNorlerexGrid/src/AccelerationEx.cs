@@ -22,7 +22,7 @@ namespace nNorlerexGrid
             unit = Base;
         }
 
-        public Object getUnit()
+        public dynamic getUnit()
         {
             return unit;
         }
@@ -30,8 +30,8 @@ namespace nNorlerexGrid
 
 
     /// <summary>
-    /// Tags a grid value with a linear acceleration unit; getUnit returns the stored unit boxed, so
-    /// callers must cast back.
+    /// Tags a grid value with a linear acceleration unit; getUnit returns the stored unit boxed as
+    /// dynamic, so callers compare and pass it as the enum.
     /// </summary>
     [Serializable]
     [System.Diagnostics.DebuggerDisplay("AccelerationLinEx: Unit={unit}")]
@@ -44,7 +44,7 @@ namespace nNorlerexGrid
             unit = Base;
         }
 
-        public Object getUnit()
+        public dynamic getUnit()
         {
             return unit;
         }

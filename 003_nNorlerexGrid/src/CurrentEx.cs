@@ -8,7 +8,7 @@ using nNorlerexGrid;
 namespace nNorlerexGrid
 {
     /// <summary>
-    /// Tags a grid value with its current unit; getUnit returns the stored unit boxed as Object.
+    /// Tags a grid value with its current unit; getUnit returns the stored unit boxed as dynamic.
     /// </summary>
     [Serializable]
     [System.Diagnostics.DebuggerDisplay("CurrentEx: Unit={unit}")]
@@ -21,7 +21,7 @@ namespace nNorlerexGrid
             unit = Base;
         }
 
-        public Object getUnit()
+        public dynamic getUnit()
         {
             return unit;
         }

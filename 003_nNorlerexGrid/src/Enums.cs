@@ -12,7 +12,9 @@ namespace nNorlerexGrid
     {
         none,
         Inch,
-        Millimeter
+        Millimeter,
+        micro_m,
+        mm = Millimeter
     }
 
     #endregion Unit_Lengthes
@@ -23,7 +25,8 @@ namespace nNorlerexGrid
         none,
         Newton,
         PoundForce,
-        KilogrammForce
+        KilogrammForce,
+        N = Newton
     }
     #endregion Unit_Force
 
@@ -36,7 +39,14 @@ namespace nNorlerexGrid
         FootPound,
         InchPound,
         KilogrammMeter,
-        KilogrammCentimeter
+        KilogrammCentimeter,
+        CNm,
+        mNm,
+        mCNm,
+        Unknown,
+        Nm = NewtonMeter,
+        NCm = NewtonCentimeter,
+        Mgm = KilogrammMeter
     }
     #endregion Unit_Momentum
 
@@ -54,7 +64,10 @@ namespace nNorlerexGrid
     {
         none,
         MillimeterPerSeccond,
-        InchPerSeccond
+        InchPerSeccond,
+        mps,
+        mmps = MillimeterPerSeccond,
+        MsProSec = mps
     }
     #endregion Unit_Speed
 
@@ -115,7 +128,8 @@ namespace nNorlerexGrid
     {
         none,
         grad,
-        rad
+        rad,
+        degree = grad
     }
     #endregion Unit_Angle
 
@@ -143,7 +157,7 @@ namespace nNorlerexGrid
         /// <summary>
         /// Method to take unit of UnitEx interface enums
         /// </summary>
-        object getUnit();
+        dynamic getUnit();
     }
 
     /// <summary>

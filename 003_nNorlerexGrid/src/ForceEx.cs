@@ -21,7 +21,7 @@ namespace nNorlerexGrid
             unit = Base;
         }
 
-        public Object getUnit()
+        public dynamic getUnit()
         {
             return unit;
         }

@@ -9,7 +9,7 @@ namespace nNorlerexGrid
 {
     /// <summary>
     /// Tags a grid value with its rotation speed unit; getUnit returns the stored unit boxed as
-    /// Object.
+    /// dynamic.
     /// </summary>
     [Serializable]
     [System.Diagnostics.DebuggerDisplay("RotationSpeedEx: Unit={unit}")]
@@ -22,7 +22,7 @@ namespace nNorlerexGrid
             unit = Base;
         }
 
-        public Object getUnit()
+        public dynamic getUnit()
         {
             return unit;
         }

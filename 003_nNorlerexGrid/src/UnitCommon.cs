@@ -53,6 +53,9 @@ namespace nNorlerexGrid
             // would be returned unconverted even when the target is Inch.
             Faktoren.Add(new Tuple<object, object>(Lengthes.Millimeter, Lengthes.Millimeter), 1.0);
             Faktoren.Add(new Tuple<object, object>(Lengthes.Inch, Lengthes.Inch), 1.0);
+            LengthSymbols.Add(Lengthes.micro_m, "µm");
+            Faktoren.Add(new Tuple<object, object>(Lengthes.micro_m, Lengthes.Millimeter), 0.001);
+            Faktoren.Add(new Tuple<object, object>(Lengthes.Millimeter, Lengthes.micro_m), 1000.0);
 
             AngleSymbols.Add(AngleStuff.none, "");
             AngleSymbols.Add(AngleStuff.grad, "°");
@@ -71,6 +74,9 @@ namespace nNorlerexGrid
             MomentumSymbols.Add(MomentumEnum.InchPound, "in-lb");
             MomentumSymbols.Add(MomentumEnum.KilogrammMeter, "kg-m");
             MomentumSymbols.Add(MomentumEnum.KilogrammCentimeter, "kg-cm");
+            MomentumSymbols.Add(MomentumEnum.CNm, "cN•m");
+            MomentumSymbols.Add(MomentumEnum.mNm, "mN•m");
+            MomentumSymbols.Add(MomentumEnum.mCNm, "mcN•m");
             // Newton metre is the reference unit for torque. For example, 10 ft-lb to in-lb is 10
             // * 1.35575 (to N•m) * 8.85 ≈ 119.98 in-lb.
             Faktoren.Add(new Tuple<object, object>(MomentumEnum.NewtonMeter, MomentumEnum.NewtonMeter), 1.0);
@@ -84,6 +90,12 @@ namespace nNorlerexGrid
             Faktoren.Add(new Tuple<object, object>(MomentumEnum.InchPound, MomentumEnum.NewtonMeter), 0.11299435028248588);
             Faktoren.Add(new Tuple<object, object>(MomentumEnum.KilogrammMeter, MomentumEnum.NewtonMeter), 9.806805923310778);
             Faktoren.Add(new Tuple<object, object>(MomentumEnum.KilogrammCentimeter, MomentumEnum.NewtonMeter), 0.09806805923310778);
+            Faktoren.Add(new Tuple<object, object>(MomentumEnum.NewtonMeter, MomentumEnum.CNm), 100.0);
+            Faktoren.Add(new Tuple<object, object>(MomentumEnum.CNm, MomentumEnum.NewtonMeter), 0.01);
+            Faktoren.Add(new Tuple<object, object>(MomentumEnum.NewtonMeter, MomentumEnum.mNm), 1000.0);
+            Faktoren.Add(new Tuple<object, object>(MomentumEnum.mNm, MomentumEnum.NewtonMeter), 0.001);
+            Faktoren.Add(new Tuple<object, object>(MomentumEnum.NewtonMeter, MomentumEnum.mCNm), 100000.0);
+            Faktoren.Add(new Tuple<object, object>(MomentumEnum.mCNm, MomentumEnum.NewtonMeter), 0.00001);
 
             // Force has no entry for none, so GetUnitFromSymbol and getDisplayUnit never yield a
             // none force.
@@ -118,6 +130,9 @@ namespace nNorlerexGrid
             Faktoren.Add(new Tuple<object, object>(Speed.MillimeterPerSeccond, Speed.MillimeterPerSeccond), 1.0);
             Faktoren.Add(new Tuple<object, object>(Speed.MillimeterPerSeccond, Speed.InchPerSeccond), 0.03937);
             Faktoren.Add(new Tuple<object, object>(Speed.InchPerSeccond, Speed.MillimeterPerSeccond), 25.40005080010160);
+            SpeedSymbols.Add(Speed.mps, "m/s");
+            Faktoren.Add(new Tuple<object, object>(Speed.MillimeterPerSeccond, Speed.mps), 0.001);
+            Faktoren.Add(new Tuple<object, object>(Speed.mps, Speed.MillimeterPerSeccond), 1000.0);
 
             AccLinSymbols.Add(AccelerationLin.none, "");
             AccLinSymbols.Add(AccelerationLin.MillimeterPerSquareSeccond, "mm/s²");

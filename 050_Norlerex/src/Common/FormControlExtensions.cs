@@ -109,6 +109,12 @@ namespace Norlerex.Common
                 }
                 return structure.rgstate[0] == 0;
             }
+            catch (TypeLoadException)
+            {
+                // No user32 (Mono on Linux): the bar counts as not visible, and nothing is logged,
+                // because logging lands in a log view that asks again.
+                return false;
+            }
             catch (Exception ex)
             {
                 FormFunctions.LoggerItemAddEx("IsScrollBarVisible->" + ex.Message, LogMessageType.Error);
@@ -193,7 +199,17 @@ namespace Norlerex.Common
         public static void Restore(this Form form)
         {
             if(form.WindowState == FormWindowState.Minimized)
-                ShowWindow(form.Handle, SW_RESTORE);
+            {
+                try
+                {
+                    ShowWindow(form.Handle, SW_RESTORE);
+                }
+                catch (TypeLoadException)
+                {
+                    // No user32 (Mono on Linux): restore through WinForms.
+                    form.WindowState = FormWindowState.Normal;
+                }
+            }
         }
     }
 }

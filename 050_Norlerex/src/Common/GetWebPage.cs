@@ -342,6 +342,14 @@ namespace Norlerex.Common
         public delegate string HttpString(string pathAndQueryString);
 
         /// <summary>
+        /// Result of a WebThread request: eOk with the body, eNoData when nothing came back.
+        /// </summary>
+        public enum ErrorCode
+        {
+            eOk = 0, eNoData = 4
+        }
+
+        /// <summary>
         /// GET läd eine Seite, POST sendet Parameter an die Seite
         /// </summary>
         public enum HttpType

@@ -1,4 +1,4 @@
-using Norlerex.License.Core.Model;
+using Norlerex.License.Model;
 using Norlerex.License.Core.Services.Licence;
 using Norlerex.License.Core.Services.Persistence;
 using System.Globalization;

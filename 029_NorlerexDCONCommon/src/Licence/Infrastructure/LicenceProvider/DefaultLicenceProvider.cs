@@ -1,5 +1,5 @@
 using Norlerex.Core.Base.Utilitites.DateAndTime.DateTimeProvider;
-using Norlerex.License.Core.Model;
+using Norlerex.License.Model;
 using Norlerex.License.Core.Services.Licence;
 using Norlerex.License.Core.Services.Persistence;
 using System;

@@ -1,4 +1,4 @@
-using Norlerex.License.Core.Model;
+using Norlerex.License.Model;
 
 namespace Norlerex.DCON.Common.Licence.Infrastructure.LicenceProvider
 {

@@ -1,5 +1,5 @@
 using Norlerex.Core.Base.Utilitites.Extensions;
-using Norlerex.License.Core.Model;
+using Norlerex.License.Model;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;

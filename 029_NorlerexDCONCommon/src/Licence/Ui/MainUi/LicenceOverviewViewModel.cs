@@ -1,6 +1,6 @@
 using Norlerex.DCON.Common.Licence.Infrastructure;
 using Norlerex.DCON.Common.Licence.Infrastructure.LicenceProvider;
-using Norlerex.License.Core.Model;
+using Norlerex.License.Model;
 using Norlerex.License.Core.Services.Licence;
 using Norlerex.License.Core.Services.Licence.EzmAlgorithm;
 using Norlerex.License.Core.Services.Persistence;
@@ -121,7 +121,7 @@ namespace Norlerex.DCON.Common.Licence.Ui.MainUi
                 // The helper reads the per-user store first in argument order but the system-wide
                 // store is the one written on activation.
                 var activationHelper = new Activation.ActivationHelper(
-                    new EzmLicenceService(new License.Core.Services.Licence.EzmAlgorithm.V1Algorithm.EzmV1LicenseAlgorithm()),
+                    new EzmLicenceService(new License.Model.EzmAlgorithm.V1Algorithm.EzmV1LicenseAlgorithm()),
                     new EzmLicenseOrderSerialisationService(),
                     new DefaultPersistence(Core.Base.DataAccess.FileSystem.NorlerexFolders.LocalApplicationData("DCON")),
                     new DefaultPersistence(Core.Base.DataAccess.FileSystem.NorlerexFolders.SystemWide("DCON")),

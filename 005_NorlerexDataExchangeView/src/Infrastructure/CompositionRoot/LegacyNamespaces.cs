@@ -1,0 +1,2 @@
+// Older name of Norlerex.FileFormats.Core.Adfs under which the composition root imports the ADFS format.
+namespace Norlerex.FileFormats.Adfs { }

@@ -1,0 +1,9 @@
+using Norlerex.DCON.Common.Licence.Infrastructure.LicenceProvider;
+
+namespace Norlerex.DCON.Common.Licence.Infrastructure
+{
+    public interface ILicenceWindowDisplayer
+    {
+        void ShowLicenceWindowModal(IDefaultLicenceProvider licenceProvider, IFeatureMapping featureMapping);
+    }
+}

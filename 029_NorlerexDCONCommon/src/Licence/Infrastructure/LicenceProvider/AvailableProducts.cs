@@ -1,0 +1,8 @@
+namespace Norlerex.DCON.Common.Licence.Infrastructure.LicenceProvider
+{
+    public enum AvailableProducts
+    {
+        None,
+        Complete
+    }
+}
