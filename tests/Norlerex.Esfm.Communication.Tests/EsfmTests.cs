@@ -19,6 +19,7 @@ namespace Norlerex.Esfm.Communication.Tests
 {
     public sealed class EsfmTests : IDisposable
     {
+        private static readonly TimeSpan Limit = TimeSpan.FromSeconds(30);
         private readonly Process Socat;
         private readonly string ControllerSide = Path.Combine(Path.GetTempPath(), $"esfm-{Guid.NewGuid():N}-a");
         private readonly string DeviceSide;
@@ -33,7 +34,7 @@ namespace Norlerex.Esfm.Communication.Tests
             for (var i = 0; i < 100 && !(File.Exists(ControllerSide) && File.Exists(DeviceSide)); i++) Thread.Sleep(50);
             Actuator = new EsfmActuator(DeviceSide);
             Controller = new EsfmController(Connection);
-            Controller.Connect(ControllerSide, 50, 5000);
+            Controller.Connect(ControllerSide, 250, 5000);
         }
 
         [Fact]
@@ -50,11 +51,11 @@ namespace Norlerex.Esfm.Communication.Tests
         [Fact]
         public async Task MoveAbsoluteThenRelative_ReachesPositionReadInState()
         {
-            await Controller.SetServoOn(true);
-            await Controller.MoveAbsolute(12.5, 100, 50);
-            await Controller.MoveRelative(2.25, 100, 50);
+            await Controller.SetServoOn(true).WaitAsync(Limit);
+            await Controller.MoveAbsolute(12.5, 100, 50).WaitAsync(Limit);
+            await Controller.MoveRelative(2.25, 100, 50).WaitAsync(Limit);
 
-            var state = await Controller.GetCurrentState();
+            var state = await Controller.GetCurrentState().WaitAsync(Limit);
 
             Assert.Equal(14.75, state.CurrentPosition);
             Assert.Equal(14.75, Actuator.PositionMm);
@@ -63,10 +64,10 @@ namespace Norlerex.Esfm.Communication.Tests
         [Fact]
         public async Task GoHome_ReturnsToOrigin()
         {
-            await Controller.MoveAbsolute(5, 100, 50);
-            await Controller.GoHome(5);
+            await Controller.MoveAbsolute(5, 100, 50).WaitAsync(Limit);
+            await Controller.GoHome(5).WaitAsync(Limit);
 
-            Assert.Equal(0, (await Controller.GetCurrentState()).CurrentPosition);
+            Assert.Equal(0, (await Controller.GetCurrentState().WaitAsync(Limit)).CurrentPosition);
         }
 
         [Fact]

@@ -1,6 +1,5 @@
 using Norlerex.Domain.OpcUa.DynamicNodes.OperationExecution;
 using Norlerex.Domain.OpcUa.Infrastructure;
-using Norlerex.Domain.OpcUa.Infrastructure.AutoMapper;
 using Norlerex.Domain.OpcUa.Infrastructure.CommonNodeFunctions;
 using Norlerex.Domain.OpcUa.Models;
 using AutoMapper.Internal;

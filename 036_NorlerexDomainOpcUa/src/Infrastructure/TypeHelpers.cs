@@ -10,7 +10,7 @@ namespace Norlerex.Domain.OpcUa.Infrastructure
         /// Picks array-aware resolution when the type is an array or its first generic argument is
         /// a collection; Task itself is excluded because it has no result type.
         /// </summary>
-        public static Type GetCorrectType(Type type)
+        public static Type GetCorrectType(this Type type)
         {
             Type toReturn;
             if (type != typeof(System.Threading.Tasks.Task) && (type.GenericTypeArguments.Length != 0 && ((type.GenericTypeArguments[0].IsArray || type.GenericTypeArguments[0].ImplementsGenericInterface(typeof(System.Collections.Generic.IEnumerable<>)))) || type.IsArray)) 
@@ -25,7 +25,7 @@ namespace Norlerex.Domain.OpcUa.Infrastructure
         /// Strips one layer of wrapping: int[] gives int, Task&lt;List&lt;int&gt;&gt; gives int,
         /// Task&lt;int&gt; gives int.
         /// </summary>
-        public static Type GetCorrectTypeWithoutArrayInformation(Type childType)
+        public static Type GetCorrectTypeWithoutArrayInformation(this Type childType)
         {
             var toReturn = childType;
 

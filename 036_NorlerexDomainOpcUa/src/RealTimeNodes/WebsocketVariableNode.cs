@@ -92,7 +92,7 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes
             // Array items and PROPERTY functions are read-only. Any other node keeps the base
             // access level.
             var isArraynode = Name.IsArrayItem();
-            if (isArraynode || functionModel.FunctionType == FunctionType.PROPERTY)
+            if (isArraynode || functionModel.FunctionType == FunctionType.WebsocketGet)
             {
                 AccessLevel = OpcAccessLevel.CurrentRead;
                 UserAccessLevel = OpcAccessLevel.CurrentRead;

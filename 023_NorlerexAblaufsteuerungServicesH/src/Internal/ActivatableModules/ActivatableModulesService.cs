@@ -50,7 +50,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.Internal.ActivatableModules
         }
 
         /// <summary>
-        /// Returns true only when the module's state is Activated. If the module is NotActivated, a
+        /// Returns true only when the module's state is Activated. If the module is Deactivated, a
         /// second lookup for the id with "test" appended is tried. Any error from that lookup is
         /// swallowed and the first result is kept.
         /// </summary>
@@ -59,7 +59,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.Internal.ActivatableModules
             // Errors from this first lookup are not caught and reach the caller.
             var module = await GetActivatableModule(moduleId);
 
-            if (module.State == Model.ActivationState.NotActivated)
+            if (module.State == Model.ActivationState.Deactivated)
             {
                 try
                 {

@@ -16,6 +16,6 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes.OperationExecution
         /// </summary>
         bool CanExecute(OpcContext context);
         bool CanUserExecute(OpcContext context);
-        Task Execute(IList<object> inputArguments, IList<object> outputArguments);
+        Task Execute(IList<object> inputArguments, IList<object> outputArguments = null);
     }
 }

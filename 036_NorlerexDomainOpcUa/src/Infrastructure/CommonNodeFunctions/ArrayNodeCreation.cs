@@ -14,7 +14,7 @@ namespace Norlerex.Domain.OpcUa.Infrastructure.CommonNodeFunctions
         /// <summary>
         /// Falls back to 10 when no ArrayDimensions attribute or Dimension property is found.
         /// </summary>
-        public static int GetDimensionFromAttributeOrDefault(Type typeToCreate, IDynamicVariableNode thisNode)
+        public static int GetDimensionFromAttributeOrDefault(this Type typeToCreate, IDynamicVariableNode thisNode)
         {
             var attrInstance = GetServiceAttributeOrDefault(typeToCreate, thisNode);
             var toReturn = 10;

@@ -22,10 +22,10 @@ namespace Norlerex.Domain.OpcUa.NodeCreator.Utensils
         public NodeFunctionPairBuilder(IList<FunctionModel> allFunctionsList, IServiceProvider serviceProvider)
         {
             this.ServiceProvider = serviceProvider;
-            this.AllGetFunctionsList = allFunctionsList.Where(x => x.FunctionType == FunctionType.GetFunction).ToList();
+            this.AllGetFunctionsList = allFunctionsList.Where(x => x.FunctionType == FunctionType.Get).ToList();
             // Both post and write functions count as write candidates.
-            this.AllPostFunctionsList = allFunctionsList.Where(x => x.FunctionType == FunctionType.PostFunction || x.FunctionType == FunctionType.WriteFunction).ToList();
-            this.AllGetWebsocketsFunctionsList = allFunctionsList.Where(x => x.FunctionType == FunctionType.WebsocketFunction).ToList();
+            this.AllPostFunctionsList = allFunctionsList.Where(x => x.FunctionType == FunctionType.Post || x.FunctionType == FunctionType.WebsocketPost).ToList();
+            this.AllGetWebsocketsFunctionsList = allFunctionsList.Where(x => x.FunctionType == FunctionType.WebsocketGet).ToList();
         }
 
         public IEnumerable<INodeFunctionPair> BuildFunctionPairs()

@@ -8,9 +8,9 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.CustomAttributes
 		/// Stores the declared array dimension count as given. Zero and negative values are
 		/// accepted.
 		/// </summary>
-		public ArrayDimensionsAttribute(int dimension)
+		public ArrayDimensionsAttribute(int length)
 		{
-			this.Dimension = dimension;
+			this.Dimension = length;
 		}
 
 		public int Dimension { get; }

@@ -22,7 +22,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.Extensions.Http
         {
             var httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, uri)
             {
-                Content = new ObjectContent<T>(value, JsonConverterProvider.MediaFormater, null)
+                Content = new ObjectContent<T>(value, JsonConverterProvider.MediaFormater, (string)null)
             };
 
             return httpClient.SendAsync(authenticationHeader, httpRequestMessage, DefaultTimeout);
@@ -33,7 +33,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.Extensions.Http
         {
             var httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, uri)
             {
-                Content = new ObjectContent<T>(value, JsonConverterProvider.MediaFormater, null)
+                Content = new ObjectContent<T>(value, JsonConverterProvider.MediaFormater, (string)null)
             };
             return httpClient.SendAsync(authenticationHeader, httpRequestMessage, timeout);
         }
