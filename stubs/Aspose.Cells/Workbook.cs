@@ -1,6 +1,6 @@
 // Stand-in for Aspose.Cells.Workbook and its worksheet collection (the package is not served;
 // see README "Stubs"). xlsx is read and written by ClosedXML, csv and tab-delimited text by
-// TextFile beside this file.
+// TextFile beside this file, pdf by PdfFile.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -93,6 +93,9 @@ namespace Aspose.Cells
                 case SaveFormat.Csv:
                 case SaveFormat.TabDelimited:
                     TextFile.Write(ActiveSheet(), stream, saveFormat == SaveFormat.Csv ? ',' : '\t', System.Text.Encoding.UTF8);
+                    break;
+                case SaveFormat.Pdf:
+                    PdfFile.Write(Xl, stream);
                     break;
                 default:
                     throw new NotSupportedException("Saving as " + saveFormat + " is not supported by this stand-in.");
