@@ -69,9 +69,9 @@ namespace Norlerex.OperatorGuidance.Ui.Pages.Process
             // This stays true until the first IO or NIO result arrives.
             WaitForFirstScrewing = true;
             IsFinished = false;
-            LogicConsumer.ExtractPowerPoint(buildableCompomentId, componentIndividualName, Resources.ProductName);
+            LogicConsumer.ExtractPowerPoint(buildableCompomentId, componentIndividualName, Properties.Resources.ProductName);
             DeviceLinkService.Start(buildableCompomentId, componentIndividualName);
-            await LogicConsumer.Start(buildableCompomentId, componentIndividualName, Resources.ProductName, goToSlideNumber);
+            await LogicConsumer.Start(buildableCompomentId, componentIndividualName, Properties.Resources.ProductName, goToSlideNumber);
         }
 
         public bool WaitForFirstScrewing

@@ -8,6 +8,9 @@ namespace Norlerex.OperatorGuidance.Services.Data.Model
         Never,
         Always,
         OnlyOk,
-        OnlyNok
+        OnlyNok,
+        OnlyWithConsolidatedResults = Always,
+        EveryIOResult = OnlyOk,
+        EveryNIOResult = OnlyNok
     }
 }

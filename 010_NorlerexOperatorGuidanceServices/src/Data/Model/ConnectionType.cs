@@ -29,6 +29,11 @@ namespace Norlerex.OperatorGuidance.Services.Data.Model
         /// <summary>
         /// The network AST 40
         /// </summary>
-        NetworkAst40
+        NetworkAst40,
+
+        /// <summary>
+        /// No controller connection
+        /// </summary>
+        None
     }
 }

@@ -14,6 +14,14 @@ namespace Norlerex.OperatorGuidance.Services.Data.Model
 
         ByPluginAndSetup, 
 
-        NoSerialnumberRequired
+        NoSerialnumberRequired,
+
+        EppsServer,
+
+        DirectFromPdmEia,
+
+        EppsSequenceProduction,
+
+        CollectProductDescriptions
     }
 }

@@ -22,6 +22,7 @@ using Norlerex.DrariNo.Integration.Infrastructure.Versions;
 using Norlerex.DrariNo.Integration.Payload;
 using Norlerex.DrariNo.Integration.Payload.Algorithm;
 using Norlerex.DrariNo.Integration.Properties;
+using Resources = Norlerex.DrariNo.Integration.Properties.Resources;
 using Norlerex.DrariNo.Integration.Views.LicenceActivation;
 using Norlerex.Update.Client.Check;
 using Norlerex.Wpf.Standard.Services.File.Open;

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Norlerex.Core.Base.Crosscutting.Events;
 using Norlerex.Core.Internationalisation.Language;
 using Norlerex.Core.Base.Utilitites.Extensions;
+using Norlerex.OperatorGuidance.Services.Data.Model;
 using Norlerex.OperatorGuidance.Services.Infrastructure;
 using Norlerex.OperatorGuidance.Services.Logic.Events;
 using Norlerex.OperatorGuidance.Services.Logic.DeviceLink.AstLegacy;

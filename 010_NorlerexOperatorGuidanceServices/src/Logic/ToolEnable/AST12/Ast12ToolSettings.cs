@@ -62,11 +62,11 @@ namespace Norlerex.OperatorGuidance.Services.Logic.ToolEnable.AST12
       ConfigurationService.SetIp(ipAdresse, port);
 
       var current = await ScrewdrivingReleatedSettings.GetScrewingRelatedSetting();
-      current.StartEnable = StartEnable.External;
-      current.StartEnableMode = StartEnableMode.Infinite;
+      current.StartEnable = StartEnable.Active;
+      current.StartEnableMode = StartEnableMode.SEInputs;
       current.PrgHandtool1 = programmNumber;
       // Program number and external choice are written together in one save of the read settings.
-      current.PrgChoice = ProgramChoice.External_Handtool;
+      current.PrgChoice = ProgramChoice.PgChoiceSetup;
 
       await ScrewdrivingReleatedSettings.SaveScrewingRelatedSetting(current);
     }
@@ -109,8 +109,8 @@ namespace Norlerex.OperatorGuidance.Services.Logic.ToolEnable.AST12
       ConfigurationService.SetIp(ipAdresse, port);
 
       var current = await ScrewdrivingReleatedSettings.GetScrewingRelatedSetting();
-      current.StartEnable = StartEnable.On;
-      current.StartEnableMode = StartEnableMode.Infinite;
+      current.StartEnable = StartEnable.Inactive;
+      current.StartEnableMode = StartEnableMode.SEInputs;
 
       await ScrewdrivingReleatedSettings.SaveScrewingRelatedSetting(current);
     }

@@ -127,7 +127,7 @@ namespace Norlerex.OperatorGuidance.Ui.Infrastructure.CompositionRoot
             // registered above this line.
             var eventPublisher = Container.Resolve<IEventPublisher>();
             Container
-                .RegisterInstance(new SyncEverything(Container, eventPublisher, Resources.ProductName));
+                .RegisterInstance(new SyncEverything(Container, eventPublisher, Properties.Resources.ProductName));
 
             // Blocks until the translation service is registered, so the constructor never returns
             // without it. If loading failed, the exception surfaces here, wrapped in an
