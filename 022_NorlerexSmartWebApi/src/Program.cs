@@ -76,7 +76,7 @@ namespace Norlerex.Smart.WebApi
             // null removes the request body size limit entirely, for every endpoint.
             options.Limits.MaxRequestBodySize = null;
 
-            options.Listen(IPAddress.Any, AppSettingsConfiguration.ApiHttpPort, listenOptions => { listenOptions.Protocols = HttpProtocols.Http1AndHttp2; });
+            options.Listen(AppSettingsConfiguration.ApiListenAddress, AppSettingsConfiguration.ApiHttpPort, listenOptions => { listenOptions.Protocols = HttpProtocols.Http1AndHttp2; });
             // Called after the HTTP listener, so a failed HTTPS setup never prevents the HTTP port
             // from being bound.
             TrySetHttps(options);
@@ -110,7 +110,7 @@ namespace Norlerex.Smart.WebApi
                     passwordToUse = GetCertificatePassword(securitySettings);
                 }
 
-                options.Listen(IPAddress.Any, AppSettingsConfiguration.ApiHttpsPort, listenOptions =>
+                options.Listen(AppSettingsConfiguration.ApiListenAddress, AppSettingsConfiguration.ApiHttpsPort, listenOptions =>
                 {
                     listenOptions.Protocols = HttpProtocols.Http1AndHttp2;
                     listenOptions.UseHttps(fullPathToCertificateToUse, passwordToUse);
@@ -121,7 +121,7 @@ namespace Norlerex.Smart.WebApi
                 TryToLog(ex, options);
                 try
                 {
-                    options.Listen(IPAddress.Any, AppSettingsConfiguration.ApiHttpsPort, listenOptions =>
+                    options.Listen(AppSettingsConfiguration.ApiListenAddress, AppSettingsConfiguration.ApiHttpsPort, listenOptions =>
                     {
                         listenOptions.Protocols = HttpProtocols.Http1AndHttp2;
                         listenOptions.UseHttps(DefaultCertificateNamePath, DefaultCertificateKey);

@@ -277,7 +277,7 @@ namespace Norlerex.DCON.Server
                 var firstMem = GC.GetTotalMemory(true); // measure
                 
                 
-                IFileSystem localFileSystem = new FileSystem();
+                IFileSystem localFileSystem = new System.IO.Abstractions.FileSystem();
                 IHttpClient localHttpClient = new DefaultHttpClient(new HttpClient());
                 Local_Device = new LocalDevice(localFileSystem, localHttpClient);
                 
@@ -294,7 +294,7 @@ namespace Norlerex.DCON.Server
                 Devices.TryAdd(0, local_Device); // idx 0 is the special local device, it is not on the servers network
                 IncrementSlotAllocationCount(0);
 
-                var defDevInfo = new DeviceInformation(toByteArray(LocalhostIp))
+                var defDevInfo = new DeviceInformation(LocalhostIp.toByteArray())
                 {
                     Memory = memSum
                 };
@@ -478,7 +478,7 @@ namespace Norlerex.DCON.Server
             // null device is also returned as is.
             if (device?.OrderInfo == null) return device;
 
-            LicenceProvider.DefaultLicenceProvider licProvider = Program.DefaultLicenceProvider;
+            Norlerex.DCON.Common.Licence.Infrastructure.LicenceProvider.DefaultLicenceProvider licProvider = Program.DefaultLicenceProvider;
             // Product usage is recorded before the licence is checked, so a denied attempt is
             // still counted.
             licProvider.PropagateProductUsage(device.OrderInfo.OrderNumber);

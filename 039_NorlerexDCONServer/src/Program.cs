@@ -10,7 +10,7 @@ using Norlerex.DCON.Server.Properties;
 using Norlerex.UI.Language;
 using Norlerex.Core.Base.Utilitites.DateAndTime.DateTimeProvider;
 using Norlerex.License.Core.Services.Licence.EzmAlgorithm;
-using Norlerex.License.Core.Services.Licence.EzmAlgorithm.V1Algorithm;
+using Norlerex.License.Model.EzmAlgorithm.V1Algorithm;
 using Norlerex.License.Core.Services.Persistence;
 using Norlerex.License.Core.Services.Persistence.Default;
 using System;

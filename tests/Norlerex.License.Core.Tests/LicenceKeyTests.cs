@@ -46,9 +46,13 @@ namespace Norlerex.License.Core.Tests
         }
 
         [Fact]
-        public void FeatureOutsideTheKeyRangeGetsNoRequestKey()
+        public void FeatureBeyondTheKeyRangeCanNeverBeVerified()
         {
-            Assert.Throws<GenerateRequestKeyFailedException>(() => NewRequestKey(17));
+            Assert.Throws<GenerateRequestKeyFailedException>(() => NewRequestKey(0));
+            string requestKey = NewRequestKey(251);
+
+            Assert.Equal(AppLicenseKeyType.RequestKey, Algorithm.GetLicenseDetails(requestKey).KeyType);
+            Assert.Equal(8, Algorithm.VerifyLicense(requestKey, requestKey, 251));
         }
 
         [Fact]

@@ -6,7 +6,6 @@ using System.Text;
 using System.Text.Json;
 using System.Threading.Tasks;
 using Norlerex.Pks.Services.Infrastructure.Configuration;
-using Norlerex.Pks.Services.Infrastructure.Websocket;
 using MessagePack;
 using Websocket.Client;
 

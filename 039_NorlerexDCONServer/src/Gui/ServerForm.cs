@@ -70,6 +70,7 @@ public static ushort ADSServerPort { get; private set; } = 27000;
         private CheckBox CBOtherMessages;
         private ToolStripButton toolStripButtonOpenLog;
         private HelpfilebrowserForm HelpBrowserDlg;
+        private bool FormLoaded;
 		#endregion Fields
  
         #region Constructors
@@ -314,6 +315,14 @@ public static ushort ADSServerPort { get; private set; } = 27000;
         /// </summary>
         private void ADSHttpServerForm_Load(object sender, EventArgs e)
         {
+            // Mono raises Load again whenever the window handle is re-created (ShowInTaskbar), and
+            // the form and its server are set up once.
+            if (FormLoaded)
+            {
+                return;
+            }
+
+            FormLoaded = true;
             // hide always the start window
             if (!Program.Settings.LastWindowBounds.IsEmpty)
             {

@@ -211,7 +211,7 @@ namespace Norlerex.DCON.Server.Infrastructure
 
         private static string GetSiteContent(ref TcpClient socket, string requestUrl)
         {
-            var content = GetWebPage.ReadUrl(requestUrl, string.Empty, GetWebPage.HttpType.HttpGet, ref socket);
+            var content = GetWebPage.ReadUrl(requestUrl, string.Empty, GetWebPage.HttpType.Get, ref socket);
             var site = Encoding.UTF8.GetString(content, 0, content.Length);
             return site;
         }

@@ -138,7 +138,7 @@ namespace Norlerex.DCON.Server.Infrastructure
             var atLeastOnePluginFoundInAssembly = false;
 
             // Search each exported type for a type that inherits from ADSDevice
-            foreach (var typ in types.Where(x => x.GetInterface("IADSDevice") != null))
+            foreach (var typ in types.Where(x => !x.IsAbstract && x.GetInterface("IADSDevice") != null))
             {
                 atLeastOnePluginFoundInAssembly = true;
 

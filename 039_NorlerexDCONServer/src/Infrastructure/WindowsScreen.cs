@@ -90,7 +90,7 @@ namespace Norlerex.DCON.Server.Infrastructure
             {
                 // With no WMI data, the WPF width in DIPs divided by the pixel width is used
                 // instead.
-                var physicalHeightInch = System.Windows.SystemParameters.PrimaryScreenWidth;
+                var physicalHeightInch = WpfPrimaryScreenWidth();
                 zoomFactor = physicalHeightInch / s.Bounds.Width;
             }
 
@@ -99,9 +99,23 @@ namespace Norlerex.DCON.Server.Infrastructure
         }
 
 
+        /// <summary>
+        /// Kept apart so that GetScaleFactor compiles where WPF is missing (Mono), which returns
+        /// before it gets here.
+        /// </summary>
+        private static double WpfPrimaryScreenWidth() => System.Windows.SystemParameters.PrimaryScreenWidth;
+
         public static bool SetProcessDpiAware()
         {
-            return WinSetProcessDPIAware();
+            try
+            {
+                return WinSetProcessDPIAware();
+            }
+            catch (Exception e) when (e is EntryPointNotFoundException || e is DllNotFoundException)
+            {
+                // Mono has no user32 DPI call: the process stays as it is.
+                return false;
+            }
         }
 
         static void GetDpi(out uint dpiX, out uint dpiY)

@@ -16,12 +16,13 @@ namespace Norlerex.License.LibLicense
         private const ushort HardwareIdNotValid = 5;
 
         /// <summary>
-        /// Returns 0 and the key, or a code of LicenseResultMessages: 1 when the feature cannot be
-        /// held by a V1 key (1-16), 5 when this machine has no network adapter address.
+        /// Returns 0 and the key, or a code of LicenseResultMessages: 1 for feature 0, 5 when this
+        /// machine has no network adapter address. A V1 key holds features 1-16; a larger feature
+        /// (e.g. 251) gets the highest request marker, so no release key can ever verify against it.
         /// </summary>
         public static ushort GenerateRequestKey(ushort feature, ushort hardwareType, ushort pattern, ref string key)
         {
-            if (feature < 1 || feature > 16)
+            if (feature < 1)
             {
                 return WrongLicenseNumber;
             }
@@ -32,7 +33,7 @@ namespace Norlerex.License.LibLicense
                 return HardwareIdNotValid;
             }
 
-            key = CreateKey(hardwareId, feature + V1AlgorithmConstants.OffsetForFeatureId);
+            key = CreateKey(hardwareId, Math.Min((int)feature, 16) + V1AlgorithmConstants.OffsetForFeatureId);
             return 0;
         }
 

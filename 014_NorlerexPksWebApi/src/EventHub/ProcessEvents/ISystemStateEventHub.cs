@@ -10,6 +10,6 @@ namespace Norlerex.Pks.WebApi.EventHub.ProcessEvents
         /// <summary>
         /// currentStepInPosition is null when no step applies to the state.
         /// </summary>
-        void NewStatusMessage(ProcessState processState, string newStatusLanguageIdentifier, bool ready, int? currentStepInPosition);
+        void NewStatusMessage(ProcessState processState, string newStatusLanguageIdentifier, bool ready = false, int? currentStepInPosition = null);
     }
 }

@@ -17,6 +17,8 @@ namespace Norlerex.Pks.WebApi.EventHub.WebSockets
 
         Task Broadcast(object payload);
 
+        Task Broadcast<T>(T payload) => Broadcast((object)payload);
+
         void Remove(IWebSocket socket);
     }
 }

@@ -43,7 +43,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Authentication
                 if (user.UserGroup < UserGroup.Expert && handler.GetType() != typeof(LocalAuthenticationHandler))
                     return AuthenticateResult.Fail("User with user group 'Expert' needed for request.");
 
-                if (user.UserGroup == UserGroup.Service && !HttpRequestFunctions.IsLocal(Request))
+                if (user.UserGroup == UserGroup.NorlerexService && !HttpRequestFunctions.IsLocal(Request))
                     return AuthenticateResult.Fail("Service account can not access api.");
 
                 return ProcessAuthenticationForAuthorizedUser(user);

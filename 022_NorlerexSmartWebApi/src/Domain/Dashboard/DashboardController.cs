@@ -53,14 +53,14 @@ public sealed class DashboardController : ControllerBase
     }
 
     /// <summary>
-    /// Only General modules count as extensions; TotalAvailableExtensions counts them and
+    /// Only Activatable modules count as extensions; TotalAvailableExtensions counts them and
     /// InstalledExtensions counts those licensed.
     /// </summary>
     private static void GetModuleCount(DashboardContent returnValue, List<Services.Hardware.Internal.ActivatableModules.Model.ActivatableModule> allModules)
     {
         foreach (var module in allModules)
         {
-            if (module.Category != Services.Hardware.Internal.ActivatableModules.Model.ActivatableModuleCategory.General)
+            if (module.Category != Services.Hardware.Internal.ActivatableModules.Model.ActivatableModuleCategory.Activatable)
             {
                 continue;
             }

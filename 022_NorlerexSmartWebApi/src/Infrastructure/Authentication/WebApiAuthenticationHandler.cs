@@ -49,7 +49,7 @@ namespace Norlerex.Smart.WebApi.Infrastructure.Authentication
                     handler.GetType() != typeof(LocalAuthenticationHandler))
                     return AuthenticateResult.Fail("User with user group 'Expert' needed for request.");
 
-                if (user.UserGroup == UserGroup.Service && !HttpRequestFunctions.IsLocal(Request))
+                if (user.UserGroup == UserGroup.NorlerexService && !HttpRequestFunctions.IsLocal(Request))
                     return AuthenticateResult.Fail("Service account can not access api.");
 
                 return ProcessAuthenticationForAuthorizedUser(user);

@@ -12,6 +12,14 @@ public static class StringExtensions
             : theString;
     }
 
+    /// <summary>
+    /// "inputValue" gives "InputValue"; null and empty strings are returned unchanged.
+    /// </summary>
+    public static string ToUpperFirstChar(this string theString)
+    {
+        return string.IsNullOrEmpty(theString) ? theString : char.ToUpperInvariant(theString[0]) + theString.Substring(1);
+    }
+
     public static string CleanFieldBusString(this string theString)
     {
         if (string.IsNullOrEmpty(theString))

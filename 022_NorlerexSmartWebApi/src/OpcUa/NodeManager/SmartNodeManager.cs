@@ -1,7 +1,5 @@
 using Norlerex.Domain.OpcUa.NodeCreator;
-using Norlerex.Smart.WebApi.OpcUa.Events;
 using Norlerex.Smart.WebApi.OpcUa.Infrastructure.NodeStructure;
-using Norlerex.Smart.WebApi.OpcUa.Infrastructure.NodeStructure.Extenstions;
 using Norlerex.Smart.WebApi.OpcUa.Nodes;
 using Norlerex.Smart.WebApi.OpcUa.Nodes.Event;
 using Norlerex.Smart.WebApi.OpcUa.Nodes.Folder;
@@ -296,7 +294,7 @@ public class SmartNodeManager : OpcNodeManager
     {
         // Only public instance methods declared on the type itself, skipping property or event
         // accessors and HandleEvent.
-        var methods = correctType.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public).Where(m => !m.IsSpecialName && m.Name != nameof(OpcUaEvent.HandleEvent));
+        var methods = correctType.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public).Where(m => !m.IsSpecialName && m.Name != "HandleEvent");
         foreach (var methodInfo in methods)
         {
             HandleInputArguments(hashSet, methodInfo);

@@ -8,7 +8,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Nodes;
 /// </summary>
 public class SmartNodeInfo
 {
-    public SmartNodeInfo(IOpcNode parent, OpcName name, Type nodeDataType, object instance, object parentInstance, OpcContext nodeManagerContext, PropertyInfo propertyInfo)
+    public SmartNodeInfo(IOpcNode parent, OpcName name, Type nodeDataType, object instance, object parentInstance, OpcContext nodeManagerContext, PropertyInfo propertyInfo = null)
     {
         Parent = parent;
         Name = name;

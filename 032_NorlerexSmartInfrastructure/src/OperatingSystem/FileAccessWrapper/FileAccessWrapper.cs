@@ -9,7 +9,9 @@ namespace Norlerex.Smart.Infrastructure.OperatingSystem.FileAccessWrapper
 
         private const string RecoveryDatabaseFileEnding = ".Recovery";
         private const string WindowsRootPath = @"C:\Norlerex\Smart\";
-        private const string LinuxRootPath = "/norlerex/Smart/";
+        // The environment variable NORLEREX_SMART_DATA_FOLDER (ending in "/") moves the data folder,
+        // so that tests and tries leave the device's folder alone.
+        private static string LinuxRootPath => System.Environment.GetEnvironmentVariable("NORLEREX_SMART_DATA_FOLDER") ?? "/norlerex/Smart/";
 
         /// <summary>
         /// Returns the root data folder, creating it if needed.

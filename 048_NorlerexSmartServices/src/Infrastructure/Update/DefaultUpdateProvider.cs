@@ -6,7 +6,6 @@ using Norlerex.Core.Internationalisation.Language;
 using Norlerex.Smart.Services.Hardware.Internal.KeyValueStorage;
 using Norlerex.Smart.Services.Hardware.Internal.KeyValueStorage.Model;
 using Norlerex.Update.Client.Model;
-using Norlerex.Update.Client.Service;
 
 namespace Norlerex.Smart.Services.Infrastructure.Update;
 

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Norlerex.Pks.Services.Hardware.Internal.LedsOnDevice.Model;
 
 namespace Norlerex.Pks.Services.Hardware.Internal.LedsOnDevice
 {

@@ -9,8 +9,8 @@ namespace Norlerex.Pks.Services.Hardware.Settings.SecuritySettings
     public interface ISecuritySettingsService
     {
         Task<bool> HttpIsAllowed();
-        Task<SecuritySettings> GetSecuritySettings();
-        Task SaveSecuritySetting(SecuritySettings securitySettings);
+        Task<Model.SecuritySettings> GetSecuritySettings();
+        Task SaveSecuritySetting(Model.SecuritySettings securitySettings);
         Task<bool> WanAccessIsAllowed();
     }
 }

@@ -115,7 +115,7 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Storage
                 if (sequence.SequenceNumber != null)
                     sequenceNumber = sequence.SequenceNumber.Value;
 
-                EventHub.HandleEvent(new SequenceChangedEventHub.ChangedItem(SequenceChangedEventHub.ChangedItem.ActionType.New, sequence.SequenceIdentifier.Value, sequenceNumber, sequence.ProductName));
+                EventHub.HandleEvent(new SequenceChangedEventHub.ChangedItem(SequenceChangedEventHub.ChangedItem.ActionType.Create, sequence.SequenceIdentifier.Value, sequenceNumber, sequence.ProductName));
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Norlerex.Pks.WebApi.Domain.Audit.Storage.Create;
-using Norlerex.Pks.WebApi.Domain.Audit.Storage.Create.Models;
 using Norlerex.Pks.Services.Hardware.Settings.NetworkSettings.Model;
 using System.Linq.Expressions;
 

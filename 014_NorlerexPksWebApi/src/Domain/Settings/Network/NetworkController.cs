@@ -76,7 +76,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Network
                     "     address " + model.IpAddress + Environment.NewLine +
                     "     netmask " + model.Subnet + Environment.NewLine +
                     "     gateway " + model.Gateway + Environment.NewLine;
-            File.WriteAllText("/etc/network/interfaces", inA);
+            System.IO.File.WriteAllText("/etc/network/interfaces", inA);
             // The networking service is restarted so it reloads the file written above.
             this.ShellHelper.BashCommand("systemctl restart networking");
         }

@@ -31,26 +31,26 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Network
             // it is not covered by the DHCP condition.
             RuleFor(x => x.IpAddress)
                 .NotEmpty()
-                .When(x => x.DhcpAvailable == false || x.AssignNetworkConfigBy == AssignNetworkConfig.StaticIp)
+                .When(x => x.DhcpAvailable == false || x.AssignNetworkConfigBy == AssignNetworkConfig.Manual)
                 .MaximumLength(46)
-                .When(x => x.DhcpAvailable == false || x.AssignNetworkConfigBy == AssignNetworkConfig.StaticIp)
+                .When(x => x.DhcpAvailable == false || x.AssignNetworkConfigBy == AssignNetworkConfig.Manual)
                 .Matches(RegExValidIp4Address)
                 .WithMessage(translationService.Translate(InvalidIp4Address));
 
 
             RuleFor(x => x.Subnet)
                 .NotEmpty()
-                .When(x => x.DhcpAvailable == false || x.AssignNetworkConfigBy == AssignNetworkConfig.StaticIp)
+                .When(x => x.DhcpAvailable == false || x.AssignNetworkConfigBy == AssignNetworkConfig.Manual)
                 .MaximumLength(46)
-                .When(x => x.DhcpAvailable == false || x.AssignNetworkConfigBy == AssignNetworkConfig.StaticIp)
+                .When(x => x.DhcpAvailable == false || x.AssignNetworkConfigBy == AssignNetworkConfig.Manual)
                 .Matches(RegExValidIp4Address)
                 .WithMessage(translationService.Translate(InvalidIp4Address));
 
             RuleFor(x => x.Gateway)
                 .NotEmpty()
-                .When(x => x.DhcpAvailable == false || x.AssignNetworkConfigBy == AssignNetworkConfig.StaticIp)
+                .When(x => x.DhcpAvailable == false || x.AssignNetworkConfigBy == AssignNetworkConfig.Manual)
                 .MaximumLength(46)
-                .When(x => x.DhcpAvailable == false || x.AssignNetworkConfigBy == AssignNetworkConfig.StaticIp)
+                .When(x => x.DhcpAvailable == false || x.AssignNetworkConfigBy == AssignNetworkConfig.Manual)
                 .Matches(RegExValidIp4Address)
                 .WithMessage(translationService.Translate(InvalidIp4Address));
 

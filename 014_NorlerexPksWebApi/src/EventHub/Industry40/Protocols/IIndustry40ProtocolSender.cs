@@ -1,6 +1,5 @@
 using Norlerex.Domain.Models.Topics.ProcessMessages.ScrewdrivingResults;
 using Norlerex.Pks.Services.Hardware.Sequences.Model.Sequences;
-using Norlerex.Pks.Services.Hardware.Settings.Documentation.Model;
 using Norlerex.Pks.WebApi.Process.Infrastructure.Model.Process;
 using System.Threading.Tasks;
 

@@ -21,5 +21,6 @@ namespace Norlerex.Pks.WebApi.EventHub.ProcessEvents.Position
         ScanBarCode,
         Fieldbus,
         NoLicence,
+        Error,
     }
 }

@@ -1,5 +1,4 @@
 using Norlerex.Domain.Mqtt.Client;
-using Norlerex.Domain.Mqtt.Client.Connection;
 using Norlerex.Pks.Services.Hardware.Settings.Industry40.Mqtt.Model;
 
 namespace Norlerex.Pks.WebApi.Infrastructure.Communication.Mqtt

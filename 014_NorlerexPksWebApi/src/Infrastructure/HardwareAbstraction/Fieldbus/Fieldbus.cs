@@ -82,8 +82,8 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus
             if (!FieldBusFunctions.IsFieldbusModuleAvailable)
                 throw new FieldbusModuleNotAvailableException();
 
-            // isUnitTest is always passed as true here.
-            await FieldBusIoHandler.WriteFieldBusOutputs(outputs, isUnitTest: true);
+            // force is always passed as true here.
+            await FieldBusIoHandler.WriteFieldBusOutputs(outputs, force: true);
         }
 
         public async Task WriteHeartbeat(bool heartBeatValue)

@@ -53,7 +53,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PositionDetecti
             if (templatesPositionTolerance == PositionTolerance.Low)
                 return Math.Abs(anotherPosition - onePosition) < diagnosticSettingDb.DigitsMaximumDifference;
             
-            if (templatesPositionTolerance == PositionTolerance.Medium)
+            if (templatesPositionTolerance == PositionTolerance.Standard)
                 return Math.Abs(anotherPosition - onePosition) < diagnosticSettingDb.DigitsMinimumDifference;
 
             return true;

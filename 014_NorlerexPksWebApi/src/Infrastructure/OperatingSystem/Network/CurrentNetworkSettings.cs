@@ -45,7 +45,7 @@ public sealed class CurrentNetworkSettings
         if (ipv4Info == null) return DefaultEmptySettings();
 
         var settings = new NetworkSettingStatic();
-        ((NetworkSetting)settings).AssignNetworkConfigBy = AssignNetworkConfig.Static;
+        ((NetworkSetting)settings).AssignNetworkConfigBy = AssignNetworkConfig.Manual;
         // Gateway and DNS stay null when the interface reports none.
         settings.Gateway = interfaceProps.GatewayAddresses.FirstOrDefault()?.Address.ToString();
         settings.Subnet = ipv4Info.IPv4Mask.ToString();

@@ -104,7 +104,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Startup.Registrations
 
             // Uses OperatingSystem.IsWindows here while Register uses RuntimeInformation; both
             // give the same answer, so the two switches stay in step.
-            if (OperatingSystem.IsWindows())
+            if (System.OperatingSystem.IsWindows())
             {
                 services.AddSingleton<IAstFinishedEventSubscription, SimulatedAstFinishedEventSubscription>();
                 services.AddSingleton<IAstStartTighteningEventSubscription, SimulatedAstStartTighteningEventSubscription>();

@@ -35,7 +35,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Startup.Steps
 
             var upgrader =
                 DeployChanges.To
-                    .SQLiteDatabase(connectionString)
+                    .SqliteDatabase(connectionString)
                     .WithScriptsEmbeddedInAssembly(Assembly.GetExecutingAssembly())
                     .LogToConsole()
                     .WithExecutionTimeout(TimeSpan.FromDays(1)) // Migration might need some time.

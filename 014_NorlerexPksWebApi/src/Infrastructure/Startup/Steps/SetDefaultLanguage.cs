@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Norlerex.Pks.WebApi.Domain.Settings.GeneralSettings.Storage.Services;
-using Norlerex.Pks.WebApi.Infrastructure.Startup.Registrations.Infrastructure.Infrastructures;
+using static Norlerex.Pks.WebApi.Infrastructure.Startup.Registrations.Infrastructure.Infrastructures;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 

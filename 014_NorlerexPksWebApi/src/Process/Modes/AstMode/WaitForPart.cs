@@ -1,14 +1,10 @@
 using System.Threading.Tasks;
 using Norlerex.Core.Base.Crosscutting.Events.AsyncEvents;
 using Norlerex.Pks.Services.Hardware.Sequences.Model.Sequences;
-using Norlerex.Pks.WebApi.Domain.Active.ActiveSequence;
-using Norlerex.Pks.WebApi.Domain.Internal.Diagnostic.Service;
 using Norlerex.Pks.WebApi.Domain.Internal.Diagnostic.Storage.Services;
 using Norlerex.Pks.WebApi.Domain.Settings.Ast;
 using Norlerex.Pks.WebApi.EventHub.ProcessEvents;
 using Norlerex.Pks.WebApi.EventHub.ProcessEvents.Position;
-using Norlerex.Pks.WebApi.Infrastructure.Conf.SettingsConfManager;
-using Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.AstControl.HighLevel;
 using Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PartLocking;
 using Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PartPresentSensor.Events.WaitForInsert;
 using Norlerex.Pks.WebApi.Process.Infrastructure.Model.Process;

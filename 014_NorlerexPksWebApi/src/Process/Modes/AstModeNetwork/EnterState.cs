@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using Norlerex.Pks.WebApi.EventHub.ProcessEvents;
-using Norlerex.Pks.WebApi.EventHub.StateMachine;
 
 namespace Norlerex.Pks.WebApi.Process.Modes.AstModeNetwork
 {

@@ -70,7 +70,7 @@ namespace Norlerex.Pks.WebApi.Process.Modes.BarCode
 
             // Only manual part selection picks the sequence from the barcode; other modes keep
             // their sequence and only store the barcode.
-            if (ProcessModel.SequenceSettingsDb.OperatingMode == Pks.Services.Hardware.Settings.SequenceSettings.Model.OperatingMode.ManualPartSelectMode)
+            if (ProcessModel.SequenceSettingsDb.OperatingMode == Pks.Services.Hardware.Settings.SequenceSettings.Model.OperatingMode.SequenceController)
             {
                 bool isOk = LoadProduct.LoadCorrespondingSequence(eventMessage.BarCode);
                 // No matching product: the message has already been shown, so the state stays and

@@ -59,7 +59,7 @@ namespace Norlerex.Pks.WebApi.Process.Modes.PlcMode
             // any running watcher.
             StopRequestedFromPlc.StartMonitor();
 
-            if (ProcessModel.Sequence.PositionMode == PositionMode.RandomPosition)
+            if (ProcessModel.Sequence.PositionMode == PositionMode.AnyOrder)
             {
                 // Random mode has no fixed next step, so no step index is shown.
                 SystemStateEventHub.NewStatusMessage(ProcessState.PositionDetection, "ProcessGoToPosition", false, null);
@@ -92,11 +92,11 @@ namespace Norlerex.Pks.WebApi.Process.Modes.PlcMode
 
         public virtual bool IsInPosition(WorldPosition currentWorldPosition)
         {
-            if (ProcessModel.Sequence.PositionMode == PositionMode.RandomPosition)
+            if (ProcessModel.Sequence.PositionMode == PositionMode.AnyOrder)
             {
                 return RandomPosition.IsInPosition(currentWorldPosition);
             }
-            else if (ProcessModel.Sequence.PositionMode == PositionMode.FixedOrder)
+            else if (ProcessModel.Sequence.PositionMode == PositionMode.Exact)
             {
                 // The index must be within SequenceSteps. This holds only while the part is not
                 // finished after the last step.

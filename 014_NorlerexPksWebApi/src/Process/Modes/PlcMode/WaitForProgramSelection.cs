@@ -91,7 +91,7 @@ namespace Norlerex.Pks.WebApi.Process.Modes.PlcMode
             }
 
             // Only sequences made for the controller-driven mode may be started from here.
-            if (programm.SequenceIsValidForOperationMode != Pks.Services.Hardware.Settings.SequenceSettings.Model.OperatingMode.PlcMode)
+            if (programm.SequenceIsValidForOperationMode != Pks.Services.Hardware.Settings.SequenceSettings.Model.OperatingMode.ExternalController)
             {
                 SystemStateEvent.NewStatusMessage(ProcessState.Error, "InvalidOperatingMode");
                 OutputPlc.SetPartDone(true);

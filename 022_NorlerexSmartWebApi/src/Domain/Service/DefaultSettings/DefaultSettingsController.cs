@@ -22,7 +22,7 @@ public class DefaultSettingsController : ControllerBase
    {
       try
       {
-         File.Delete(FileAccessWrapper.GetDatabasePath());
+         System.IO.File.Delete(FileAccessWrapper.GetDatabasePath());
 
          DeleteSubFolder("backups");
          DeleteSubFolder("update");

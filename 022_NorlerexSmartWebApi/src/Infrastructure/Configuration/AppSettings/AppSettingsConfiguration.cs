@@ -12,7 +12,11 @@ public class AppSettingsConfiguration : IAppSettingsConfiguration
         ApiHttpsPort = configRoot.GetSection("Data").GetValue<int>("ApiHttpsPort", 8082);
         WebsiteHttpPort = configRoot.GetSection("Data").GetValue<int>("WebsiteHttpPort", 80);
         WebsiteHttpsPort = configRoot.GetSection("Data").GetValue<int>("WebsiteHttpsPort", 443);
+        // The address Kestrel binds; all interfaces when the setting is missing.
+        ApiListenAddress = System.Net.IPAddress.Parse(configRoot.GetSection("Data").GetValue<string>("ApiListenAddress", "0.0.0.0"));
     }
+
+    public System.Net.IPAddress ApiListenAddress { get; }
 
     public int RefreshNodesIntervallInMilliseconds { get; }
 

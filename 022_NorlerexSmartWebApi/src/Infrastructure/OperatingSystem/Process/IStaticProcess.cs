@@ -10,7 +10,3 @@ public interface IStaticProcess
 {
     IProcess Start(ProcessStartInfo processStartInfo);
 }
-public interface IProcess
-{
-    bool WaitForExit(int milliseconds);
-}

@@ -1,7 +1,6 @@
 using Norlerex.Ablaufsteuerung.Services.Infrastructure.JsonConverters;
 using Norlerex.Core.Base.Utilitites.DateAndTime.DateTimeProvider;
 using Norlerex.Mvc.Core.Startup.ServiceRegistration;
-using Norlerex.Smart.WebApi.Infrastructure.ExceptionHandling;
 using Norlerex.Smart.WebApi.Infrastructure.Validation;
 using FluentValidation.AspNetCore;
 using Microsoft.Extensions.DependencyInjection;

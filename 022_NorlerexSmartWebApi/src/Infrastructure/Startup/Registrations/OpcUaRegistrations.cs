@@ -36,7 +36,7 @@ public sealed class OpcUaRegistrations : IServiceRegistration
         services.AddTransient<IOpcUaConnectionHandler, OpcUaConnectionHandler>();
         services.AddSingleton<OpcUaSettingsChangedHandler>();
 
-        services.AddSingleton<INodeProvider, NodeProvider>();
+        services.AddSingleton<INodeProvider, Norlerex.NodeProvider.NodeProvider>();
         services.AddSingleton<INodeGenerator, NodeGenerator>();
         services.AddSingleton<SmartNodeManager>();
         services.AddSingleton<IFunctionHandler, FunctionHandler>();

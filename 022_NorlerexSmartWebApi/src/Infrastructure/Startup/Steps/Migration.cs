@@ -16,7 +16,7 @@ public class Migration : IAsyncStartupStep {
     public virtual async Task Execute() {
         var connectionString = DataAccess.ConnectionString();
         var upgrader = DeployChanges.To
-            .SQLiteDatabase(connectionString)
+            .SqliteDatabase(connectionString)
             .WithScriptsEmbeddedInAssembly(Assembly.GetAssembly(typeof(Migration)))
             .LogToConsole()
             .WithExecutionTimeout(new TimeSpan(1, 0, 0, 0))

@@ -1,4 +1,3 @@
-using Norlerex.Ablaufsteuerung.Services.Hardware.Automatik.Domain.ScrewConnection.Operation.Model;
 using Opc.UaFx;
 using System;
 

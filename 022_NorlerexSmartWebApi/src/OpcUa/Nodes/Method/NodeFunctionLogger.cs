@@ -39,8 +39,8 @@ public class NodeFunctionLogger
 
             // DontLog suppresses everything; Errors keeps only failed calls, so successful calls
             // are skipped.
-            if (generalSettings.LoggingSetting == LoggingSetting.DontLog ||
-                generalSettings.LoggingSetting == LoggingSetting.Errors && returnValue.IsOk)
+            if (generalSettings.LoggingSetting == LoggingSetting.Never ||
+                generalSettings.LoggingSetting == LoggingSetting.OnlyAtError && returnValue.IsOk)
             {
                 return;
             }

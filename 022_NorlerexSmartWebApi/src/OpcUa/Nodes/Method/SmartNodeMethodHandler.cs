@@ -1,6 +1,7 @@
 using Norlerex.Core.Base.Utilitites.Extensions;
 using Norlerex.Domain.OpcUa.Infrastructure;
 using Norlerex.NodeProvider.Models;
+using Norlerex.Smart.WebApi.Infrastructure.Extensions;
 using Norlerex.Smart.WebApi.OpcUa.Nodes.Method.ReturnValue;
 using Opc.UaFx;
 using System.Reflection;

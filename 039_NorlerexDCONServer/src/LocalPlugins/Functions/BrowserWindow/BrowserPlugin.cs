@@ -10,6 +10,7 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.BrowserWindow
     using Norlerex.DCON.Common.LocalPlugins.Structs.BrowserWindow;
     using Norlerex.DCON.Server.Infrastructure;
     using TwinCAT.Ads;
+    using AdsErrorCode = Norlerex.DCON.Server.AdsErrorCode;
 
     /// <summary>
     /// The viewer is started and stopped from ADS writes only; reads and read-writes are refused

@@ -7,7 +7,6 @@ using Norlerex.DCON.Common.LocalPlugins.Structs.ExcelFind;
 using Norlerex.DCON.Common.LocalPlugins.Structs.ExcelReadWrite;
 using Norlerex.DCON.Server.LocalPlugins.Functions.ExcelFind;
 using Norlerex.DCON.Server.LocalPlugins.Functions.PdfSignature;
-using Norlerex.DCON.Server.LocalPlugins.ServerFunctions;
 using Renci.SshNet.Common;
 using System;
 using System.Diagnostics;

@@ -1,4 +1,3 @@
-using Norlerex.Smart.Services.Hardware.Service.Manuals.Eula;
 using Norlerex.Smart.Services.Hardware.Service.Manuals.Model;
 using Norlerex.Smart.Services.Infrastructure.Configuration;
 using Norlerex.Smart.Services.Infrastructure.DataAccess.Gateway;

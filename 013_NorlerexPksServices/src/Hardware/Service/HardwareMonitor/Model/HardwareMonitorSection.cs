@@ -44,14 +44,14 @@ namespace Norlerex.Pks.Services.Hardware.Service.HardwareMonitor.Model
         /// <summary>
         /// Output pins keep the caller's id so that a sequence can refer to them.
         /// </summary>
-        public void AddOutputPin(string text, bool value, int id)
+        public void AddOutputPin(string text, bool value, int pin)
         {
             PinValues.Add(new HardwareMonitorPinResult()
             {
                 IsInputPin = false,
                 PinName = text,
                 PinValue = value,
-                Id = id
+                Id = pin
             });
         }
     }

@@ -56,10 +56,10 @@ public sealed class ActivatableModulesDb : IActivatableModulesDb
             activatableModule.ReleaseKey = statusInDb.ReleaseKey;
             activatableModule.ShutDownKey = statusInDb.ShutdownKey;
             activatableModule.PreviousShutDownKey = statusInDb.PreviousShutDownKey;
-            activatableModule.State = statusInDb.IsActivated ? ActivationState.Activated : ActivationState.NotActivated;
+            activatableModule.State = statusInDb.IsActivated ? ActivationState.Activated : ActivationState.Deactivated;
             if (activatableModule.ActivationIsValidUntil is {} t
                 && t < DateTimeProvider.CurrentDateTime)
-                activatableModule.State = ActivationState.NotActivated;
+                activatableModule.State = ActivationState.Deactivated;
         }
 
         return modules;

@@ -50,7 +50,7 @@ namespace Norlerex.Pks.WebApi.Domain.Internal.ActivatableModules.Storage
             if (OperatingSystem.IsWindows())
             {
                 var dummyModule = new ActivatableModule();
-                dummyModule.Category = ActivatableModuleCategory.Operating;
+                dummyModule.Category = ActivatableModuleCategory.OptionalSoftware;
                 dummyModule.Description = "Licences the PKS Simulation";
                 dummyModule.EzmLicenseId = 507;
                 dummyModule.OrderNumber = "167387";

@@ -23,12 +23,12 @@ public class InternalHardwareMonitorCollection
     public virtual async Task ToggleOutput(int id)
     {
         var currentSetting = SequenceSettingsServiceDb.GetSequenceSetting();
-        if (currentSetting.OperatingMode == OperatingMode.Hardware)
+        if (currentSetting.OperatingMode == OperatingMode.ExternalController)
         {
             PlcHardwareMonitor.ToggleOutput(id);
         }
 
-        if (currentSetting.OperatingMode == OperatingMode.Simulation)
+        if (currentSetting.OperatingMode == OperatingMode.SequenceController)
         {
             AstHardwareMonitor.ToggleOutput(id);
         }

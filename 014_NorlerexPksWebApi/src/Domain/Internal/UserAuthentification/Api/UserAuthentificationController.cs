@@ -49,7 +49,7 @@ namespace Norlerex.Pks.WebApi.Domain.Internal.UserAuthentification.Api
                 return Unauthorized(InvalidRequest.IsInvalid(TranslationService.Translate("AccountDeactivated")));
             }
 
-            if (userInDb.UserGroup == Pks.Services.Hardware.Settings.Users.Model.UserGroup.ServicUsers)
+            if (userInDb.UserGroup == Pks.Services.Hardware.Settings.Users.Model.UserGroup.NorlerexService)
             {
                 if (!HttpRequestFunctions.IsLocalNetwork(HttpContext.Request)
                     || !DiagnosticSettingsService.GetDiagnosticSetting().ShouldEnableVendorAccounts)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Norlerex.Pks.Services.Hardware.ProcessData.FinalValues.Api;
 using Norlerex.Pks.Services.Hardware.ProcessData.FinalValues.Model;
 using Norlerex.Pks.Services.Hardware.Settings.NetworkSettings.Model;
 using Norlerex.Pks.WebApi.Domain.Processdata.FinalValues.Storage;

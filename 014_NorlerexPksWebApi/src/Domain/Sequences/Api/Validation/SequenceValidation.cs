@@ -36,13 +36,13 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Api.Validation
             RuleFor(m => m.SequenceNumber)
                 .GreaterThanOrEqualTo(1)
                 .LessThanOrEqualTo(48)
-                .When(x => x.SequenceIsValidForOperationMode != OperatingMode.Internal);
+                .When(x => x.SequenceIsValidForOperationMode != OperatingMode.SequenceController);
             RuleFor(m => m.SequenceNumber)
                 .NotNull()
-                .When(x => x.SequenceIsValidForOperationMode != OperatingMode.Internal);
+                .When(x => x.SequenceIsValidForOperationMode != OperatingMode.SequenceController);
             RuleFor(m => m.SequenceNumber)
                 .NotEmpty()
-                .When(x => x.SequenceIsValidForOperationMode != OperatingMode.Internal);
+                .When(x => x.SequenceIsValidForOperationMode != OperatingMode.SequenceController);
             RuleFor(m => m.ProductName)
                 .NotEmpty()
                 .MaximumLength(128);
@@ -55,7 +55,7 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Api.Validation
             // counted as a duplicate of itself.
             RuleFor(l => l)
                 .Must(l => !sequenceDbService.HasAnyDuplicateForSequenceNumber(l.SequenceIdentifier, l.SequenceNumber))
-                .When(x => x.SequenceIsValidForOperationMode != OperatingMode.Internal)
+                .When(x => x.SequenceIsValidForOperationMode != OperatingMode.SequenceController)
                 .WithMessage(translationService.Translate("DuplicateSequenceNumber"));
 
             RuleForEach(x => x.SequenceSteps)
@@ -114,7 +114,7 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Api.Validation
             var sequence = context.InstanceToValidate;
             // Random position mode allows at most one image; once this fails, no count or size
             // checks are reported.
-            if (sequence.PositionMode == PositionMode.Random && sequence.ProductImages.Count > 1)
+            if (sequence.PositionMode == PositionMode.AnyOrder && sequence.ProductImages.Count > 1)
             {
                 context.AddFailure(translationService.Translate("RandomModeDoesNotAllowManyImages"));
                 return;
@@ -147,12 +147,12 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Api.Validation
             // already reports that case.
             if (sequence.SequenceSteps == null || sequence.SequenceSteps.Count == 0)
                 return;
-            if (mode == OperatingMode.Internal)
+            if (mode == OperatingMode.SequenceController)
             {
                 SequenceControllerValidation.Validate(mode, sequence, context, translationService);
             }
 
-            else if (mode == OperatingMode.External)
+            else if (mode == OperatingMode.ExternalController)
             {
                 ExternalControllerValidation.Validate(sequence, context, translationService);
             }

@@ -24,12 +24,12 @@ namespace Norlerex.Pks.WebApi.Domain.Service.HardwareMonitor.Logic
         {
             SequenceSettingsDb currentSetting = SequenceSettingsServiceDb.GetSequenceSetting();
 
-            if (currentSetting.OperatingMode == OperatingMode.Plc)
+            if (currentSetting.OperatingMode == OperatingMode.ExternalController)
             {
                 return PlcHardwareMonitor.GetAllItems();
             }
             
-            if (currentSetting.OperatingMode == OperatingMode.Standard)
+            if (currentSetting.OperatingMode == OperatingMode.SequenceController)
             {
                 return AstHardwareMonitor.GetAllItems();
             }

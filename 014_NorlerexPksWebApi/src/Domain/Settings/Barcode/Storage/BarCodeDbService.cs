@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Norlerex.Core.Base.Exceptions;
 using Norlerex.Pks.Services.Hardware.Settings.Barcode.Model;
 using Norlerex.Pks.WebApi.Domain.Internal.AvailableLanguages.Storage;
 using Norlerex.Pks.WebApi.Infrastructure.Database.Access;

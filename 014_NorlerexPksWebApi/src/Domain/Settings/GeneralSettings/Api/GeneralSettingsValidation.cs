@@ -4,7 +4,6 @@ using Norlerex.Pks.Services.Hardware.Settings.GeneralSettings.Model;
 using Norlerex.Pks.WebApi.Domain.Internal.AvailableLanguages.Storage;
 using FluentValidation;
 using Norlerex.Core.Internationalisation.Language;
-using Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Internal.AvailableLanguages.Model;
 
 namespace Norlerex.Pks.WebApi.Domain.Settings.GeneralSettings.Api
 {
@@ -18,7 +17,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.GeneralSettings.Api
             // later are not seen by this instance.
             var languages = AllAvailableLanguages.Languages(translationService);
             // The ISO code is compared ignoring case, so "DE" and "de" both pass.
-            RuleFor(x => x.SystemLanguage).Must(x => languages.Any(l => l.IsoCode.IsTheSameIgnoreCase(x))).WithMessage(translationService.Translate(nameof(TranslationsKeys.UnsupportedLanguageKey)));
+            RuleFor(x => x.SystemLanguage).Must(x => languages.Any(l => l.IsoCode.IsTheSameIgnoreCase(x))).WithMessage(translationService.Translate("UnsupportedLanguageKey"));
         }
     }
 }

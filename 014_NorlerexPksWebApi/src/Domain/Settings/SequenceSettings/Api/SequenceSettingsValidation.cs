@@ -19,9 +19,9 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.SequenceSettings.Api
             TranslationService = translationService;
 
             RuleFor(x => x.ActiveSequenceIdentifier)
-            .CustomAsync(async (activeSequenceIdentifier, context, _) =>
+            .Custom((activeSequenceIdentifier, context) =>
             {
-                await ValidateSequenceExist(context);
+                ValidateSequenceExist(context).Wait();
             });
         }
 
@@ -31,7 +31,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.SequenceSettings.Api
             {
                 var viewModel = context.InstanceToValidate;
 
-                if (viewModel.OperatingMode != OperatingMode.AutonomousMode || viewModel.ActiveSequenceIdentifier == null)
+                if (viewModel.OperatingMode != OperatingMode.SequenceController || viewModel.ActiveSequenceIdentifier == null)
                     return;
 
                 var sequence = SequenceDbService.Get(viewModel.ActiveSequenceIdentifier.Value);
@@ -42,7 +42,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.SequenceSettings.Api
                     return;
                 }
 
-                if (sequence.SequenceIsValidForOperationMode != OperatingMode.AutonomousMode)
+                if (sequence.SequenceIsValidForOperationMode != OperatingMode.SequenceController)
                     context.AddFailure(TranslationService.Translate("SequenceIdIsNotValidForAstOperationMode"));
             }
 

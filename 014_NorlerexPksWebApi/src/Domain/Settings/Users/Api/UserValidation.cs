@@ -47,7 +47,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Users.Api
                 if (isDuplicated)
                     context.AddFailure(TranslationService.Translate("DuplicateUserName"));
 
-                if (viewModel.UserGroup == UserGroup.Norlerex)
+                if (viewModel.UserGroup == UserGroup.NorlerexService)
                     context.AddFailure(TranslationService.Translate("TooManyUsers"));
             }
 

@@ -32,7 +32,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Users.Api
             {
                 var item = UserService.GetByUserId(user.UserId);
 
-                if (item is null || item.UserName.IsTheSameIgnoreCase(nameof(UserGroup.Norlerex)))
+                if (item is null || item.UserName.IsTheSameIgnoreCase(nameof(UserGroup.NorlerexService)))
                     return NotFound();
 
                 AuditingService.AuditChanges(item, user);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Norlerex.Pks.Services.Hardware.Settings.Users.Model;
-using Norlerex.Pks.WebApi.Domain.Settings.Users.Storage.Model;
 
 namespace Norlerex.Pks.WebApi.Domain.Settings.Users.Storage
 {

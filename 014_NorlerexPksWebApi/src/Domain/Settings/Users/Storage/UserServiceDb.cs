@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Norlerex.Core.Base.Utilitites.Hashing;
 using Norlerex.Pks.WebApi.Infrastructure.Database.Access;
-using IDataAccess = Norlerex.Pks.WebApi.Infrastructure.Database.Access.IDataAccess;
 
 namespace Norlerex.Pks.WebApi.Domain.Settings.Users.Storage
 {

@@ -5,7 +5,6 @@ using Norlerex.Core.Internationalisation.Language;
 using Norlerex.Pks.Services.Hardware.SystemOverview.SystemMessages.Rest.Model;
 using Norlerex.Pks.WebApi.Domain.SystemOverview.Messages.Storage.Events;
 using Norlerex.Pks.WebApi.Infrastructure.Database.Access;
-using IDataAccess = Norlerex.Pks.WebApi.Infrastructure.Database.Access.IDataAccess;
 
 namespace Norlerex.Pks.WebApi.Domain.SystemOverview.Messages.Storage
 {

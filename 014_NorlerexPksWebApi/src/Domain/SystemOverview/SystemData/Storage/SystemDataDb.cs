@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using Norlerex.Core.Internationalisation.Language;
 using Norlerex.Pks.Services.Hardware.SystemOverview.SystemData.Model;
-using Norlerex.Pks.Services.Hardware.SystemOverview.SystemData.Services;
 using Norlerex.Pks.WebApi.Domain.Internal.ActivatableModules.Storage;
 using Norlerex.Pks.WebApi.Domain.Internal.TypePlates.Storage;
 using Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PositionDetection;

@@ -48,30 +48,14 @@ namespace Norlerex.Pks.WebApi.EventHub.Industry40.Protocols.Mqtt
         public async Task StartOfSequence(ProcessModel processModel)
         {
             ProcessStateMessage payload = GetPayLoadByModel(processModel);
-            payload.StateMessage = ProcessState.StartOfSequence;
-
-            if(MqttSetting.SelectionOfEvents.Contains(EventsForMqtt.All))
-                await ProcessMessageService.SendAsync(payload);
-            else
-            {
-                if(MqttSetting.SelectionOfEvents.Contains(EventsForMqtt.SequenceEvents))
-                    await ProcessMessageService.SendAsync(payload);
-            }
+            await ProcessMessageService.SendStartOfSequenceAsync(payload);
         }
 
         /// <inheritdoc />
         public async Task EndOfSequence(ProcessModel processModel)
         {
             ProcessStateMessage payload = GetPayLoadByModel(processModel);
-            payload.StateMessage = ProcessState.EndOfSequence;
-
-            if(MqttSetting.SelectionOfEvents.Contains(EventsForMqtt.All))
-                await ProcessMessageService.SendAsync(payload);
-            else
-            {
-                if(MqttSetting.SelectionOfEvents.Contains(EventsForMqtt.SequenceEvents))
-                    await ProcessMessageService.SendAsync(payload);
-            }
+            await ProcessMessageService.SendEndOfSequenceAsync(payload);
         }
 
 
@@ -79,16 +63,8 @@ namespace Norlerex.Pks.WebApi.EventHub.Industry40.Protocols.Mqtt
         public async Task NewPositionResult(ProcessModel processModel, bool wasIo)
         {
             ProcessStateMessage payload = GetPayLoadByModel(processModel);
-            payload.StateMessage = ProcessState.NewPositionResult;
-            payload.Result = new ProcessStateMessageResult(wasIo);
-
-            if(MqttSetting.SelectionOfEvents.Contains(EventsForMqtt.All))
-                await ProcessMessageService.SendAsync(payload);
-            else
-            {
-                if(MqttSetting.SelectionOfEvents.Contains(EventsForMqtt.ScrewdrivingEvents))
-                    await ProcessMessageService.SendAsync(payload);
-            }
+            payload.WasIo = wasIo;
+            await ProcessMessageService.SendNewPositionResultAsync(payload);
         }
 
         private ProcessStateMessage GetPayLoadByModel(ProcessModel processModel)
@@ -106,7 +82,7 @@ namespace Norlerex.Pks.WebApi.EventHub.Industry40.Protocols.Mqtt
         {
             ConnectionErrorHandling handlingMode = MqttSetting.ConnectionErrorHandling;
 
-            if(handlingMode != ConnectionErrorHandling.Skip)
+            if(handlingMode != ConnectionErrorHandling.Ignore)
             {
                 if(CheckIfBufferIsNotAlreadyFull())
                     await sendMethod(payload);

@@ -9,7 +9,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.AstControl.LowL
 
         bool IsReady();
 
-        void StartFreigabe(bool start);
+        void StartFreigabe(bool start = true);
 
         /// <summary>
         /// The program number must fit in the seven program pins, range 0 to 127.

@@ -49,8 +49,8 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Ethern
             info.DeviceName = await ReadDeviceName();
             // Bit 3 of the low flag byte turns BOOTP on and bit 4 turns DHCP on; a cleared bit
             // leaves the default on the info object.
-            if (FieldBusIoHandler.GetBit((byte)info.Flags, 3)) info.Bootp = FbBootp.ON;
-            if (FieldBusIoHandler.GetBit((byte)info.Flags, 4)) info.Dhcp = FbDhcp.ON;
+            if (FieldBusIoHandler.GetBit((byte)info.Flags, 3)) info.Bootp = FbBootp.Active;
+            if (FieldBusIoHandler.GetBit((byte)info.Flags, 4)) info.Dhcp = FbDhcp.Active;
             // Common values are read last, so they fill in the info object after the
             // EthernetIP-specific fields.
             await FieldBusFunctions.ReadCommonFieldBusInfoValues(info);

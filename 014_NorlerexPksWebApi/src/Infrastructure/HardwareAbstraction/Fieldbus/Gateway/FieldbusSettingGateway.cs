@@ -86,25 +86,25 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Gatewa
             switch (fieldbusType)
             {
                 case Structs.FieldBusTypes.Ethercat:
-                    fieldbusSetting.FieldbusMode = FieldbusMode.Fieldbus;
-                    fieldbusSetting.FieldbusEthernetType = FbEthernetType.Ethercat;
+                    fieldbusSetting.FieldbusMode = FieldbusMode.FbNetwork;
+                    fieldbusSetting.FieldbusEthernetType = FbEthernetType.FbTypeEthercat;
                     break;
                 case Structs.FieldBusTypes.EthernetIp:
-                    fieldbusSetting.FieldbusMode = FieldbusMode.Fieldbus;
-                    fieldbusSetting.FieldbusEthernetType = FbEthernetType.EthernetIp;
+                    fieldbusSetting.FieldbusMode = FieldbusMode.FbNetwork;
+                    fieldbusSetting.FieldbusEthernetType = FbEthernetType.FbTypeEthernetIp;
                     break;
                 case Structs.FieldBusTypes.ProfiNet:
-                    fieldbusSetting.FieldbusMode = FieldbusMode.Fieldbus;
-                    fieldbusSetting.FieldbusEthernetType = FbEthernetType.ProfiNet;
+                    fieldbusSetting.FieldbusMode = FieldbusMode.FbNetwork;
+                    fieldbusSetting.FieldbusEthernetType = FbEthernetType.FbTypeProfinet;
                     break;
                 case Structs.FieldBusTypes.ProfiBus:
-                    fieldbusSetting.FieldbusMode = FieldbusMode.Serial;
-                    fieldbusSetting.FieldbusFieldbusType = FbFieldbusType.ProfiBus;
+                    fieldbusSetting.FieldbusMode = FieldbusMode.FbFieldbus;
+                    fieldbusSetting.FieldbusFieldbusType = FbFieldbusType.FbTypeProfibus;
                     break;
                 default:
-                    fieldbusSetting.FieldbusMode = FieldbusMode.None;
-                    fieldbusSetting.FieldbusFieldbusType = FbFieldbusType.None;
-                    fieldbusSetting.FieldbusEthernetType = FbEthernetType.None;
+                    fieldbusSetting.FieldbusMode = FieldbusMode.FbNone;
+                    fieldbusSetting.FieldbusFieldbusType = FbFieldbusType.FbNoFieldbusModule;
+                    fieldbusSetting.FieldbusEthernetType = FbEthernetType.FbNoNetworkModule;
                     break;
             }
 
@@ -118,7 +118,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Gatewa
             // bytes of setting.Flags are passed through as they are.
             var flags = BitConverter.GetBytes(setting.Flags);
 
-            if (setting.Bootp == FbBootp.On)
+            if (setting.Bootp == FbBootp.Active)
             {
                 flags[0] = FieldBusIoHandler.SetBit(flags[0], 3);
             }
@@ -127,7 +127,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Gatewa
                 flags[0] = FieldBusIoHandler.ClearBit(flags[0], 3);
             }
 
-            if (setting.Dhcp == FbDhcp.On)
+            if (setting.Dhcp == FbDhcp.Active)
             {
                 flags[0] = FieldBusIoHandler.SetBit(flags[0], 4);
             }

@@ -73,7 +73,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
                 case FieldBusTypes.ProfiNet:
                     await ProfiNetInfo.WriteSettings(fieldBusInfo);
                     break;
-                case FieldBusTypes.Modbus:
+                case FieldBusTypes.OpenmodbusTcp:
                 case FieldBusTypes.Ethercat:
                 case FieldBusTypes.Undefined:
                 case FieldBusTypes.None:

@@ -10,7 +10,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Infrastructure.
     /// </summary>
     public sealed class HardwareGpioController : IGpioController
     {
-        private readonly GpioController GpioController = new GpioController(PinNumberingScheme.Logical);
+        private readonly GpioController GpioController = new GpioController();
 
         /// <summary>
         /// Once a pin has been written, reads of that pin return the cached value and never the

@@ -228,7 +228,7 @@ public partial class Infrastructures
 
         // ------------------------------Other Services--------------------------------------------
         services.AddSingleton<ILicenseOrderSerialisation, EzmLicenseOrderSerialisationService>();
-        services.AddSingleton<EzmV1LicenseAlgorithm>();
+        services.AddSingleton<IEzmV1LicenseAlgorithm, EzmV1LicenseAlgorithm>();
         services.AddSingleton<ILicenceService, EzmLicenceService>();      
     }
 }

@@ -1,4 +1,3 @@
-using Norlerex.Pks.Services.Hardware.Softkeyboard.Model;
 
 namespace Norlerex.Pks.WebApi.Process.Infrastructure.Model.Process
 {

@@ -173,17 +173,17 @@ namespace Norlerex.Pks.WebApi.Process.Infrastructure.Model.Process
         /// </summary>
         public bool ShouldUsePartSensor()
         {
-            if (Sequence.PartSensorUsage == PartSensorUsage.UseSettings)
+            if (Sequence.PartSensorUsage == PartSensorUsage.GlobalSettings)
             {
                 return SequenceSettingsDb.IsPartSensorPresent;
             }
 
-            if (Sequence.PartSensorUsage == PartSensorUsage.DoNotUse)
+            if (Sequence.PartSensorUsage == PartSensorUsage.PartSensorNotAvailable)
             {
                 return false;
             }
 
-            if (Sequence.PartSensorUsage == PartSensorUsage.Use)
+            if (Sequence.PartSensorUsage == PartSensorUsage.PartSensorPresent)
             {
                 return true;
             }

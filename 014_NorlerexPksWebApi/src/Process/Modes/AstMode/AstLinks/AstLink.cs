@@ -49,15 +49,15 @@ namespace Norlerex.Pks.WebApi.Process.Modes.AstMode.AstLinks
             if (ProcessModel.Sequence.SequenceSteps[ProcessModel.IndexOfCurrentStep].StepType != Services.Hardware.Sequences.Model.Enums.StepType.FastenPosition) return;
             var astSettings = AstSettingService.Get();
             if (astSettings.IsEnabled == false) return;
-            if (astSettings.DeviceType == DeviceType.Old)
+            if (astSettings.DeviceType == DeviceType.Ast11)
             {
                 await Ast11Link.EnrichMe(singleProcessResult, astSettings);
             }
-            else if(astSettings.DeviceType == DeviceType.New)
+            else if(astSettings.DeviceType == DeviceType.Ast12)
             {
                 await Ast12Link.EnrichMe(singleProcessResult, astSettings);
             }
-            else if(astSettings.DeviceType == DeviceType.ComCenterLocalMode)
+            else if(astSettings.DeviceType == DeviceType.ComCenterEd)
             {
                 await ComCenterEd.EnrichMe(singleProcessResult, astSettings);
             }

@@ -3,8 +3,6 @@ using System.Threading.Tasks;
 using Norlerex.Core.Base.Crosscutting.Events.AsyncEvents;
 using Norlerex.Domain.Models.Topics.ProcessMessages.ScrewdrivingResults;
 using Norlerex.Pks.Services.Hardware.Settings.Users.Model;
-using Norlerex.Pks.WebApi.Domain.RemoteEvents.Services;
-using Norlerex.Pks.WebApi.Domain.RemoteEvents.Storage.Settings;
 using Norlerex.Pks.WebApi.Domain.Settings.Ast;
 using Norlerex.Pks.WebApi.Domain.Settings.Ast.Storage;
 using Norlerex.Pks.WebApi.EventHub.Industry40;
@@ -134,7 +132,7 @@ namespace Norlerex.Pks.WebApi.Process.Modes.AstMode.NextStepState
             {
                 var userLevel = ProcessModel.Sequence.PartUnlockingBehaviour.MinimumUserLevelForPartUnlockingOnFailure;
                 if (ProcessModel.Sequence.PartUnlockingBehaviour.IsEnabled
-                    && (userLevel == UserGroup.Supervisor || userLevel == UserGroup.Administrator))
+                    && (userLevel == UserGroup.Supervisor || userLevel == UserGroup.Expert))
                 {
                     SystemStateEventHub.NewStatusMessage(ProcessState.NextStep,
                         "ProcessReleasePartBySupervisior", true, ProcessModel.IndexOfCurrentStep);

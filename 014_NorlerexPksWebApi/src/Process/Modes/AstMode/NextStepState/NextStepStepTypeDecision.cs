@@ -34,7 +34,7 @@ namespace Norlerex.Pks.WebApi.Process.Modes.AstMode.NextStepState
         {
             // In Sequence position mode the step type is never examined, so the toolbox branch is
             // skipped even for fastening steps.
-            if (ProcessModel.Sequence.PositionMode == PositionMode.Sequence)
+            if (ProcessModel.Sequence.PositionMode == PositionMode.Exact)
             {
                 await GotToPositionDetection();
                 return;

@@ -68,9 +68,9 @@ namespace Norlerex.Pks.WebApi.Process.Modes.AstMode.NextStepState
             var objectToSave = new FinalValuesDb();
             objectToSave.FileContent = Encoding.UTF8.GetString(memoryStream.ToArray());
             objectToSave.Date = DateTime.Now;
-            objectToSave.Status = ComponentStatus.Ok;
-            if (componentOk) objectToSave.Status = ComponentStatus.Ok;
-            else objectToSave.Status = ComponentStatus.Nok;
+            objectToSave.Status = ComponentStatus.IO;
+            if (componentOk) objectToSave.Status = ComponentStatus.IO;
+            else objectToSave.Status = ComponentStatus.NIO;
             await FinalValuesServiceDb.Insert(objectToSave);
         }
 

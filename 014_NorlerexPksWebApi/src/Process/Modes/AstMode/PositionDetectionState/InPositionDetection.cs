@@ -35,7 +35,7 @@ namespace Norlerex.Pks.WebApi.Process.Modes.AstMode.PositionDetectionState
                 var currentSequence = ProcessModel.Sequence.SequenceSteps[ProcessModel.IndexOfCurrentStep];
                 // Message steps never match by position; they advance only when the frontend
                 // reports the message was shown.
-                if (currentSequence.StepType == StepType.Message)
+                if (currentSequence.StepType == StepType.ShowMessage)
                     return DisplayMessage.IsInPosition();
                 if (currentSequence.StepType == StepType.FastenPosition)
                     return FixedOrder.IsInPosition(currentWorldPosition, currentSequence);
@@ -43,7 +43,7 @@ namespace Norlerex.Pks.WebApi.Process.Modes.AstMode.PositionDetectionState
 
             // Reached also in exact mode for step types other than message and fasten position,
             // where it returns false unless the mode is random.
-            if (ProcessModel.Sequence.PositionMode == PositionMode.Random)
+            if (ProcessModel.Sequence.PositionMode == PositionMode.AnyOrder)
             {
                 return RandomPosition.IsInPosition(currentWorldPosition);
             }

@@ -1,11 +1,9 @@
 using System;
 using System.Threading.Tasks;
 using Norlerex.Core.Base.Crosscutting.Events.AsyncEvents;
+using Norlerex.Pks.Services.Hardware.Sequences.Model.Enums;
 using Norlerex.Pks.Services.Hardware.Sequences.Model.Sequences;
-using Norlerex.Pks.WebApi.Domain.RemoteEvents.Services;
-using Norlerex.Pks.WebApi.Domain.RemoteEvents.Storage.Settings;
 using Norlerex.Pks.WebApi.EventHub.ProcessEvents;
-using Norlerex.Pks.WebApi.EventHub.ProcessEvents.ErrorStore;
 using Norlerex.Pks.WebApi.EventHub.ProcessEvents.Position;
 using Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.AstControl.LowLevel;
 using Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.LedsOnDevice;
@@ -59,7 +57,7 @@ namespace Norlerex.Pks.WebApi.Process.Modes.AstMode.PositionDetectionState
             
             // In random mode the next step is unknown until a position matches, so no step index
             // is sent.
-            if (ProcessModel.Sequence.PositionMode == PositionMode.Random)
+            if (ProcessModel.Sequence.PositionMode == PositionMode.AnyOrder)
             {
                 SystemStateEventHub.NewStatusMessage(ProcessState.PositionDetection, message,false);    
             }

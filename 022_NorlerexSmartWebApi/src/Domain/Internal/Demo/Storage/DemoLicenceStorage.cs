@@ -94,7 +94,7 @@ namespace Norlerex.Smart.WebApi.Domain.Internal.Demo.Storage
             
             var json = JsonSerializer.Serialize(newItem);
             var encrypted = EncryptionProvider.Encrypt(json);
-            KeyValueStorage.Update(new KeyValue
+            KeyValueStorage.Update(new Services.Hardware.Internal.KeyValueStorage.Model.KeyValue
             {
                 Key = KeyInService,
                 Value = encrypted

@@ -42,7 +42,7 @@ public sealed class UserAuthentificationController : ControllerBase
         if (!jsonAndYamlUser.IsUserActive)
             return Unauthorized(InvalidRequest.IsInvalid(TranslationService.Translate("AccountDeactivated")));
 
-        if (jsonAndYamlUser.UserGroup == UserGroup.Service)
+        if (jsonAndYamlUser.UserGroup == UserGroup.NorlerexService)
         {
             if (!HttpRequestFunctions.IsLocalNetwork(HttpContext.Request))
             {

@@ -15,19 +15,19 @@ public sealed class ProcedureSecurityValidation : AbstractValidator<ProcedureSec
                 .NotEmpty().WithMessage(translationService.Translate("ServerCertificateMustBePresent"));
         });
 
-        When(x => x.Authentication.AuthenticationMode == AuthenticationMode.Certificate, () =>
+        When(x => x.Authentication.AuthenticationMode == AuthenticationMode.ByCertificate, () =>
         {
             RuleFor(x => x.Authentication.UserCertificate)
                 .NotNull().WithMessage(translationService.Translate("UserCertificateMustBePresent"))
                 .NotEmpty().WithMessage(translationService.Translate("UserCertificateMustBePresent"));
         });
 
-        When(x => x.Authentication.AuthenticationMode == AuthenticationMode.UserProcedureCredentials, () =>
+        When(x => x.Authentication.AuthenticationMode == AuthenticationMode.ByCredentials, () =>
         {
             RuleFor(x => x.Authentication.ProcedureUserCredential.Username).NotNull().NotEmpty().MaximumLength(255);
         });
 
-        When(x => x.Authentication.AuthenticationMode == AuthenticationMode.UserProcedureCredentials, () =>
+        When(x => x.Authentication.AuthenticationMode == AuthenticationMode.ByCredentials, () =>
         {
             RuleFor(x => x.Authentication.ProcedureUserCredential.Password).NotNull().NotEmpty().Length(4, 20);
         });

@@ -22,14 +22,14 @@ public sealed class ProcedureSecurityDb : ProcedureSecurity
             General = new OpcUaServerSecuritySettingsGeneral
             {
                 AutoAcceptUntrustedCertificates = General.AutoAcceptUntrustedCertificates,
-                SecurityAlgorithm = General.SecurityAlgorithm,
+                SecurityAlgorithm = (Opc.UaFx.OpcSecurityAlgorithm)General.SecurityAlgorithm,
                 SecurityMode = (Opc.UaFx.OpcSecurityMode)(General.SecurityMode + 1),
                 ServerCertificate = General.ServerCertificate,
                 ServerCertificatePassword = General.ServerCertificatePassword
             },
             Authentication = new OpcUaServerSecuritySettingsAuthentication
             {
-                AuthenticationMode = Authentication.AuthenticationMode,
+                AuthenticationMode = (Norlerex.Domain.OpcUa.Server.Model.AuthenticationMode)Authentication.AuthenticationMode,
                 ProcedureUserCredential = new UserCredential
                 {
                     Username = Authentication.ProcedureUserCredential.Username,

@@ -45,7 +45,7 @@ public sealed class UserValidation : AbstractValidator<User>
 				context.AddFailure(TranslationService.Translate("DuplicateUserName"));
 			}
 
-			if (user.UserGroup == UserGroup.Service)
+			if (user.UserGroup == UserGroup.NorlerexService)
 			{
 				context.AddFailure(TranslationService.Translate("TooManyUsers"));
 			}

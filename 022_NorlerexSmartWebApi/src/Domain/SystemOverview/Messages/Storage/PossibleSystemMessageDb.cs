@@ -19,7 +19,7 @@ namespace Norlerex.Smart.WebApi.Domain.SystemOverview.Messages.Storage
         ErrorCode = 1,
         MessageTitle = "ErrorDbMigration",
         PossibleSolution = "ErrorDbMigrationSolution" + exception?.ToString(),
-        Category = ErrorCategory.Internal,
+        Category = ErrorCategory.Error,
         MessageVersion = MessageVersion
       };
       return newMessage;
@@ -33,7 +33,7 @@ namespace Norlerex.Smart.WebApi.Domain.SystemOverview.Messages.Storage
         ErrorCode = 1,
         MessageTitle = "Debug",
         PossibleSolution = e.ToString(),
-        Category = ErrorCategory.Internal,
+        Category = ErrorCategory.Error,
         MessageVersion = MessageVersion
       };
 
@@ -48,7 +48,7 @@ namespace Norlerex.Smart.WebApi.Domain.SystemOverview.Messages.Storage
         ErrorCode = 3,
         MessageTitle = "OpcUaError",
         PossibleSolution = errorMessage,
-        Category = ErrorCategory.Internal,
+        Category = ErrorCategory.Error,
         MessageVersion = MessageVersion
       };
       return newMessage;
@@ -62,7 +62,7 @@ namespace Norlerex.Smart.WebApi.Domain.SystemOverview.Messages.Storage
         ErrorCode = 4,
         MessageTitle = "OpcUaMethodCall",
         PossibleSolution = errorMessage,
-        Category = ErrorCategory.External,
+        Category = ErrorCategory.Warning,
         MessageVersion = MessageVersion
       };
 

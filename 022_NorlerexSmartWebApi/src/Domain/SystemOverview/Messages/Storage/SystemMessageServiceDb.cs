@@ -2,7 +2,6 @@ using Norlerex.Core.Base.Crosscutting.Events;
 using Norlerex.Core.Internationalisation.Language;
 using Norlerex.Smart.WebApi.Domain.SystemOverview.Messages.Storage.Events;
 using Norlerex.Smart.WebApi.Infrastructure.Database.Access;
-using Norlerex.Smart.WebApi.Infrastructure.Database.PersistedSettings.Storage;
 
 namespace Norlerex.Smart.WebApi.Domain.SystemOverview.Messages.Storage;
 

@@ -147,7 +147,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Network.Rest
 
             // ASCII encoding turns non-ASCII characters into '?', so such credentials are sent
             // altered.
-            var byteArray = Encoding.ASCII.GetBytes(UserName + ":" + Password);
+            var byteArray = System.Text.Encoding.ASCII.GetBytes(UserName + ":" + Password);
             // Example: user "a" and password "b" give "Basic YTpi".
             Client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(byteArray));
         }
@@ -251,7 +251,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Network.Rest
         {
             CheckIfIsConfigured();
             // The body is always sent as UTF-8 with the current ContentType.
-            var response = await Client.PostAsync(new Uri(requestUri, UriKind.RelativeOrAbsolute), new StringContent(content, Encoding.UTF8, ContentType));
+            var response = await Client.PostAsync(new Uri(requestUri, UriKind.RelativeOrAbsolute), new StringContent(content, System.Text.Encoding.UTF8, ContentType));
 
             return await HttpResultWithStringContent(response);
         }
@@ -259,7 +259,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Network.Rest
         public async Task<HttpResultWithStringContent> Patch(string requestUri, string content)
         {
             CheckIfIsConfigured();
-            var response = await Client.PatchAsync(new Uri(requestUri, UriKind.RelativeOrAbsolute), new StringContent(content, Encoding.UTF8, ContentType));
+            var response = await Client.PatchAsync(new Uri(requestUri, UriKind.RelativeOrAbsolute), new StringContent(content, System.Text.Encoding.UTF8, ContentType));
 
             return await HttpResultWithStringContent(response);
         }
@@ -267,7 +267,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Network.Rest
         public async Task<HttpResultWithStringContent> Put(string requestUri, string content)
         {
             CheckIfIsConfigured();
-            var response = await Client.PutAsync(new Uri(requestUri, UriKind.RelativeOrAbsolute), new StringContent(content, Encoding.UTF8, ContentType));
+            var response = await Client.PutAsync(new Uri(requestUri, UriKind.RelativeOrAbsolute), new StringContent(content, System.Text.Encoding.UTF8, ContentType));
 
             return await HttpResultWithStringContent(response);
         }

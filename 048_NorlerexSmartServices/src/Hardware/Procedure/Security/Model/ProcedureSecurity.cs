@@ -22,14 +22,14 @@ public class ProcedureSecurity
             General = new OSG()
             {
                 AutoAcceptUntrustedCertificates = this.General.AutoAcceptUntrustedCertificates,
-                SecurityAlgorithm = this.General.SecurityAlgorithm,
+                SecurityAlgorithm = (OpcSecurityAlgorithm)this.General.SecurityAlgorithm,
                 SecurityMode = (OpcSecurityMode)((int)this.General.SecurityMode + 1),
                 ServerCertificate = this.General.ServerCertificate,
                 ServerCertificatePassword = this.General.ServerCertificatePassword
             },
             Authentication = new OS()
             {
-                AuthenticationMode = this.Authentication.AuthenticationMode,
+                AuthenticationMode = (Norlerex.Domain.OpcUa.Server.Model.AuthenticationMode)this.Authentication.AuthenticationMode,
                 ProcedureUserCredential = new UC()
                 {
                     Username = this.Authentication.ProcedureUserCredential.Username,

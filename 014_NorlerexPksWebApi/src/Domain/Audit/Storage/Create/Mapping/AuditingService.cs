@@ -1,7 +1,6 @@
 using Norlerex.Core.Base.Utilitites.DateAndTime.DateTimeProvider;
 using Norlerex.Core.Base.Utilitites.Extensions;
 using Norlerex.Core.Internationalisation.Language;
-using Norlerex.Pks.WebApi.Domain.Settings.GeneralSettings.Storage.Model;
 using Norlerex.Pks.WebApi.Domain.Settings.GeneralSettings.Storage.Services;
 using Norlerex.Pks.WebApi.Infrastructure.Database.Access;
 using Norlerex.Pks.WebApi.Infrastructure.Extensions;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Norlerex.Pks.Services.Hardware.Processdata.FinalValues.Model;
-using Norlerex.Pks.WebApi.Domain.Processdata.FinalValues.Storage.Model;
 
 namespace Norlerex.Pks.WebApi.Domain.Processdata.FinalValues.Storage.Services
 {

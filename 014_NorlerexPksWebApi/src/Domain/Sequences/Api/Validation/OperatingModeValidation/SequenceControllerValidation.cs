@@ -20,7 +20,7 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Api.Validation.OperatingModeValid
             for (var i = 0; i < sequence.SequenceSteps.Count; i++)
             {
                 var step = sequence.SequenceSteps[i];
-                if (step.StepType == StepType.Fastenposition)
+                if (step.StepType == StepType.FastenPosition)
                 {
                     var asObject = (SequenceFastenPosition) step;
                     // Failures report one-based step numbers, so the first step is reported as
@@ -35,10 +35,10 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Api.Validation.OperatingModeValid
             }
 
             // Message steps are only rejected in random mode; other position modes keep them.
-            if (messageFound && sequence.PositionMode == PositionMode.Random)
+            if (messageFound && sequence.PositionMode == PositionMode.AnyOrder)
                 context.AddFailure(translationService.Translate("DisplayMessageNotAllowed"));
 
-            if (sequence.EnableToolBoxSupport && sequence.PositionMode == PositionMode.Random)
+            if (sequence.EnableToolBoxSupport && sequence.PositionMode == PositionMode.AnyOrder)
                 context.AddFailure(translationService.Translate("ToolboxNotAllowedInRandomMode"));
         }
 

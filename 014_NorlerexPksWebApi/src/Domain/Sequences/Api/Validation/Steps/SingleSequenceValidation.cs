@@ -52,7 +52,7 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Api.Validation.Steps
                         (SequenceShowMessage) context.InstanceToValidate);
                 failures.AddRange(fastenPositionValidationResult.Errors);
             }
-            else if (context.InstanceToValidate.StepType == StepType.Fastenposition)
+            else if (context.InstanceToValidate.StepType == StepType.FastenPosition)
             {
                 var fastenPositionValidation = new FastenPositionValidation();
                 var fastenPositionValidationResult =

@@ -1,4 +1,3 @@
-using Norlerex.Pks.WebApi.Domain.Settings.GeneralSettings.Storage.Model;
 
 namespace Norlerex.Pks.WebApi.Domain.Settings.GeneralSettings.Storage.Services
 {

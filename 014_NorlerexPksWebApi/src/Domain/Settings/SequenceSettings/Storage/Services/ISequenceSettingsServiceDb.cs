@@ -1,4 +1,3 @@
-using Norlerex.Pks.WebApi.Domain.Settings.SequenceSettings.Storage.Model;
 using System.Threading.Tasks;
 
 namespace Norlerex.Pks.WebApi.Domain.Settings.SequenceSettings.Storage.Services

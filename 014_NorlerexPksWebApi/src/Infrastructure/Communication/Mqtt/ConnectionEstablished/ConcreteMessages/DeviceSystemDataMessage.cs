@@ -44,7 +44,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Communication.Mqtt.ConnectionEstabl
             systemData.SerialNumber = TypePlateStorage.Get().SerialNumber;
             systemData.DeviceName = generalSetting.DeviceName;
             // The device type is fixed; the same constant is used by MapRestApiToMqtt.
-            systemData.DeviceType = KnownDeviceType.PKS_plus_SYSTEM;
+            systemData.DeviceType = KnownDeviceType.Pks;
             systemData.SoftwareVersion = SoftwareVersionInfo.VersionNumber;
             systemData.IpAdress = networkSettings?.IpAddress ?? "unknown";
             return systemData;

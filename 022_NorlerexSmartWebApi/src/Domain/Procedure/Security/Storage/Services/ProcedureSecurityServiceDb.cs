@@ -36,8 +36,8 @@ public sealed class ProcedureSecurityServiceDb : IProcedureSecurityServiceDb
 
         itemToSave.General.ServerCertificate = securityMode != SecurityMode.None ? procedureSecurityDb.General.ServerCertificate : null;
         itemToSave.General.ServerCertificatePassword = securityMode != SecurityMode.None ? procedureSecurityDb.General.ServerCertificatePassword : null;
-        itemToSave.Authentication.UserCertificate = authenticationMode == AuthenticationMode.Certificate ? procedureSecurityDb.Authentication.UserCertificate : null;
-        itemToSave.Authentication.UserCertificatePassword = authenticationMode == AuthenticationMode.Certificate ? procedureSecurityDb.Authentication.UserCertificatePassword : null;
+        itemToSave.Authentication.UserCertificate = authenticationMode == AuthenticationMode.ByCertificate ? procedureSecurityDb.Authentication.UserCertificate : null;
+        itemToSave.Authentication.UserCertificatePassword = authenticationMode == AuthenticationMode.ByCertificate ? procedureSecurityDb.Authentication.UserCertificatePassword : null;
 
         const string query = "UPDATE ProcedureSecurityDb SET ServerCertificate = @ServerCertificate, ServerCertificatePassword = @ServerCertificatePassword, AutoAcceptUntrustedCertificates = @AutoAcceptUntrustedCertificates, SecurityMode = @SecurityMode, SecurityAlgorithm = @SecurityAlgorithm, AuthenticationMode = @AuthenticationMode, Username = @Username, Password = @Password, UserCertificate = @UserCertificate, UserCertificatePassword = @UserCertificatePassword WHERE ProcedureSecurityId = @ProcedureSecurityId";
         DataAccess.Execute(query, new

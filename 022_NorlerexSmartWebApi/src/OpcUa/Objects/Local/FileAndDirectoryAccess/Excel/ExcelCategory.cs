@@ -27,7 +27,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Local.FileAndDirectoryAccess.Excel
         {
             CreateNewExcelFileIfNotExists(fileFullPath, workSheetName);
 
-            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, FileAccess.ReadWrite);
+            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, System.IO.FileAccess.ReadWrite);
             XLWorkbook wb = new XLWorkbook(fileStream);
             GetOrCreateWorksheet(wb, workSheetName);
             wb.Save();
@@ -38,7 +38,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Local.FileAndDirectoryAccess.Excel
         /// </summary>
         public void DeleteExcelWorksheet(string fileFullPath, string workSheetName)
         {
-            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, FileAccess.ReadWrite);
+            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, System.IO.FileAccess.ReadWrite);
             XLWorkbook wb = new XLWorkbook(fileStream);
             wb.Worksheets.Delete(workSheetName);
             wb.Save();
@@ -52,7 +52,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Local.FileAndDirectoryAccess.Excel
         {
             CreateNewExcelFileIfNotExists(fileFullPath, workSheetName);
 
-            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, FileAccess.ReadWrite);
+            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, System.IO.FileAccess.ReadWrite);
             XLWorkbook wb = new XLWorkbook(fileStream);
             var ws = GetOrCreateWorksheet(wb, workSheetName);
 
@@ -65,7 +65,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Local.FileAndDirectoryAccess.Excel
         /// </summary>
         public string ReadValueFromExcel(string fileFullPath, string workSheetName, int rowNumber, int columnNumber)
         {
-            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, FileAccess.Read);
+            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, System.IO.FileAccess.Read);
             XLWorkbook wb = new XLWorkbook(fileStream);
             var ws = wb.Worksheet(workSheetName);
 
@@ -74,7 +74,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Local.FileAndDirectoryAccess.Excel
 
         public string ReadCellsFromRow(string fileFullPath, string workSheetName, int rowNumber, int startColumnNumber, int endColumnNumber, string separator)
         {
-            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, FileAccess.Read);
+            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, System.IO.FileAccess.Read);
             XLWorkbook wb = new XLWorkbook(fileStream);
             var ws = wb.Worksheet(workSheetName);
 
@@ -83,7 +83,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Local.FileAndDirectoryAccess.Excel
 
         public string ReadAllUsedCellsFromRow(string fileFullPath, string workSheetName, int rowNumber, string separator)
         {
-            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, FileAccess.Read);
+            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, System.IO.FileAccess.Read);
             XLWorkbook wb = new XLWorkbook(fileStream);
             var ws = wb.Worksheet(workSheetName);
             int startColumnNumber = ws.Row(rowNumber).FirstCellUsed().Address.ColumnNumber;
@@ -94,7 +94,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Local.FileAndDirectoryAccess.Excel
 
         public string ReadAllCellsFromRow(string fileFullPath, string workSheetName, int rowNumber, string separator)
         {
-            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, FileAccess.Read);
+            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, System.IO.FileAccess.Read);
             XLWorkbook wb = new XLWorkbook(fileStream);
             var ws = wb.Worksheet(workSheetName);
             int startColumnNumber = ws.Row(rowNumber).FirstCell().Address.ColumnNumber;
@@ -122,7 +122,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Local.FileAndDirectoryAccess.Excel
         {
             CreateNewExcelFileIfNotExists(fileFullPath, workSheetName);
 
-            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, FileAccess.ReadWrite);
+            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, System.IO.FileAccess.ReadWrite);
             XLWorkbook wb = new XLWorkbook(fileStream);
             var ws = GetOrCreateWorksheet(wb, workSheetName);
 
@@ -140,7 +140,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Local.FileAndDirectoryAccess.Excel
         /// </summary>
         public void DeleteRowFromWorksheet(string fileFullPath, string workSheetName, int rowNumber)
         {
-            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, FileAccess.ReadWrite);
+            using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, System.IO.FileAccess.ReadWrite);
             var wb = new XLWorkbook(fileStream);
             var ws = wb.Worksheet(workSheetName);
             ws.Row(rowNumber).Delete();

@@ -23,7 +23,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Network.Mqtt.EventData
             PayloadByteArray = message.ApplicationMessage.Payload;
             // The payload is always decoded as UTF-8, even when it is binary; the raw bytes stay
             // in PayloadByteArray.
-            Utf8PayloadString = Encoding.UTF8.GetString(message.ApplicationMessage.Payload);
+            Utf8PayloadString = System.Text.Encoding.UTF8.GetString(message.ApplicationMessage.Payload);
             QualityOfServiceLevel = message.ApplicationMessage.QualityOfServiceLevel;
             Retain = message.ApplicationMessage.Retain;
             Dup = message.ApplicationMessage.Dup;

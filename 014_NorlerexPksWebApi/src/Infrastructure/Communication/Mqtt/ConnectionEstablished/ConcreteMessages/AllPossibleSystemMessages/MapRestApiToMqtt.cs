@@ -9,7 +9,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Communication.Mqtt.ConnectionEstabl
         public AllSystemMessages Map(List<PossibleMessageFromApi> allPossibleMessagesInAllLanguages)
         {
             var returnValue = new AllSystemMessages();
-            returnValue.DeviceType = KnownDeviceType.PKS_plus_SYSTEM;
+            returnValue.DeviceType = KnownDeviceType.Pks;
 
             // Codes are created before any text is added; AddToReturnValue only fills in entries
             // that already exist.
@@ -76,12 +76,12 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Communication.Mqtt.ConnectionEstabl
             return errorCategory switch
             {
                 Services.Hardware.SystemOverview.SystemMessages.Rest.Model.ErrorCategory.Info =>
-                    SystemMessageType.Message,
+                    SystemMessageType.Information,
                 Services.Hardware.SystemOverview.SystemMessages.Rest.Model.ErrorCategory.Warning =>
                     SystemMessageType.Warning,
                 Services.Hardware.SystemOverview.SystemMessages.Rest.Model.ErrorCategory.Error => SystemMessageType
                     .Error,
-                _ => SystemMessageType.Unknown
+                _ => SystemMessageType.Unspecified
             };
         }
     }

@@ -27,7 +27,7 @@ public class BackupServiceSmart
     public async Task<byte[]> GenerateBackup()
     {
         var result = await WriteGateway.PostAsync<BackupFile, ErrorFailedDescription>(
-            ConfigurationService.BackupDownloadUri);
+            ConfigurationService.BackupDownloadUri, null);
         // On failure nothing is downloaded; the device's error description is passed on in the
         // exception.
         if (!result.Succeeded) throw new GatewayFailedException(result.StatusCode, result.FailureContent);

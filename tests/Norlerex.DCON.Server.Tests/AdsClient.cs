@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Text;
+
+namespace Norlerex.DCON.Server.Tests
+{
+    /// <summary>A PLC's side of the link: ADS requests as AMS/TCP frames on 127.0.0.1.</summary>
+    internal sealed class AdsClient : IDisposable
+    {
+        private static uint NextInvokeId = 1;
+        private readonly TcpClient Client = new TcpClient();
+        private readonly ushort ServerPort;
+
+        public AdsClient(int routerPort, ushort serverPort)
+        {
+            ServerPort = serverPort;
+            Client.Connect("127.0.0.1", routerPort);
+            Client.ReceiveTimeout = 15000;
+        }
+
+        /// <summary>Result code and the rest of the answer.</summary>
+        public (uint Result, BinaryReader Answer) Request(ushort command, byte[] body)
+        {
+            var invokeId = NextInvokeId++;
+            var frame = new MemoryStream();
+            var w = new BinaryWriter(frame);
+            w.Write((ushort)0);
+            w.Write((uint)(32 + body.Length));
+            w.Write(new byte[] { 127, 0, 0, 1, 1, 1 });
+            w.Write(ServerPort);
+            w.Write(new byte[] { 127, 0, 0, 1, 1, 2 });
+            w.Write((ushort)851);
+            w.Write(command);
+            w.Write((ushort)4);
+            w.Write((uint)body.Length);
+            w.Write(0u);
+            w.Write(invokeId);
+            w.Write(body);
+            Client.GetStream().Write(frame.ToArray(), 0, (int)frame.Length);
+
+            var r = new BinaryReader(Client.GetStream());
+            r.ReadUInt16();
+            var answer = new BinaryReader(new MemoryStream(r.ReadBytes((int)r.ReadUInt32())));
+            answer.ReadBytes(16);
+            Assert(answer.ReadUInt16() == command && answer.ReadUInt16() == 5, "answer to another command");
+            answer.ReadBytes(8);
+            Assert(answer.ReadUInt32() == invokeId, "answer to another request");
+            return (answer.ReadUInt32(), answer);
+        }
+
+        public (uint Result, byte[] Data) Read(uint group, uint offset, uint length)
+        {
+            var (result, answer) = Request(2, Body(group, offset, length));
+            return (result, answer.ReadBytes((int)answer.ReadUInt32()));
+        }
+
+        public uint Write(uint group, uint offset, byte[] data) =>
+            Request(3, Body(group, offset, (uint)data.Length, data)).Result;
+
+        public (uint Result, byte[] Data) ReadWrite(uint group, uint offset, uint readLength, byte[] data)
+        {
+            var (result, answer) = Request(9, Body(group, offset, readLength, (uint)data.Length, data));
+            return (result, answer.ReadBytes((int)answer.ReadUInt32()));
+        }
+
+        public static byte[] PlcString(string text) => Encoding.ASCII.GetBytes(text + "\0");
+
+        public void Dispose() => Client.Close();
+
+        private static byte[] Body(params object[] values)
+        {
+            var body = new MemoryStream();
+            var w = new BinaryWriter(body);
+            foreach (var value in values)
+            {
+                if (value is uint u) w.Write(u);
+                else w.Write((byte[])value);
+            }
+
+            return body.ToArray();
+        }
+
+        private static void Assert(bool condition, string message)
+        {
+            if (!condition) throw new InvalidDataException(message);
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Norlerex.DCON.Server.Gui;
+using Xunit;
+
+namespace Norlerex.DCON.Server.Tests
+{
+    [Collection("Server")]
+    public class ServerFormTests
+    {
+        private readonly ServerFixture Fixture;
+
+        public ServerFormTests(ServerFixture fixture)
+        {
+            Fixture = fixture;
+        }
+
+        /// <summary>Needs DISPLAY (Xvfb).</summary>
+        [Fact]
+        public void ServerForm_ConnectsAfterLoad_ShowsTheLog_AndSavesALogFilter()
+        {
+            Environment.SetEnvironmentVariable("ADS_ROUTER_PORT", ServerFixture.FreePort().ToString());
+            string[] shownLog = null;
+            bool connected = false, errorsShown = true;
+            Exception failure = null;
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    var form = new ServerForm(ServerFixture.AmsPort);
+                    var timer = new System.Windows.Forms.Timer { Interval = 2000 };
+                    timer.Tick += (s, e) =>
+                    {
+                        timer.Stop();
+                        connected = ServerForm.Server.IsConnected;
+                        var log = (ListView)Field(form, "listViewLog");
+                        shownLog = log.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToArray();
+                        ((CheckBox)Field(form, "checkBoxErrors")).Checked = false;
+                        errorsShown = FormFunctions.ShowErrors;
+                        form.Close();
+                    };
+                    timer.Start();
+                    Application.Run(form);
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(60000));
+            // The window registered its own server with the factory; the other tests use the fixture's.
+            Norlerex.DCON.Server.Infrastructure.ASTFactory.RegisterADSServer(Fixture.Server);
+            Norlerex.DCON.Server.Infrastructure.ServerFunctions.Server = Fixture.Server;
+
+            Assert.Null(failure);
+            Assert.True(connected);
+            Assert.Contains("Server is connected to port 27000", shownLog);
+            Assert.False(errorsShown);
+            Assert.Contains("\"ViewErrorLog\": false", File.ReadAllText(Program.ApplicationSettingsFile));
+        }
+
+        private static object Field(object target, string name) =>
+            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+    }
+}

@@ -1,0 +1,41 @@
+using Norlerex.Core.Base.DataAccess.FileSystem;
+using Norlerex.Core.Base.Utilitites.DateAndTime.DateTimeProvider;
+using Norlerex.DCON.Common.Licence;
+using Norlerex.DCON.Common.Licence.Infrastructure;
+using Norlerex.DCON.Common.Licence.Infrastructure.LicenceProvider;
+using Norlerex.DCON.Common.Licence.Threads;
+using Norlerex.License.Core.Services.Licence.EzmAlgorithm;
+using Norlerex.License.Core.Services.Persistence.Default;
+using Norlerex.License.Model.EzmAlgorithm.V1Algorithm;
+using Xunit;
+
+namespace Norlerex.DCON.Server.Tests
+{
+    public class StartupLicenceTests
+    {
+        [Fact]
+        public void Start_OnAMachineWithoutDemo_AsksForTheLicenceWindowAndKeepsTheServerShut()
+        {
+            var user = NorlerexFolders.UnitTest();
+            var system = NorlerexFolders.UnitTest();
+            var backup = new LicenceBackupFileProvider(user, system);
+            var provider = new DefaultLicenceProvider(new EzmLicenceService(new EzmV1LicenseAlgorithm()),
+                new DefaultPersistence(user), new DefaultPersistence(system), new FeatureMapping(), new DefaultDateTimeProvider(), backup);
+            var window = new ClosedWindow();
+            var startup = new StartupLicence(provider, new VerifyLicenceThread(provider, window, int.MaxValue), window, new FeatureMapping(), backup);
+
+            startup.Start();
+
+            Assert.Equal(1, window.Shown);
+            Assert.False(startup.IsAdsServerLicencedOrInDemo());
+        }
+
+        /// <summary>The licence overview closed without Start Demo.</summary>
+        private sealed class ClosedWindow : ILicenceWindowDisplayer
+        {
+            public int Shown { get; private set; }
+
+            public void ShowLicenceWindowModal(IDefaultLicenceProvider licenceProvider, IFeatureMapping featureMapping) => Shown++;
+        }
+    }
+}

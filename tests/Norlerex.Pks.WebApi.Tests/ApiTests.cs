@@ -1,0 +1,246 @@
+using System.Net;
+using System.Net.Http.Json;
+using System.Net.Http.Headers;
+using System.Net.WebSockets;
+using System.Text;
+using System.Text.Json;
+using MessagePack;
+using MessagePack.Resolvers;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.DependencyInjection;
+using Norlerex.Pks.Services.Hardware.Sequences;
+using Norlerex.Pks.Services.Hardware.Sequences.Model;
+using Norlerex.Pks.Services.Hardware.Sequences.Model.Enums;
+using Norlerex.Pks.Services.Hardware.Sequences.Model.Sequences;
+using Norlerex.Pks.Services.Hardware.Settings.SequenceSettings.Model;
+using Norlerex.Pks.WebApi.Infrastructure.Authentication.Handler;
+using Norlerex.Pks.WebApi.Process.Infrastructure.Model.Process;
+using Norlerex.Pks.WebApi.Process.Modes.AstMode.PositionDetectionState;
+using Norlerex.Pks.WebApi.Process.Modes.BarCode;
+using Norlerex.Pks.WebApi.Process.Modes.PlcMode;
+
+namespace Norlerex.Pks.WebApi.Tests;
+
+/// <summary>
+/// One test per job area of the API, through HTTP against the started host, then the rules they rest on.
+/// </summary>
+[Collection("PksWebApi")]
+public sealed class ApiTests(PksWebApiHost api)
+{
+    private readonly HttpClient Client = api.Client;
+
+    private async Task<JsonElement> GetJson(string path)
+    {
+        var response = await Client.GetAsync(path);
+        Assert.True(response.StatusCode == HttpStatusCode.OK, $"{path}: {response.StatusCode} {await response.Content.ReadAsStringAsync()}");
+        return await response.Content.ReadFromJsonAsync<JsonElement>();
+    }
+
+    [Fact]
+    public async Task AdminLogsInWithThePasswordSetForIt_AndAWrongPasswordIsRefused()
+    {
+        var password = "pw" + Random.Shared.Next(10000, 99999);
+        Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("settings/users/admin/changepassword", new { Keyphrase = password })).StatusCode);
+
+        var login = await Client.PostAsJsonAsync("internal/userauthentification", new { UserName = "Admin", Password = password });
+        Assert.Equal(HttpStatusCode.OK, login.StatusCode);
+        Assert.Equal("Expert", (await login.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("UserGroup").GetString());
+
+        var refused = await Client.PostAsJsonAsync("internal/userauthentification", new { UserName = "admin", Password = password + "x" });
+        Assert.Equal(HttpStatusCode.Unauthorized, refused.StatusCode);
+    }
+
+    [Fact]
+    public async Task UserIsCreatedListedAndDeleted_AndADuplicateNameIsRefused()
+    {
+        var name = "u" + Guid.NewGuid().ToString("N")[..10];
+        var created = await Client.PostAsJsonAsync("settings/users", new { UserName = name, UserGroup = "Operator", IsUserActive = true });
+        Assert.Equal(HttpStatusCode.OK, created.StatusCode);
+        var userId = (await created.Content.ReadAsStringAsync()).Trim('"');
+
+        var duplicate = await Client.PostAsJsonAsync("settings/users", new { UserName = name.ToUpperInvariant(), UserGroup = "Operator" });
+        Assert.Equal(HttpStatusCode.BadRequest, duplicate.StatusCode);
+
+        Assert.Contains(name, (await GetJson("settings/users")).ToString());
+        Assert.Equal(HttpStatusCode.OK, (await Client.DeleteAsync($"settings/users/{userId}")).StatusCode);
+        Assert.DoesNotContain(name, (await GetJson("settings/users")).ToString());
+        Assert.Contains(name, (await GetJson("audits/usersettings")).ToString());
+    }
+
+    /// <summary>Posts a sequence as the PKS website does: MessagePack.</summary>
+    private Task<HttpResponseMessage> PostSequence(Sequence sequence)
+    {
+        var content = new ByteArrayContent(MessagePackSerializer.Serialize(sequence, ContractlessStandardResolver.Options));
+        content.Headers.ContentType = new MediaTypeHeaderValue("application/x-msgpack");
+        return Client.PostAsync("sequences", content);
+    }
+
+    private static Sequence NewSequence(string name, int number) => new()
+    {
+        ProductName = name,
+        SequenceNumber = number,
+        SequenceIsValidForOperationMode = OperatingMode.SequenceController,
+        PositionMode = PositionMode.Exact,
+        PartSensorUsage = PartSensorUsage.PartSensorNotAvailable,
+        PartUnlockingBehaviour = new PartUnlockingBehaviour(),
+        DefaultTemplate = new DefaultTemplates { InterpretXCoordinate = true, InterpretYCoordinate = true, InterpretZCoordinate = true, RetryOnNio = new RetryOnNio(), PositionTolerance = PositionTolerance.Standard },
+        ProductImages = new List<string> { "iVBORw0KGgo=" },
+        SequenceSteps = new List<ISequenceStep> { new SequenceFastenPosition { DisplayName = "Screw 1", ScrewdriverProgrammToUse = 1, WorldPosition = new WorldPosition { X = 900, Y = 900, Z = 900 }, ImagePosition = new ImagePosition() } },
+    };
+
+    private async Task<int> CreateSequence(string name)
+    {
+        var created = await PostSequence(NewSequence(name, Random.Shared.Next(1, 48)));
+        Assert.True(created.StatusCode == HttpStatusCode.OK, await created.Content.ReadAsStringAsync());
+        return int.Parse(await created.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task SequenceIsCreatedReadCopiedAndDeleted_AndOneWithoutNameIsRefused()
+    {
+        var name = "Housing " + Guid.NewGuid().ToString("N")[..6];
+        var id = await CreateSequence(name);
+        var read = await GetJson($"sequences/{id}");
+        Assert.Equal("Screw 1", read.GetProperty("SequenceSteps")[0].GetProperty("DisplayName").GetString());
+        Assert.Equal(HttpStatusCode.OK, (await Client.GetAsync($"sequences/GetImage/{id}/0")).StatusCode);
+
+        var copy = await Client.PostAsync($"sequences/copy/{id}", null);
+        var copyId = int.Parse(await copy.Content.ReadAsStringAsync());
+        Assert.NotEqual(id, copyId);
+        Assert.Equal(2, (await GetJson("sequences")).EnumerateArray().Count(s => s.GetProperty("SequenceIdentifier").GetInt32() is var x && (x == id || x == copyId)));
+
+        Assert.Equal(HttpStatusCode.OK, (await Client.DeleteAsync($"sequences/{copyId}")).StatusCode);
+        Assert.Equal(HttpStatusCode.NotFound, (await Client.DeleteAsync($"sequences/{copyId}")).StatusCode);
+        Assert.Contains(name, (await GetJson("audits/sequences")).ToString());
+
+        var invalid = await PostSequence(NewSequence("", 5));
+        Assert.Equal(HttpStatusCode.BadRequest, invalid.StatusCode);
+        Assert.Contains("Errors", await invalid.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task GeneralSettingsAreSavedAndAudited_AndAnUnsupportedLanguageIsRefused()
+    {
+        var name = "PKS " + Random.Shared.Next(1000, 9999);
+        Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("settings/general", new { DeviceName = name, SystemLanguage = "en" })).StatusCode);
+        Assert.Equal(name, (await GetJson("settings/general")).GetProperty("DeviceName").GetString());
+        Assert.Contains(name, (await GetJson("audits/generalsettings")).ToString());
+
+        var unsupported = await Client.PostAsJsonAsync("settings/general", new { DeviceName = name, SystemLanguage = "xx" });
+        Assert.Equal(HttpStatusCode.BadRequest, unsupported.StatusCode);
+        Assert.Contains("The language is not supported", await unsupported.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task SavedSequenceSettingsRestartTheProcessInTheirOperatingMode_AndAMissingSequenceIsRefused()
+    {
+        var process = api.Host.Services.GetRequiredService<ProcessModel>();
+        var id = await CreateSequence("Cover " + Guid.NewGuid().ToString("N")[..6]);
+
+        Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("settings/sequences", new { ActiveSequenceIdentifier = id, OperatingMode = "SequenceController" })).StatusCode);
+        Assert.Equal(id, process.Sequence.SequenceIdentifier);
+        Assert.Equal(typeof(PositionDetectionAst), process.CurrentState);
+        Assert.Equal(HttpStatusCode.Forbidden, (await Client.DeleteAsync($"sequences/{id}")).StatusCode);
+
+        Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("settings/sequences", new { ActiveSequenceIdentifier = id, OperatingMode = "ExternalController" })).StatusCode);
+        Assert.Equal(typeof(WaitForProgramSelection), process.CurrentState);
+        Assert.Equal("ExternalController", (await GetJson("settings/sequences")).GetProperty("OperatingMode").GetString());
+
+        var missing = await Client.PostAsJsonAsync("settings/sequences", new { ActiveSequenceIdentifier = 999999, OperatingMode = "SequenceController" });
+        Assert.Equal(HttpStatusCode.BadRequest, missing.StatusCode);
+        Assert.Contains("The sequence does not exist", await missing.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task LiveProcessSocketReportsTheState_AndAScanWithoutBarcodeLicenceLeavesTheProcessWaiting()
+    {
+        var process = api.Host.Services.GetRequiredService<ProcessModel>();
+        var id = await CreateSequence("Lid " + Guid.NewGuid().ToString("N")[..6]);
+        Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("settings/sequences", new { ActiveSequenceIdentifier = id, OperatingMode = "SequenceController", IsBarCodeScannerActive = true })).StatusCode);
+        Assert.Equal(typeof(ScanBarCode), process.CurrentState);
+
+        using var socket = new ClientWebSocket();
+        await socket.ConnectAsync(new Uri($"ws://127.0.0.1:{Client.BaseAddress!.Port}/api/v1.0/"), CancellationToken.None);
+        var buffer = new byte[8192];
+        var received = await socket.ReceiveAsync(buffer, CancellationToken.None);
+        Assert.Contains("No licence for the barcode scanner", Encoding.UTF8.GetString(buffer, 0, received.Count));
+
+        await socket.SendAsync(Encoding.UTF8.GetBytes("/commands/BarcodeIsScanned/ABC123"), WebSocketMessageType.Text, true, CancellationToken.None);
+        await Task.Delay(500);
+        Assert.Equal(typeof(ScanBarCode), process.CurrentState);
+        Assert.True(string.IsNullOrEmpty(process.BarcodeOfPart));
+    }
+
+    [Fact]
+    public async Task BarcodeEntryIsSavedWithItsRecipeListedAndDeleted()
+    {
+        var id = await CreateSequence("Base " + Guid.NewGuid().ToString("N")[..6]);
+        var saved = await Client.PostAsJsonAsync("settings/barcode", new { BarcodeExample = "AB-1", Priority = 1, Description = "Base part", ShouldUseSequenceId = id, Recipes = new[] { new { CharacterPosition = 0, ShouldMatchCharacter = "A" } } });
+        Assert.True(saved.StatusCode == HttpStatusCode.OK, await saved.Content.ReadAsStringAsync());
+        var entry = (await GetJson("settings/barcode")).EnumerateArray().Single(e => e.GetProperty("Description").GetString() == "Base part");
+        var barcodeId = entry.GetProperty("BarcodeId").GetInt32();
+        Assert.Equal("A", (await GetJson($"settings/barcode/{barcodeId}")).GetProperty("Recipes")[0].GetProperty("ShouldMatchCharacter").GetString());
+
+        Assert.Equal(HttpStatusCode.OK, (await Client.DeleteAsync($"settings/barcode/{barcodeId}")).StatusCode);
+        Assert.DoesNotContain("Base part", (await GetJson("settings/barcode")).ToString());
+    }
+
+    [Fact]
+    public async Task ModulesStartDeactivatedAndAnActivationRequestKeyIsComposed()
+    {
+        var modules = await GetJson("internal/activatablemodules");
+        Assert.Equal(4, modules.GetArrayLength());
+        Assert.All(modules.EnumerateArray(), m => Assert.Equal("Deactivated", m.GetProperty("State").GetString()));
+
+        var request = await GetJson("internal/activation/industry40");
+        Assert.StartsWith("Request_", request.GetProperty("RequestKey").GetProperty("FileName").GetString());
+        Assert.False(string.IsNullOrEmpty(request.GetProperty("RequestKey").GetProperty("FileContent").GetString()));
+        Assert.Equal(HttpStatusCode.NotFound, (await Client.GetAsync("internal/activation/nosuchmodule")).StatusCode);
+    }
+
+    [Fact]
+    public async Task ARemoteCallWithoutTheIndustry40ModuleIsRefused()
+    {
+        using var scope = api.Host.Services.CreateScope();
+        var context = new DefaultHttpContext { RequestServices = scope.ServiceProvider };
+        context.Connection.RemoteIpAddress = IPAddress.Parse("192.168.1.20");
+        context.Request.Path = "/api/v1.0/settings/general";
+        context.Request.Headers.Authorization = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes("admin:secret"));
+
+        var handler = scope.ServiceProvider.GetRequiredService<AuthenticationHandlerDetermination>().FindAuthenticationHandlerForRequest(context.Request);
+        Assert.IsType<BasicAuthenticationHandler>(handler);
+        var refused = await Assert.ThrowsAsync<Exception>(() => handler.GetUserFromHandlerOrNull(context.Request));
+        Assert.Contains("No licence found", refused.Message);
+    }
+
+    [Fact]
+    public async Task KeyValuesAreStoredAndReadByKey()
+    {
+        var key = "k" + Guid.NewGuid().ToString("N")[..8];
+        Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("internal/keyvaluestorage", new { Key = key, Value = "one" })).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("internal/keyvaluestorage", new { Key = key, Value = "two" })).StatusCode);
+        Assert.Equal("two", await Client.GetStringAsync($"internal/keyvaluestorage/{key}"));
+    }
+
+    [Fact]
+    public async Task SystemOverviewAndServicePagesAnswer()
+    {
+        foreach (var page in new[] { "systemoverview/systemdata", "systemoverview/systemmessages", "processdata/finalvalues", "internal/typeplate", "settings/astlink", "settings/industry40/mqtt", "settings/industry40/webhook", "settings/security", "settings/datetime", "settings/network" })
+            await GetJson(page);
+        Assert.Contains("Readme.txt", (await GetJson("service/manuals")).ToString());
+        Assert.Equal(JsonValueKind.Array, (await GetJson("service/hardwaremonitor")).ValueKind);
+        Assert.Contains("\"de\"", (await GetJson("internal/availablelanguages")).ToString());
+    }
+
+    [Fact]
+    public async Task BackupIsCreatedListedAndDownloaded()
+    {
+        var created = await Client.PostAsync("service/backup/download", null);
+        Assert.True(created.StatusCode == HttpStatusCode.OK, await created.Content.ReadAsStringAsync());
+        var backups = await GetJson("service/backup");
+        var file = backups.EnumerateArray().Last().GetProperty("Name").GetString();
+        var download = await Client.GetAsync($"service/backup/filedownload/{file}");
+        Assert.Equal(HttpStatusCode.OK, download.StatusCode);
+        Assert.True((await download.Content.ReadAsByteArrayAsync()).Length > 0);
+    }
+}

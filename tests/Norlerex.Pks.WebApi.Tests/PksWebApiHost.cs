@@ -1,0 +1,62 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
+
+namespace Norlerex.Pks.WebApi.Tests;
+
+/// <summary>
+/// Starts the WebApi once, as Program builds it, on 127.0.0.1 and a free port, with stubs/device-os first
+/// on PATH. The data folder is the one the code names (/norlerex/pks), started empty.
+/// </summary>
+public sealed class PksWebApiHost : IAsyncLifetime
+{
+    public IHost Host { get; private set; }
+    public HttpClient Client { get; private set; }
+
+    public async Task InitializeAsync()
+    {
+        PutDeviceOsStandInFirstOnPath();
+        if (Directory.Exists("/norlerex/pks"))
+            foreach (var file in Directory.GetFiles("/norlerex/pks", "Pks.db*")) File.Delete(file);
+        var httpPort = FreePort();
+        Host = Program.CreateHostBuilder(new[] { "--Data:ApiListenAddress=127.0.0.1", $"--Data:ApiHttpPort={httpPort}" }).Build();
+        await Host.StartAsync();
+        Client = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{httpPort}/api/v1.0/") };
+    }
+
+    public async Task DisposeAsync()
+    {
+        Client?.Dispose();
+        if (Host != null) await Host.StopAsync();
+    }
+
+    private static void PutDeviceOsStandInFirstOnPath()
+    {
+        var root = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!File.Exists(Path.Combine(root.FullName, "Norlerex.sln"))) root = root.Parent!;
+        var standIn = Path.Combine(root.FullName, "stubs", "device-os");
+        Environment.SetEnvironmentVariable("PATH", standIn + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+
+        var which = System.Diagnostics.Process.Start(new ProcessStartInfo("/bin/bash", "-c \"command -v reboot; command -v dd\"") { RedirectStandardOutput = true })!;
+        var resolved = which.StandardOutput.ReadToEnd().Split('\n', StringSplitOptions.RemoveEmptyEntries);
+        which.WaitForExit();
+        if (resolved.Length != 2 || resolved.Any(r => !r.StartsWith(standIn, StringComparison.Ordinal)))
+            throw new InvalidOperationException($"device commands resolve to '{string.Join(", ", resolved)}', not to the stand-in: refusing to start.");
+    }
+
+    private static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+}
+
+[CollectionDefinition("PksWebApi")]
+public sealed class PksWebApiCollection : ICollectionFixture<PksWebApiHost>
+{
+}
