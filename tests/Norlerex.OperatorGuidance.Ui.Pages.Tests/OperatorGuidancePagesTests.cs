@@ -77,7 +77,10 @@ namespace Norlerex.OperatorGuidance.Ui.Pages.Tests
         {
             var plugin = Path.Combine(PluginExecutionBase.PluginFolder, "SelectProduct.bat");
             Directory.CreateDirectory(PluginExecutionBase.PluginFolder);
-            File.WriteAllText(plugin, "#!/bin/sh\n[ \"$1\" = \"SN-1\" ] && echo h-2\n");
+            // The script is copied into place by another process: a write handle held here could leak into a
+            // parallel test's child process, and the script would then be "busy" when it is started.
+            File.WriteAllText(plugin + ".txt", "#!/bin/sh\n[ \"$1\" = \"SN-1\" ] && echo h-2\n");
+            System.Diagnostics.Process.Start("cp", "\"" + plugin + ".txt\" \"" + plugin + "\"").WaitForExit();
             System.Diagnostics.Process.Start("chmod", "+x \"" + plugin + "\"").WaitForExit();
             AddComponent("H-1");
             var component = AddComponent("H-2");

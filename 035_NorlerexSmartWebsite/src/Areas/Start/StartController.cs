@@ -25,9 +25,9 @@ public class StartController : StartBaseController
         if (await IsFirstStartOfCustomerSite())
         {            
             // The returnUrl is passed on so the target page can send the user back afterwards.
-            return RedirectToAction("Index", "InitialConfiguration", new { controller = "InitialConfiguration", returnUrl });
+            return RedirectToAction("Index", "InitialConfiguration", new { area = "InitialConfiguration", returnUrl });
         }
-        return RedirectToAction("Index", "Home", new { controller = "Home", returnUrl });
+        return RedirectToAction("Index", "Home", new { area = "Home", returnUrl });
     }
 
     protected virtual Task SignOutAsync(string norlerexSecurityScheme)

@@ -13,7 +13,7 @@ namespace Norlerex.Smart.Website.Infrastructure.GlobalMessages
         {
         };
 
-        public static ActionResult AddGlobalMessagesToViewResult(ActionResult viewResult)
+        public static ActionResult AddGlobalMessagesToViewResult(this ActionResult viewResult)
         {
             ActionResult returnValue = viewResult;
             // Each message adds one failure alert; an empty list returns the result unchanged.

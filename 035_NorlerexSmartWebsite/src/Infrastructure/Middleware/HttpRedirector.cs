@@ -1,6 +1,7 @@
 using Norlerex.Mvc.Core.Extensions.Routing;
 using Norlerex.Smart.Services.Hardware.Settings.SecuritySettings.Model;
 using Norlerex.Smart.Website.Infrastructure.Hub;
+using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Filters;
 using Microsoft.AspNetCore.Routing;
 using System;

@@ -1,5 +1,6 @@
 using Norlerex.Mvc.Core.Extensions.Routing;
 using Norlerex.Smart.Services.Hardware.Internal.ActivatableModules;
+using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Filters;
 using Microsoft.AspNetCore.Routing;
 using System;

@@ -15,7 +15,7 @@ namespace Norlerex.Smart.Website.Areas.Account.ApiToken
 
     public ApiTokenViewModel()
     {
-      GenerateNewApiTokenButtonInfo = new ModalIconButtonInfo("ApiTokenCreateToken", target: "CreateApiTokenModal");
+      GenerateNewApiTokenButtonInfo = new ModalIconButtonInfo("ApiTokenCreateToken", Norlerex.Mvc.Core.Extensions.HtmlHelper.Model.ButtonType.Primary, string.Empty, "CreateApiTokenModal");
 
     }
   }

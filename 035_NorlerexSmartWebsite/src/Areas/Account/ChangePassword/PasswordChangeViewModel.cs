@@ -30,7 +30,7 @@ namespace Norlerex.Smart.Website.Areas.Account.ChangePassword
 
     public PasswordChangeViewModel()
     {
-      ShowAuditButtonInfo = new ModalIconButtonInfo("AuditModalButtonLabel", Norlerex.Mvc.Core.Extensions.HtmlHelper.Model.ButtonType.Details, target: "AuditModal");
+      ShowAuditButtonInfo = new ModalIconButtonInfo("AuditModalButtonLabel", Norlerex.Mvc.Core.Extensions.HtmlHelper.Model.ButtonType.Info, string.Empty, "AuditModal");
     }
   }
 }

@@ -41,7 +41,7 @@ namespace Norlerex.Smart.Website.Areas.NorlerexStore.SoftwareBuy
             {
                 var modules = await this.ActivatableModulesService.GetActivatableModules();
                 // Only modules in the Buy category are shown on this page.
-                modules =  modules.Where(x => x.Category == ActivatableModuleCategory.Buy).ToList();
+                modules =  modules.Where(x => x.Category == ActivatableModuleCategory.OptionalSoftware).ToList();
                 SoftwareBuyViewModel model = new SoftwareBuyViewModel(modules);
                 return View("Index", model);
             }
@@ -66,7 +66,7 @@ namespace Norlerex.Smart.Website.Areas.NorlerexStore.SoftwareBuy
         /// <summary>
         /// "#=ModuleId#" is filled in by the Kendo grid row template with each row's module id.
         /// </summary>
-        public IconLinkInfo ViewSoftwareDetail { get; } = new IconLinkInfo("eye", "SoftwareDetail", "Index", new { ModuleId = "#=ModuleId#", OriginController = "SoftwareBuy" , OriginControllerAction =  "Index" });
+        public IconLinkInfo ViewSoftwareDetail { get; } = new IconLinkInfo("eye", "SoftwareDetail", "Index", new { ModuleId = "#=ModuleId#", controllerOrigin = "SoftwareBuy", controllerOriginAction = "Index" });
 
         #endregion
 

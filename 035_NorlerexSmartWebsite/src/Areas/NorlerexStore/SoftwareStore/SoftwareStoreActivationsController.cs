@@ -24,7 +24,7 @@ namespace Norlerex.Smart.Website.Areas.NorlerexStore.SoftwareStore
         {
             // The last argument becomes the origin controller in the detail links, so the detail
             // page can link back here.
-            return await base.Index(ActivatableModuleCategory.FreeApplication, "NorlerexStoreSoftwareActivationHeader", "SoftwareStoreActivations");
+            return await base.Index(ActivatableModuleCategory.Activatable, "NorlerexStoreSoftwareActivationHeader", "SoftwareStoreActivations");
         }
 
         #endregion

@@ -37,7 +37,7 @@ namespace Norlerex.Smart.Website.Areas.NorlerexStore.SoftwareStore
         {
             // "#=ModuleId#" is a Kendo template placeholder that the grid fills in with each row's
             // module id.
-            get { return new IconLinkInfo("eye", "SoftwareDetail", "Index", new { ModuleId = "#=ModuleId#", OriginController = this.ControllerOrigin, OriginControllerAction= "Index"}); }
+            get { return new IconLinkInfo("eye", "SoftwareDetail", "Index", new { ModuleId = "#=ModuleId#", controllerOrigin = this.ControllerOrigin, controllerOriginAction = "Index"}); }
         }
 
         public ActivatableModuleCategory Category { get; set; }

@@ -154,7 +154,7 @@ public sealed class SettingsViewModel
     public SettingsViewModel()
     {
         // Made in the parameterless constructor so model-bound instances also get the button info.
-        ShowAuditButtonInfo = new ModalIconButtonInfo("AuditModalButtonLabel", ButtonType.Button, string.Empty, "AuditModal");
+        ShowAuditButtonInfo = new ModalIconButtonInfo("AuditModalButtonLabel", ButtonType.Info, string.Empty, "AuditModal");
     }
     public SettingsViewModel(ProcedureSetting procedureSetting) : this()
     {

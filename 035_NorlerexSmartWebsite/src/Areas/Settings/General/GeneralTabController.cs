@@ -28,7 +28,7 @@ namespace Norlerex.Smart.Website.Areas.Settings.General
             {
                 GeneralTabViewModel model = new GeneralTabViewModel();
                 model.TabNumber = tabNumber;
-                if (alertType == AlertType.Failure) return View("GeneralTabIndex", model).WithFailure(TranslationService.Translate(message));
+                if (alertType == AlertType.Error) return View("GeneralTabIndex", model).WithFailure(TranslationService.Translate(message));
                 if (alertType == AlertType.Success) return View("GeneralTabIndex", model).WithSuccess(TranslationService.Translate(message));
 
                 return View("GeneralTabIndex", model);

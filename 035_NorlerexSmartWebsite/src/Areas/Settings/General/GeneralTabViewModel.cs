@@ -10,7 +10,7 @@ namespace Norlerex.Smart.Website.Areas.Settings.General
     {
         public GeneralTabViewModel()
         {
-            ShowAuditButtonInfo = new ModalIconButtonInfo("AuditModalButtonLabel", ButtonType.Audit, "", "AuditModal");
+            ShowAuditButtonInfo = new ModalIconButtonInfo("AuditModalButtonLabel", ButtonType.Info, "", "AuditModal");
         }
         public ModalIconButtonInfo ShowAuditButtonInfo { get; set; }
         public int TabNumber { get; set; }

@@ -36,7 +36,7 @@ namespace Norlerex.Smart.Website.Areas.Settings.Industry40
                     IsIndustry40ModuleActivated = await ActivatableModules.IsActivated("industry40"),
                     TabNumber = tabNumber
                 };
-                if (alertType == AlertType.Failure) return View("Index", model).WithFailure(TranslationService.Translate(message));
+                if (alertType == AlertType.Error) return View("Index", model).WithFailure(TranslationService.Translate(message));
                 if (alertType == AlertType.Success) return View("Index", model).WithSuccess(TranslationService.Translate(message));
 
                 return View("Index", model);

@@ -11,7 +11,7 @@ namespace Norlerex.Smart.Website.Areas.Settings.Industry40
     {
         public Industry40SettingsViewModel()
         {
-            ShowAuditButtonInfo = new ModalIconButtonInfo("AuditModalButtonLabel", ButtonType.Audit, "", "AuditModal");
+            ShowAuditButtonInfo = new ModalIconButtonInfo("AuditModalButtonLabel", ButtonType.Info, "", "AuditModal");
         }
 
         public ModalIconButtonInfo ShowAuditButtonInfo { get; set; }

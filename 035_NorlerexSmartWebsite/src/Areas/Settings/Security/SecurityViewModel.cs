@@ -21,10 +21,10 @@ namespace Norlerex.Smart.Website.Areas.Settings.Security
 
             // The empty URL means the button only opens the AuditModal dialog.
             ShowAuditButtonInfo = new ModalIconButtonInfo(
-                iconKey: "AuditModalButtonLabel",
-                buttonType: ButtonType.DcIcon,
-                url: "",
-                modalName: "AuditModal");
+                content: "AuditModalButtonLabel",
+                buttonType: ButtonType.Info,
+                iconName: "",
+                dataTarget: "AuditModal");
 
         }
 

@@ -14,7 +14,7 @@ public sealed class SystemMessagesOverviewViewModel
     /// </summary>
     public IconLinkInfo ViewSystemMessagesDetail { get; } = new(
         iconName: "eye",
-        controllerName: "SystemMessagesDetail",
+        controller: "SystemMessagesDetail",
         actionName: "Index",
         new { messageId = "#=SystemMessageId#" });
 
@@ -26,8 +26,8 @@ public sealed class SystemMessagesOverviewViewModel
 
         // The delete-all button only opens the confirmation modal; the POST is sent from that
         // modal.
-        DeleteSystemMessagesButtonInfo = new ModalIconButtonInfo(buttonLabelKey: "SystemMessagesDeleteAll",
-            buttonType: ButtonType.Danger, iconName: "delete", modalId: "DeleteAllSystemMessagesModal");
+        DeleteSystemMessagesButtonInfo = new ModalIconButtonInfo(content: "SystemMessagesDeleteAll",
+            buttonType: ButtonType.Danger, iconName: "delete", dataTarget: "DeleteAllSystemMessagesModal");
     }
 
     public ModalIconButtonInfo DeleteSystemMessagesButtonInfo { get; set; }

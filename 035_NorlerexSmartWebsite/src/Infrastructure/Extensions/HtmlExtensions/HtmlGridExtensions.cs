@@ -50,7 +50,7 @@ public static class HtmlGridExtensions
 
         // Paging also switches the data source to client-side operations, so every row is loaded
         // once and then paged in the browser.
-        if (kendoGridOptions.Pagination == KendoGridPaginationVisibility.Show)
+        if (kendoGridOptions.Pagination == KendoGridPaginationVisibility.Visible)
         {
             gridBuilder = gridBuilder.Pageable(pageable => pageable
                .Refresh(false)
@@ -64,7 +64,7 @@ public static class HtmlGridExtensions
 
         // HtmlAttributes is called a second time here, so this class may take the place of the
         // earlier style attribute rather than add to it.
-        if (kendoGridOptions.HeadersVisible == KendoGridHeaderVisibility.Hide)
+        if (kendoGridOptions.HeadersVisible == KendoGridHeaderVisibility.Hidden)
         {
             gridBuilder = gridBuilder.HtmlAttributes(new { @class = "grid-header-hidden" });
         }

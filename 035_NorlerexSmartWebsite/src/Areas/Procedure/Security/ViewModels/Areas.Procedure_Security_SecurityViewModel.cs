@@ -71,10 +71,10 @@ public sealed class AuthenticationViewModelValidator : AbstractValidator<Authent
         // Both rules apply only in UsernamePassword mode; in other modes empty credentials pass
         // and are saved as they are.
         RuleFor(x => x.UserName).NotNull().NotEmpty().MaximumLength(255)
-            .When(x => x.AuthenticationMode == AuthenticationMode.UsernamePassword);
+            .When(x => x.AuthenticationMode == AuthenticationMode.ByCredentials);
 
         // Length(4, 20) counts characters, so "abc" fails and a 21-character password fails.
         RuleFor(x => x.Password).NotNull().NotEmpty().Length(4, 20)
-            .When(x => x.AuthenticationMode == AuthenticationMode.UsernamePassword);
+            .When(x => x.AuthenticationMode == AuthenticationMode.ByCredentials);
     }
 }

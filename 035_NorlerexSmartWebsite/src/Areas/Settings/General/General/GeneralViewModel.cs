@@ -18,7 +18,7 @@ namespace Norlerex.Smart.Website.Areas.Settings.General.General
         {
             SelectableLanguages = new List<SelectListItem>();
             SelectableLoggingSettingsValues = new List<SelectListItem>();
-            ShowAuditButtonInfo = new ModalIconButtonInfo("AuditModalButtonLabel", ButtonType.Audit, "", "AuditModal");
+            ShowAuditButtonInfo = new ModalIconButtonInfo("AuditModalButtonLabel", ButtonType.Info, "", "AuditModal");
         }
 
         public IEnumerable<SelectListItem> SelectableLoggingSettingsValues { get; set; }

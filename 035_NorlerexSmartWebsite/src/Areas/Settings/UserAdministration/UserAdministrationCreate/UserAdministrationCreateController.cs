@@ -42,7 +42,7 @@ namespace Norlerex.Smart.Website.Areas.Settings.UserAdministration.UserAdministr
                 // The validator has already checked that NewPassword is not empty and matches its
                 // confirmation.
                 await UserService.ChangePassword(user, viewModel.NewPassword);
-                return RedirectToAction("SuccessIndex", "UserAdministrationOverview", new { TranslationKey = "UserAdministrationCreateSuccessfullyCreated" });
+                return RedirectToAction("SuccessIndex", "UserAdministrationOverview", new { messageKey = "UserAdministrationCreateSuccessfullyCreated" });
             }
             catch (Exception e)
             {

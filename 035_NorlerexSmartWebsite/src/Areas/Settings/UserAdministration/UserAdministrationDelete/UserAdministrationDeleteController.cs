@@ -36,13 +36,13 @@ namespace Norlerex.Smart.Website.Areas.Settings.UserAdministration.UserAdministr
                 // A user may not delete the account they are logged in with. The user ids are
                 // compared without regard to case.
                 if (HttpContext.User.GetUserId().IsTheSameIgnoreCase(userId))
-                    return RedirectToAction("FailureIndex", "UserAdministrationOverview", new { TranslationKey = "CanNotDeleteSelfUsers" });
+                    return RedirectToAction("FailureIndex", "UserAdministrationOverview", new { messageKey = "CanNotDeleteSelfUsers" });
 
                 var user = await UserService.GetUser(userId);
                 var viewModel = ReadOnlyUserViewModel.ToViewModel(user, TranslationService);
                 // Users that are not editable count as default users and can never be deleted.
                 if (! viewModel.IsEditable)
-                    return RedirectToAction("FailureIndex", "UserAdministrationOverview", new { TranslationKey = "CanNotDeleteDefaultUsers" });
+                    return RedirectToAction("FailureIndex", "UserAdministrationOverview", new { messageKey = "CanNotDeleteDefaultUsers" });
                 return View("DeleteUser", viewModel);
             }
             catch (Exception e)
@@ -70,7 +70,7 @@ namespace Norlerex.Smart.Website.Areas.Settings.UserAdministration.UserAdministr
             try
             {
                 await UserService.DeleteUser(viewModel.UserId);
-                return RedirectToAction("SuccessIndex", "UserAdministrationOverview", new { TranslationKey = "UserAdministrationDeleteSuccessfullyDeleted" });
+                return RedirectToAction("SuccessIndex", "UserAdministrationOverview", new { messageKey = "UserAdministrationDeleteSuccessfullyDeleted" });
             }
             catch (Exception e)
             {

@@ -15,13 +15,13 @@ public sealed class UserAdministrationOverviewViewModel
     /// </summary>
     public IconLinkInfo EditUsersLinkInfo { get; } = new(
         iconName: "edit",
-        controllerName: "UserAdministrationEdit",
+        controller: "UserAdministrationEdit",
         actionName: "Index",
         new { userId = "#=UserId#" });
 
     public IconLinkInfo DeleteUsersLinkInfo { get; } = new(
         iconName: "delete",
-        controllerName: "UserAdministrationDelete",
+        controller: "UserAdministrationDelete",
         actionName: "Index",
         new { userId = "#=UserId#" });
 
@@ -40,8 +40,8 @@ public sealed class UserAdministrationOverviewViewModel
             }
         }
 
-        ShowAuditButtonInfo = new ModalIconButtonInfo(buttonLabelKey: "AuditModalButtonLabel",
-            buttonType: ButtonType.Primary, iconName: "", modalId: "AuditModal");
+        ShowAuditButtonInfo = new ModalIconButtonInfo(content: "AuditModalButtonLabel",
+            buttonType: ButtonType.Primary, iconName: "", dataTarget: "AuditModal");
     }
 
     public IEnumerable<ReadOnlyUserViewModel> Users { get; }

@@ -45,9 +45,9 @@ namespace Norlerex.Smart.Website.Infrastructure.Authorization.PageAuthorization.
                 if (this.Expert.GetValueOrDefault())
                     ret.Add(UserGroup.Expert);
 
-                // The NorlerexService column maps to UserGroup.Service.
+                // The NorlerexService column maps to UserGroup.NorlerexService.
                 if (this.NorlerexService.GetValueOrDefault())
-                    ret.Add(UserGroup.Service);
+                    ret.Add(UserGroup.NorlerexService);
 
                 return ret;
             }

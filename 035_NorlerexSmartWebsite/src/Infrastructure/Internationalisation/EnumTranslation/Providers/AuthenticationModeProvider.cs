@@ -15,8 +15,8 @@ namespace Norlerex.Smart.Website.Infrastructure.Internationalisation.EnumTransla
         {
             Translations = new Dictionary<AuthenticationMode, string>();
             Translations.Add(AuthenticationMode.Anonymous, "AuthenticationModeAnonymous");
-            Translations.Add(AuthenticationMode.UsernamePassword, "AuthenticationModeByCredentials");
-            Translations.Add(AuthenticationMode.Certificate, "AuthenticationModeByCertificate");
+            Translations.Add(AuthenticationMode.ByCredentials, "AuthenticationModeByCredentials");
+            Translations.Add(AuthenticationMode.ByCertificate, "AuthenticationModeByCertificate");
         }
 
         public IEnumerable<SelectListItem> All()

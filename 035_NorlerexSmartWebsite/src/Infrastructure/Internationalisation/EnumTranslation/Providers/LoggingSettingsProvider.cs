@@ -15,7 +15,7 @@ namespace Norlerex.Smart.Website.Infrastructure.Internationalisation.EnumTransla
         static LoggingSettingsProvider()
         {
             Translations = new Dictionary<LoggingSetting, string>();
-            Translations.Add(LoggingSetting.ErrorOnly, "GeneralLoggingSettingOnlyAtError");
+            Translations.Add(LoggingSetting.OnlyAtError, "GeneralLoggingSettingOnlyAtError");
             Translations.Add(LoggingSetting.Never, "GeneralLoggingSettingNever");
             Translations.Add(LoggingSetting.Always, "GeneralLoggingSettingAlways");
         }

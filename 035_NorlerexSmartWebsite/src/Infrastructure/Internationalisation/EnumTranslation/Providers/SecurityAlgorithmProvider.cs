@@ -16,8 +16,8 @@ namespace Norlerex.Smart.Website.Infrastructure.Internationalisation.EnumTransla
         static SecurityAlgorithmProvider()
         {
             Translations = new Dictionary<SecurityAlgorithm, string>();
-            // Unset is shown with the "auto" text and is also offered as a choice.
-            Translations.Add(SecurityAlgorithm.Unset, "SecurityModeAuto");
+            // Auto is shown with the "auto" text and is also offered as a choice.
+            Translations.Add(SecurityAlgorithm.Auto, "SecurityModeAuto");
             Translations.Add(SecurityAlgorithm.Basic128Rsa15, "SecurityModeBasic128Rsa15");
             Translations.Add(SecurityAlgorithm.Basic256, "SecurityModeBasic256");
             Translations.Add(SecurityAlgorithm.Basic256Sha256, "SecurityModeBasic256Sha256");

@@ -15,9 +15,9 @@ namespace Norlerex.Smart.Website.Areas.Settings.UserAdministration.Infrastructur
         /// </summary>
         public List<UserGroup> Groups => new List<UserGroup>
         {
-            UserGroup.User,
-            UserGroup.Technician,
-            UserGroup.Administrator
+            UserGroup.Operator,
+            UserGroup.Supervisor,
+            UserGroup.Expert
         };
 
         /// <summary>
@@ -25,9 +25,9 @@ namespace Norlerex.Smart.Website.Areas.Settings.UserAdministration.Infrastructur
         /// </summary>
         public bool IsVisible(UserGroup userGroup)
         {
-            if (userGroup == UserGroup.User) return true;
-            if (userGroup == UserGroup.Technician) return true;
-            if (userGroup == UserGroup.Administrator) return true;
+            if (userGroup == UserGroup.Operator) return true;
+            if (userGroup == UserGroup.Supervisor) return true;
+            if (userGroup == UserGroup.Expert) return true;
 
             return false;
         }

@@ -3,9 +3,9 @@ namespace Norlerex.Smart.Website.Areas.Settings.UserAdministration.Infrastructur
     /// <summary>
     /// Lets one confirmation validator serve both the create and the edit view models.
     /// </summary>
-    public interface IPasswordConfirmation
+    public partial interface IPasswordConfirmation
     {
-        public string NewPassword { get; }
-        public string ConfirmNewPassword { get; }
+        public string NewPassword { get; set; }
+        public string ConfirmNewPassword { get; set; }
     }
 }

@@ -1,8 +1,0 @@
-namespace Norlerex.Smart.Website.Areas.Settings.UserAdministration.Infrastructure.Validation
-{
-	public interface IPasswordConfirmation
-	{
-		string NewPassword { get; set; }
-		string ConfirmNewPassword { get; set; }
-	}
-}
