@@ -72,16 +72,17 @@ namespace Norlerex.OperatorGuidance.Ui.Pages.Tests
         private StartProcessByPlugin ByPlugin() =>
             new StartProcessByPlugin(new PluginCaller(new PluginExecution(), new PluginExecutionWithOutput(), new EnvironmentConfiguration()), Translation, DataSets);
 
+        [System.Runtime.InteropServices.DllImport("libc", SetLastError = true)]
+        private static extern int chmod(string path, int mode);
+
         [Fact]
         public void The_SelectProduct_plugin_names_the_component_of_a_serial_number()
         {
             var plugin = Path.Combine(PluginExecutionBase.PluginFolder, "SelectProduct.bat");
             Directory.CreateDirectory(PluginExecutionBase.PluginFolder);
-            // The script is copied into place by another process: a write handle held here could leak into a
-            // parallel test's child process, and the script would then be "busy" when it is started.
-            File.WriteAllText(plugin + ".txt", "#!/bin/sh\n[ \"$1\" = \"SN-1\" ] && echo h-2\n");
-            System.Diagnostics.Process.Start("cp", "\"" + plugin + ".txt\" \"" + plugin + "\"").WaitForExit();
-            System.Diagnostics.Process.Start("chmod", "+x \"" + plugin + "\"").WaitForExit();
+            File.WriteAllText(plugin, "#!/bin/sh\n[ \"$1\" = \"SN-1\" ] && echo h-2\n");
+            // libc's chmod, not a chmod process: Mono may return from WaitForExit early while other tests start processes.
+            Assert.Equal(0, chmod(plugin, 0x1ED));
             AddComponent("H-1");
             var component = AddComponent("H-2");
 

@@ -8,7 +8,7 @@ namespace Norlerex.Pks.WebApi.Tests;
 
 /// <summary>
 /// Starts the WebApi once, as Program builds it, on 127.0.0.1 and a free port, with stubs/device-os first
-/// on PATH. The data folder is the one the code names (/norlerex/pks), started empty.
+/// on PATH, and an empty data folder of its own.
 /// </summary>
 public sealed class PksWebApiHost : IAsyncLifetime
 {
@@ -18,8 +18,7 @@ public sealed class PksWebApiHost : IAsyncLifetime
     public async Task InitializeAsync()
     {
         PutDeviceOsStandInFirstOnPath();
-        if (Directory.Exists("/norlerex/pks"))
-            foreach (var file in Directory.GetFiles("/norlerex/pks", "Pks.db*")) File.Delete(file);
+        Environment.SetEnvironmentVariable("NORLEREX_PKS_DATA_FOLDER", Directory.CreateTempSubdirectory("pks-api-").FullName + "/");
         var httpPort = FreePort();
         Host = Program.CreateHostBuilder(new[] { "--Data:ApiListenAddress=127.0.0.1", $"--Data:ApiHttpPort={httpPort}" }).Build();
         await Host.StartAsync();

@@ -50,11 +50,12 @@ namespace Norlerex.Schraubkurve.Tests
 
                         Assert.Equal(NoError, client.Write(0x910, 1, Payload(curve)));
                         // Still running after two seconds: the viewer came up with its window.
-                        Assert.False(process().WaitForExit(2000));
+                        Assert.False(Process.GetProcessById(process().Id).WaitForExit(2000));
                         // The Schraubkurve viewer knows only load and hide.
                         Assert.Equal(DeviceInvalidOffset, client.Write(0x910, 3, new byte[0]));
 
-                        var started = process();
+                        // A Process object of its own: waiting on the plug-in's would raise its Exited handler on this thread too.
+                        var started = Process.GetProcessById(process().Id);
                         Assert.Equal(NoError, client.Write(0x910, 2, new byte[0]));
                         Assert.True(started.WaitForExit(10000));
                     }

@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCore.Areas_Settings_Barcode_BarcodeDelete_Views_Index), @"mvc.1.0.view", @"/Areas/Settings/Barcode/BarcodeDelete/Views/Index.cshtml")]
 
 namespace AspNetCore
 {

@@ -9,7 +9,9 @@ namespace Norlerex.Pks.Infrastructure.OperatingSystem.FileAccessWrapper
 
         private const string RecoveryDatabaseFileEnding = ".Recovery";
         private const string WindowsRootPath = "C:\\Norlerex\\Pks\\";
-        private const string LinuxRootPath = "/norlerex/pks/";
+        // The environment variable NORLEREX_PKS_DATA_FOLDER (ending in "/") moves the data folder,
+        // so that tests and tries leave the device's folder alone.
+        private static string LinuxRootPath => System.Environment.GetEnvironmentVariable("NORLEREX_PKS_DATA_FOLDER") ?? "/norlerex/pks/";
 
         /// <summary>
         /// Returns the root folder itself, creating it if needed.

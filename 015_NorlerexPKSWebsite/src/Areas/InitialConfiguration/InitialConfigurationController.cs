@@ -85,7 +85,7 @@ namespace Norlerex.Pks.Website.Areas.InitialConfiguration
                 {
                     await SettingSaver.Save(model);
 
-                    await KeyValueStorageService.CreateOrUpdateKey(new KeyValueStorage.Model.KeyValue("FirstStartupDate", DateTimeProvider.CurrentDateTime.ToShortDateString()));
+                    await KeyValueStorageService.CreateOrUpdateKey(new Services.Hardware.Internal.KeyValueStorage.Model.KeyValue("FirstStartupDate", DateTimeProvider.CurrentDateTime.ToShortDateString()));
                     await SettingSaver.SaveNetworkSettings(model);
 
                     return Json(new { success = true, redirectUrl = model.RedirectUrl });

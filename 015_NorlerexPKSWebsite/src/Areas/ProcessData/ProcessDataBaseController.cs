@@ -1,4 +1,3 @@
-using Norlerex.Pks.Website.Infrastructure.Filters;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 

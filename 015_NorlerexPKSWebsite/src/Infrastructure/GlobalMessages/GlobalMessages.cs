@@ -9,7 +9,7 @@ namespace Norlerex.Pks.Website.Infrastructure.GlobalMessages
     /// </summary>
     public static class GlobalMessages
     {
-        public static ActionResult AddGlobalMessagesToViewResult(ActionResult viewResult)
+        public static ActionResult AddGlobalMessagesToViewResult(this ActionResult viewResult)
         {
             ActionResult actionResult = viewResult;
             // The list is static, so every request sees the same messages, and they are not

@@ -35,7 +35,7 @@ namespace Norlerex.Pks.Website.Areas.InitialConfiguration.Logic
             {
                 SelectedLanguage = generalSetting.SystemLanguage,
                 SelectableLanguages = GetSelectableLanguages(),
-                OperatingMode = OperatingMode.Sequence,
+                OperatingMode = OperatingMode.SequenceController,
                 SelectableOperatingModes = new OperatingModeProvider().All().OrderBy(c => c.Text),
                 DeviceName = generalSetting.DeviceName,
                 RedirectUrl = redirectUrl,

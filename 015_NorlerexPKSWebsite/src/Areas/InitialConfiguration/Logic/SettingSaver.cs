@@ -70,7 +70,7 @@ namespace Norlerex.Pks.Website.Areas.InitialConfiguration.Logic
         public async Task SaveNetworkSettings(WizardViewModel model)
         {
             var networkSetting = new NetworkSettingStatic();
-            networkSetting.AssignNetworkConfigBy = AssignNetworkConfig.Manually;
+            networkSetting.AssignNetworkConfigBy = AssignNetworkConfig.Manual;
             networkSetting.DhcpAvailable = false;
             networkSetting.Dns = model.Dns;
             networkSetting.Gateway = model.Gateway;
@@ -83,7 +83,7 @@ namespace Norlerex.Pks.Website.Areas.InitialConfiguration.Logic
         {
             var dateTimeSetting = new DateTimeSetting();
 
-            dateTimeSetting.DateTimeSetBy = DateTimeMode.Manually;
+            dateTimeSetting.DateTimeSetBy = DateTimeMode.Manual;
             dateTimeSetting.CurrentDateTime = model.DateTime;
             
             await DateTimeSettingsService.SaveDateTimeSetting(dateTimeSetting);

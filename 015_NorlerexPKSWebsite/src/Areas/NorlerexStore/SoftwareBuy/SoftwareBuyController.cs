@@ -30,9 +30,9 @@ namespace Norlerex.Pks.Website.Areas.NorlerexStore.SoftwareBuy
             try
             {
                 var modules = await ActivatableModulesService.GetActivatableModules();
-                // Only the Main category is kept. Other categories are listed through
+                // Only the OptionalSoftware category is kept. Other categories are listed through
                 // SoftwareStoreBaseController.
-                modules = modules.Where(x => x.Category == ActivatableModuleCategory.Main).ToList();
+                modules = modules.Where(x => x.Category == ActivatableModuleCategory.OptionalSoftware).ToList();
                 var model = new SoftwareBuyViewModel(modules);
                 return View("Index", model);
             }

@@ -21,7 +21,7 @@ namespace Norlerex.Pks.Website.Areas.NorlerexStore.SoftwareStore
         public async Task<IActionResult> Index()
         {
             // Header key and view name are plain strings, so a typo only shows up at run time.
-            return await Index(ActivatableModuleCategory.Activations,
+            return await Index(ActivatableModuleCategory.Activatable,
                 "NorlerexStoreSoftwareActivationHeader",
                 "SoftwareStoreActivations");
         }

@@ -21,7 +21,7 @@ namespace Norlerex.Pks.Website.Areas.NorlerexStore.SoftwareStore
         public async Task<IActionResult> Index()
         {
             // Arguments are positional: category, header key, view name.
-            return await Index(ActivatableModuleCategory.Industrie40,
+            return await Index(ActivatableModuleCategory.Industry40,
                 "NorlerexStoreSoftwareIndustrie40",
                 "SoftwareStoreIndustrie40");
         }

@@ -40,14 +40,14 @@ namespace Norlerex.Pks.Website.Areas.ProcessData.FinalValues
                
             // The delete-all button targets the modal with this id, which the view must define.
             DeleteAllFinalValuesButtonInfo = new ModalIconButtonInfo(translationService.Translate("FinalValuesDeleteAll"),
-                ButtonType.DataTable, "delete"
+                ButtonType.Danger, "delete"
                 , "DeleteAllFinalValuesModal");
 
 
             if (FinalValuesZipUri != null)
             {
                 DownloadAllFinalValuesButtonInfo = new HrefIconButtonInfo(translationService.Translate("FinalValuesDownloadAll"),
-                    ButtonType.PositiveAction, "download",
+                    ButtonType.Success, "download",
                     FinalValuesZipUri.AbsoluteUri);
             }
         }
@@ -73,7 +73,7 @@ namespace Norlerex.Pks.Website.Areas.ProcessData.FinalValues
         {
            
             // Any status other than Io shows as the not-OK text.
-            var status = domainModel.Status == ComponentStatus.Io ? ioText 
+            var status = domainModel.Status == ComponentStatus.IO ? ioText 
                                                                        : nioText;
 
             return new FinalValueViewModel

@@ -393,14 +393,14 @@ namespace Norlerex.Pks.Website.Areas.ProcessData.Overview
         }
         
         /// <summary>
-        /// Without a role claim the user counts as Guest; a role text that is not a UserGroup name
+        /// Without a role claim the user counts as Operator; a role text that is not a UserGroup name
         /// makes Enum.Parse throw.
         /// </summary>
         public UserGroup CurrentUser()
         {
             var role = HttpContext.User.Claims.FirstOrDefault(x => x.Type == "http://schemas.microsoft.com/ws/2008/06/identity/claims/role")?.Value;
             
-            if (role == null) return UserGroup.Guest;
+            if (role == null) return UserGroup.Operator;
             
             var claimsToUserGroup = Enum.Parse<UserGroup>(role);
             return claimsToUserGroup;

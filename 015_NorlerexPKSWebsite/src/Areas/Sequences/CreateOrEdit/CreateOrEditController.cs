@@ -337,7 +337,7 @@ public sealed class CreateOrEditController : SequencesBaseController
         viewModel.DefaultTemplate.InterpretZCoordinate = true;
         viewModel.DefaultTemplate.InterpretYCoordinate = true;
         viewModel.DefaultTemplate.InterpretXCoordinate = true;
-        viewModel.DefaultTemplate.PositionTolerance = PositionTolerance.Medium;
+        viewModel.DefaultTemplate.PositionTolerance = PositionTolerance.Standard;
 
         // The mode comes from the device settings so a new sequence matches the current operating
         // mode.

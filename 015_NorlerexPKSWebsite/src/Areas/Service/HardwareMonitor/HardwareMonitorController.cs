@@ -24,7 +24,7 @@ namespace Norlerex.Pks.Website.Areas.Service.HardwareMonitor
         /// group must go in at its rank.
         /// </summary>
         private static readonly UserGroup[] AllUserGroupsSorted = new[] {
-            UserGroup.Free, UserGroup.Operator, UserGroup.Tester, UserGroup.Supervisor, UserGroup.Admin,
+            UserGroup.Operator, UserGroup.Supervisor, UserGroup.Expert, UserGroup.NorlerexService,
         };
 
         private readonly IHardwareMonitorService HardwareMonitorService;
@@ -103,18 +103,18 @@ namespace Norlerex.Pks.Website.Areas.Service.HardwareMonitor
         }
 
         /// <summary>
-        /// Compares ranks in AllUserGroupsSorted: with Tester at index 2, Tester, Supervisor and
-        /// Admin pass. A group missing from the array gets -1 and is denied.
+        /// Compares ranks in AllUserGroupsSorted: with Supervisor at index 1, Supervisor, Expert
+        /// and NorlerexService pass. A group missing from the array gets -1 and is denied.
         /// </summary>
         private static bool IsAllowedToControlOutputs(UserGroup currentLevel) {
-            var minLevel = Array.IndexOf(AllUserGroupsSorted, UserGroup.Tester);
+            var minLevel = Array.IndexOf(AllUserGroupsSorted, UserGroup.Supervisor);
             var currentIndex = Array.IndexOf(AllUserGroupsSorted, currentLevel);
             
             return currentIndex >= minLevel;
         }
         
         /// <summary>
-        /// Reads the standard role claim. No role means Free, and a role name that is not a
+        /// Reads the standard role claim. No role means Operator, and a role name that is not a
         /// UserGroup makes Enum.Parse throw.
         /// </summary>
         private UserGroup CurrentUser() {
@@ -123,7 +123,7 @@ namespace Norlerex.Pks.Website.Areas.Service.HardwareMonitor
                        .Claims
                        .FirstOrDefault(x => x.Type == "http://schemas.microsoft.com/ws/2008/06/identity/claims/role")?.Value;
             
-            if (role == null) return UserGroup.Free;
+            if (role == null) return UserGroup.Operator;
             
             var user = (UserGroup)System.Enum.Parse(typeof(UserGroup), role);
             return user;

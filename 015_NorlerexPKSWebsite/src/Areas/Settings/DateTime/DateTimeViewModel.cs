@@ -29,7 +29,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.DateTime
             Mode = dateTimeSetting.DateTimeSetBy;
             // Only this constructor sets the audit button, so a model bound from a post has it
             // null.
-            ShowAuditButtonInfo = new Mvc.Core.Extensions.HtmlHelper.ModalIconButtonInfo("AuditModalButtonLabel", Mvc.Core.Extensions.HtmlHelper.Model.ButtonType.Audit, "", "AuditModal");
+            ShowAuditButtonInfo = new Mvc.Core.Extensions.HtmlHelper.ModalIconButtonInfo("AuditModalButtonLabel", Mvc.Core.Extensions.HtmlHelper.Model.ButtonType.Info, "", "AuditModal");
         }
 
         [LocalizedDisplayName("CommonDate"), DataType(DataType.Date), UIHint("DateTime"), Required]

@@ -24,7 +24,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.Fieldbus
             SelectableFieldbusEthernetType = new List<SelectListItem>();
             SelectableDhcp = new List<SelectListItem>();
             SelectableBootp = new List<SelectListItem>();
-            ShowAuditButtonInfo = new Mvc.Core.Extensions.HtmlHelper.ModalIconButtonInfo("AuditModalButtonLabel", Mvc.Core.Extensions.HtmlHelper.Model.ButtonType.Audit, "", "AuditModal");
+            ShowAuditButtonInfo = new Mvc.Core.Extensions.HtmlHelper.ModalIconButtonInfo("AuditModalButtonLabel", Mvc.Core.Extensions.HtmlHelper.Model.ButtonType.Info, "", "AuditModal");
         }
 
         public Mvc.Core.Extensions.HtmlHelper.ModalIconButtonInfo ShowAuditButtonInfo { get; set; }
@@ -140,21 +140,21 @@ namespace Norlerex.Pks.Website.Areas.Settings.Fieldbus
             result.Flags = Flags;
             switch (SelectedFieldbusMode)
             {
-                case FieldbusMode.Off:
-                    result.FieldbusMode = FieldbusMode.Off;
+                case FieldbusMode.FbNone:
+                    result.FieldbusMode = FieldbusMode.FbNone;
                     break;
 
                 // Address and baudrate are taken for master and slave alike; the validator checks
                 // the address only for master.
-                case FieldbusMode.Profibus:
-                    result.FieldbusMode = FieldbusMode.Profibus;
+                case FieldbusMode.FbFieldbus:
+                    result.FieldbusMode = FieldbusMode.FbFieldbus;
                     result.FieldbusFieldbusType = SelectedFieldbusFieldbusType;
                     result.ProfibusAddress = ProfibusAddress;
                     result.ProfibusBaudrate = ProfibusBaudrate;
 
                     break;
 
-                case FieldbusMode.Network:
+                case FieldbusMode.FbNetwork:
                     FillNetwork(result);
                     break;
             }
@@ -172,8 +172,8 @@ namespace Norlerex.Pks.Website.Areas.Settings.Fieldbus
 
             switch (SelectedFieldbusEthernetType)
             {
-                case FbEthernetType.Ethernetip:// Ethernet/IP.
-                    result.FieldbusEthernetType = FbEthernetType.Ethernetip;
+                case FbEthernetType.FbTypeEthernetIp:// Ethernet/IP.
+                    result.FieldbusEthernetType = FbEthernetType.FbTypeEthernetIp;
                     result.IpAddress = IpAddress;
                     result.Subnet = Subnet;
                     result.Gateway = Gateway;
@@ -182,8 +182,8 @@ namespace Norlerex.Pks.Website.Areas.Settings.Fieldbus
                     break;
 
                 // Profinet takes the IP settings and station data but not Dhcp or Bootp.
-                case FbEthernetType.Profinet:// Profinet.
-                    result.FieldbusEthernetType = FbEthernetType.Profinet;
+                case FbEthernetType.FbTypeProfinet:// Profinet.
+                    result.FieldbusEthernetType = FbEthernetType.FbTypeProfinet;
                     result.IpAddress = IpAddress;
                     result.Subnet = Subnet;
                     result.Gateway = Gateway;
@@ -193,10 +193,10 @@ namespace Norlerex.Pks.Website.Areas.Settings.Fieldbus
                     result.StationType = StationType;
                     break;
 
-                // Modbus/TCP carries no addressing fields, and ModbusBaudrate is never copied in
+                // EtherCAT carries no addressing fields, and ModbusBaudrate is never copied in
                 // any branch.
-                case FbEthernetType.Modbustcp:// Modbus/TCP.
-                    result.FieldbusEthernetType = FbEthernetType.Modbustcp;
+                case FbEthernetType.FbTypeEthercat:// EtherCAT.
+                    result.FieldbusEthernetType = FbEthernetType.FbTypeEthercat;
                     break;
             }
         }

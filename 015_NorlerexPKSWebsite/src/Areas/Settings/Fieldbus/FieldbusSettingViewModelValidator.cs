@@ -101,23 +101,23 @@ namespace Norlerex.Pks.Website.Areas.Settings.Fieldbus
         /// </summary>
         private static bool IsEthernetWithIpSettings(FieldbusSettingViewModel x)
         {
-            return x.SelectedFieldbusMode == FieldbusMode.Network &&
+            return x.SelectedFieldbusMode == FieldbusMode.FbNetwork &&
                 (
-                    x.SelectedFieldbusEthernetType == FbEthernetType.Ethernetip ||
-                    x.SelectedFieldbusEthernetType == FbEthernetType.Profinet
+                    x.SelectedFieldbusEthernetType == FbEthernetType.FbTypeEthernetIp ||
+                    x.SelectedFieldbusEthernetType == FbEthernetType.FbTypeProfinet
                 );
         }
 
         private static bool IsProfinet(FieldbusSettingViewModel x)
         {
-            return x.SelectedFieldbusMode == FieldbusMode.Network &&
-                x.SelectedFieldbusEthernetType == FbEthernetType.Profinet;
+            return x.SelectedFieldbusMode == FieldbusMode.FbNetwork &&
+                x.SelectedFieldbusEthernetType == FbEthernetType.FbTypeProfinet;
         }
 
         private static bool IsProfibusMaster(FieldbusSettingViewModel x)
         {
-            return x.SelectedFieldbusMode == FieldbusMode.Profibus &&
-                x.SelectedFieldbusFieldbusType == FbFieldbusType.Master;
+            return x.SelectedFieldbusMode == FieldbusMode.FbFieldbus &&
+                x.SelectedFieldbusFieldbusType == FbFieldbusType.FbTypeProfibus;
         }
     }
 }

@@ -10,7 +10,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.General
     {
         public GeneralTabViewModel()
         {
-            ShowAuditButtonInfo = new ModalIconButtonInfo("AuditModalButtonLabel", ButtonType.Cancel, "", "AuditModal");
+            ShowAuditButtonInfo = new ModalIconButtonInfo("AuditModalButtonLabel", ButtonType.Info, "", "AuditModal");
         }
 
         public ModalIconButtonInfo ShowAuditButtonInfo { get; set; }

@@ -9,7 +9,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.Industry40
         {
             // The audit button opens the modal named "AuditModal", which the view must define
             // under that name.
-            ShowAuditButtonInfo = new ModalIconButtonInfo(labelToken: "AuditModalButtonLabel", buttonType: ButtonType.LinkButton, message: string.Empty, modalName: "AuditModal");
+            ShowAuditButtonInfo = new ModalIconButtonInfo(content: "AuditModalButtonLabel", buttonType: ButtonType.Info, iconName: string.Empty, dataTarget: "AuditModal");
         }
 
         public ModalIconButtonInfo ShowAuditButtonInfo { get; set; }

@@ -46,7 +46,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.Network
 
                 // A failure or success message passed in the query is translated as a key before
                 // it is shown.
-                if (alertType == AlertType.Failure)
+                if (alertType == AlertType.Error)
                     return View(nameof(Index), networkViewModel).WithFailure(TranslationService.Translate(message));
 
                 else if(alertType == AlertType.Success)
@@ -121,7 +121,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.Network
             if (saved is NetworkSettingStatic settingStatic)
             {
                 // A static setting is always shown as Static, whatever its stored mode says.
-                model.SelectedAssignNetworkConfigBy = AssignNetworkConfig.Static;
+                model.SelectedAssignNetworkConfigBy = AssignNetworkConfig.Manual;
                 model.IpAddress = settingStatic.IpAddress;
                 model.Subnet = settingStatic.Subnet;
                 model.Gateway = settingStatic.Gateway;

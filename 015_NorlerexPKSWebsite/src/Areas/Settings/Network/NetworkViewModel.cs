@@ -16,7 +16,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.Network
             SelectableAssignNetworkConfigBy = new List<SelectListItem>();
             ShowAuditButtonInfo = new ModalIconButtonInfo(
                 "AuditModalButtonLabel",
-                ButtonType.AuditModal, "",
+                ButtonType.Info, "",
                 "AuditModal"
             );
         }
@@ -51,7 +51,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.Network
             return new NetworkSettingStatic()
             {
                 DhcpAvailable = DhcpAvailable,
-                AssignNetworkConfigBy = DhcpAvailable ? SelectedAssignNetworkConfigBy : AssignNetworkConfig.Static,
+                AssignNetworkConfigBy = DhcpAvailable ? SelectedAssignNetworkConfigBy : AssignNetworkConfig.Manual,
                 Dns = Dns,
                 IpAddress = IpAddress,
                 Subnet = Subnet,

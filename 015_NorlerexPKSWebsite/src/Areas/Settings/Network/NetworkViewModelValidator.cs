@@ -21,9 +21,9 @@ namespace Norlerex.Pks.Website.Areas.Settings.Network
             RuleFor(x => x.SelectedAssignNetworkConfigBy).NotEmpty().When(x => x.DhcpAvailable);
             // The address, subnet and gateway rules below apply only when they are typed in by
             // hand: either DHCP is unavailable or static assignment was chosen.
-            RuleFor(x => x.IpAddress).NotEmpty().MaximumLength(46).When(x => !x.DhcpAvailable || x.SelectedAssignNetworkConfigBy == Norlerex.Pks.Services.Hardware.Settings.NetworkSettings.Model.AssignNetworkConfig.Static).Matches(regExValidIp4Address).WithMessage(translationService.Translate(invalidIp4Address));
-            RuleFor(x => x.Subnet).NotEmpty().MaximumLength(46).When(x => !x.DhcpAvailable || x.SelectedAssignNetworkConfigBy == Norlerex.Pks.Services.Hardware.Settings.NetworkSettings.Model.AssignNetworkConfig.Static).Matches(regExValidIp4Address).WithMessage(translationService.Translate(invalidIp4Address));
-            RuleFor(x => x.Gateway).NotEmpty().MaximumLength(46).When(x => !x.DhcpAvailable || x.SelectedAssignNetworkConfigBy == Norlerex.Pks.Services.Hardware.Settings.NetworkSettings.Model.AssignNetworkConfig.Static).Matches(regExValidIp4Address).WithMessage(translationService.Translate(invalidIp4Address));
+            RuleFor(x => x.IpAddress).NotEmpty().MaximumLength(46).When(x => !x.DhcpAvailable || x.SelectedAssignNetworkConfigBy == Norlerex.Pks.Services.Hardware.Settings.NetworkSettings.Model.AssignNetworkConfig.Manual).Matches(regExValidIp4Address).WithMessage(translationService.Translate(invalidIp4Address));
+            RuleFor(x => x.Subnet).NotEmpty().MaximumLength(46).When(x => !x.DhcpAvailable || x.SelectedAssignNetworkConfigBy == Norlerex.Pks.Services.Hardware.Settings.NetworkSettings.Model.AssignNetworkConfig.Manual).Matches(regExValidIp4Address).WithMessage(translationService.Translate(invalidIp4Address));
+            RuleFor(x => x.Gateway).NotEmpty().MaximumLength(46).When(x => !x.DhcpAvailable || x.SelectedAssignNetworkConfigBy == Norlerex.Pks.Services.Hardware.Settings.NetworkSettings.Model.AssignNetworkConfig.Manual).Matches(regExValidIp4Address).WithMessage(translationService.Translate(invalidIp4Address));
         }
     }
 }

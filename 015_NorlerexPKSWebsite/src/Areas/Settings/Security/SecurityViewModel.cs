@@ -15,7 +15,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.Security
             SelectableBooleanValues = new List<SelectListItem>();
             ShowAuditButtonInfo = new ModalIconButtonInfo(
                 "AuditModalButtonLabel",
-                ButtonType.AuditModal, "",
+                ButtonType.Info, "",
                 "AuditModal"
             );
         }

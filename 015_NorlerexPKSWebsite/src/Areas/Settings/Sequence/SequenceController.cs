@@ -69,10 +69,10 @@ namespace Norlerex.Pks.Website.Areas.Settings.Sequence
             if (viewModel.ActiveSequenceIdentifier == 0)
                 viewModel.ActiveSequenceIdentifier = null;
 
-            // Only sequences valid for Grouping can be offered. FillSelectableItemLists applies
+            // Only sequences valid for the sequence controller can be offered. FillSelectableItemLists applies
             // the same filter again, so this one only narrows the list early.
             var sequences = (await SequenceService.GetAll())
-                .Where(c => c.SequenceIsValidForOperationMode == OperatingMode.Grouping).ToList();
+                .Where(c => c.SequenceIsValidForOperationMode == OperatingMode.SequenceController).ToList();
 
             // The lists are filled before the validity check because an invalid post re-renders
             // the view, and the view needs its dropdowns.
@@ -108,7 +108,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.Sequence
             // Items are ordered by SequenceNumber. A number of 0 or less is left out of the text,
             // so sequence 3 of "Pump" shows as "3: Pump".
             model.SelectableSequences = sequenceList
-                .Where(c => c.SequenceIsValidForOperationMode == OperatingMode.Grouping)
+                .Where(c => c.SequenceIsValidForOperationMode == OperatingMode.SequenceController)
                 .OrderBy(x => x.SequenceNumber)
                 .Select(n =>
                 {

@@ -15,7 +15,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.Sequence
             SelectableSequences = new List<SelectListItem>();
             ShowAuditButtonInfo = new ModalIconButtonInfo(
                 "AuditModalButtonLabel",
-                ButtonType.AuditModal, "",
+                ButtonType.Info, "",
                 "AuditModal"
             );
         }

@@ -41,6 +41,8 @@ namespace Norlerex.Pks.Website.Infrastructure.CompositionRoot.Application
             Services.AddScoped<IUserService, UserService>();
             Services.AddScoped<IAuthenticationService, AuthenticationService>();
             Services.AddScoped<ISignInService, SignInService>();
+            Services.AddScoped<Areas.Account.Login.AuthenticationAndSignIn>();
+            Services.AddScoped<Areas.Account.Login.UpdateProviderForLogin>();
             Services.AddScoped<ISequenceService, SequenceService>();
         }
 

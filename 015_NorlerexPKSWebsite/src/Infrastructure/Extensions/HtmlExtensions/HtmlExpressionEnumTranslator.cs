@@ -10,14 +10,14 @@ namespace Norlerex.Pks.Website.Infrastructure.Extensions.HtmlExtensions
 {
     public static class HtmlExpressionEnumTranslator
     {
-        public static string GetTranslatedContentForEnum<TModel, TValue>(IHtmlHelper<TModel> html, Expression<Func<TModel, TValue>> expression)
+        public static string GetTranslatedContentForEnum<TModel, TValue>(this IHtmlHelper<TModel> html, Expression<Func<TModel, TValue>> expression)
         {
             // The raw model value is handed over as is; the enum translation provider decides what
             // a non-enum or null value becomes.
             return EnumTranslationProvider.GetTranslation(html.GetModelValueByExpression(expression));
         }
 
-        public static string GetTranslatedContentForBoolean<TModel, TValue>(IHtmlHelper<TModel> html, Expression<Func<TModel, TValue>> expression)
+        public static string GetTranslatedContentForBoolean<TModel, TValue>(this IHtmlHelper<TModel> html, Expression<Func<TModel, TValue>> expression)
         {
             var translationService = html.GetService<ITranslationService>();
             var value = html.GetModelValueByExpression(expression);

@@ -1,7 +1,7 @@
 using Kendo.Mvc.UI;
 using Kendo.Mvc.UI.Fluent;
 using Microsoft.AspNetCore.Mvc.Rendering;
-using Norlerex.Mvc.Core.Extensions.HtmlHelper.Kendo.Grid;
+using Norlerex.Mvc.Telerik.Extensions.HtmlHelper.Kendo.Grid;
 
 namespace Norlerex.Pks.Website.Infrastructure.Extensions.HtmlExtensions
 {

@@ -19,7 +19,7 @@ public static class EnumTranslationProvider
     /// <summary>
     /// Throws a null reference exception if startup has not set TranslationService.
     /// </summary>
-    public static string Translate(string languageKey)
+    public static string Translate(this string languageKey)
     {
         return TranslationService.Translate(languageKey);
     }

@@ -151,12 +151,12 @@ namespace Norlerex.Pks.Website.Areas.Settings.Barcode.BarcodeCreateOrEdit
             return viewModel;
         }
 
-        private static void FillSelectableItemLists(BarcodeCreateOrEditViewModel model, List<Sequence> sequenceList)
+        private static void FillSelectableItemLists(BarcodeCreateOrEditViewModel model, List<Services.Hardware.Sequences.Model.Sequence> sequenceList)
         {
-            // Offers only sequences valid for Compact mode, ordered by number. A sequence with
+            // Offers only sequences valid for the sequence controller, ordered by number. A sequence with
             // number 0 or less shows just its product name, e.g. 3 and "Gear" give "3: Gear" while
             // 0 gives "Gear".
-            model.SelectableSequences = sequenceList.Where(s => s.SequenceIsValidForOperationMode == Services.Hardware.Settings.SequenceSettings.Model.OperatingMode.Compact).OrderBy(x => x.SequenceNumber).Select(n => new SelectListItem
+            model.SelectableSequences = sequenceList.Where(s => s.SequenceIsValidForOperationMode == Services.Hardware.Settings.SequenceSettings.Model.OperatingMode.SequenceController).OrderBy(x => x.SequenceNumber).Select(n => new SelectListItem
             {
                 Value = n.SequenceIdentifier.ToString(),
                 Text = n.SequenceNumber > 0 ? n.SequenceNumber + ": " + n.ProductName : n.ProductName

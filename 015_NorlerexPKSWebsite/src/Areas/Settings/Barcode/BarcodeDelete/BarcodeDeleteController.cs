@@ -34,7 +34,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.Barcode.BarcodeDelete
             // with a failure alert instead of an empty page.
             if (viewModel == null)
             {
-                return RedirectToAction("Index", "Overview").WithFailure(TranslationService.Translate("DataNotFound"));
+                return RedirectToAction("Index", "BarcodeOverview").WithFailure(TranslationService.Translate("DataNotFound"));
             }
 
             return View("Index", viewModel);

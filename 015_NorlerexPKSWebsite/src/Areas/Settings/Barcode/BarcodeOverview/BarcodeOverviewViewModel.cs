@@ -10,7 +10,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.Barcode.BarcodeOverview
         {
             ShowAuditButtonInfo = new ModalIconButtonInfo(
                 "AuditModalButtonLabel",
-                Mvc.Core.Extensions.HtmlHelper.Model.ButtonType.Audit,
+                Mvc.Core.Extensions.HtmlHelper.Model.ButtonType.Info,
                 "",
                 "AuditModal");
             BarcodeEntries = new List<BarcodeEntryViewModel>();

@@ -18,7 +18,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.General.General
         {
             // Starts with an empty list so the view can render before the languages are filled in.
             SelectableLanguages = new List<SelectListItem>();
-            ShowAuditButtonInfo = new ModalIconButtonInfo("AuditModalButtonLabel", ButtonType.Cancel, "", "AuditModal");
+            ShowAuditButtonInfo = new ModalIconButtonInfo("AuditModalButtonLabel", ButtonType.Info, "", "AuditModal");
         }
 
         public ModalIconButtonInfo ShowAuditButtonInfo { get; set; }

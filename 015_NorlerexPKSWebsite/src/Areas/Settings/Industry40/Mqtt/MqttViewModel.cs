@@ -18,7 +18,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.Industry40.Mqtt
         public MqttViewModel()
         {
             SelectableConnectionErrorHandlingValues = new List<SelectListItem>();
-            ShowAuditButtonInfo = new ModalIconButtonInfo("AuditModalButtonLabel", ButtonType.Cancel, "", "AuditModal");
+            ShowAuditButtonInfo = new ModalIconButtonInfo("AuditModalButtonLabel", ButtonType.Info, "", "AuditModal");
         }
 
         /// <summary>

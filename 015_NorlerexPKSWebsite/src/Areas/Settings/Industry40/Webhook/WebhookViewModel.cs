@@ -14,12 +14,12 @@ namespace Norlerex.Pks.Website.Areas.Settings.Industry40.Webhook
     {
         public WebhookViewModel()
         {
-            ShowAuditButtonInfo = new ModalIconButtonInfo(labelToken: "AuditModalButtonLabel", buttonType: ButtonType.LinkButton, message: string.Empty, modalName: "AuditModal");
+            ShowAuditButtonInfo = new ModalIconButtonInfo(content: "AuditModalButtonLabel", buttonType: ButtonType.Info, iconName: string.Empty, dataTarget: "AuditModal");
         }
 
         public WebhookViewModel(WebhookSetting webhookSetting)
         {
-            ShowAuditButtonInfo = new ModalIconButtonInfo(labelToken: "AuditModalButtonLabel", buttonType: ButtonType.LinkButton, message: string.Empty, modalName: "AuditModal");
+            ShowAuditButtonInfo = new ModalIconButtonInfo(content: "AuditModalButtonLabel", buttonType: ButtonType.Info, iconName: string.Empty, dataTarget: "AuditModal");
 
             IsActive = webhookSetting.IsActive;
             PayloadUrl = webhookSetting.PayloadUrl;

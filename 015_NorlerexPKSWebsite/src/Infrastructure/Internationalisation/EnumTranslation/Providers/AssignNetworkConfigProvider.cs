@@ -1,7 +1,6 @@
 namespace Norlerex.Pks.Website.Infrastructure.Internationalisation.EnumTranslation.Providers;
 
 using System.Collections.Generic;
-using Norlerex.Mvc.Core.Extensions.Rendering;
 using Norlerex.Pks.Services.Hardware.Settings.NetworkSettings.Model;
 using Microsoft.AspNetCore.Mvc.Rendering;
 

@@ -2,7 +2,6 @@ namespace Norlerex.Pks.Website.Infrastructure.Internationalisation.EnumTranslati
 
 using System.Collections.Generic;
 using System.Globalization;
-using Norlerex.Mvc.Core.Extensions.Rendering;
 using Microsoft.AspNetCore.Mvc.Rendering;
 
 /// <summary>

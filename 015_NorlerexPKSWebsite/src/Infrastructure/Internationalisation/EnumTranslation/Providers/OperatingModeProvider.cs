@@ -15,9 +15,7 @@ namespace Norlerex.Pks.Website.Infrastructure.Internationalisation.EnumTranslati
         {
             Translations = new Dictionary<OperatingMode, string>();
 
-            // The key name differs from the enum name here: ControllerSequences uses
-            // "OperatingModeSequenceController", and the resource file must match that key.
-            Translations.Add(OperatingMode.ControllerSequences, "OperatingModeSequenceController");
+            Translations.Add(OperatingMode.SequenceController,  "OperatingModeSequenceController");
             Translations.Add(OperatingMode.Fieldbus,            "OperatingModeFieldbus");
             Translations.Add(OperatingMode.ExternalController,  "OperatingModeExternalController");
         }

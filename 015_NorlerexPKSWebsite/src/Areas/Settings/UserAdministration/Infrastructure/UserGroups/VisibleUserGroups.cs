@@ -11,8 +11,8 @@ namespace Norlerex.Pks.Website.Areas.Settings.UserAdministration.Infrastructure.
             get
             {
             	var visibleUserGroups = new List<UserGroup>();
-	            visibleUserGroups.Add(UserGroup.SuperSupport);
-	            visibleUserGroups.Add(UserGroup.GroupAdmin);
+	            visibleUserGroups.Add(UserGroup.Expert);
+	            visibleUserGroups.Add(UserGroup.Supervisor);
                 visibleUserGroups.Add(UserGroup.Operator);
             	return visibleUserGroups;
             }
@@ -20,8 +20,8 @@ namespace Norlerex.Pks.Website.Areas.Settings.UserAdministration.Infrastructure.
 
         public bool IsVisible(UserGroup userGroup)
         {
-            if (userGroup == UserGroup.SuperSupport) return true;
-            if (userGroup == UserGroup.GroupAdmin) return true;
+            if (userGroup == UserGroup.Expert) return true;
+            if (userGroup == UserGroup.Supervisor) return true;
             if (userGroup == UserGroup.Operator) return true;
 
             return false;

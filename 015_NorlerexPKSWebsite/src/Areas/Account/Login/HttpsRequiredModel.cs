@@ -1,0 +1,9 @@
+using System;
+
+namespace Norlerex.Pks.Website.Areas.Account.Login
+{
+  public sealed class HttpsRequiredModel
+  {
+    public Uri HttpsUrl { get; set; }
+  }
+}

@@ -1,0 +1,7 @@
+namespace Norlerex.Pks.Website.Infrastructure.Startup
+{
+  public interface IStartupStep
+  {
+    void Execute();
+  }
+}
