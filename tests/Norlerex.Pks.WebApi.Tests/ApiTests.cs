@@ -189,7 +189,7 @@ public sealed class ApiTests(PksWebApiHost api)
     public async Task ModulesStartDeactivatedAndAnActivationRequestKeyIsComposed()
     {
         var modules = await GetJson("internal/activatablemodules");
-        Assert.Equal(4, modules.GetArrayLength());
+        Assert.Equal(5, modules.GetArrayLength());
         Assert.All(modules.EnumerateArray(), m => Assert.Equal("Deactivated", m.GetProperty("State").GetString()));
 
         var request = await GetJson("internal/activation/industry40");
