@@ -298,7 +298,7 @@ namespace Opc.UaFx
 
     public enum OpcSecurityMode { Invalid = 0, None = 1, Sign = 2, SignAndEncrypt = 3 }
 
-    public enum OpcSecurityAlgorithm { None = 0, Basic128Rsa15 = 1, Basic256 = 2, Basic256Sha256 = 3, Aes128Sha256RsaOaep = 4, Aes256Sha256RsaPss = 5 }
+    public enum OpcSecurityAlgorithm { Auto = 0, None = 2, Basic128Rsa15 = 3, Basic256 = 4, Basic256Sha256 = 5, Https = 6, Aes128Sha256RsaOaep = 7, Aes256Sha256RsaPss = 8 }
 
     public sealed class OpcSecurityPolicy
     {

@@ -219,7 +219,7 @@ public sealed class ApiTests(SmartWebApiHost api)
         Assert.Contains("\"de\"", languages);
         Assert.Contains("industry40", (await GetJson("internal/activatablemodules")).ToString());
         Assert.False(string.IsNullOrEmpty(await Client.GetStringAsync("internal/websocketauth/generate")));
-        Assert.Equal(2, (await GetJson("dashboard")).GetProperty("TotalAvailableExtensions").GetInt32());
+        Assert.Equal(3, (await GetJson("dashboard")).GetProperty("TotalAvailableExtensions").GetInt32());
     }
 
     [Fact]

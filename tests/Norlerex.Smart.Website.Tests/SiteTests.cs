@@ -11,7 +11,7 @@ namespace Norlerex.Smart.Website.Tests;
 /// the rules they rest on.
 /// </summary>
 [Collection("Site")]
-public sealed class SiteTests(SmartSiteHost host)
+public sealed partial class SiteTests(SmartSiteHost host)
 {
     private const string AdminPassword = "secret1";
     private static Task Configured;

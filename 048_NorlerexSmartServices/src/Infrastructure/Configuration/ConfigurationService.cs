@@ -346,6 +346,6 @@ namespace Norlerex.Smart.Services.Infrastructure.Configuration
         /// <summary>
         /// The all possible system messages uri used by <see cref="ISystemMessagesService.GetAllPossibleSystemMessages"/>
         /// </summary>
-        public Uri AllPossibleSystemMessages => new Uri(ApiBaseUri, "systemoverview/allpossiblesystemmessages");
+        public Uri AllPossibleSystemMessages => new Uri(ApiBaseUri, "internal/systemoverview/allpossiblesystemmessages");
     }
 }

@@ -214,7 +214,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
 
         private static async Task<bool> CheckIfUartPortAlreadyOpen()
         {
-            const string uartActivationCheck = "setserial -g /dev/ttyS1 | grep /dev/ttyS1";
+            var uartActivationCheck = $"setserial -g {FieldBusHardwareSettings.SerialPort} | grep {FieldBusHardwareSettings.SerialPort}";
 
             var shellHelper = new ShellHelper();
             var result = await shellHelper.BashCommandWithResultOutput(uartActivationCheck);
@@ -224,7 +224,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
 
         private bool OpenFieldbusPort()
         {
-            var port = new SerialPort("/dev/ttyS1")
+            var port = new SerialPort(FieldBusHardwareSettings.SerialPort)
             {
                 BaudRate = 115200,
                 DataBits = 8,

@@ -8,7 +8,9 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
     /// </summary>
     public static class FieldBusHardwareSettings
     {
-        public const string SerialPort = "/dev/ttyS1";
+        // The environment variable NORLEREX_PKS_FIELDBUS_PORT moves the serial port, so that tests
+        // and tries talk to a stand-in on a pseudo-terminal instead of the device's UART.
+        public static string SerialPort => System.Environment.GetEnvironmentVariable("NORLEREX_PKS_FIELDBUS_PORT") ?? "/dev/ttyS1";
 
         public const int BaudRate = 115200;
 
