@@ -5,7 +5,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
     /// <summary>
     ///  get current values
     /// </summary>
-    public class ASTActualData : ASTData
+    public class ASTActualData : ASTData, IASTActualData
     {
         #region Constructor
         protected ASTActualData() : base()

@@ -2,7 +2,7 @@ using System;
 
 namespace Norlerex.ADSHttp.ASTCommon.XP
 {
-    public class ASTAuthenticate : ASTData
+    public class ASTAuthenticate : ASTData, IASTAuthenticate
     {
         #region Constructor
         protected ASTAuthenticate()

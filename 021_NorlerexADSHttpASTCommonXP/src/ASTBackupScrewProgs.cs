@@ -5,7 +5,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
     /// <summary>
     ///  backup screw programs
     /// </summary>
-    public class ASTBackupScrewProgs : ASTCurveData
+    public class ASTBackupScrewProgs : ASTCurveData, IASTBackupScrewProgs
     {
         #region Constructor
         protected ASTBackupScrewProgs()

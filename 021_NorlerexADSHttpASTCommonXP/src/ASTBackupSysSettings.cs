@@ -6,7 +6,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
     /// Inherits the screw program backup behaviour unchanged; only the URL and post data given to
     /// the constructor differ.
     /// </summary>
-    public class ASTBackupSysSettings : ASTBackupScrewProgs
+    public class ASTBackupSysSettings : ASTBackupScrewProgs, IASTBackupSysSettings
     {
         #region Constructor
         protected ASTBackupSysSettings()

@@ -2,7 +2,7 @@ using System;
 
 namespace Norlerex.ADSHttp.ASTCommon.XP
 {
-    public class ASTCreateSystemImage : ASTData
+    public class ASTCreateSystemImage : ASTData, IASTCreateSystemImage
     {
         #region Constructor
         protected ASTCreateSystemImage()

@@ -5,7 +5,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
     /// <summary>
     ///  get curves
     /// </summary>
-    public class ASTCurveData : ASTData
+    public class ASTCurveData : ASTData, IASTCurveData
     {
         #region Constructor
         protected ASTCurveData() : base()

@@ -8,7 +8,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
     /// Base for controller field-bus access. Controllers without field-bus support keep the
     /// defaults, so read and write throw NotSupportedException.
     /// </summary>
-    public abstract class ASTFieldBusSetting : ASTData
+    public abstract class ASTFieldBusSetting : ASTData, IASTFieldBusSetting
     {
         protected ASTFieldBusSetting()
         {

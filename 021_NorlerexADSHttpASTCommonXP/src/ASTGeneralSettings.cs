@@ -6,7 +6,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 	/// Placeholder for general settings. Convert ignores the response, so Html and Params stay as
 	/// the base leaves them.
 	/// </summary>
-	public class ASTGeneralSettings : ASTData
+	public class ASTGeneralSettings : ASTData, IASTGeneralSettings
 	{
 		protected ASTGeneralSettings() { }
 

@@ -7,7 +7,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
     /// Licence reader that reports no licence and loads nothing unless a derived controller
     /// overrides it.
     /// </summary>
-    public class ASTLicenceReader : ASTData
+    public class ASTLicenceReader : ASTData, IASTLicenceReader
     {
         protected ASTLicenceReader() { }
 

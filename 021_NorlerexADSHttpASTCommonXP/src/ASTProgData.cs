@@ -9,7 +9,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 	/// Sends program data to the controller. Only Write is implemented; Read and Load just log and
 	/// return empty.
 	/// </summary>
-	public class ASTProgData : ASTData
+	public class ASTProgData : ASTData, IASTProgData
 	{
 		private string writePostData;
 

@@ -8,7 +8,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
     /// Reads date and time from the MainForm input fields in the returned page. On success Html
     /// becomes "date time".
     /// </summary>
-    public abstract class ASTReadTimeData : ASTData
+    public abstract class ASTReadTimeData : ASTData, IASTReadTimeData
 	{
 		/// <summary>
 		/// The key is the text between pre and endDel; the value is the text between pre+key+post

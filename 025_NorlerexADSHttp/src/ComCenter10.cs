@@ -19,14 +19,14 @@ namespace Norlerex.ADSHttp
         }
 
         /// <summary>
-        /// msg.data holds the controller URL as bytes; Trim0 is applied before conversion. If
+        /// The controller address is the IP the base took from the create data. If
         /// construction fails, cc10 stays null and every request reports MACHINENOTRUNNING.
         /// </summary>
         public ComCenter10(DCON.Server.MessageBuffer msg) : base(msg)
         {
             try
             {
-                String mc = ByteFunctions.BarraytoS(msg.data.Trim0());
+                String mc = IP.ToString();
                 cc10 = new CC10Device(mc);
 
             }
@@ -139,7 +139,7 @@ namespace Norlerex.ADSHttp
                     case 0x00600:
                     case 0x00800:
                         if (cc10 != null)
-                            adsError = cc10.Read(msg.indexGroup, msg.indexOffset, ref ln);
+                            adsError = cc10.Read(msg.indexGroup, msg.indexOffset, out ln);
                         else
                             adsError = DCON.Server.AdsErrorCode.MACHINENOTRUNNING;
 

@@ -1,5 +1,4 @@
 using System.ComponentModel.Composition;
-using Norlerex.ADSHttp.Ast12.XP;
 using Norlerex.ADSHttp.ASTCommon.XP;
 using Norlerex.DCON.Common.Infrastructure;
 using Norlerex.DCON.Server;

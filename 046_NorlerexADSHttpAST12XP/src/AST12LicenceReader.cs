@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using Norlerex.Ablaufsteuerung.Services.Hardware.Settings.GeneralSettings;
 using Norlerex.ADSHttp.ASTCommon.XP;
-using Norlerex.CommonXP;
 
 namespace Norlerex.ADSHttp.AST12.XP
 {
@@ -13,6 +12,7 @@ namespace Norlerex.ADSHttp.AST12.XP
     {
         private readonly IGeneralSettingsService GeneralSettingsService;
 
+        [ImportingConstructor]
         public AST12LicenceReader(IGeneralSettingsService generalSettingsService)
         {
             GeneralSettingsService = generalSettingsService;

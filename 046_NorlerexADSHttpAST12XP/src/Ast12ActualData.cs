@@ -4,7 +4,6 @@ using System.Text;
 using Norlerex.ADSHttp.ASTCommon.XP;
 using Norlerex.Ablaufsteuerung.Services.Hardware.ProcessData.LatestFinalValueObject;
 using Norlerex.ADSHttp.AST12.XP.Infrastructure.Mapper;
-using Norlerex.CommonXP;
 using Norlerex.Core.Base.DataAccess.Network.Http;
 using Norlerex.Core.Base.Utilitites.Extensions;
 using Norlerex.DCON.Server;

@@ -3,9 +3,7 @@ using System.ComponentModel.Composition;
 using System.IO.Abstractions;
 using Norlerex.ADSHttp.ASTCommon.XP;
 using Norlerex.ADSHttp.AST12.XP.Infrastructure;
-using Norlerex.CommonXP;
 using Norlerex.DCON.Server;
-using Norlerex.Core.Base.DataAccess.Network;
 using Norlerex.Core.Base.DataAccess.Network.Http;
 
 namespace Norlerex.ADSHttp.AST12.XP

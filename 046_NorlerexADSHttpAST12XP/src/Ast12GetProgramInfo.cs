@@ -9,7 +9,6 @@ using Norlerex.ADSHttp.ASTCommon.XP.Functions.ProgramInfo;
 using Norlerex.ADSHttp.ASTCommon.XP.Structs.ProgramInfos;
 using Norlerex.ADSHttp.AST12.XP.Infrastructure.ProgramInfo;
 using Norlerex.DCON.Server;
-using Norlerex.DCON.Server.Extensions;
 using Norlerex.DCON.Server.Structs;
 
 

@@ -10,7 +10,6 @@ using Norlerex.ADSHttp.ASTCommon.XP.Structs.ProgramInfoEx;
 using Norlerex.ADSHttp.AST12.XP.Infrastructure.ProgramInfo;
 using Norlerex.ADSHttp.AST12.XP.SequencesToProgramStepEx;
 using Norlerex.DCON.Server;
-using Norlerex.DCON.Server.Extensions;
 using Norlerex.DCON.Server.Structs;
 
 namespace Norlerex.ADSHttp.AST12.XP

@@ -10,10 +10,11 @@ namespace Norlerex.ADSHttp.AST12.XP
     /// Time data for the host, read through the date and time settings service.
     /// </summary>
     [Export(typeof(IASTReadTimeData))]
-    public class Ast12ReadTimeData : ASTReadTimeData
+    public partial class Ast12ReadTimeData : ASTReadTimeData
     {
         private readonly IDateTimeSettingsService DateTimeSettingsService;
 
+        [ImportingConstructor]
         public Ast12ReadTimeData(IDateTimeSettingsService dateTimeSettingsService)
         {
             DateTimeSettingsService = dateTimeSettingsService;

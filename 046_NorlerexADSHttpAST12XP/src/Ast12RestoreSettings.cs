@@ -1,4 +1,3 @@
-using Norlerex.ADSHttp.AST12.XP.Helper;
 using Norlerex.Ablaufsteuerung.Services.Hardware.Internal.Backup;
 using Norlerex.Ablaufsteuerung.Services.Hardware.Settings.DefaultSettings;
 using Norlerex.ADSHttp.ASTCommon.XP;

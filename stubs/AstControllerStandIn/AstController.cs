@@ -71,7 +71,12 @@ namespace AstControllerStandIn
             foreach (var p in new[] { port }.Concat(extraPorts))
             {
                 var listener = new TcpListener(IPAddress.Loopback, p);
-                listener.Start();
+                // A fixed port (80, 8081) may be held for a moment by another test run: wait for it.
+                for (var wait = 0; ; wait++)
+                {
+                    try { listener.Start(); break; }
+                    catch (SocketException) when (p != 0 && wait < 600) { System.Threading.Thread.Sleep(100); }
+                }
                 Listeners.Add(listener);
                 Task.Run(() => AcceptLoop(listener));
             }
@@ -165,8 +170,9 @@ namespace AstControllerStandIn
                 read += n;
             }
 
+            if (request.Headers.TryGetValue("Transfer-Encoding", out var encoding) && encoding.Contains("chunked")) request.Body = ReadChunked(stream);
             request.Headers.TryGetValue("Content-Type", out var type);
-            if (type != null && type.StartsWith("multipart/form-data")) AddMultipart(request, type);
+            if (type != null && type.StartsWith("multipart/form-data")) AddMultipart(request, WithDashedBoundaries(request, type));
             else if (length > 0) AddFields(request, Latin1.GetString(request.Body));
             return request;
         }

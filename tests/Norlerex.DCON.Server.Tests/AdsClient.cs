@@ -86,4 +86,30 @@ namespace Norlerex.DCON.Server.Tests
             if (!condition) throw new InvalidDataException(message);
         }
     }
+
+    /// <summary>
+    /// The DCON Server's licence store and port 80 are the machine's own: test runs in other processes
+    /// (dotnet test runs the projects side by side) take turns, holding a loopback port as the lock.
+    /// </summary>
+    internal static class MachineWideTestLock
+    {
+        public static IDisposable Take()
+        {
+            var listener = new TcpListener(System.Net.IPAddress.Loopback, 47999);
+            for (var wait = 0; ; wait++)
+            {
+                try { listener.Start(); return new Releaser(listener); }
+                catch (SocketException) when (wait < 3000) { System.Threading.Thread.Sleep(100); }
+            }
+        }
+
+        private sealed class Releaser : IDisposable
+        {
+            private readonly TcpListener Listener;
+
+            public Releaser(TcpListener listener) => Listener = listener;
+
+            public void Dispose() => Listener.Stop();
+        }
+    }
 }

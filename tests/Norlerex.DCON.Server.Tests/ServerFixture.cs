@@ -21,6 +21,8 @@ namespace Norlerex.DCON.Server.Tests
     {
         public const ushort AmsPort = 27000;
 
+        private readonly IDisposable MachineLock = MachineWideTestLock.Take();
+
         public ServerFixture()
         {
             var startDemo = new StartDemoButton();
@@ -45,7 +47,11 @@ namespace Norlerex.DCON.Server.Tests
 
         public AdsServer Server { get; }
 
-        public void Dispose() => Server.Dispose();
+        public void Dispose()
+        {
+            Server.Dispose();
+            MachineLock.Dispose();
+        }
 
         internal static int FreePort()
         {
@@ -100,7 +106,12 @@ namespace Norlerex.DCON.Server.Tests
 
         public ControllerPage(string title)
         {
-            Listener.Start();
+            // Port 80 may be held for a moment by another test project's controller stand-in: wait for it.
+            for (var wait = 0; ; wait++)
+            {
+                try { Listener.Start(); break; }
+                catch (SocketException) when (wait < 600) { Thread.Sleep(100); }
+            }
             new Thread(() =>
             {
                 try

@@ -38,6 +38,7 @@ namespace Norlerex.Schraubkurve.Tests
             Environment.SetEnvironmentVariable("ADS_ROUTER_PORT", routerPort.ToString());
 
             var curve = CurveFile.Write(Path.Combine(Path.GetTempPath(), "plugin.dat"), 2, 0, (100, 0, 1, 1), (0, 0, 0, 0));
+            using (MachineWideTestLock.Take())
             using (var server = new AdsServer(27000, "NORLEREX Connect ADS Server"))
             {
                 server.Connect();

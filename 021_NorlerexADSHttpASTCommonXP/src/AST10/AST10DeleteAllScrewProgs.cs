@@ -6,7 +6,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP.AST10 {
     /// <summary>
     /// 
     /// </summary>
-    public class AST10DeleteAllScrewProgs : ASTCurveData {
+    public class AST10DeleteAllScrewProgs : ASTCurveData, IASTDeleteAllScrewProgs {
         /// <summary>
         /// 
         /// </summary>

@@ -3,6 +3,7 @@ using System.Security;
 using Norlerex.DCON.Common.Infrastructure;
 using Norlerex.DCON.Server;
 using WebSocketSharp;
+using Logger = Norlerex.DCON.Server.Logger;
 
 namespace Norlerex.ADSHttp.ASTCommon.XP.Infrastructure
 {
@@ -118,7 +119,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP.Infrastructure
             if (!shouldDispose || IsDisposed)
                 return;
 
-            WebSocket?.Dispose();
+            ((IDisposable)WebSocket)?.Dispose();
             IsDisposed = true;
         }
 

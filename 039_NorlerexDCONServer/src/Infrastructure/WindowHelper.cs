@@ -33,13 +33,20 @@ namespace Norlerex.DCON.Server.Infrastructure
         public static string GetCaptionOfActiveWindow()
         {
             var strTitle = string.Empty;
-            var handle = GetForegroundWindow();
-            // Obtain the length of the text   
-            var intLength = GetWindowTextLength(handle) + 1;
-            var stringBuilder = new StringBuilder(intLength);
-            if (GetWindowText(handle, stringBuilder, intLength) > 0)
+            try
             {
-                strTitle = stringBuilder.ToString();
+                var handle = GetForegroundWindow();
+                // Obtain the length of the text   
+                var intLength = GetWindowTextLength(handle) + 1;
+                var stringBuilder = new StringBuilder(intLength);
+                if (GetWindowText(handle, stringBuilder, intLength) > 0)
+                {
+                    strTitle = stringBuilder.ToString();
+                }
+            }
+            catch (Exception e) when (e is EntryPointNotFoundException || e is DllNotFoundException)
+            {
+                // Mono has no user32 window calls: no caption.
             }
             return strTitle;
         }
@@ -51,13 +58,20 @@ namespace Norlerex.DCON.Server.Infrastructure
         public static string GetOpenClipboardWindowText()
         {
             var strTitle = string.Empty;
-            var handle = GetOpenClipboardWindow();
-            // Obtain the length of the text   
-            var intLength = GetWindowTextLength(handle) + 1;
-            var stringBuilder = new StringBuilder(intLength);
-            if (GetWindowText(handle, stringBuilder, intLength) > 0)
+            try
             {
-                strTitle = stringBuilder.ToString();
+                var handle = GetOpenClipboardWindow();
+                // Obtain the length of the text   
+                var intLength = GetWindowTextLength(handle) + 1;
+                var stringBuilder = new StringBuilder(intLength);
+                if (GetWindowText(handle, stringBuilder, intLength) > 0)
+                {
+                    strTitle = stringBuilder.ToString();
+                }
+            }
+            catch (Exception e) when (e is EntryPointNotFoundException || e is DllNotFoundException)
+            {
+                // Mono has no user32 window calls: no caption.
             }
             return strTitle;
         }

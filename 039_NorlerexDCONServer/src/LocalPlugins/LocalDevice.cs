@@ -154,7 +154,7 @@ namespace Norlerex.DCON.Server.LocalPlugins
                         break;
 
                     case 0x912:
-                        try { HandleWriteFfsGraphFile(msg); }
+                        try { adsError = AdsErrorCode.NoError; HandleWriteFfsGraphFile(msg); localADSResult = adsError; }
                         catch (Exception ex)
                         {
                             Logger.LogError("[LocalDevice->ThreadFuncAdsWrite] 0x912 Exception:" + ex.Message);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Norlerex.ADSHttp.AST;
 using Norlerex.DCON.Server;
 using Norlerex.DCON.Server.Infrastructure;
-using Norlerex.ADSHttp.FileFormatParsers;
 using Norlerex.UI.Language;
 using System.IO;
 using System.Text;
@@ -221,7 +220,7 @@ namespace Norlerex.ASTUPLD
             // The handler is attached only for this scan so later plugin searches do not fill
             // LoadedPlugins.
             PluginLoader.PluginFound += PluginLoader_LocalPluginFound;
-            PluginLoader.FindPluginType(Assembly.GetExecutingAssembly());
+            PluginLoader.FindPluginType(typeof(AST40).Assembly);
             PluginLoader.PluginFound -= PluginLoader_LocalPluginFound;
         }
 

@@ -20,7 +20,7 @@ namespace Norlerex.ADSHttp.AST
         Exclude = true,
         ApplyToMembers = true,
         Feature = "renaming"),]
-    public class AST10: ASTCommon
+    public class AST10: ASTCommon.XP.ASTCommon
     {
         /// <summary>
         /// Parameterless constructor for COM creation; it builds no device, so the device field

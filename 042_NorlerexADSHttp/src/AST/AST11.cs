@@ -5,9 +5,6 @@ using Norlerex.ADSHttp;
 using Norlerex.ADSHttp.ASTCommon.XP;
 using Norlerex.DCON.Server;
 using Norlerex.Common;
-using Norlerex.CommonXP;
-using Norlerex.CommonXP.COM;
-using Norlerex.DCON.Interface;
 using System.Runtime.InteropServices;
 using System.Reflection;
 
@@ -22,7 +19,7 @@ namespace Norlerex.ADSHttp.AST
         Exclude = true,
         ApplyToMembers = true,
         Feature = "renaming"),]
-    public class AST11 : ASTCommon
+    public class AST11 : ASTCommon.XP.ASTCommon
     {
         /// <summary>
         /// Parameterless constructor for COM creation; no device is built.

@@ -52,6 +52,8 @@ namespace Norlerex.Common
             var ptr = Marshal.AllocHGlobal(size);
             try
             {
+                // Mono writes nothing for a null nested field: start from zeroed memory, as .NET Framework does.
+                Marshal.Copy(result, 0, ptr, size);
                 Marshal.StructureToPtr(structure, ptr, false);
                 Marshal.Copy(ptr, result, 0, size);
             }

@@ -2,7 +2,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP.Functions.ProgramInfo {
     /// <summary>
     /// Represents a class, which inherits <see cref="ASTData"/>>, to read the program info from tightening system
     /// </summary>
-    public class ASTGetProgramInfo : ASTData {
+    public class ASTGetProgramInfo : ASTData, IASTGetProgramInfo {
         /// <summary> HTML body, stored as lines </summary>
         protected string[] Lines;
 

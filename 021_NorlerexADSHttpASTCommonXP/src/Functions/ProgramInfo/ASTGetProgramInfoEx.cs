@@ -11,7 +11,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP.Functions.ProgramInfo {
     /// <summary>
     /// Represents a class, which inherits <see cref="ASTData"/>>, to read the extended program info from tightening system
     /// </summary>
-    public class ASTGetProgramInfoEx : ASTData {
+    public class ASTGetProgramInfoEx : ASTData, IASTGetProgramInfoEx {
         /// <summary>
         /// Kept so Convert can compare the program number the controller reports with the one asked
         /// for.

@@ -17,7 +17,7 @@ namespace Norlerex.ADSHttp.AST
     [Guid("097FC61D-7052-4553-9CE5-D6F5795C10B4")]
     [LicenseProvider(typeof(NorlerexLProv))]
 
-    public class AST40 : ASTCommon
+    public class AST40 : ASTCommon.XP.ASTCommon
     {
         /// <summary>
         /// Needed by PluginLoader, which looks for a non-public parameterless constructor to read

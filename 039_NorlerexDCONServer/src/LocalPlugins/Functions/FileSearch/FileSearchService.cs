@@ -94,8 +94,8 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.FileSearch
             }
 
 
-            if (!searchInput.SearchPath.EndsWith("\\"))
-				searchInput.SearchPath += "\\";
+            if (!searchInput.SearchPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+				searchInput.SearchPath += Path.DirectorySeparatorChar;
 
 			return searchInput;
 		}

@@ -56,7 +56,7 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.TcpConnection
 							{
 								throw new TcpConnectionLostException("Host not reachable");
 							}
-							if (socketException.ErrorCode == 10060)
+							if (socketException.ErrorCode == 10060 || socketException.ErrorCode == 10035) // Mono reports a read timeout as WouldBlock
 							{
                                 throw new TimeoutException("TimeoutException: " + ex);
 							}
