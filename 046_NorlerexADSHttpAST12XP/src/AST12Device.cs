@@ -5,6 +5,7 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Security;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Extensions.Configuration;
 using Norlerex.Ablaufsteuerung.Services.Hardware.Internal.Backup;
 using Norlerex.Ablaufsteuerung.Services.Hardware.Internal.Leerlaufstromabgleich;
@@ -94,6 +95,8 @@ namespace Norlerex.ADSHttp.AST12.XP
             RestoreSettings = new Ast12RestoreSettings(new DefaultSettingsService(write, config), backup, fileSystem);
             RestartDevice = new Ast12RestartDevice(new RestartService(write, config));
             NoLoadCurrentAdjustment = new AST12NoLoadCurrentAdjustment(config, leerlauf, new WebSocketAdapter(userName, password));
+            // The AST12 readers take a number as the position of an entry in the controller's list (at most 50).
+            VersionParams = ToolParams = SystemParams = Enumerable.Range(1, 50).Select(i => i.ToString()).ToArray();
         }
 
         /// <summary>Takes new credentials for all later requests.</summary>

@@ -72,7 +72,7 @@ namespace Norlerex.ADSHttp.AST12.XP
             try
             {
                 var downloadBytesVorgabe = HttpClient
-                    .GetByteArrayAsync(new Uri($"{Host}ProcessData/FinalValuesDownload/Download?fileName=actual.csv",
+                    .GetByteArrayAsync(new Uri($"http://{Host}/ProcessData/FinalValuesDownload/Download?fileName=actual.csv",
                         UriKind.Absolute)).Result;
                 // The download is decoded as UTF-8. A byte order mark, if present, stays in the
                 // returned text.

@@ -15,7 +15,7 @@ using Norlerex.DCON.Server.Structs;
 namespace Norlerex.ADSHttp.AST12.XP
 {
     [Export(typeof(IASTGetProgramInfo))]
-    public class Ast12GetProgramInfo : ASTGetProgramInfo
+    public partial class Ast12GetProgramInfo : ASTGetProgramInfo
     {
         private readonly IScrewdrivingSequencesService SequencesService;
         private readonly ProgramStepToBlockNumber ProgramStepToBlockNumber;

@@ -15,7 +15,7 @@ using Norlerex.DCON.Server.Structs;
 namespace Norlerex.ADSHttp.AST12.XP
 {
     [Export(typeof(IASTGetProgramInfoEx))]
-    public class Ast12GetProgramInfoEx : ASTGetProgramInfoEx
+    public partial class Ast12GetProgramInfoEx : ASTGetProgramInfoEx
     {
         private readonly IScrewdrivingSequencesService SequencesService;
         private readonly ProgramStepToBlockNumber ProgramStepToBlockNumber;

@@ -6,7 +6,7 @@ namespace Norlerex.ADSHttp.AST12.XP
     /// Restart variant for this controller; it only stores the restart service handed in by the
     /// caller.
     /// </summary>
-    internal class Ast12RestartDevice : Norlerex.ADSHttp.ASTCommon.XP.ASTRestartDevice
+    internal partial class Ast12RestartDevice : Norlerex.ADSHttp.ASTCommon.XP.ASTRestartDevice
     {
         private readonly RestartService RestartService;
         public Ast12RestartDevice(RestartService restartService)

@@ -1,3 +1,4 @@
+using Norlerex.ADSHttp.AST12.XP.Helper;
 using Norlerex.Ablaufsteuerung.Services.Hardware.Internal.Backup;
 using Norlerex.Ablaufsteuerung.Services.Hardware.ScrewdrivingSequence.Model;
 using Norlerex.ADSHttp.ASTCommon.XP.AST10;
@@ -9,7 +10,7 @@ namespace Norlerex.ADSHttp.AST12.XP
     /// <summary>
     /// The screw progs restore class for AST12.
     /// </summary>
-    public class Ast12RestoreScrewdrivingProgs : AST10RestoreScrewProgs
+    public partial class Ast12RestoreScrewdrivingProgs : AST10RestoreScrewProgs
     {
         /// <summary>
         /// Both services come from the constructor. IFileSystem from System.IO.Abstractions lets

@@ -1,3 +1,4 @@
+using Norlerex.ADSHttp.AST12.XP.Helper;
 using Norlerex.Ablaufsteuerung.Services.Hardware.Internal.Backup;
 using Norlerex.Ablaufsteuerung.Services.Hardware.Settings.DefaultSettings;
 using Norlerex.ADSHttp.ASTCommon.XP;
@@ -10,7 +11,7 @@ namespace Norlerex.ADSHttp.AST12.XP
     /// <summary>
     /// The restore default settings class for AST12.
     /// </summary>
-    public class Ast12RestoreSettings : AstRestoreDefaultSettings
+    public partial class Ast12RestoreSettings : AstRestoreDefaultSettings
     {
         private readonly IDefaultSettingsService DefaultSettingsService;
         private readonly IBackupService BackupService;

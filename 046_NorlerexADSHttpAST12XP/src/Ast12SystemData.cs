@@ -10,7 +10,7 @@ namespace Norlerex.ADSHttp.AST12.XP
     /// <summary>
     /// AST12 Class to read information about the system.
     /// </summary>
-    public sealed class Ast12SystemData : AST10SystemData
+    public sealed partial class Ast12SystemData : AST10SystemData
     {
 
         #region Members

@@ -13,7 +13,7 @@ namespace Norlerex.ADSHttp.AST12.XP
     /// <summary>
     /// AST12 Class to read informations about the system tools.
     /// </summary>
-    public sealed class Ast12ToolData : ASTToolData
+    public sealed partial class Ast12ToolData : ASTToolData
     {
         #region Members
 

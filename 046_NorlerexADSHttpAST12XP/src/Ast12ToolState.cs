@@ -11,7 +11,7 @@ namespace Norlerex.ADSHttp.AST12.XP
     /// <summary>
     /// AST12 Class to read infomations about the system tool status.
     /// </summary>
-    public sealed class Ast12ToolState : ASTToolState
+    public sealed partial class Ast12ToolState : ASTToolState
     {
         #region Members
 

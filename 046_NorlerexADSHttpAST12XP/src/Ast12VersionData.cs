@@ -11,7 +11,7 @@ namespace Norlerex.ADSHttp.AST12.XP
     /// <summary>
     /// AST12 Class to read information about the system (software and hardware) and plugins versions.
     /// </summary>
-    public class Ast12VersionData : ASTVersionData
+    public partial class Ast12VersionData : ASTVersionData
     {
         #region Members
 

@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+using System.Text;
+using AstControllerStandIn;
+using Norlerex.DCON.Server.Tests;
+using Xunit;
+
+namespace Norlerex.ADSHttp.Tests
+{
+    /// <summary>AST12's groups on the controller's REST services, through the server's device in slot 3.</summary>
+    [Collection("Port 80")]
+    public class Ast12RestTests
+    {
+        private const uint NoError = 0, DeviceNotFound = 0x70C;
+        private const string Program1 = "{\"SequenceNumber\":1,\"SequenceTitle\":\"Wheel\",\"DirectionChange\":0,\"SequenceSteps\":[{\"StepType\":\"FastenTorque\"}]}";
+        private readonly PlugInServerFixture Fixture;
+
+        public Ast12RestTests(PlugInServerFixture fixture)
+        {
+            Fixture = fixture;
+        }
+
+        private void WithAst12(Action<AstController, AdsClient> test)
+        {
+            using (var controller = new AstController("AST12", 80, 8081).WithPluginPages())
+            using (var client = new AdsClient(Fixture.Server.RouterPort, ServerFixture.AmsPort))
+            {
+                controller.RestData["/api/v1.0/systemoverview/systemdata"] = "[{\"Key\":\"SerialNumber\",\"Value\":\"4711\"},{\"Key\":\"SoftwareVersion\",\"Value\":\"V12.3\"}]";
+                controller.RestData["/api/v1.0/systemoverview/tooldata"] = "[{\"Key\":\"ToolType\",\"Value\":\"EC-Tool 30\"}]";
+                controller.RestData["/api/v1.0/screwdrivingsequences/1"] = Program1;
+                Assert.Equal(NoError, client.Write(0x3000, 1, AdsClient.PlcString("127.0.0.1;admin;secret")));
+                try
+                {
+                    test(controller, client);
+                }
+                finally
+                {
+                    client.Write(0x3000, 2, new byte[0]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Version entries are those whose key names a version, system entries are read by position or key, tool
+        /// entries by key; a program's sequence becomes its program info, and a program the controller lacks is not found.
+        /// </summary>
+        [Fact]
+        public void ReadsVersionToolAndSystemData_AndProgramInfo()
+        {
+            WithAst12((controller, client) =>
+            {
+                Assert.Equal("V12.3\0", Encoding.UTF8.GetString(client.Read(0x3400, 1, 100).Data));
+                Assert.Equal("4711\0", Encoding.UTF8.GetString(client.Read(0x3300, 1, 100).Data));
+                Assert.Equal("V12.3\0", Encoding.UTF8.GetString(client.ReadWrite(0x3605, 0, 100, AdsClient.PlcString("SOFTWAREVERSION")).Data));
+                Assert.Equal("EC-Tool 30\0", Encoding.UTF8.GetString(client.ReadWrite(0x3505, 0, 100, AdsClient.PlcString("tooltype")).Data));
+
+                var (result, info) = client.Read(0x3902, 1, 100);
+                Assert.Equal(NoError, result);
+                Assert.Equal("Wheel", Encoding.ASCII.GetString(info, 0, 17).TrimEnd('\0'));
+                Assert.Equal(1, BitConverter.ToUInt16(info, 19));
+                Assert.Equal(new byte[] { 6, 6, 0, 0 }, new ArraySegment<byte>(info, 21, 4));
+
+                var (resultEx, infoEx) = client.Read(0x3903, 1, 10000);
+                Assert.Equal(NoError, resultEx);
+                Assert.Equal("Wheel", Encoding.ASCII.GetString(infoEx, 0, 17).TrimEnd('\0'));
+                Assert.Equal(DeviceNotFound, client.Read(0x3903, 9, 10000).Result);
+            });
+        }
+
+        /// <summary>
+        /// A restore of the screw programs hands the backup file to the controller, which takes only its programs;
+        /// a restart request reaches the controller.
+        /// </summary>
+        [Fact]
+        public void RestoresTheProgramsOfABackupFile_AndRestartsTheController()
+        {
+            var backup = Path.Combine(Path.GetTempPath(), "ast12-backup.json");
+            File.WriteAllText(backup, "{\"ScrewdrivingSequences\":{\"/api/v1.0/screwdrivingsequences/2\":{\"SequenceTitle\":\"Restored\"}}," +
+                                      "\"NetworkSettings\":{\"/api/v1.0/settings/network\":{\"Dhcp\":true}}}");
+            WithAst12((controller, client) =>
+            {
+                Assert.Equal(NoError, client.Write(0x3730, 0, AdsClient.PlcString(backup)));
+                Assert.Contains("Restored", controller.RestData["/api/v1.0/screwdrivingsequences/2"]);
+                Assert.False(controller.RestData.ContainsKey("/api/v1.0/settings/network"));
+
+                Assert.Equal(NoError, client.Write(0x3950, 0, new byte[0]));
+                Assert.Equal(1, controller.Restarts);
+            });
+        }
+    }
+}
