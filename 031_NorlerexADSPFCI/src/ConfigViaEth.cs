@@ -7,6 +7,10 @@ using Norlerex.Common;
 
 namespace Norlerex.ADS.PFCI
 {
+  // The xPico bit codes under the Serial_* names that Serial.cs holds with the codes ConfSZGI
+  // sets; nested here, so the namespace keeps the one Serial_* set its callers use.
+  internal static class XPicoCodes
+  {
   /// <summary>
   /// Each enum value is already placed at its bit position in the configuration byte, so the fields
   /// are simply OR-ed together.
@@ -131,6 +135,7 @@ namespace Norlerex.ADS.PFCI
     INTER_DELIM_2 = 0x04,
     INTER_DELIM_3 = 0x08
   };
+  }
 
   internal class xPicoPortConf
   {
@@ -242,8 +247,8 @@ namespace Norlerex.ADS.PFCI
   internal sealed class ConfigViaEth : IDisposable
   {
     private MemoryStream MemStream;
-    public xPicoPortConf Port1;
-    public xPicoPortConf Port2;
+    public xPicoPortConf Port1 = new xPicoPortConf();
+    public xPicoPortConf Port2 = new xPicoPortConf();
 
     private Socket socket;
 

@@ -1,6 +1,6 @@
 using Norlerex.Common;
 using Norlerex.ControlAssistants;
-using Norlerex.IpcLib;
+using Norlerex.IPCLib;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;

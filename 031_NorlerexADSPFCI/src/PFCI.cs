@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 using Norlerex.Common;
-using Norlerex.CommonXP;
 using Norlerex.DCON.Server;
 using Norlerex.UI.Language;
 

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Threading;
 using Norlerex.Common;
-using Norlerex.CommonXP;
 using Norlerex.DCON.Server;
 using Norlerex.DCON.Server.Utilities;
 using Norlerex.IPCLib;

@@ -1,5 +1,6 @@
 using Norlerex.ADS.PFCI;
 using Norlerex.Common;
+using Norlerex.ControlAssistants;
 using Norlerex.UI.Language;
 using NorlerexControls.NewControls;
 using System;

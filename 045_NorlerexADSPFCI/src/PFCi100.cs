@@ -191,12 +191,12 @@ namespace Norlerex.ADS.PFCI {
 				// Kept so the delete path can kill the program if it does not exit by itself.
 				ProcessIdOfWindow = process.Id;
 				// Polls every 100 ms until the IPC client connects. If the started process has
-				// already exited, GetProcessById throws and creation is reported as failed instead
-				// of looping forever.
+				// already exited, GetProcessById throws (Mono still finds an ended child, so HasExited
+				// is checked too) and creation is reported as failed instead of looping forever.
 				do {
 					Thread.Sleep(100);
 					try {
-						Process.GetProcessById(process.Id);
+						if (Process.GetProcessById(process.Id).HasExited) throw new InvalidOperationException();
 					}
 					catch {
 						Logger.LogError("[PfCi100.CreateDevice] Error Creating Executable.");

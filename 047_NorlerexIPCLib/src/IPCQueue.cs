@@ -206,10 +206,21 @@ namespace Norlerex.IPCLib
                 // A zero-byte read means the peer closed the socket gracefully.
                 if (bytesRead > 0)
                 {
-                    var obj = ObjectSerializer.ToObject(received);
+                    // Messages sent back to back can arrive in one read: each is handed on.
                     // Handlers run on the socket callback thread, and the next read is not posted
                     // until they return.
-                    Recieved?.Invoke(obj);
+                    using (var reader = new System.IO.BinaryReader(new System.IO.MemoryStream(received, 0, bytesRead), System.Text.Encoding.UTF8))
+                    {
+                        while (reader.BaseStream.Position < bytesRead)
+                        {
+                            var start = (int)reader.BaseStream.Position;
+                            try { reader.ReadString(); reader.ReadString(); }
+                            catch (System.IO.EndOfStreamException) { break; }
+                            var one = new byte[reader.BaseStream.Position - start];
+                            Array.Copy(received, start, one, 0, one.Length);
+                            Recieved?.Invoke(ObjectSerializer.ToObject(one));
+                        }
+                    }
                 }
                 else
                 {

@@ -28,18 +28,21 @@ namespace Norlerex.Common
         /// <summary>
         /// Copies length bytes from start; next is set to the index after them.
         /// </summary>
-        public static byte[] MidByte(byte[] data, int start, int length, ref int next)
+        /// <summary>
+        /// The bytes from start up to end (exclusive); next is set to end.
+        /// </summary>
+        public static byte[] MidByte(byte[] data, int start, int end, ref int next)
         {
-            var result = new byte[length];
-            Array.Copy(data, start, result, 0, length);
-            next = start + length;
+            var result = new byte[end - start];
+            Array.Copy(data, start, result, 0, result.Length);
+            next = end;
             return result;
         }
 
         public static T MidByte<T>(byte[] data, int start, ref int next) where T : struct
         {
             var size = Marshal.SizeOf(typeof(T));
-            return ToStructure<T>(MidByte(data, start, size, ref next));
+            return ToStructure<T>(MidByte(data, start, start + size, ref next));
         }
 
         /// <summary>

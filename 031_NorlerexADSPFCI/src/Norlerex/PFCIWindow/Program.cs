@@ -89,6 +89,9 @@ namespace Norlerex.PFCIWindow
         // Blocks the main thread until a shutdown request is received.
         AutoResetEvent.WaitOne();
 
+        // The delete path (Pfci still set) ends here too: the plug-in waits for this echo.
+        if (Pfci != null)
+          IPCClient.Send(new MessageDataCustomMessage { data = ByteFunctions.toByteArray(IPCCommands.Cmd_EndApplication) }, IPCQueue.SendTimeout);
         IPCClient.CloseConnection();
       }
 

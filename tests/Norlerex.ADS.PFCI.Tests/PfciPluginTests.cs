@@ -1,0 +1,301 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+using Norlerex.Common;
+using Norlerex.DCON.Common.Licence;
+using Norlerex.DCON.Common.Licence.Infrastructure;
+using Norlerex.DCON.Common.Licence.Infrastructure.LicenceProvider;
+using Norlerex.DCON.Common.Licence.Threads;
+using Norlerex.DCON.Server;
+using Norlerex.DCON.Server.Tests;
+using PfciStandIn;
+using Xunit;
+
+namespace Norlerex.ADS.PFCI.Tests
+{
+    /// <summary>
+    /// The server after the product's own demo start, with the PFCi plug-in in its Plugins folder,
+    /// and a PFCi module stand-in on 127.0.0.1.
+    /// </summary>
+    public sealed class PfciFixture : IDisposable
+    {
+        private readonly IDisposable MachineLock = MachineWideTestLock.Take();
+        private readonly System.Diagnostics.Process Display;
+
+        public PfciFixture()
+        {
+            // A display of its own: the helper's windows are clicked by position, and other test runs show
+            // windows on the shared display.
+            var number = 150 + new Random().Next(300);
+            Display = System.Diagnostics.Process.Start("Xvfb", $":{number} -screen 0 1280x1024x24 -nolisten tcp");
+            Environment.SetEnvironmentVariable("DISPLAY", $":{number}");
+            System.Threading.Thread.Sleep(1000);
+
+            var program = typeof(AdsServer).Assembly.GetType("Norlerex.DCON.Server.Program");
+            object Field(string name) => program.GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null);
+            var provider = (DefaultLicenceProvider)Field("DefaultLicenceProvider");
+            var features = (FeatureMapping)Field("FeatureMapping");
+            var startDemo = new StartDemoButton();
+            var startup = new StartupLicence(provider, new VerifyLicenceThread(provider, startDemo, int.MaxValue), startDemo,
+                features, (ILicenceBackupFileProvider)Field("BackupFileProvider"));
+            startup.Start();
+            Assert.True(startup.IsAdsServerLicencedOrInDemo());
+
+            RouterPort = PortOf(new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0));
+            Environment.SetEnvironmentVariable("ADS_ROUTER_PORT", RouterPort.ToString());
+            Server = new AdsServer(27000, "NORLEREX Connect ADS Server");
+            Server.Connect();
+        }
+
+        public int RouterPort { get; }
+        public AdsServer Server { get; }
+        public PfciDevice Device { get; } = new PfciDevice(10001);
+
+        public void Dispose()
+        {
+            Server.Dispose();
+            Device.Dispose();
+            Display.Kill();
+            MachineLock.Dispose();
+        }
+
+        private static int PortOf(System.Net.Sockets.TcpListener listener)
+        {
+            listener.Start();
+            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private sealed class StartDemoButton : ILicenceWindowDisplayer
+        {
+            public void ShowLicenceWindowModal(IDefaultLicenceProvider licenceProvider, IFeatureMapping featureMapping) =>
+                licenceProvider.PropagateProductUsage(featureMapping.OrderNumberOfAdsServer);
+        }
+    }
+
+    public class PfciPluginTests : IClassFixture<PfciFixture>
+    {
+        private const uint NoError = 0, DeviceNotInitialized = 0x718;
+        private readonly PfciFixture Fixture;
+
+        public PfciPluginTests(PfciFixture fixture)
+        {
+            Fixture = fixture;
+        }
+
+        [Fact]
+        public void CreateSpecial_StartsTheHelper_WhichReadsTheFirmware_AndDeleteEndsIt()
+        {
+            using (var client = new AdsClient(Fixture.RouterPort, 27000))
+            {
+                Assert.Equal(NoError, Create(client, 5));
+                var helper = Assert.Single(Helpers(5));
+                Assert.True(File.Exists(Path.Combine(Tools.ApplicationPath, "Plugins", "running-5.pid")));
+
+                var (result, data) = client.Read(0x5920, 0, 8);
+                Assert.Equal(NoError, result);
+                Assert.Equal("V1.04\0\0\0", Encoding.ASCII.GetString(data));
+
+                Assert.Equal(NoError, Delete(client, 5));
+                Assert.True(helper.HasExited);
+            }
+        }
+
+        [Fact]
+        public void OutputPresets_SwitchTheModuleOffOnAndSoftOn()
+        {
+            using (var client = new AdsClient(Fixture.RouterPort, 27000))
+            {
+                Assert.Equal(NoError, Create(client, 6));
+                try
+                {
+                    Assert.Equal(NoError, client.Write(0x6921, 1, new byte[0]));
+                    Assert.True(Fixture.Device.On && !Fixture.Device.SoftStart);
+                    Assert.Equal(NoError, client.Write(0x6921, 0, new byte[0]));
+                    Assert.False(Fixture.Device.On);
+                    Assert.Equal(NoError, client.Write(0x6921, 2, new byte[0]));
+                    Assert.True(Fixture.Device.On && Fixture.Device.SoftStart);
+                }
+                finally
+                {
+                    Assert.Equal(NoError, Delete(client, 6));
+                }
+            }
+        }
+
+        [Fact]
+        public void StandardDialog_SwitchesTheModuleOn_AndHidingItSwitchesOffAndSaves()
+        {
+            using (var client = new AdsClient(Fixture.RouterPort, 27000))
+            {
+                Assert.Equal(NoError, Create(client, 8));
+                try
+                {
+                    var saves = Fixture.Device.Saves;
+                    // language "de", a skipped byte, then the shorts user level 3, x, y, width and height
+                    var show = new byte[] { (byte)'d', (byte)'e', 0, 3, 0, 10, 0, 10, 0, 200, 1, 100, 1 };
+                    Assert.Equal(NoError, client.Write(0x8920, 1, show));
+                    Assert.True(Fixture.Device.On);
+                    Thread.Sleep(1000); // the dialog is on screen for a moment before it is hidden
+
+                    Assert.Equal(NoError, client.Write(0x8920, 2, new byte[0]));
+                    Assert.False(Fixture.Device.On);
+                    Assert.Equal(saves + 1, Fixture.Device.Saves);
+                }
+                finally
+                {
+                    Assert.Equal(NoError, Delete(client, 8));
+                }
+            }
+        }
+
+        [Fact]
+        public void ExtendedDialog_SetsUpTheNetworkModuleOverUdp()
+        {
+            using (var client = new AdsClient(Fixture.RouterPort, 27000))
+            {
+                Assert.Equal(NoError, Create(client, 9));
+                try
+                {
+                    // user level 7 at (100, 100), 458 x 335
+                    var show = new byte[] { (byte)'d', (byte)'e', 0, 7, 0, 100, 0, 100, 0, 202, 1, 79, 1 };
+                    Assert.Equal(NoError, client.Write(0x9920, 1, show));
+                    Thread.Sleep(1000);
+                    FakeInput.Click(100 + 386, 100 + 132); // the network part's Set button
+                    for (var i = 0; i < 30 && Fixture.Device.LastConfiguration == null; i++) Thread.Sleep(100);
+
+                    var packet = Fixture.Device.LastConfiguration;
+                    Assert.Equal(new byte[] { 127, 0, 0, 1 }, packet.Skip(4).Take(4).ToArray());
+                    // line 1 after flags, the one-byte password "0" and the gateway: RS-232, 8 bits, 1 stop bit, port 10001
+                    Assert.Equal(0x4C, packet[17]);
+                    Assert.Equal(10001, BitConverter.ToUInt16(packet, 21));
+                    Assert.Equal(NoError, client.Write(0x9920, 2, new byte[0]));
+                }
+                finally
+                {
+                    Assert.Equal(NoError, Delete(client, 9));
+                }
+            }
+        }
+
+        [Fact]
+        public void CreateSpecial_FailsWhenTheHelperEndsBeforeItConnects()
+        {
+            using (var client = new AdsClient(Fixture.RouterPort, 27000))
+            {
+                // The helper waits at its "Attach debugger" box; it is ended there.
+                new Thread(() =>
+                {
+                    Process helper;
+                    while ((helper = Helpers(7).FirstOrDefault()) == null) Thread.Sleep(100);
+                    Thread.Sleep(500);
+                    helper.Kill();
+                }) { IsBackground = true }.Start();
+
+                Assert.Equal(DeviceNotInitialized, client.Write(0x7000, 3, CreateData()));
+                Assert.False(Fixture.Server.GetDevices().ContainsKey(7));
+            }
+        }
+
+        private uint Create(AdsClient client, int slot)
+        {
+            using (FakeInput.PressReturnUntilDisposed())
+                return client.Write((uint)slot * 0x1000, 3, CreateData());
+        }
+
+        /// <summary>Deletes the slot's device and waits until the server has freed the slot.</summary>
+        private uint Delete(AdsClient client, int slot)
+        {
+            var result = client.Write((uint)slot * 0x1000, 2, new byte[0]);
+            for (var i = 0; i < 50 && !FormFunctions.GetShownLogMessages().Any(l => l.LogMessage.StartsWith($"Device deleted. Slot:{slot} ")); i++)
+                Thread.Sleep(100);
+            Assert.False(Fixture.Server.GetDevices().ContainsKey((uint)slot));
+            return result;
+        }
+
+        private byte[] CreateData() => ByteFunctions.ToByteArray(new CreateSpecialDeviceDataStruct
+            { DeviceName = "PFCi100", IP = "127.0.0.1", Port = Fixture.Device.Port });
+
+        /// <summary>The running helper programs of a slot.</summary>
+        private static Process[] Helpers(int slot) => Process.GetProcesses().Where(p =>
+        {
+            try
+            {
+                return File.ReadAllText($"/proc/{p.Id}/cmdline").EndsWith($"Norlerex.PFCIWindow.XP.exe\0{slot}\0");
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }).ToArray();
+    }
+
+    /// <summary>Key presses and clicks on the X display (XTest).</summary>
+    internal static class FakeInput
+    {
+        /// <summary>Presses Return every half second until disposed: answers the helper's "Attach debugger" box.</summary>
+        public static IDisposable PressReturnUntilDisposed()
+        {
+            var stop = new CancellationTokenSource();
+            new Thread(() =>
+            {
+                var display = XOpenDisplay(null);
+                var key = XKeysymToKeycode(display, (UIntPtr)0xFF0D);
+                // The box is centred on the screen and takes keys while the pointer is over it.
+                XTestFakeMotionEvent(display, -1, XDisplayWidth(display, 0) / 2, XDisplayHeight(display, 0) / 2, UIntPtr.Zero);
+                while (!stop.IsCancellationRequested)
+                {
+                    Thread.Sleep(500);
+                    XTestFakeKeyEvent(display, key, 1, UIntPtr.Zero);
+                    XTestFakeKeyEvent(display, key, 0, UIntPtr.Zero);
+                    XFlush(display);
+                }
+
+                XCloseDisplay(display);
+            }) { IsBackground = true }.Start();
+            return stop;
+        }
+
+        public static void Click(int x, int y)
+        {
+            var display = XOpenDisplay(null);
+            XTestFakeMotionEvent(display, -1, x, y, UIntPtr.Zero);
+            XTestFakeButtonEvent(display, 1, 1, UIntPtr.Zero);
+            XTestFakeButtonEvent(display, 1, 0, UIntPtr.Zero);
+            XCloseDisplay(display);
+        }
+
+        [DllImport("libX11.so.6")]
+        private static extern IntPtr XOpenDisplay(string name);
+
+        [DllImport("libX11.so.6")]
+        private static extern byte XKeysymToKeycode(IntPtr display, UIntPtr keysym);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XFlush(IntPtr display);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XDisplayWidth(IntPtr display, int screen);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XDisplayHeight(IntPtr display, int screen);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XCloseDisplay(IntPtr display);
+
+        [DllImport("libXtst.so.6")]
+        private static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, int isPress, UIntPtr delay);
+
+        [DllImport("libXtst.so.6")]
+        private static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, UIntPtr delay);
+
+        [DllImport("libXtst.so.6")]
+        private static extern int XTestFakeButtonEvent(IntPtr display, uint button, int isPress, UIntPtr delay);
+    }
+}
