@@ -25,16 +25,22 @@ namespace Norlerex.ADS.PFCI.Tests
     public sealed class PfciFixture : IDisposable
     {
         private readonly IDisposable MachineLock = MachineWideTestLock.Take();
+        // Left running until the machine's run ends: windows of this process may still hold a connection to it.
         private readonly System.Diagnostics.Process Display;
 
         public PfciFixture()
         {
             // A display of its own: the helper's windows are clicked by position, and other test runs show
             // windows on the shared display.
-            var number = 150 + new Random().Next(300);
-            Display = System.Diagnostics.Process.Start("Xvfb", $":{number} -screen 0 1280x1024x24 -nolisten tcp");
-            Environment.SetEnvironmentVariable("DISPLAY", $":{number}");
-            System.Threading.Thread.Sleep(1000);
+            Display = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("Xvfb", "-displayfd 1 -screen 0 1280x1024x24 -nolisten tcp")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true
+            });
+            // Xvfb picks a free display number and writes it once it is ready.
+            Environment.SetEnvironmentVariable("DISPLAY", ":" + Display.StandardOutput.ReadLine());
 
             var program = typeof(AdsServer).Assembly.GetType("Norlerex.DCON.Server.Program");
             object Field(string name) => program.GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null);
@@ -60,7 +66,6 @@ namespace Norlerex.ADS.PFCI.Tests
         {
             Server.Dispose();
             Device.Dispose();
-            Display.Kill();
             MachineLock.Dispose();
         }
 
@@ -252,6 +257,7 @@ namespace Norlerex.ADS.PFCI.Tests
                 while (!stop.IsCancellationRequested)
                 {
                     Thread.Sleep(500);
+                    if (stop.IsCancellationRequested) break;
                     XTestFakeKeyEvent(display, key, 1, UIntPtr.Zero);
                     XTestFakeKeyEvent(display, key, 0, UIntPtr.Zero);
                     XFlush(display);
