@@ -10,10 +10,11 @@ namespace Norlerex.IPCLib
     public sealed class IPCQueue : IDisposable
     {
         /// <summary>
-        /// The receive buffer caps a single message at 1500 bytes; a message split across reads or
-        /// larger than this is not reassembled.
+        /// The receive buffer takes up to 1500 bytes a read; Send drops messages larger than this.
         /// </summary>
         private byte[] _Buffer = new byte[1500];
+        /// <summary>The start of a message whose rest has not arrived yet.</summary>
+        private byte[] Pending = new byte[0];
         private readonly object BufferLock = new object();
 
         /// <summary>
@@ -198,29 +199,34 @@ namespace Norlerex.IPCLib
             try
             {
                 var bytesRead = TcClient.Client.EndReceive(ar);
-                // The copy is sized to the whole buffer, so bytes past bytesRead are zero; the
-                // length prefixes written by BinaryWriter tell ToObject where each string ends.
-                var received = new byte[Buffer.Length];
-                Array.Copy(Buffer, received, bytesRead);
+                // The bytes of a message that the previous read cut off come first.
+                var received = new byte[Pending.Length + bytesRead];
+                Array.Copy(Pending, received, Pending.Length);
+                Array.Copy(Buffer, 0, received, Pending.Length, bytesRead);
 
                 // A zero-byte read means the peer closed the socket gracefully.
                 if (bytesRead > 0)
                 {
-                    // Messages sent back to back can arrive in one read: each is handed on.
+                    // Messages sent back to back can arrive in one read: each is handed on, and
+                    // an unfinished last one waits for the next read.
                     // Handlers run on the socket callback thread, and the next read is not posted
                     // until they return.
-                    using (var reader = new System.IO.BinaryReader(new System.IO.MemoryStream(received, 0, bytesRead), System.Text.Encoding.UTF8))
+                    var done = 0;
+                    using (var reader = new System.IO.BinaryReader(new System.IO.MemoryStream(received), System.Text.Encoding.UTF8))
                     {
-                        while (reader.BaseStream.Position < bytesRead)
+                        while (done < received.Length)
                         {
-                            var start = (int)reader.BaseStream.Position;
                             try { reader.ReadString(); reader.ReadString(); }
                             catch (System.IO.EndOfStreamException) { break; }
-                            var one = new byte[reader.BaseStream.Position - start];
-                            Array.Copy(received, start, one, 0, one.Length);
+                            var one = new byte[reader.BaseStream.Position - done];
+                            Array.Copy(received, done, one, 0, one.Length);
+                            done = (int)reader.BaseStream.Position;
                             Recieved?.Invoke(ObjectSerializer.ToObject(one));
                         }
                     }
+
+                    Pending = new byte[received.Length - done];
+                    Array.Copy(received, done, Pending, 0, Pending.Length);
                 }
                 else
                 {

@@ -34,7 +34,7 @@ namespace Norlerex.Esfm.Communication.Tests
             for (var i = 0; i < 100 && !(File.Exists(ControllerSide) && File.Exists(DeviceSide)); i++) Thread.Sleep(50);
             Actuator = new EsfmActuator(DeviceSide);
             Controller = new EsfmController(Connection);
-            Controller.Connect(ControllerSide, 250, 5000);
+            Controller.Connect(ControllerSide, 500, 5000);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading;
 using Xunit;
 
@@ -24,6 +25,31 @@ namespace Norlerex.IPCLib.Tests
                 var message = Assert.IsType<MessageDataWrite>(received);
                 Assert.Equal(0x4020u, message.aGroup);
                 Assert.Equal(new byte[] { 1, 2, 3 }, message.data);
+            }
+        }
+
+        [Fact]
+        public void MessagesThatPileUpBeyondOneRead_AllArriveInOrder()
+        {
+            const ushort slot = 732;
+            using (var server = new IPCQueue(slot, true))
+            using (var client = new IPCQueue(slot, false))
+            {
+                var received = new System.Collections.Concurrent.ConcurrentQueue<uint>();
+                var first = new ManualResetEventSlim();
+                server.Recieved += obj =>
+                {
+                    received.Enqueue(((MessageDataWriteResult)obj).invokeId);
+                    // the handler holds the first read while the rest queue up on the socket
+                    if (!first.IsSet) { first.Set(); Thread.Sleep(500); }
+                };
+
+                client.StartClient();
+                for (uint id = 1; id <= 30; id++)
+                    client.Send(new MessageDataWriteResult { netID = "127.0.0.1.1.1", port = 851, invokeId = id }, IPCQueue.SendTimeout);
+
+                for (var i = 0; i < 100 && received.Count < 30; i++) Thread.Sleep(100);
+                Assert.Equal(Enumerable.Range(1, 30).Select(i => (uint)i), received);
             }
         }
 
