@@ -2,15 +2,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using Norlerex.Common;
-using Norlerex.DCON.Common.Licence;
-using Norlerex.DCON.Common.Licence.Infrastructure;
-using Norlerex.DCON.Common.Licence.Infrastructure.LicenceProvider;
-using Norlerex.DCON.Common.Licence.Threads;
 using Norlerex.DCON.Server;
 using Norlerex.DCON.Server.Tests;
 using PfciStandIn;
@@ -19,17 +14,19 @@ using Xunit;
 namespace Norlerex.ADS.PFCI.Tests
 {
     /// <summary>
-    /// The server after the product's own demo start, with the PFCi plug-in in its Plugins folder,
-    /// and a PFCi module stand-in on 127.0.0.1.
+    /// The server of <see cref="ServerFixture"/>, with the PFCi plug-in in its Plugins folder, a display of
+    /// its own and a PFCi module stand-in on 127.0.0.1.
     /// </summary>
     public sealed class PfciFixture : IDisposable
     {
-        private readonly IDisposable MachineLock = MachineWideTestLock.Take();
+        private readonly ServerFixture Dcon;
         // Left running until the machine's run ends: windows of this process may still hold a connection to it.
         private readonly System.Diagnostics.Process Display;
 
         public PfciFixture()
         {
+            Dcon = new ServerFixture();
+            Device = new PfciDevice(10001);
             // A display of its own: the helper's windows are clicked by position, and other test runs show
             // windows on the shared display.
             Display = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("Xvfb", "-displayfd 1 -screen 0 1280x1024x24 -nolisten tcp")
@@ -41,46 +38,16 @@ namespace Norlerex.ADS.PFCI.Tests
             });
             // Xvfb picks a free display number and writes it once it is ready.
             Environment.SetEnvironmentVariable("DISPLAY", ":" + Display.StandardOutput.ReadLine());
-
-            var program = typeof(AdsServer).Assembly.GetType("Norlerex.DCON.Server.Program");
-            object Field(string name) => program.GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null);
-            var provider = (DefaultLicenceProvider)Field("DefaultLicenceProvider");
-            var features = (FeatureMapping)Field("FeatureMapping");
-            var startDemo = new StartDemoButton();
-            var startup = new StartupLicence(provider, new VerifyLicenceThread(provider, startDemo, int.MaxValue), startDemo,
-                features, (ILicenceBackupFileProvider)Field("BackupFileProvider"));
-            startup.Start();
-            Assert.True(startup.IsAdsServerLicencedOrInDemo());
-
-            RouterPort = PortOf(new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0));
-            Environment.SetEnvironmentVariable("ADS_ROUTER_PORT", RouterPort.ToString());
-            Server = new AdsServer(27000, "NORLEREX Connect ADS Server");
-            Server.Connect();
         }
 
-        public int RouterPort { get; }
-        public AdsServer Server { get; }
-        public PfciDevice Device { get; } = new PfciDevice(10001);
+        public int RouterPort => Dcon.RouterPort;
+        public AdsServer Server => Dcon.Server;
+        public PfciDevice Device { get; }
 
         public void Dispose()
         {
-            Server.Dispose();
             Device.Dispose();
-            MachineLock.Dispose();
-        }
-
-        private static int PortOf(System.Net.Sockets.TcpListener listener)
-        {
-            listener.Start();
-            var port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        private sealed class StartDemoButton : ILicenceWindowDisplayer
-        {
-            public void ShowLicenceWindowModal(IDefaultLicenceProvider licenceProvider, IFeatureMapping featureMapping) =>
-                licenceProvider.PropagateProductUsage(featureMapping.OrderNumberOfAdsServer);
+            Dcon.Dispose();
         }
     }
 
