@@ -1,7 +1,8 @@
 // Plain stand-in of the PKS fieldbus gateway module (a device): a Modbus RTU slave on a serial line, e.g. one end
 // of a socat pseudo-terminal pair. It keeps one map of 16-bit registers and answers the function codes the PKS
 // WebApi's fieldbus code sends: 3 and 4 read registers, 16 writes them; other codes get exception 1. Frames for
-// another slave address or with a wrong CRC get no answer.
+// another slave address or with a wrong CRC get no answer. A write to the command register 1999 answers the
+// settings handshake in the status register 999 (bit 7: configuration stored).
 // Start: ModbusSlaveStandIn <tty path> [fieldbus type code put into register 59, default 21 = PROFINET]
 using System;
 using System.Collections.Generic;
@@ -90,6 +91,9 @@ namespace ModbusSlaveStandIn
                     break;
                 case 16:
                     for (var i = 0; i < count; i++) Registers[(address + i) & 0xFFFF] = (ushort)(request[7 + i * 2] << 8 | request[8 + i * 2]);
+                    // Bit 7 of the status register 999 (configuration stored) follows bit 7 of the command register
+                    // 1999: the product writes 0x40 and waits for 0, then 0x80 and waits for 1.
+                    Registers[999] = (ushort)(Registers[999] & ~0x80 | Registers[1999] & 0x80);
                     answer = new byte[8];
                     Array.Copy(request, 2, answer, 2, 4);
                     break;

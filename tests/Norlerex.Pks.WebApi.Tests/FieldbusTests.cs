@@ -1,83 +1,67 @@
-using System.IO.Abstractions;
+using System.Net;
+using System.Net.Http.Json;
 using System.Text;
-using Microsoft.AspNetCore.Mvc;
+using System.Text.Json;
 using Microsoft.Extensions.DependencyInjection;
-using ModbusSlaveStandIn;
-using Norlerex.Pks.Services.Hardware.Settings.FieldbusSettings.Model;
-using Norlerex.Pks.WebApi.Domain.Settings.Fieldbus.Api;
 using Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus;
 using Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infrastructure;
 
 namespace Norlerex.Pks.WebApi.Tests;
 
 /// <summary>
-/// The fieldbus settings job against the Modbus slave stand-in on a socat pseudo-terminal, with the services
-/// joined by the product's own Fieldbus registration. Enabling the UART writes /sys on the device: the file
-/// system the product takes opens files under a temporary folder here. The collection's fixture puts
-/// stubs/device-os (setserial) first on PATH.
+/// The fieldbus settings job through the WebApi against the Modbus slave stand-in the collection's fixture
+/// starts (stubs/device-os's setserial reports the port as a UART). Enabling the UART writes /sys on the
+/// device: there the file system the product takes opens files under a temporary folder.
 /// </summary>
 [Collection("PksWebApi")]
-public sealed class FieldbusTests : IDisposable
+public sealed class FieldbusTests(PksWebApiHost api)
 {
-    private const string UartSlots = "/sys/devices/bone_capemgr.9/slots";
-    private readonly string Root = Directory.CreateTempSubdirectory("pks-fieldbus-").FullName;
-    private readonly string ProductSide = Path.Combine(Path.GetTempPath(), $"pks-fieldbus-{Guid.NewGuid():N}-a");
-    private readonly System.Diagnostics.Process Socat;
-    private readonly ModbusSlave Module;
-
-    public FieldbusTests()
+    [Fact]
+    public async Task FieldbusSettingsAreReadFromTheModuleWrittenAndReadBack()
     {
-        var moduleSide = ProductSide[..^1] + "b";
-        Socat = System.Diagnostics.Process.Start("socat", $"pty,raw,echo=0,link={ProductSide} pty,raw,echo=0,link={moduleSide}");
-        for (var i = 0; i < 100 && !(File.Exists(ProductSide) && File.Exists(moduleSide)); i++) Thread.Sleep(50);
-        Module = new ModbusSlave(moduleSide);
-        Environment.SetEnvironmentVariable("NORLEREX_PKS_FIELDBUS_PORT", ProductSide);
+        var module = api.FieldbusModule;
+        module.Registers[2] = 0x5678; // serial number, least significant register first
+        module.Registers[3] = 0x1234;
+        module.Registers[583] = 10; // 192.168.0.10, bytes in reverse order
+        module.Registers[584] = 168 | 192 << 8;
+        module.Registers[315] = 5;
+        FieldBusFunctions.ByteArrayToUShortArray(Encoding.ASCII.GetBytes("pks-1")).CopyTo(module.Registers, 317);
+        Assert.True(SpinWait.SpinUntil(() => api.Host.Services.GetRequiredService<IFieldBus>().IsFieldbusAvailable, 10000));
+
+        var read = await api.Client.GetFromJsonAsync<JsonElement>("settings/fieldbus");
+        Assert.Equal("FbTypeProfinet", read.GetProperty("FieldbusEthernetType").GetString());
+        Assert.Equal("192.168.0.10", read.GetProperty("IpAddress").GetString());
+        Assert.Equal("pks-1", read.GetProperty("StationName").GetString());
+        Assert.Equal(0x12345678, read.GetProperty("SerialNumber").GetInt64());
+
+        var posted = await api.Client.PostAsJsonAsync("settings/fieldbus", new { IpAddress = "192.168.0.20", Subnet = "255.255.255.0", StationName = "pks-2" })
+            .WaitAsync(TimeSpan.FromSeconds(20));
+        Assert.Equal(HttpStatusCode.OK, posted.StatusCode);
+        var back = await api.Client.GetFromJsonAsync<JsonElement>("settings/fieldbus");
+        Assert.Equal("192.168.0.20", back.GetProperty("IpAddress").GetString());
+        Assert.Equal("255.255.255.0", back.GetProperty("Subnet").GetString());
+        Assert.Equal("pks-2", back.GetProperty("StationName").GetString());
     }
 
     [Fact]
-    public async Task FieldbusSettingsAreReadFromTheModuleOverModbus()
+    public async Task APortSetserialDoesNotReportGetsTheUartEnabledFirst()
     {
-        Module.Registers[59] = 21; // PROFINET
-        Module.Registers[2] = 0x5678; // serial number, least significant register first
-        Module.Registers[3] = 0x1234;
-        Module.Registers[583] = 10; // 192.168.0.10, bytes in reverse order
-        Module.Registers[584] = 168 | 192 << 8;
-        Module.Registers[315] = 5;
-        FieldBusFunctions.ByteArrayToUShortArray(Encoding.ASCII.GetBytes("pks-1")).CopyTo(Module.Registers, 317);
-        Directory.CreateDirectory(Path.GetDirectoryName(Root + UartSlots)!);
-        File.WriteAllText(Root + UartSlots, "");
-        var services = new ServiceCollection().AddSingleton<IFileSystem>(new RootedFileSystem(Root));
-        new Infrastructure.Startup.Registrations.Fieldbus().Register(services);
-        using var provider = services.BuildServiceProvider();
-        using var scope = provider.CreateScope();
-        var fieldBus = scope.ServiceProvider.GetRequiredService<IFieldBus>();
-
-        await fieldBus.StartFieldBus();
-        Assert.True(SpinWait.SpinUntil(() => fieldBus.IsFieldbusAvailable, 10000));
-        var result = await ActivatorUtilities.CreateInstance<FieldbusSettingController>(scope.ServiceProvider).Get();
-
-        var settings = Assert.IsType<FieldbusSettingDto>(Assert.IsType<OkObjectResult>(result).Value);
-        Assert.Equal(FbEthernetType.FbTypeProfinet, settings.FieldbusEthernetType);
-        Assert.Equal("192.168.0.10", settings.IpAddress);
-        Assert.Equal("pks-1", settings.StationName);
-        Assert.Equal(0x12345678, settings.SerialNumber);
-        Assert.Equal("BB-UART1", File.ReadAllText(Root + UartSlots));
-    }
-
-    public void Dispose()
-    {
-        Environment.SetEnvironmentVariable("NORLEREX_PKS_FIELDBUS_PORT", null);
-        Module.Dispose();
-        Socat.Kill();
-    }
-
-    private sealed class RootedFileSystem(string root) : FileSystem
-    {
-        public override IFile File => new RootedFile(this, root);
-    }
-
-    private sealed class RootedFile(IFileSystem fileSystem, string root) : FileWrapper(fileSystem)
-    {
-        public override FileSystemStream Open(string path, FileMode mode) => base.Open(root + path, mode);
+        const string uartSlots = "/sys/devices/bone_capemgr.9/slots";
+        var root = Directory.CreateTempSubdirectory("pks-fieldbus-").FullName;
+        Directory.CreateDirectory(Path.GetDirectoryName(root + uartSlots)!);
+        File.WriteAllText(root + uartSlots, "");
+        var port = Environment.GetEnvironmentVariable("NORLEREX_PKS_FIELDBUS_PORT");
+        Environment.SetEnvironmentVariable("NORLEREX_PKS_FIELDBUS_PORT", root + "/dev/ttyS1");
+        try
+        {
+            var functions = new FieldBusFunctions(new RootedFileSystem(root));
+            await Assert.ThrowsAsync<UnauthorizedAccessException>(functions.InitFieldBus);
+            Assert.Equal("BB-UART1", File.ReadAllText(root + uartSlots));
+            Assert.False(functions.IsFieldbusModuleAvailable);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("NORLEREX_PKS_FIELDBUS_PORT", port);
+        }
     }
 }

@@ -3,21 +3,31 @@ using System.Net;
 using System.Net.Sockets;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
+using ModbusSlaveStandIn;
 
 namespace Norlerex.Pks.WebApi.Tests;
 
 /// <summary>
 /// Starts the WebApi once, as Program builds it, on 127.0.0.1 and a free port, with stubs/device-os first
-/// on PATH, and an empty data folder of its own.
+/// on PATH, an empty data folder of its own, and its fieldbus port on a socat pseudo-terminal whose other end
+/// the Modbus slave stand-in (a PROFINET module) serves.
 /// </summary>
 public sealed class PksWebApiHost : IAsyncLifetime
 {
     public IHost Host { get; private set; }
     public HttpClient Client { get; private set; }
+    public ModbusSlave FieldbusModule { get; private set; }
+    private System.Diagnostics.Process Socat;
 
     public async Task InitializeAsync()
     {
         PutDeviceOsStandInFirstOnPath();
+        var port = Path.Combine(Path.GetTempPath(), $"pks-fieldbus-{Guid.NewGuid():N}-");
+        Socat = System.Diagnostics.Process.Start("socat", $"pty,raw,echo=0,link={port}a pty,raw,echo=0,link={port}b");
+        for (var i = 0; i < 100 && !(File.Exists(port + "a") && File.Exists(port + "b")); i++) Thread.Sleep(50);
+        FieldbusModule = new ModbusSlave(port + "b");
+        FieldbusModule.Registers[59] = 21; // PROFINET
+        Environment.SetEnvironmentVariable("NORLEREX_PKS_FIELDBUS_PORT", port + "a");
         Environment.SetEnvironmentVariable("NORLEREX_PKS_DATA_FOLDER", Directory.CreateTempSubdirectory("pks-api-").FullName + "/");
         var httpPort = FreePort();
         Host = Program.CreateHostBuilder(new[] { "--Data:ApiListenAddress=127.0.0.1", $"--Data:ApiHttpPort={httpPort}" }).Build();
@@ -29,6 +39,8 @@ public sealed class PksWebApiHost : IAsyncLifetime
     {
         Client?.Dispose();
         if (Host != null) await Host.StopAsync();
+        FieldbusModule?.Dispose();
+        Socat?.Kill();
     }
 
     private static void PutDeviceOsStandInFirstOnPath()
