@@ -233,7 +233,7 @@ public sealed class ApiTests(PksWebApiHost api)
     }
 
     [Fact]
-    public async Task BackupIsCreatedListedAndDownloaded()
+    public async Task BackupIsCreatedDownloadedAndRestored_AndSettingsAreSavedAfterTheRestore()
     {
         var created = await Client.PostAsync("service/backup/download", null);
         Assert.True(created.StatusCode == HttpStatusCode.OK, await created.Content.ReadAsStringAsync());
@@ -241,6 +241,13 @@ public sealed class ApiTests(PksWebApiHost api)
         var file = backups.EnumerateArray().Last().GetProperty("Name").GetString();
         var download = await Client.GetAsync($"service/backup/filedownload/{file}");
         Assert.Equal(HttpStatusCode.OK, download.StatusCode);
-        Assert.True((await download.Content.ReadAsByteArrayAsync()).Length > 0);
+        var backup = await download.Content.ReadAsByteArrayAsync();
+
+        var name = "u" + Guid.NewGuid().ToString("N")[..10];
+        Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("settings/users", new { UserName = name, UserGroup = "Operator", IsUserActive = true })).StatusCode);
+        var restored = await Client.PostAsJsonAsync("service/backup/upload", new { BackupFileName = file, BackupFileBytesString = Convert.ToBase64String(backup) });
+        Assert.True(restored.StatusCode == HttpStatusCode.OK, await restored.Content.ReadAsStringAsync());
+        Assert.DoesNotContain(name, (await GetJson("settings/users")).ToString());
+        Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("settings/users", new { UserName = name, UserGroup = "Operator", IsUserActive = true })).StatusCode);
     }
 }

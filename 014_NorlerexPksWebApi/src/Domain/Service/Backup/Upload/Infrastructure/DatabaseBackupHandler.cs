@@ -6,6 +6,7 @@ using Norlerex.Pks.Services.Hardware.Internal.Backup.Model;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
 using System.IO.Abstractions;
+using Microsoft.Data.Sqlite;
 
 namespace Norlerex.Pks.WebApi.Domain.Service.Backup.Upload.Infrastructure
 {
@@ -89,6 +90,8 @@ namespace Norlerex.Pks.WebApi.Domain.Service.Backup.Upload.Infrastructure
         private void MoveDatabaseBackupToDatabasePath(string tempBackupUnzipPath)
         {
             var databasePath = FileAccessWrapper.GetDatabasePath();
+            // Pooled connections would keep writing to the deleted file.
+            SqliteConnection.ClearAllPools();
             FileSystem.File.Delete(databasePath);
             FileSystem.File.Move(Path.Combine(tempBackupUnzipPath, "Pks.db"), databasePath);
         }
