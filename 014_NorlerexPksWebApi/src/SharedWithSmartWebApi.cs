@@ -1,6 +1,6 @@
-// The audit classes, the resource reader and the licence-key file helpers stand only in the Smart WebApi
-// (022); the project file compiles those files into this API. The names they import are pointed at the
-// PKS types here, and the PKS code reaches them under their own names.
+// The audit classes, the resource reader, the licence-key file helpers and the dashboard controller stand
+// only in the Smart WebApi (022); the project file compiles those files into this API. The names they import
+// are pointed at the PKS types here, and the PKS code reaches them under their own names.
 global using AuditTrail = Norlerex.Smart.WebApi.Domain.Audit.Storage.AuditTrail;
 global using AuditCreation = Norlerex.Smart.WebApi.Domain.Audit.Storage.Create.AuditCreation;
 global using QueryAuditsHistory = Norlerex.Smart.WebApi.Domain.Audit.Storage.Query.QueryAuditsHistory;
@@ -17,6 +17,11 @@ global using ActivatableModule = Norlerex.Pks.Services.Hardware.Internal.Activat
 global using ActivationRequest = Norlerex.Pks.Services.Hardware.Internal.Activation.Model.ActivationRequest;
 global using RequestKeyFile = Norlerex.Pks.Services.Hardware.Internal.Activation.Model.RequestKeyFile;
 global using ReleaseKeyFile = Norlerex.Pks.Services.Hardware.Internal.DeActivation.Model.ReleaseKeyFile;
+global using ActivatableModuleCategory = Norlerex.Pks.Services.Hardware.Internal.ActivatableModules.Model.ActivatableModuleCategory;
+global using DashboardContent = Norlerex.Pks.Services.Hardware.Dashboard.Model.DashboardContent;
+global using IActivatableModulesDb = Norlerex.Pks.WebApi.Domain.Internal.ActivatableModules.Storage.IActivatableModulesDb;
+global using ISystemMessageServiceDb = Norlerex.Pks.WebApi.Domain.SystemOverview.Messages.Storage.ISystemMessageServiceDb;
+global using ISystemDataDb = Norlerex.Pks.WebApi.Domain.SystemOverview.SystemData.Storage.ISystemDataDb;
 
 namespace Norlerex.Smart.WebApi.Infrastructure.Extensions
 {
@@ -31,4 +36,8 @@ namespace Norlerex.Smart.Services.Hardware.Audit.Model { }
 namespace Norlerex.Smart.Services.Hardware.Internal.Activation.Model { }
 namespace Norlerex.Smart.Services.Hardware.Internal.ActivatableModules.Model { }
 namespace Norlerex.Smart.Services.Hardware.Internal.DeActivation.Model { }
+namespace Norlerex.Smart.Services.Hardware.Dashboard.Model { }
+namespace Norlerex.Smart.WebApi.Domain.Internal.ActivatableModules.Storage { }
+namespace Norlerex.Smart.WebApi.Domain.SystemOverview.Messages.Storage { }
+namespace Norlerex.Smart.WebApi.Domain.SystemOverview.SystemData.Storage { }
 namespace Norlerex.Pks.WebApi.Domain.Internal.ActivatableModules.Api.Infrastructure { }

@@ -41,6 +41,15 @@ public sealed class WebsiteTests(PksWebsiteHost site)
     }
 
     [Fact]
+    public async Task HomePageShowsTheDashboardOfTheDevice()
+    {
+        var home = await (await AdminClient()).GetStringAsync("/Home/Home");
+        Assert.DoesNotContain("alert-danger", home);
+        Assert.Contains("id=\"TotalAvailableExtensions\" name=\"TotalAvailableExtensions\" type=\"number\" value=\"1\"", home);
+        Assert.Contains("<div class=\"display-field\">SystemInfo</div>\n<div class=\"display-label\">Value</div>\n<div class=\"display-field\">PKS</div>", home);
+    }
+
+    [Fact]
     public async Task APageWithoutLogin_RedirectsToTheLogin()
     {
         var response = await site.NewClient().GetAsync("/Settings/BarcodeOverview");

@@ -1,5 +1,6 @@
 using Norlerex.Core.Base.Utilitites.DateAndTime.DateTimeProvider;
 using Norlerex.Smart.Services.Hardware.Dashboard.Model;
+using Norlerex.Smart.Services.Hardware.Internal.ActivatableModules.Model;
 using Norlerex.Smart.WebApi.Domain.Internal.ActivatableModules.Storage;
 using Norlerex.Smart.WebApi.Domain.SystemOverview.Messages.Storage;
 using Norlerex.Smart.WebApi.Domain.SystemOverview.SystemData.Storage;
@@ -56,11 +57,11 @@ public sealed class DashboardController : ControllerBase
     /// Only Activatable modules count as extensions; TotalAvailableExtensions counts them and
     /// InstalledExtensions counts those licensed.
     /// </summary>
-    private static void GetModuleCount(DashboardContent returnValue, List<Services.Hardware.Internal.ActivatableModules.Model.ActivatableModule> allModules)
+    private static void GetModuleCount(DashboardContent returnValue, List<ActivatableModule> allModules)
     {
         foreach (var module in allModules)
         {
-            if (module.Category != Services.Hardware.Internal.ActivatableModules.Model.ActivatableModuleCategory.Activatable)
+            if (module.Category != ActivatableModuleCategory.Activatable)
             {
                 continue;
             }
