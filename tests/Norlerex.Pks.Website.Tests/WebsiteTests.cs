@@ -108,6 +108,19 @@ public sealed class WebsiteTests(PksWebsiteHost site)
     }
 
     [Fact]
+    public async Task AFailedSequenceCopyGoesBackToTheSequencesOverview_WhichListsTheSequencesToCopy()
+    {
+        var client = await AdminClient();
+        var sequenceId = await CreateSequence();
+        var failed = await client.GetAsync("/Sequences/CreateOrEdit/Copy?sequenceIdToCopy=987654");
+        Assert.Equal("/Sequences/Overview", failed.Headers.Location!.OriginalString);
+
+        var overview = await client.GetStringAsync("/Sequences/Overview");
+        Assert.Contains($"href=\"/Sequences/CreateOrEdit/Copy?sequenceIdToCopy={sequenceId}\"", overview);
+        Assert.Contains("href=\"/Sequences/Overview\"", overview);
+    }
+
+    [Fact]
     public async Task OperatorSeesSettingsReadOnly_AndIsRefusedPagesNotGrantedToOperators()
     {
         var client = site.NewClient();
