@@ -7,12 +7,15 @@ using System.Text.Json;
 using MessagePack;
 using MessagePack.Resolvers;
 using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;
 using Norlerex.Pks.Services.Hardware.Sequences;
 using Norlerex.Pks.Services.Hardware.Sequences.Model;
 using Norlerex.Pks.Services.Hardware.Sequences.Model.Enums;
 using Norlerex.Pks.Services.Hardware.Sequences.Model.Sequences;
+using Norlerex.Pks.Services.Hardware.Settings.DateTimeSettings.Model;
 using Norlerex.Pks.Services.Hardware.Settings.SequenceSettings.Model;
+using Norlerex.Pks.WebApi.Domain.Settings.DateTime.Api;
 using Norlerex.Pks.WebApi.Infrastructure.Authentication.Handler;
 using Norlerex.Pks.WebApi.Process.Infrastructure.Model.Process;
 using Norlerex.Pks.WebApi.Process.Modes.AstMode.PositionDetectionState;
@@ -211,6 +214,29 @@ public sealed class ApiTests(PksWebApiHost api)
         Assert.IsType<BasicAuthenticationHandler>(handler);
         var refused = await Assert.ThrowsAsync<Exception>(() => handler.GetUserFromHandlerOrNull(context.Request));
         Assert.Contains("No licence found", refused.Message);
+    }
+
+    [Fact]
+    public void DateAndTimeAreSetOnTheSystemAndTheHardwareClock_WhereTheDeviceHasOne()
+    {
+        var root = Directory.CreateTempSubdirectory("pks-rtc-").FullName;
+        Directory.CreateDirectory(root + "/dev");
+        File.WriteAllText(root + "/dev/rtc1", "");
+        var log = Path.Combine(root, "device-os.log");
+        Environment.SetEnvironmentVariable("DEVICE_OS_LOG", log);
+        try
+        {
+            using var scope = api.Host.Services.CreateScope();
+            var user = new System.Security.Claims.ClaimsIdentity(new[] { new System.Security.Claims.Claim(System.Security.Claims.ClaimTypes.Name, "admin") });
+            scope.ServiceProvider.GetRequiredService<IHttpContextAccessor>().HttpContext = new DefaultHttpContext { User = new(user) };
+            var controller = ActivatorUtilities.CreateInstance<DateTimeController>(scope.ServiceProvider, new RootedFileSystem(root));
+            Assert.IsType<OkResult>(controller.Post(new DateTimeSetting { CurrentDateTime = new DateTime(2031, 5, 6, 7, 8, 9) }));
+            Assert.Equal("timedatectl set-time 2031-05-06 07:08:09\nhwclock -w -f /dev/rtc1\nhwclock -w\n", File.ReadAllText(log));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("DEVICE_OS_LOG", null);
+        }
     }
 
     [Fact]

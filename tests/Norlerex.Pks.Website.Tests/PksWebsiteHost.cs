@@ -28,7 +28,10 @@ public sealed class PksWebsiteHost : IAsyncLifetime
         var standIn = Path.Combine(root.FullName, "stubs", "device-os");
         Environment.SetEnvironmentVariable("PATH", standIn + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
 
-        Environment.SetEnvironmentVariable("NORLEREX_PKS_DATA_FOLDER", Directory.CreateTempSubdirectory("pks-site-").FullName + "/");
+        var dataFolder = Directory.CreateTempSubdirectory("pks-site-").FullName + "/";
+        Environment.SetEnvironmentVariable("NORLEREX_PKS_DATA_FOLDER", dataFolder);
+        // No fieldbus module here: the port is a path that does not exist, never a serial port of this machine.
+        Environment.SetEnvironmentVariable("NORLEREX_PKS_FIELDBUS_PORT", dataFolder + "ttyS1");
         var apiPort = FreePort();
         Api = Norlerex.Pks.WebApi.Program.CreateHostBuilder(new[] { "--Data:ApiListenAddress=127.0.0.1", $"--Data:ApiHttpPort={apiPort}" }).Build();
         await Api.StartAsync();

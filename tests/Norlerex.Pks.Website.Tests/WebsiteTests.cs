@@ -50,6 +50,20 @@ public sealed class WebsiteTests(PksWebsiteHost site)
     }
 
     [Fact]
+    public async Task FirstStartSavesItsSettingsUpToTheDateAndTime_WhichNeedsTheHardwareClock()
+    {
+        Assert.False(File.Exists("/dev/rtc1"), "a hardware clock here: the wizard would go on to write this machine's /etc/network/interfaces");
+        var saved = await site.NewClient().PostAsJsonAsync("/InitialConfiguration/InitialConfiguration/Save", new
+        {
+            DeviceName = "PKS first start", SelectedLanguage = "en", Password = site.AdminPassword, ConfirmPassword = site.AdminPassword,
+            OperatingMode = "SequenceController", Dns = "192.168.0.1", IpAddress = "192.168.0.10", Subnet = "255.255.255.0", Gateway = "192.168.0.1", DateTime = DateTime.Now
+        });
+        var answer = await saved.Content.ReadFromJsonAsync<JsonElement>();
+        Assert.False(answer.GetProperty("success").GetBoolean());
+        Assert.Contains("Could not detect Hardware clock", answer.GetProperty("result").GetString());
+    }
+
+    [Fact]
     public async Task APageWithoutLogin_RedirectsToTheLogin()
     {
         var response = await site.NewClient().GetAsync("/Settings/BarcodeOverview");

@@ -3,16 +3,13 @@ using System.ComponentModel.DataAnnotations;
 namespace Norlerex.Pks.Services.Hardware.Settings.SequenceSettings.Model
 {
     /// <summary>
-    /// The device's operating sequence configuration. All members are marked Required for
-    /// DataAnnotations validation.
+    /// The device's operating sequence configuration.
     /// </summary>
     public class SequenceSetting
     {
         /// <summary>
-        /// Nullable so that a missing value fails Required validation instead of silently
-        /// defaulting to zero.
+        /// Null means no active sequence, as on the first start and the website's "no sequence" choice.
         /// </summary>
-        [Required]
         public int? ActiveSequenceIdentifier { get; set; }
         [Required]
         public OperatingMode OperatingMode { get; set; }
