@@ -24,6 +24,15 @@ public sealed class ApiTests(SmartWebApiHost api)
     }
 
     [Fact]
+    public async Task AnApiRequestOverHttpsAnswersWithTheBundledCertificateFor127001()
+    {
+        using var handler = new HttpClientHandler { ServerCertificateCustomValidationCallback = (_, _, _, errors) => errors == System.Net.Security.SslPolicyErrors.RemoteCertificateChainErrors };
+        using var https = new HttpClient(handler);
+        var response = await https.GetAsync($"https://127.0.0.1:{api.HttpsPort}/api/v1.0/internal/availablelanguages");
+        Assert.Contains("Deutsch", await response.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
     public async Task FirstUserLogsInWithThePasswordSetForIt_AndAWrongPasswordIsRefused()
     {
         var password = "pw" + Random.Shared.Next(10000, 99999);

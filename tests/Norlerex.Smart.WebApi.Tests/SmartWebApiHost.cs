@@ -21,13 +21,14 @@ public sealed class SmartWebApiHost : IAsyncLifetime
     public IHost Host { get; private set; }
     public HttpClient Client { get; private set; }
     public int OpcPort { get; } = FreePort();
+    public int HttpsPort { get; } = FreePort();
 
     public async Task InitializeAsync()
     {
         PutDeviceOsStandInFirstOnPath();
         Environment.SetEnvironmentVariable("NORLEREX_SMART_DATA_FOLDER", DataFolder);
         var httpPort = FreePort();
-        var args = new[] { "--Data:ApiListenAddress=127.0.0.1", $"--Data:ApiHttpPort={httpPort}", $"--Data:ApiHttpsPort={FreePort()}" };
+        var args = new[] { "--Data:ApiListenAddress=127.0.0.1", $"--Data:ApiHttpPort={httpPort}", $"--Data:ApiHttpsPort={HttpsPort}" };
         var configuration = new ConfigurationBuilder().AddCommandLine(args).Build();
         typeof(Program).GetField("AppSettingsConfiguration", BindingFlags.NonPublic | BindingFlags.Static)!
             .SetValue(null, new AppSettingsConfiguration(configuration));
