@@ -7,10 +7,12 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
 
 namespace Opc.UaFx.Server
 {
@@ -182,7 +184,18 @@ namespace Opc.UaFx
 
     internal static class OpcWire
     {
-        private static readonly JsonSerializer Serializer = JsonSerializer.Create(new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore });
+        private static readonly JsonSerializer Serializer = JsonSerializer.Create(new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore, ContractResolver = new OpcMemberResolver() });
+
+        /// <summary>Members marked [OpcDataTypeMember] travel even where [JsonIgnore] keeps them out of JSON.</summary>
+        private sealed class OpcMemberResolver : DefaultContractResolver
+        {
+            protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+            {
+                var property = base.CreateProperty(member, memberSerialization);
+                if (member.GetCustomAttribute<OpcDataTypeMemberAttribute>() != null) property.Ignored = false;
+                return property;
+            }
+        }
 
         public static JToken ToToken(object value) => value == null ? JValue.CreateNull() : JToken.FromObject(value, Serializer);
 

@@ -44,6 +44,12 @@ public sealed class OpcMethodNodeTests : IDisposable
     }
 
     [Fact]
+    public void AnArrayResultReachesTheClient()
+    {
+        Assert.Equal(new[] { "a", "b", "c" }, Result(Call("Utilities/StringOperations", "Split", "a;b;c", ";")).ToObject<string[]>());
+    }
+
+    [Fact]
     public void NetworkToolsReachAnOpenPort_AndFailOnAClosedOne()
     {
         var port = Api.Client.BaseAddress!.Port;
