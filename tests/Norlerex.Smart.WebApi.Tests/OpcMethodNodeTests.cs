@@ -50,6 +50,15 @@ public sealed class OpcMethodNodeTests : IDisposable
     }
 
     [Fact]
+    public void AFailingCallAfterASucceedingOneReturnsNoResult()
+    {
+        Assert.Equal("bc", (string)Result(Call("Utilities/StringOperations", "Substring", "abc", 1)));
+        var failed = Call("Utilities/StringOperations", "Substring", "abc", 5);
+        Assert.False((bool)failed["IsOk"]);
+        Assert.Equal(JTokenType.Null, failed["Result"]!.Type);
+    }
+
+    [Fact]
     public void NetworkToolsReachAnOpenPort_AndFailOnAClosedOne()
     {
         var port = Api.Client.BaseAddress!.Port;

@@ -101,6 +101,7 @@ public class NodeFunctionSmart : INodeFunction, IOpcMethodCommand
         {
             Stopwatch.Stop();
 
+            returnValue = (IOpcMethodReturnValue)Activator.CreateInstance(returnValue.GetType());
             returnValue.IsOk = false;
             returnValue.ResultDetails = new ResultDetails()
             {
