@@ -1,5 +1,6 @@
 // Stand-in for the OPC UA SDK Opc.UaFx (not served): node ids, names and namespaces as the
-// callers use them. Ids of nodes below a parent are the parent's id and the name joined by '/'.
+// callers use them. Ids of nodes below a parent are the parent's id and the name joined by '/';
+// the server also finds a node by that path without its root's name.
 using System;
 using System.Globalization;
 

@@ -85,7 +85,18 @@ namespace Opc.UaFx.Server
                 AddNode(SystemContext, node);
         }
 
-        internal IOpcNode Find(OpcNodeId id) => Nodes.FirstOrDefault(x => x.Id == id);
+        /// <summary>
+        /// A node's id is its path of names from its root (Nodes.cs); the same path without the root's
+        /// name names it too, e.g. "Devices" the folder "NORLEREX Smart/Devices".
+        /// </summary>
+        internal IOpcNode Find(OpcNodeId id)
+        {
+            var nodes = Nodes;
+            return nodes.FirstOrDefault(x => x.Id == id) ?? nodes.FirstOrDefault(x => x.Parent != null && id != null &&
+                x.Id == new OpcNodeId(RootOf(x).Id.ValueAsString + "/" + id.ValueAsString, id.NamespaceIndex));
+        }
+
+        private static IOpcNode RootOf(IOpcNode node) => node.Parent == null ? node : RootOf(node.Parent);
     }
 
     public sealed class OpcNodeManagerCollection : Collection<OpcNodeManager>

@@ -122,7 +122,7 @@ public sealed partial class SiteTests(SmartSiteHost host)
     }
 
     [Fact]
-    public async Task ProcedureSettingsAreSaved_AndTheOpcUaServerIsBrowsedOnTheNewPort()
+    public async Task ProcedureSettingsAreSaved_AndTheOpcUaServerIsBrowsedOnTheNewPort_AndSyncListsTheDeviceNodes()
     {
         var browser = await LoggedIn();
         var port = SmartSiteHost.FreePort().ToString();
@@ -133,7 +133,9 @@ public sealed partial class SiteTests(SmartSiteHost host)
         var overview = await browser.Get("/Procedure/OverallView");
         Assert.Contains($":{port} Server running", overview);
         Assert.Contains("ns=2;s=NORLEREX Smart/Devices", overview);
-        Assert.Contains("Local server: True", await browser.Get("/Procedure/Sync"));
+        var sync = await browser.Get("/Procedure/Sync");
+        Assert.Contains("Local server: True", sync);
+        Assert.Contains("<code>ns=2;s=NORLEREX Smart/Devices/General/OpenProtocol</code>", sync);
 
         var read = await browser.Client.PostAsJsonAsync("/Procedure/OverallView/ReadVariableValue", "ns=2;s=NORLEREX Smart/Devices/General/OpenProtocol/OpenProtocolDevices/0/Id");
         Assert.Equal("0", (await read.Content.ReadFromJsonAsync<JsonElement>()).GetProperty("value").GetString());
