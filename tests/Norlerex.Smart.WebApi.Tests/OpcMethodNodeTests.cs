@@ -44,6 +44,21 @@ public sealed class OpcMethodNodeTests : IDisposable
     }
 
     [Fact]
+    public void AnArrayResultReachesTheClient()
+    {
+        Assert.Equal(new[] { "a", "b", "c" }, Result(Call("Utilities/StringOperations", "Split", "a;b;c", ";")).ToObject<string[]>());
+    }
+
+    [Fact]
+    public void AFailingCallAfterASucceedingOneReturnsNoResult()
+    {
+        Assert.Equal("bc", (string)Result(Call("Utilities/StringOperations", "Substring", "abc", 1)));
+        var failed = Call("Utilities/StringOperations", "Substring", "abc", 5);
+        Assert.False((bool)failed["IsOk"]);
+        Assert.Equal(JTokenType.Null, failed["Result"]!.Type);
+    }
+
+    [Fact]
     public void NetworkToolsReachAnOpenPort_AndFailOnAClosedOne()
     {
         var port = Api.Client.BaseAddress!.Port;
