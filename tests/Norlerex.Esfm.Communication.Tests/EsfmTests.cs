@@ -59,6 +59,8 @@ namespace Norlerex.Esfm.Communication.Tests
 
             Assert.Equal(14.75, state.CurrentPosition);
             Assert.Equal(14.75, Actuator.PositionMm);
+            await Controller.MoveRelative(-3.75, 100, 50).WaitAsync(Limit);
+            Assert.Equal(11, (await Controller.GetCurrentState().WaitAsync(Limit)).CurrentPosition);
         }
 
         [Fact]

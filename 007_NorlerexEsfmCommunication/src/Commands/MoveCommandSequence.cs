@@ -18,9 +18,9 @@ public class MoveCommandSequence : BaseCommandSequence
         short movingForce)
     {
         MovementMode = moeMovementMode;
-        // Destination is sent in hundredths; 12.34 becomes 1234. A negative value does not fit a
-        // uint.
-        Destination = (uint)(destination * 100);
+        // Destination is sent in hundredths; 12.34 becomes 1234. A negative value goes as its
+        // signed 32-bit pattern, as StepData.ToPayloadByteArray sends it.
+        Destination = (uint)Convert.ToInt32(destination * 100);
         Speed = speed;
         MovingForce = movingForce;
         Connection = connection;
