@@ -21,6 +21,7 @@ namespace Norlerex.Core.Base.DataAccess.Excel.Tests
         [Order("Count", 1)] public int Count { get; set; }
         [Order("Torque", 2)] public decimal Torque { get; set; }
         [Order("Checked", 3)] public bool Checked { get; set; }
+        [Order("Checked at", 4)] public DateTime CheckedAt { get; set; }
     }
 
     public class ExcelReadWriteTests
@@ -44,6 +45,16 @@ namespace Norlerex.Core.Base.DataAccess.Excel.Tests
 
             Assert.True(reader.HasWorkSheet("Screws"));
             Assert.Equal(new[] { "M4|3|2.5|True", "M6|7|9|False" }, read.Select(s => $"{s.Name}|{s.Count}|{s.Torque}|{s.Checked}"));
+        }
+
+        [Fact]
+        public void A_date_time_is_read_back_with_its_time_of_day()
+        {
+            var checkedAt = new DateTime(2026, 3, 14, 10, 30, 15);
+
+            using var reader = new ExcelReader(Write(new List<Screw> { new Screw { Name = "M4", CheckedAt = checkedAt } }));
+
+            Assert.Equal(checkedAt, reader.Read<Screw>().Single().CheckedAt);
         }
 
         [Fact]

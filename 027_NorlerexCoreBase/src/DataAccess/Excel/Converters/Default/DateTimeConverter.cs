@@ -7,12 +7,12 @@ namespace Norlerex.Core.Base.DataAccess.Excel.Converters.Default;
 public class DateTimeConverter : BaseConverter<DateTime>
 {
     /// <summary>
-    /// targetCulture is ignored; the date uses the current culture's short date format and drops
-    /// the time of day.
+    /// targetCulture is ignored; the date uses the current culture's short date format, followed
+    /// by the time of day when it has one.
     /// </summary>
     public override string ToTypedString(DateTime valueToConvert, CultureInfo targetCulture)
     {
-        return valueToConvert.ToShortDateString();
+        return valueToConvert.TimeOfDay == TimeSpan.Zero ? valueToConvert.ToShortDateString() : valueToConvert.ToString(CultureInfo.CurrentCulture);
     }
 
     public override DateTime ToTypeValue(string valueToConvert)
