@@ -7,6 +7,7 @@ using Norlerex.License.Core.Services.Licence.EzmAlgorithm;
 using Norlerex.License.Core.Services.Persistence.Default;
 using Norlerex.License.Model;
 using Norlerex.License.Model.EzmAlgorithm;
+using Norlerex.License.Model.EzmAlgorithm.Services;
 using Norlerex.License.Model.EzmAlgorithm.V1Algorithm;
 using Norlerex.License.Model.Exceptions;
 using Xunit;
@@ -43,6 +44,18 @@ namespace Norlerex.License.Core.Tests
             Assert.Equal(8, Algorithm.VerifyLicense(requestKey, NewRequestKey(8), 7));
             Assert.Equal(10, Algorithm.VerifyLicense(requestKey, null, 7));
             Assert.Throws<LicenceInvalidException>(() => Algorithm.VerifyLicense(requestKey, "ZZZZ", 7));
+        }
+
+        [Fact]
+        public void StoredLicenceWhoseRequestKeyCarriesAnotherAddressIsRefused()
+        {
+            char[] key = NewRequestKey(7).Replace("-", "").ToCharArray();
+            int firstHardwareDigit = Base32Num.Char32ToInt(key[0]);
+            key[firstHardwareDigit] = key[firstHardwareDigit] == '1' ? '2' : '1';
+            AppLicence copied = new(new AppFeature(7, "Feature", "201820"), new AppLicenceKeys { RequestKey = new string(key), UnlockKey = new string(key) });
+
+            Assert.False(new EzmLicenceValidator(Algorithm).IsValid(copied, out string text));
+            Assert.Equal("Hardware Id not valid for this device", text);
         }
 
         [Fact]

@@ -23,11 +23,12 @@ namespace Norlerex.License.Core.Services.Licence.EzmAlgorithm
         }
 
         /// <summary>
-        /// Valid when the unlock key is the release key made for the stored request key.
+        /// Valid when the stored request key carries this machine's adapter address and the unlock
+        /// key is the release key made for it.
         /// </summary>
         public bool IsValid(AppLicence appLicence, out string informationText)
         {
-            return Verify(appLicence, keys => keys.RequestKey, out informationText);
+            return Verify(appLicence, keys => keys.RequestKey, true, out informationText);
         }
 
         /// <summary>
@@ -36,10 +37,10 @@ namespace Norlerex.License.Core.Services.Licence.EzmAlgorithm
         /// </summary>
         public bool IsValidShutoff(AppLicence appLicence, out string informationText)
         {
-            return Verify(appLicence, keys => keys.ShutoffKey, out informationText);
+            return Verify(appLicence, keys => keys.ShutoffKey, false, out informationText);
         }
 
-        private bool Verify(AppLicence appLicence, Func<AppLicenceKeys, string> requestKey, out string informationText)
+        private bool Verify(AppLicence appLicence, Func<AppLicenceKeys, string> requestKey, bool ofThisMachine, out string informationText)
         {
             if (appLicence == null)
             {
@@ -49,7 +50,8 @@ namespace Norlerex.License.Core.Services.Licence.EzmAlgorithm
 
             try
             {
-                ushort result = EzmV1LicenseAlgorithm.VerifyLicense(requestKey(appLicence.LicenceKeys),
+                // 5: "Hardware Id not valid for this device", e.g. a licence store copied from another machine.
+                ushort result = ofThisMachine && !IsOfThisMachine(appLicence) ? (ushort)5 : EzmV1LicenseAlgorithm.VerifyLicense(requestKey(appLicence.LicenceKeys),
                     appLicence.LicenceKeys.UnlockKey, appLicence.Feature.UniqueIdentifierForYourFeature);
                 informationText = LicenseResultMessages.HasMessage(result)
                     ? LicenseResultMessages.GetMessage(result)
@@ -61,6 +63,12 @@ namespace Norlerex.License.Core.Services.Licence.EzmAlgorithm
                 informationText = ex.Message;
                 return false;
             }
+        }
+
+        private bool IsOfThisMachine(AppLicence appLicence)
+        {
+            string thisMachine = new RequestKeyGenerator().GenerateRequestKey(appLicence.Feature.UniqueIdentifierForYourFeature, AppLicencePattern.Activation);
+            return EzmV1LicenseAlgorithm.GetLicenseDetails(thisMachine).HardwareId == EzmV1LicenseAlgorithm.GetLicenseDetails(appLicence.LicenceKeys.RequestKey).HardwareId;
         }
     }
 }
