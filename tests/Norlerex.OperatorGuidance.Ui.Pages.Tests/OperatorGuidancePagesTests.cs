@@ -193,6 +193,19 @@ namespace Norlerex.OperatorGuidance.Ui.Pages.Tests
         }
 
         [Fact]
+        public void The_command_bar_opens_pages_only_once_the_licence_check_has_passed()
+        {
+            var mainWindow = new DefaultMainWindowViewModel(Publisher.Object, Mock.Of<IUpdateChecker>(), Configuration, Mock.Of<IDateTimeProvider>(), new VersionInfo());
+            var commands = new[] { mainWindow.StartProcessCommand, mainWindow.ConfigureComponentsCommand, mainWindow.BarcodeSetupCommand };
+            var before = commands.Select(c => c.CanExecute(null)).ToArray();
+
+            mainWindow.LicenceCheckPassed = true;
+
+            Assert.Equal(new[] { false, false, false }, before);
+            Assert.All(commands, c => Assert.True(c.CanExecute(null)));
+        }
+
+        [Fact]
         public void Update_later_postpones_the_next_update_check_by_the_chosen_days()
         {
             var now = new DateTime(2026, 12, 13);

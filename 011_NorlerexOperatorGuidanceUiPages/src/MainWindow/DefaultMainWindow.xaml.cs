@@ -106,6 +106,7 @@ namespace Norlerex.OperatorGuidance.Ui.Pages.MainWindow
             IsValidLicense = Resolver.Resolve<IActivationHelper>().IsValidLicence();
 
             var licenseActivationIsSuccessful = ProcessLicenseActivation();
+            ViewModel.LicenceCheckPassed = licenseActivationIsSuccessful;
 
             ShowSyncProgressWindow();
 

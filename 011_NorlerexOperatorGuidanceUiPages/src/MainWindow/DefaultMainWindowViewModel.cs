@@ -33,12 +33,15 @@ namespace Norlerex.OperatorGuidance.Ui.Pages.MainWindow
             UserConfiguration = userConfiguration;
             DateTimeProvider = dateTimeProvider;
             Title = $"{versionInfo.ProductName} {versionInfo.Version}";
-            StartProcessCommand = new RelayCommand(_ => EventPublisher.Publish(new OpenWindowRequest(typeof(StartProcessPageByPlugin))));
-            ConfigureComponentsCommand = new RelayCommand(_ => EventPublisher.Publish(new OpenWindowRequest(typeof(ConfigureComponentsPage))));
-            BarcodeSetupCommand = new RelayCommand(_ => EventPublisher.Publish(new OpenWindowRequest(typeof(BarcodeSetupPage))));
+            StartProcessCommand = new RelayCommand(_ => EventPublisher.Publish(new OpenWindowRequest(typeof(StartProcessPageByPlugin))), _ => LicenceCheckPassed);
+            ConfigureComponentsCommand = new RelayCommand(_ => EventPublisher.Publish(new OpenWindowRequest(typeof(ConfigureComponentsPage))), _ => LicenceCheckPassed);
+            BarcodeSetupCommand = new RelayCommand(_ => EventPublisher.Publish(new OpenWindowRequest(typeof(BarcodeSetupPage))), _ => LicenceCheckPassed);
         }
 
         public string Title { get; }
+
+        /// <summary>Set by the main window once its licence check has passed (licence or demo).</summary>
+        public bool LicenceCheckPassed { get; set; }
 
         public ICommand StartProcessCommand { get; }
         public ICommand ConfigureComponentsCommand { get; }
