@@ -41,9 +41,10 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP
         {
             try
             {
-                // Kill only ends the process; Visible is cleared later by the Exited handler, so
-                // Show may still see Visible as true if that handler has not yet run.
+                // Kill only ends the process; Visible is cleared later by the Exited handler, which
+                // Show waits for (up to 5 s) before it starts the viewer again.
                 if (ProcessGraphViewer != null) Hide();
+                for (var wait = 0; Visible && wait < 50; wait++) System.Threading.Thread.Sleep(100);
                 Show(ScrewDrivingGraphParams);
             }
             catch (Exception e)
@@ -84,7 +85,7 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP
                                 // shared state so that the next Show starts a new process.
                                 ProcessGraphViewer.Exited += (sender, e) =>
                                 {
-                                    ProcessGraphViewer.Dispose();
+                                    ((Process)sender).Dispose();
                                     ProcessGraphViewer = null;
                                     Visible = false;
                                     Logger.LogDebug("[LegacyScrewDrivingGraph] Graph window was closed");
@@ -96,10 +97,9 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP
                             Logger.LogError("[LegacyScrewDrivingGraph] Exception:" + e.Message);
                         }
 
-                        // Visible is set only if the process already has a main window at this
-                        // moment. A viewer that is still starting up stays not visible, and the
-                        // next Show starts another process.
-                        if (ProcessGraphViewer != null && ProcessGraphViewer.MainWindowHandle != IntPtr.Zero)
+                        // Visible is set once the process has started (its main window may not
+                        // exist yet), so the next Show acts on this viewer instead of starting another.
+                        if (ProcessGraphViewer != null)
                         {
                             Visible = true;
                             Logger.LogDebug("[LegacyScrewDrivingGraph] Show graph window");
