@@ -54,6 +54,7 @@ namespace Norlerex.ADS.PFCI {
 		}
 		private bool IsDisposed;
 		private bool DeleteIsPending;
+		private bool CreateFailed;
 		/// <summary>
 		/// Only marked disposed once an IPC connection existed; after a delete has already cleared
 		/// _ipc, later calls skip cleanup but still reach the base.
@@ -239,8 +240,9 @@ namespace Norlerex.ADS.PFCI {
 				_ipc.Send(mdata, IPCQueue.SendTimeout);
 				// Blocks without a timeout until IpcMessageReceived sees "<END_APP>" while
 				// DeleteIsPending is set; if the window program never answers, this call never
-				// returns.
-				_areWaitDelete.WaitOne();
+				// returns. The delete after a create failure runs on the IPC read thread itself,
+				// which would read that echo, so it does not wait.
+				if (!CreateFailed) _areWaitDelete.WaitOne();
 			}
 			//Unregister all events to avoid memory leaks
 			_ipc.Recieved -= IpcMessageReceived;
@@ -321,6 +323,7 @@ namespace Norlerex.ADS.PFCI {
 					rAddr = AmsAddress.Parse(mdata.netID), slot = mdata.slot, data = mdata.data,
 					indexGroup = mdata.aGroup, indexOffset = mdata.aIndex, invokeId = mdata.invokeId
 				};
+				CreateFailed = true;
 				RaiseDeviceCreateFailure(mdata.slot, msg);
 			}else if (data is MessageDataCustomMessage) {
 				var mdata = (MessageDataCustomMessage)data;

@@ -175,10 +175,23 @@ namespace Norlerex.ADS.PFCI.Tests
             }
         }
 
-        private uint Create(AdsClient client, int slot)
+        [Fact]
+        public void CreateSpecial_ForAnUnreachableDevice_AnswersAnError_AndFreesTheSlot()
+        {
+            // The helper waits 15 s for the device before the create fails: the PLC allows 30 s.
+            using (var client = new AdsClient(Fixture.RouterPort, 27000, 30000))
+            {
+                // The discard port: nothing listens on it here.
+                Assert.Equal(DeviceNotInitialized, Create(client, 4, 9));
+                Assert.Equal(NoError, Create(client, 4));
+                Assert.Equal(NoError, Delete(client, 4));
+            }
+        }
+
+        private uint Create(AdsClient client, int slot, int? port = null)
         {
             using (FakeInput.PressReturnUntilDisposed())
-                return client.Write((uint)slot * 0x1000, 3, CreateData());
+                return client.Write((uint)slot * 0x1000, 3, CreateData(port));
         }
 
         /// <summary>Deletes the slot's device and waits until the server has freed the slot.</summary>
@@ -191,8 +204,8 @@ namespace Norlerex.ADS.PFCI.Tests
             return result;
         }
 
-        private byte[] CreateData() => ByteFunctions.ToByteArray(new CreateSpecialDeviceDataStruct
-            { DeviceName = "PFCi100", IP = "127.0.0.1", Port = Fixture.Device.Port });
+        private byte[] CreateData(int? port = null) => ByteFunctions.ToByteArray(new CreateSpecialDeviceDataStruct
+            { DeviceName = "PFCi100", IP = "127.0.0.1", Port = port ?? Fixture.Device.Port });
 
         /// <summary>The running helper programs of a slot.</summary>
         private static Process[] Helpers(int slot) => Process.GetProcesses().Where(p =>

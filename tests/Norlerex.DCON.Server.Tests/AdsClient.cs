@@ -12,11 +12,11 @@ namespace Norlerex.DCON.Server.Tests
         private readonly TcpClient Client = new TcpClient();
         private readonly ushort ServerPort;
 
-        public AdsClient(int routerPort, ushort serverPort)
+        public AdsClient(int routerPort, ushort serverPort, int timeout = 15000)
         {
             ServerPort = serverPort;
             Client.Connect("127.0.0.1", routerPort);
-            Client.ReceiveTimeout = 15000;
+            Client.ReceiveTimeout = timeout;
         }
 
         /// <summary>Result code and the rest of the answer.</summary>
