@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -115,6 +116,12 @@ namespace Norlerex.ADS.PFCI.Tests
                     Assert.Equal(NoError, client.Write(0x8920, 1, show));
                     Assert.True(Fixture.Device.On);
                     Thread.Sleep(1000); // the dialog is on screen for a moment before it is hidden
+                    // The labels show the module's values, also those equal to the sliders' starting positions.
+                    var labels = FakeInput.WindowNames();
+                    Assert.Contains("Frequency = 1000", labels);
+                    Assert.Contains("Amplitude = 500", labels);
+                    Assert.Contains("Ramp = 100", labels);
+                    Assert.Contains("Waveform = 1", labels);
 
                     Assert.Equal(NoError, client.Write(0x8920, 2, new byte[0]));
                     Assert.False(Fixture.Device.On);
@@ -257,8 +264,44 @@ namespace Norlerex.ADS.PFCI.Tests
             XCloseDisplay(display);
         }
 
+        /// <summary>The names of all windows on the display: Mono's WinForms names each control's window after its text.</summary>
+        public static List<string> WindowNames()
+        {
+            var names = new List<string>();
+            var display = XOpenDisplay(null);
+            AddNames(display, XDefaultRootWindow(display), names);
+            XCloseDisplay(display);
+            return names;
+        }
+
+        private static void AddNames(IntPtr display, IntPtr window, List<string> names)
+        {
+            if (XFetchName(display, window, out var name) != 0 && name != IntPtr.Zero)
+            {
+                names.Add(Marshal.PtrToStringAnsi(name));
+                XFree(name);
+            }
+
+            if (XQueryTree(display, window, out _, out _, out var children, out var count) == 0) return;
+            for (var i = 0; i < count; i++)
+                AddNames(display, Marshal.ReadIntPtr(children, i * IntPtr.Size), names);
+            if (children != IntPtr.Zero) XFree(children);
+        }
+
         [DllImport("libX11.so.6")]
         private static extern IntPtr XOpenDisplay(string name);
+
+        [DllImport("libX11.so.6")]
+        private static extern IntPtr XDefaultRootWindow(IntPtr display);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XFetchName(IntPtr display, IntPtr window, out IntPtr name);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out uint count);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XFree(IntPtr data);
 
         [DllImport("libX11.so.6")]
         private static extern byte XKeysymToKeycode(IntPtr display, UIntPtr keysym);

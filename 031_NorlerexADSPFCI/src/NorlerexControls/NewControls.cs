@@ -196,8 +196,8 @@ namespace NorlerexControls.NewControls
     }
 
     /// <summary>
-    /// Horizontal slider from Min to Max; dragging the knob sets Ist and raises IstChanged, and
-    /// MouseUp follows when the knob is let go.
+    /// Horizontal slider from Min to Max; dragging the knob sets Ist. Every set of Ist raises
+    /// IstChanged, also with an unchanged value, and MouseUp follows when the knob is let go.
     /// </summary>
     public class NewTrackbarH : NewBasic
     {
@@ -220,7 +220,6 @@ namespace NorlerexControls.NewControls
             get => _ist;
             set
             {
-                if (_ist == value) return;
                 _ist = value;
                 Invalidate();
                 IstChanged?.Invoke(this, value);
