@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -115,6 +116,12 @@ namespace Norlerex.ADS.PFCI.Tests
                     Assert.Equal(NoError, client.Write(0x8920, 1, show));
                     Assert.True(Fixture.Device.On);
                     Thread.Sleep(1000); // the dialog is on screen for a moment before it is hidden
+                    // The labels show the module's values, also those equal to the sliders' starting positions.
+                    var labels = FakeInput.WindowNames();
+                    Assert.Contains("Frequency = 1000", labels);
+                    Assert.Contains("Amplitude = 500", labels);
+                    Assert.Contains("Ramp = 100", labels);
+                    Assert.Contains("Waveform = 1", labels);
 
                     Assert.Equal(NoError, client.Write(0x8920, 2, new byte[0]));
                     Assert.False(Fixture.Device.On);
@@ -175,10 +182,23 @@ namespace Norlerex.ADS.PFCI.Tests
             }
         }
 
-        private uint Create(AdsClient client, int slot)
+        [Fact]
+        public void CreateSpecial_ForAnUnreachableDevice_AnswersAnError_AndFreesTheSlot()
+        {
+            // The helper waits 15 s for the device before the create fails: the PLC allows 30 s.
+            using (var client = new AdsClient(Fixture.RouterPort, 27000, 30000))
+            {
+                // The discard port: nothing listens on it here.
+                Assert.Equal(DeviceNotInitialized, Create(client, 4, 9));
+                Assert.Equal(NoError, Create(client, 4));
+                Assert.Equal(NoError, Delete(client, 4));
+            }
+        }
+
+        private uint Create(AdsClient client, int slot, int? port = null)
         {
             using (FakeInput.PressReturnUntilDisposed())
-                return client.Write((uint)slot * 0x1000, 3, CreateData());
+                return client.Write((uint)slot * 0x1000, 3, CreateData(port));
         }
 
         /// <summary>Deletes the slot's device and waits until the server has freed the slot.</summary>
@@ -191,8 +211,8 @@ namespace Norlerex.ADS.PFCI.Tests
             return result;
         }
 
-        private byte[] CreateData() => ByteFunctions.ToByteArray(new CreateSpecialDeviceDataStruct
-            { DeviceName = "PFCi100", IP = "127.0.0.1", Port = Fixture.Device.Port });
+        private byte[] CreateData(int? port = null) => ByteFunctions.ToByteArray(new CreateSpecialDeviceDataStruct
+            { DeviceName = "PFCi100", IP = "127.0.0.1", Port = port ?? Fixture.Device.Port });
 
         /// <summary>The running helper programs of a slot.</summary>
         private static Process[] Helpers(int slot) => Process.GetProcesses().Where(p =>
@@ -244,8 +264,44 @@ namespace Norlerex.ADS.PFCI.Tests
             XCloseDisplay(display);
         }
 
+        /// <summary>The names of all windows on the display: Mono's WinForms names each control's window after its text.</summary>
+        public static List<string> WindowNames()
+        {
+            var names = new List<string>();
+            var display = XOpenDisplay(null);
+            AddNames(display, XDefaultRootWindow(display), names);
+            XCloseDisplay(display);
+            return names;
+        }
+
+        private static void AddNames(IntPtr display, IntPtr window, List<string> names)
+        {
+            if (XFetchName(display, window, out var name) != 0 && name != IntPtr.Zero)
+            {
+                names.Add(Marshal.PtrToStringAnsi(name));
+                XFree(name);
+            }
+
+            if (XQueryTree(display, window, out _, out _, out var children, out var count) == 0) return;
+            for (var i = 0; i < count; i++)
+                AddNames(display, Marshal.ReadIntPtr(children, i * IntPtr.Size), names);
+            if (children != IntPtr.Zero) XFree(children);
+        }
+
         [DllImport("libX11.so.6")]
         private static extern IntPtr XOpenDisplay(string name);
+
+        [DllImport("libX11.so.6")]
+        private static extern IntPtr XDefaultRootWindow(IntPtr display);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XFetchName(IntPtr display, IntPtr window, out IntPtr name);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out uint count);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XFree(IntPtr data);
 
         [DllImport("libX11.so.6")]
         private static extern byte XKeysymToKeycode(IntPtr display, UIntPtr keysym);
