@@ -133,18 +133,28 @@ namespace Norlerex.ADSHttp.Tests
         [Fact]
         public void Astupld_UploadsTheProgramFile_AndRefusesAnotherControllerType()
         {
-            var upload = Assembly.Load("ASTUPLD").EntryPoint;
             var file = Path.Combine(Path.GetTempPath(), "programs.tar.gz");
             File.WriteAllBytes(file, Encoding.ASCII.GetBytes("program 1"));
             using (var controller = new AstController("AST40", 80).WithPluginPages())
             {
                 controller.PutFile("/norlerex/programs/old.prg", new byte[1]);
 
-                Assert.Equal(0, upload.Invoke(null, new object[] { new[] { "127.0.0.1", "AST40", file } }));
+                Assert.Equal(0, Astupld("127.0.0.1", "AST40", file));
                 Assert.False(controller.Files.ContainsKey("/norlerex/programs/old.prg"));
                 Assert.Equal("program 1", Encoding.ASCII.GetString(controller.Files["/norlerex/programs/backup.tar.gz"].Data));
 
-                Assert.Equal(-4, upload.Invoke(null, new object[] { new[] { "127.0.0.1", "AST10", file } }));
+                Assert.Equal(-4, Astupld("127.0.0.1", "AST10", file));
+            }
+        }
+
+        /// <summary>The built ASTUPLD.exe as its own process; its exit code as the shell sees it (-4 is 252).</summary>
+        private static int Astupld(params string[] args)
+        {
+            var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ASTUPLD.exe");
+            using (var process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", $"\"{exe}\" " + string.Join(" ", args)) { UseShellExecute = false }))
+            {
+                process.WaitForExit();
+                return (sbyte)process.ExitCode;
             }
         }
 
