@@ -15,6 +15,7 @@ using Norlerex.Ablaufsteuerung.Services.Hardware.ProcessData.LatestFinalValueObj
 using Norlerex.Ablaufsteuerung.Services.Hardware.ScrewdrivingSequence;
 using Norlerex.Ablaufsteuerung.Services.Hardware.Settings.DateTimeSettings;
 using Norlerex.Ablaufsteuerung.Services.Hardware.Settings.DefaultSettings;
+using Norlerex.Ablaufsteuerung.Services.Hardware.Settings.Fieldbus;
 using Norlerex.Ablaufsteuerung.Services.Hardware.Settings.GeneralSettings;
 using Norlerex.Ablaufsteuerung.Services.Hardware.SystemOverview.SystemData;
 using Norlerex.Ablaufsteuerung.Services.Hardware.SystemOverview.ToolData;
@@ -94,6 +95,7 @@ namespace Norlerex.ADSHttp.AST12.XP
             restoreScrewProgs = new Ast12RestoreScrewdrivingProgs(backup, fileSystem);
             RestoreSettings = new Ast12RestoreSettings(new DefaultSettingsService(write, config), backup, fileSystem);
             RestartDevice = new Ast12RestartDevice(new RestartService(write, config));
+            fieldbusSettings = new AST12FieldBusSetting(new FieldbusSettingsService(read, write, config), new FieldbusStatusService(read, write, config));
             NoLoadCurrentAdjustment = new AST12NoLoadCurrentAdjustment(config, leerlauf, new WebSocketAdapter(userName, password));
             // The AST12 readers take a number as the position of an entry in the controller's list (at most 50).
             VersionParams = ToolParams = SystemParams = Enumerable.Range(1, 50).Select(i => i.ToString()).ToArray();

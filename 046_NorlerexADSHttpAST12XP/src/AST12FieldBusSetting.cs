@@ -40,19 +40,19 @@ namespace Norlerex.ADSHttp.AST12.XP
                 StationName = new string('\0', 17)
             };
             // In None mode every type is None and the address fields stay NUL-filled.
-            if (settingsCHttp.FieldbusMode == FieldbusMode.None)
+            if (settingsCHttp.FieldbusMode == FieldbusMode.FbNone)
             {
-                retCSd.FieldBusMode = FieldBusMode.None;
-                retCSd.FieldBusFieldBusType = FieldBusFieldBusType.None;
-                retCSd.FieldBusEthernetType = FieldBusEthernetType.None;
+                retCSd.FieldBusMode = FieldBusMode.FbNone;
+                retCSd.FieldBusFieldBusType = FieldBusFieldBusType.FbNoFieldbusModule;
+                retCSd.FieldBusEthernetType = FieldBusEthernetType.FbNoNetworkModule;
                 return retCSd;
             }
             if (settingsCHttp is FieldbusSettingsProfibus profibusSettings)
             {
                 retCSd.ProfibusAddress = profibusSettings.ProfibusAddress;
-                retCSd.FieldBusMode = FieldBusMode.FieldBus;
-                retCSd.FieldBusFieldBusType = FieldBusFieldBusType.Profibus;
-                retCSd.FieldBusEthernetType = FieldBusEthernetType.None;
+                retCSd.FieldBusMode = FieldBusMode.FbFieldBus;
+                retCSd.FieldBusFieldBusType = FieldBusFieldBusType.FbTypeProfibus;
+                retCSd.FieldBusEthernetType = FieldBusEthernetType.FbNoNetworkModule;
                 return retCSd;
             }
             if (settingsCHttp is FieldbusSettingsProfinet profinetSettings)
@@ -63,9 +63,9 @@ namespace Norlerex.ADSHttp.AST12.XP
                 retCSd.Subnet = profinetSettings.Subnet.PadRight(17, '\0');
                 retCSd.Gateway = profinetSettings.Gateway.PadRight(17, '\0');
                 retCSd.StationName = profinetSettings.StationName.PadRight(17, '\0');
-                retCSd.FieldBusMode = FieldBusMode.Ethernet;
-                retCSd.FieldBusFieldBusType = FieldBusFieldBusType.None;
-                retCSd.FieldBusEthernetType = FieldBusEthernetType.Profinet;
+                retCSd.FieldBusMode = FieldBusMode.FbNetwork;
+                retCSd.FieldBusFieldBusType = FieldBusFieldBusType.FbNoFieldbusModule;
+                retCSd.FieldBusEthernetType = FieldBusEthernetType.FbTypeProfinet;
                 return retCSd;
             }
             if (settingsCHttp is FieldbusSettingsEthernetIp ethernetSettings)
@@ -73,17 +73,18 @@ namespace Norlerex.ADSHttp.AST12.XP
                 retCSd.IpAddress = ethernetSettings.IpAddress.PadRight(17, '\0');
                 retCSd.Subnet = ethernetSettings.Subnet.PadRight(17, '\0');
                 retCSd.Gateway = ethernetSettings.Gateway.PadRight(17, '\0');
-                retCSd.DHCP = ethernetSettings.Dhcp == FbDhcp.enabled;
-                retCSd.BOOTP = ethernetSettings.Bootp == FbBootp.enabled;
-                retCSd.FieldBusMode = FieldBusMode.Ethernet;
-                retCSd.FieldBusFieldBusType = FieldBusFieldBusType.None;
-                retCSd.FieldBusEthernetType = FieldBusEthernetType.EthernetIp;
+                retCSd.DHCP = ethernetSettings.Dhcp == FbDhcp.Active;
+                retCSd.BOOTP = ethernetSettings.Bootp == FbBootp.Active;
+                retCSd.FieldBusMode = FieldBusMode.FbNetwork;
+                retCSd.FieldBusFieldBusType = FieldBusFieldBusType.FbNoFieldbusModule;
+                retCSd.FieldBusEthernetType = FieldBusEthernetType.FbTypeEthernetIp;
                 return retCSd;
             }
-            // Any settings type not matched above is reported as Modbus over Ethernet.
-            retCSd.FieldBusMode = FieldBusMode.Ethernet;
-            retCSd.FieldBusFieldBusType = FieldBusFieldBusType.None;
-            retCSd.FieldBusEthernetType = FieldBusEthernetType.Modbus;
+            // Any settings type not matched above is reported as the network module no branch above
+            // names (the enums hold no Modbus).
+            retCSd.FieldBusMode = FieldBusMode.FbNetwork;
+            retCSd.FieldBusFieldBusType = FieldBusFieldBusType.FbNoFieldbusModule;
+            retCSd.FieldBusEthernetType = FieldBusEthernetType.FbTypeEthercat;
             return retCSd;
         }
 

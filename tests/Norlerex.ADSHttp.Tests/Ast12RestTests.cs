@@ -68,6 +68,42 @@ namespace Norlerex.ADSHttp.Tests
         }
 
         /// <summary>
+        /// Fieldbus settings are read as the PLC's struct, written as the controller's settings of their type (after
+        /// the controller no longer reports flashing), and read back.
+        /// </summary>
+        [Fact]
+        public void ReadsWritesAndReadsBackTheFieldbusSettings()
+        {
+            WithAst12((controller, client) =>
+            {
+                controller.RestData["/api/v1.0/settings/fieldbus"] = "{\"FieldbusMode\":\"fbNetwork\",\"FieldbusFieldbusType\":\"fbNoFieldbusModule\"," +
+                    "\"FieldbusEthernetType\":\"fbTypeProfinet\",\"IpAddress\":\"192.168.0.10\",\"Subnet\":\"255.255.255.0\",\"Gateway\":\"192.168.0.1\",\"StationName\":\"ast12\"}";
+                controller.RestData["/api/v1.0/settings/fieldbusstatus"] = "{\"IsFlashing\":false}";
+
+                var (result, read) = client.Read(0x3700, 0, 80);
+                Assert.Equal(NoError, result);
+                Assert.Equal(new byte[] { 2, 0, 0, 0, 3, 0 }, new ArraySegment<byte>(read, 0, 6));
+                Assert.Equal("192.168.0.10", Encoding.ASCII.GetString(read, 6, 17).TrimEnd('\0'));
+                Assert.Equal("ast12", Encoding.ASCII.GetString(read, 63, 17).TrimEnd('\0'));
+
+                var write = new byte[84];
+                write[0] = 2;
+                write[4] = 2;
+                Encoding.ASCII.GetBytes("10.0.0.5").CopyTo(write, 6);
+                write[57] = 1;
+                BitConverter.GetBytes(5000).CopyTo(write, 80);
+                Assert.Equal(NoError, client.Write(0x3100, 0, write));
+                Assert.Contains("\"fbTypeEthernetIP\"", controller.RestData["/api/v1.0/settings/fieldbus"]);
+
+                (result, read) = client.Read(0x3700, 0, 80);
+                Assert.Equal(NoError, result);
+                Assert.Equal(new byte[] { 2, 0, 0, 0, 2, 0 }, new ArraySegment<byte>(read, 0, 6));
+                Assert.Equal("10.0.0.5", Encoding.ASCII.GetString(read, 6, 17).TrimEnd('\0'));
+                Assert.Equal(new byte[] { 1, 0 }, new ArraySegment<byte>(read, 57, 2));
+            });
+        }
+
+        /// <summary>
         /// A restore of the screw programs hands the backup file to the controller, which takes only its programs;
         /// a restart request reaches the controller.
         /// </summary>
