@@ -103,6 +103,24 @@ namespace Norlerex.ADSHttp.Tests
             });
         }
 
+        /// <summary>A general setting is read by its name and written as the controller's settings with that one value changed.</summary>
+        [Fact]
+        public void ReadsAndWritesAGeneralSetting()
+        {
+            WithAst12((controller, client) =>
+            {
+                controller.RestData["/api/v1.0/settings/general"] = "{\"DeviceName\":\"Station 1\",\"SystemLanguage\":\"de\",\"TorqueUnit\":\"Nm\"}";
+                Assert.Equal("Station 1\0", Encoding.UTF8.GetString(client.ReadWrite(0x3055, 0, 100, AdsClient.PlcString("DeviceName")).Data));
+
+                var pair = new byte[512];
+                Encoding.ASCII.GetBytes("DeviceName").CopyTo(pair, 0);
+                Encoding.ASCII.GetBytes("Station 2").CopyTo(pair, 256);
+                Assert.Equal(NoError, client.Write(0x3050, 0, pair));
+                Assert.Contains("\"Station 2\"", controller.RestData["/api/v1.0/settings/general"]);
+                Assert.Contains("\"de\"", controller.RestData["/api/v1.0/settings/general"]);
+            });
+        }
+
         /// <summary>
         /// A restore of the screw programs hands the backup file to the controller, which takes only its programs;
         /// a restart request reaches the controller.
