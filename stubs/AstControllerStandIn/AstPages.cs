@@ -81,9 +81,9 @@ namespace AstControllerStandIn
                 foreach (var field in r.Values.Where(v => v.Key != "site" && v.Key != "mode")) Settings[field.Key] = field.Value;
                 return SettingsPage();
             }
-            if (IsAst40 && r["site"] == "prgrestore" && r.Uploads.TryGetValue("ulfile", out var backup))
+            if (r["site"] == (IsAst40 ? "prgrestore" : "3r") && r.Uploads.TryGetValue("ulfile", out var backup))
             {
-                PutFile(DataRoot + "/programs/backup.tar.gz", backup);
+                RestorePrograms(backup);
                 return AstReply.Html("<html><head><title>Restore</title></head><body>Programs restored</body></html>");
             }
             return null;

@@ -122,20 +122,23 @@ namespace Norlerex.ADSHttp.Tests
         }
 
         /// <summary>
-        /// A restore of the screw programs hands the backup file to the controller, which takes only its programs;
-        /// a restart request reaches the controller.
+        /// A backup the controller makes is downloaded to a file; a restore of the screw programs hands the file back
+        /// and the controller takes only its programs; a restart request reaches the controller.
         /// </summary>
         [Fact]
-        public void RestoresTheProgramsOfABackupFile_AndRestartsTheController()
+        public void BacksUpAndRestoresThePrograms_AndRestartsTheController()
         {
             var backup = Path.Combine(Path.GetTempPath(), "ast12-backup.json");
-            File.WriteAllText(backup, "{\"ScrewdrivingSequences\":{\"/api/v1.0/screwdrivingsequences/2\":{\"SequenceTitle\":\"Restored\"}}," +
-                                      "\"NetworkSettings\":{\"/api/v1.0/settings/network\":{\"Dhcp\":true}}}");
             WithAst12((controller, client) =>
             {
+                controller.RestData["/api/v1.0/settings/network"] = "{\"Dhcp\":true}";
+                Assert.Equal(NoError, client.Write(0x3720, 0, AdsClient.PlcString(backup)));
+                controller.RestData["/api/v1.0/screwdrivingsequences/1"] = "{\"SequenceTitle\":\"Changed\"}";
+                controller.RestData["/api/v1.0/settings/network"] = "{\"Dhcp\":false}";
+
                 Assert.Equal(NoError, client.Write(0x3730, 0, AdsClient.PlcString(backup)));
-                Assert.Contains("Restored", controller.RestData["/api/v1.0/screwdrivingsequences/2"]);
-                Assert.False(controller.RestData.ContainsKey("/api/v1.0/settings/network"));
+                Assert.Contains("Wheel", controller.RestData["/api/v1.0/screwdrivingsequences/1"]);
+                Assert.Contains("false", controller.RestData["/api/v1.0/settings/network"]);
 
                 Assert.Equal(NoError, client.Write(0x3950, 0, new byte[0]));
                 Assert.Equal(1, controller.Restarts);

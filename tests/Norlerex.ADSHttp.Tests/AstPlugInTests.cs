@@ -77,6 +77,41 @@ namespace Norlerex.ADSHttp.Tests
             }
         }
 
+        /// <summary>
+        /// Tool data (by name) and the clock come from the controller's pages; a program backup taken from the
+        /// controller brings back a program it has lost, whose info is then read from its page.
+        /// </summary>
+        [Theory]
+        [InlineData("AST11")]
+        [InlineData("AST40")]
+        public void ReadsToolDataAndClock_AndBacksUpAndRestoresThePrograms(string platform)
+        {
+            var backup = Path.Combine(Path.GetTempPath(), platform + "-programs.bak");
+            using (var controller = new AstController(platform, 80).WithPluginPages())
+            using (var client = new AdsClient(Fixture.Server.RouterPort, ServerFixture.AmsPort))
+            {
+                Assert.Equal(NoError, client.Write(0x3000, 1, AdsClient.PlcString("127.0.0.1")));
+                try
+                {
+                    Assert.Equal("EC-Tool 30\0", Encoding.UTF8.GetString(client.ReadWrite(0x3505, 0, 100, AdsClient.PlcString("WZ_SchrauberTyp")).Data));
+
+                    controller.Clock = new DateTime(2026, 1, 2, 3, 4, 5);
+                    Assert.StartsWith("02.01.2026 03:04:0", Encoding.UTF8.GetString(client.Read(0x3010, 0, 100).Data));
+
+                    var program = controller.DataRoot + "/programs/1.prg";
+                    controller.PutFile(program, Encoding.ASCII.GetBytes("head_title=Wheel\nhead_dir=1\ntorqueunit=0\np01_block=6\np01_num=1\n"));
+                    Assert.Equal(NoError, client.Write(0x3720, 0, AdsClient.PlcString(backup)));
+                    controller.Files.Remove(program);
+                    Assert.Equal(NoError, client.Write(0x3730, 0, AdsClient.PlcString(backup)));
+                    Assert.Equal("Wheel", Encoding.ASCII.GetString(client.Read(0x3902, 1, 100).Data, 0, 17).TrimEnd('\0'));
+                }
+                finally
+                {
+                    client.Write(0x3000, 2, new byte[0]);
+                }
+            }
+        }
+
         /// <summary>AST12 works on the REST API: the clock is read and set through the date and time settings.</summary>
         [Fact]
         public void Ast12Device_ReadsAndSetsTheControllersClockOverRest()
