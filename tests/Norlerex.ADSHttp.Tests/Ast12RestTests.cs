@@ -68,20 +68,77 @@ namespace Norlerex.ADSHttp.Tests
         }
 
         /// <summary>
-        /// A restore of the screw programs hands the backup file to the controller, which takes only its programs;
-        /// a restart request reaches the controller.
+        /// Fieldbus settings are read as the PLC's struct, written as the controller's settings of their type (after
+        /// the controller no longer reports flashing), and read back.
         /// </summary>
         [Fact]
-        public void RestoresTheProgramsOfABackupFile_AndRestartsTheController()
+        public void ReadsWritesAndReadsBackTheFieldbusSettings()
         {
-            var backup = Path.Combine(Path.GetTempPath(), "ast12-backup.json");
-            File.WriteAllText(backup, "{\"ScrewdrivingSequences\":{\"/api/v1.0/screwdrivingsequences/2\":{\"SequenceTitle\":\"Restored\"}}," +
-                                      "\"NetworkSettings\":{\"/api/v1.0/settings/network\":{\"Dhcp\":true}}}");
             WithAst12((controller, client) =>
             {
+                controller.RestData["/api/v1.0/settings/fieldbus"] = "{\"FieldbusMode\":\"fbNetwork\",\"FieldbusFieldbusType\":\"fbNoFieldbusModule\"," +
+                    "\"FieldbusEthernetType\":\"fbTypeProfinet\",\"IpAddress\":\"192.168.0.10\",\"Subnet\":\"255.255.255.0\",\"Gateway\":\"192.168.0.1\",\"StationName\":\"ast12\"}";
+                controller.RestData["/api/v1.0/settings/fieldbusstatus"] = "{\"IsFlashing\":false}";
+
+                var (result, read) = client.Read(0x3700, 0, 80);
+                Assert.Equal(NoError, result);
+                Assert.Equal(new byte[] { 2, 0, 0, 0, 3, 0 }, new ArraySegment<byte>(read, 0, 6));
+                Assert.Equal("192.168.0.10", Encoding.ASCII.GetString(read, 6, 17).TrimEnd('\0'));
+                Assert.Equal("ast12", Encoding.ASCII.GetString(read, 63, 17).TrimEnd('\0'));
+
+                var write = new byte[84];
+                write[0] = 2;
+                write[4] = 2;
+                Encoding.ASCII.GetBytes("10.0.0.5").CopyTo(write, 6);
+                write[57] = 1;
+                BitConverter.GetBytes(5000).CopyTo(write, 80);
+                Assert.Equal(NoError, client.Write(0x3100, 0, write));
+                Assert.Contains("\"fbTypeEthernetIP\"", controller.RestData["/api/v1.0/settings/fieldbus"]);
+
+                (result, read) = client.Read(0x3700, 0, 80);
+                Assert.Equal(NoError, result);
+                Assert.Equal(new byte[] { 2, 0, 0, 0, 2, 0 }, new ArraySegment<byte>(read, 0, 6));
+                Assert.Equal("10.0.0.5", Encoding.ASCII.GetString(read, 6, 17).TrimEnd('\0'));
+                Assert.Equal(new byte[] { 1, 0 }, new ArraySegment<byte>(read, 57, 2));
+            });
+        }
+
+        /// <summary>A general setting is read by its name and written as the controller's settings with that one value changed.</summary>
+        [Fact]
+        public void ReadsAndWritesAGeneralSetting()
+        {
+            WithAst12((controller, client) =>
+            {
+                controller.RestData["/api/v1.0/settings/general"] = "{\"DeviceName\":\"Station 1\",\"SystemLanguage\":\"de\",\"TorqueUnit\":\"Nm\"}";
+                Assert.Equal("Station 1\0", Encoding.UTF8.GetString(client.ReadWrite(0x3055, 0, 100, AdsClient.PlcString("DeviceName")).Data));
+
+                var pair = new byte[512];
+                Encoding.ASCII.GetBytes("DeviceName").CopyTo(pair, 0);
+                Encoding.ASCII.GetBytes("Station 2").CopyTo(pair, 256);
+                Assert.Equal(NoError, client.Write(0x3050, 0, pair));
+                Assert.Contains("\"Station 2\"", controller.RestData["/api/v1.0/settings/general"]);
+                Assert.Contains("\"de\"", controller.RestData["/api/v1.0/settings/general"]);
+            });
+        }
+
+        /// <summary>
+        /// A backup the controller makes is downloaded to a file; a restore of the screw programs hands the file back
+        /// and the controller takes only its programs; a restart request reaches the controller.
+        /// </summary>
+        [Fact]
+        public void BacksUpAndRestoresThePrograms_AndRestartsTheController()
+        {
+            var backup = Path.Combine(Path.GetTempPath(), "ast12-backup.json");
+            WithAst12((controller, client) =>
+            {
+                controller.RestData["/api/v1.0/settings/network"] = "{\"Dhcp\":true}";
+                Assert.Equal(NoError, client.Write(0x3720, 0, AdsClient.PlcString(backup)));
+                controller.RestData["/api/v1.0/screwdrivingsequences/1"] = "{\"SequenceTitle\":\"Changed\"}";
+                controller.RestData["/api/v1.0/settings/network"] = "{\"Dhcp\":false}";
+
                 Assert.Equal(NoError, client.Write(0x3730, 0, AdsClient.PlcString(backup)));
-                Assert.Contains("Restored", controller.RestData["/api/v1.0/screwdrivingsequences/2"]);
-                Assert.False(controller.RestData.ContainsKey("/api/v1.0/settings/network"));
+                Assert.Contains("Wheel", controller.RestData["/api/v1.0/screwdrivingsequences/1"]);
+                Assert.Contains("false", controller.RestData["/api/v1.0/settings/network"]);
 
                 Assert.Equal(NoError, client.Write(0x3950, 0, new byte[0]));
                 Assert.Equal(1, controller.Restarts);

@@ -77,6 +77,41 @@ namespace Norlerex.ADSHttp.Tests
             }
         }
 
+        /// <summary>
+        /// Tool data (by name) and the clock come from the controller's pages; a program backup taken from the
+        /// controller brings back a program it has lost, whose info is then read from its page.
+        /// </summary>
+        [Theory]
+        [InlineData("AST11")]
+        [InlineData("AST40")]
+        public void ReadsToolDataAndClock_AndBacksUpAndRestoresThePrograms(string platform)
+        {
+            var backup = Path.Combine(Path.GetTempPath(), platform + "-programs.bak");
+            using (var controller = new AstController(platform, 80).WithPluginPages())
+            using (var client = new AdsClient(Fixture.Server.RouterPort, ServerFixture.AmsPort))
+            {
+                Assert.Equal(NoError, client.Write(0x3000, 1, AdsClient.PlcString("127.0.0.1")));
+                try
+                {
+                    Assert.Equal("EC-Tool 30\0", Encoding.UTF8.GetString(client.ReadWrite(0x3505, 0, 100, AdsClient.PlcString("WZ_SchrauberTyp")).Data));
+
+                    controller.Clock = new DateTime(2026, 1, 2, 3, 4, 5);
+                    Assert.StartsWith("02.01.2026 03:04:0", Encoding.UTF8.GetString(client.Read(0x3010, 0, 100).Data));
+
+                    var program = controller.DataRoot + "/programs/1.prg";
+                    controller.PutFile(program, Encoding.ASCII.GetBytes("head_title=Wheel\nhead_dir=1\ntorqueunit=0\np01_block=6\np01_num=1\n"));
+                    Assert.Equal(NoError, client.Write(0x3720, 0, AdsClient.PlcString(backup)));
+                    controller.Files.Remove(program);
+                    Assert.Equal(NoError, client.Write(0x3730, 0, AdsClient.PlcString(backup)));
+                    Assert.Equal("Wheel", Encoding.ASCII.GetString(client.Read(0x3902, 1, 100).Data, 0, 17).TrimEnd('\0'));
+                }
+                finally
+                {
+                    client.Write(0x3000, 2, new byte[0]);
+                }
+            }
+        }
+
         /// <summary>AST12 works on the REST API: the clock is read and set through the date and time settings.</summary>
         [Fact]
         public void Ast12Device_ReadsAndSetsTheControllersClockOverRest()
@@ -133,18 +168,28 @@ namespace Norlerex.ADSHttp.Tests
         [Fact]
         public void Astupld_UploadsTheProgramFile_AndRefusesAnotherControllerType()
         {
-            var upload = Assembly.Load("ASTUPLD").EntryPoint;
             var file = Path.Combine(Path.GetTempPath(), "programs.tar.gz");
             File.WriteAllBytes(file, Encoding.ASCII.GetBytes("program 1"));
             using (var controller = new AstController("AST40", 80).WithPluginPages())
             {
                 controller.PutFile("/norlerex/programs/old.prg", new byte[1]);
 
-                Assert.Equal(0, upload.Invoke(null, new object[] { new[] { "127.0.0.1", "AST40", file } }));
+                Assert.Equal(0, Astupld("127.0.0.1", "AST40", file));
                 Assert.False(controller.Files.ContainsKey("/norlerex/programs/old.prg"));
                 Assert.Equal("program 1", Encoding.ASCII.GetString(controller.Files["/norlerex/programs/backup.tar.gz"].Data));
 
-                Assert.Equal(-4, upload.Invoke(null, new object[] { new[] { "127.0.0.1", "AST10", file } }));
+                Assert.Equal(-4, Astupld("127.0.0.1", "AST10", file));
+            }
+        }
+
+        /// <summary>The built ASTUPLD.exe as its own process; its exit code as the shell sees it (-4 is 252).</summary>
+        private static int Astupld(params string[] args)
+        {
+            var exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ASTUPLD.exe");
+            using (var process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", $"\"{exe}\" " + string.Join(" ", args)) { UseShellExecute = false }))
+            {
+                process.WaitForExit();
+                return (sbyte)process.ExitCode;
             }
         }
 
