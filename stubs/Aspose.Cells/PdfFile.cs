@@ -2,6 +2,7 @@
 // PDFsharp, page by page down the used rows, each cell's shown value in its column and row size,
 // scaled by the sheet's print scale, within its margins, paper size and orientation. Fonts that
 // the machine lacks come from PDFsharp's own fallback font resolver.
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using ClosedXML.Excel;
@@ -37,7 +38,7 @@ namespace Aspose.Cells
                     if (page == null || y + height > page.Height.Point - setup.Margins.Bottom * 72)
                     {
                         graphics?.Dispose();
-                        page = document.AddPage();
+                        page = AddPage(document);
                         page.Size = setup.PaperSize == XLPaperSize.LetterPaper ? PageSize.Letter : PageSize.A4;
                         page.Orientation = setup.PageOrientation == XLPageOrientation.Landscape ? PageOrientation.Landscape : PageOrientation.Portrait;
                         graphics = XGraphics.FromPdfPage(page);
@@ -68,10 +69,28 @@ namespace Aspose.Cells
 
             if (document.PageCount == 0)
             {
-                document.AddPage();
+                AddPage(document);
             }
 
             document.Save(stream, false);
+        }
+
+        /// <summary>
+        /// A new PDFsharp page asks for the current region, which Mono refuses for a neutral culture
+        /// (the DCON Server's language "en"): the page is made under that culture's specific one.
+        /// </summary>
+        private static PdfPage AddPage(PdfDocument document)
+        {
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                if (culture.IsNeutralCulture) CultureInfo.CurrentCulture = CultureInfo.CreateSpecificCulture(culture.Name);
+                return document.AddPage();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }

@@ -9,6 +9,7 @@ using Norlerex.DCON.Common.Licence.Infrastructure;
 using Norlerex.DCON.Common.Licence.Infrastructure.LicenceProvider;
 using Norlerex.DCON.Common.Licence.Threads;
 using Norlerex.DCON.Server.Infrastructure;
+using Norlerex.UI.Language;
 using Xunit;
 
 namespace Norlerex.DCON.Server.Tests
@@ -36,6 +37,13 @@ namespace Norlerex.DCON.Server.Tests
             Directory.CreateDirectory(Program.PluginsFolder);
             File.Copy(typeof(TestDevice).Assembly.Location, Path.Combine(Program.PluginsFolder, "DconTest_Plugin.dll"), true);
 
+            // The program's own language ("en", a neutral culture), set as Program.Main sets it before the
+            // server starts: the server's threads take this thread's culture.
+            LanguageSettings.LanguageFile = Path.Combine(RepositoryFolder, "039_NorlerexDCONServer", "src", "Resources", "Language.csv");
+            LanguageSettings.Separator = ',';
+            LanguageSettings.LoadFromDisk = true;
+            LanguageSwitcher.SetLanguage(Program.Settings.Language);
+
             RouterPort = FreePort();
             Environment.SetEnvironmentVariable("ADS_ROUTER_PORT", RouterPort.ToString());
             Server = new AdsServer(AmsPort, "NORLEREX Connect ADS Server");
@@ -44,6 +52,17 @@ namespace Norlerex.DCON.Server.Tests
         }
 
         public int RouterPort { get; }
+
+        /// <summary>The folder of Norlerex.sln above the tests' output folder.</summary>
+        public static string RepositoryFolder
+        {
+            get
+            {
+                var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+                while (!File.Exists(Path.Combine(folder.FullName, "Norlerex.sln"))) folder = folder.Parent;
+                return folder.FullName;
+            }
+        }
 
         public AdsServer Server { get; }
 
