@@ -13,15 +13,18 @@ namespace Norlerex.DCON.Server.Tests
 {
     public class StartupLicenceTests
     {
-        [Fact]
-        public void Start_OnAMachineWithoutDemo_AsksForTheLicenceWindowAndKeepsTheServerShut()
+        /// <summary>Also where the window cannot be created (no WPF, as under Mono).</summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void Start_OnAMachineWithoutDemo_AsksForTheLicenceWindowAndKeepsTheServerShut(bool windowCannotBeCreated)
         {
             var user = NorlerexFolders.UnitTest();
             var system = NorlerexFolders.UnitTest();
             var backup = new LicenceBackupFileProvider(user, system);
             var provider = new DefaultLicenceProvider(new EzmLicenceService(new EzmV1LicenseAlgorithm()),
                 new DefaultPersistence(user), new DefaultPersistence(system), new FeatureMapping(), new DefaultDateTimeProvider(), backup);
-            var window = new ClosedWindow();
+            var window = new ClosedWindow(windowCannotBeCreated);
             var startup = new StartupLicence(provider, new VerifyLicenceThread(provider, window, int.MaxValue), window, new FeatureMapping(), backup);
 
             startup.Start();
@@ -33,9 +36,17 @@ namespace Norlerex.DCON.Server.Tests
         /// <summary>The licence overview closed without Start Demo.</summary>
         private sealed class ClosedWindow : ILicenceWindowDisplayer
         {
+            private readonly bool CannotBeCreated;
+
+            public ClosedWindow(bool cannotBeCreated) => CannotBeCreated = cannotBeCreated;
+
             public int Shown { get; private set; }
 
-            public void ShowLicenceWindowModal(IDefaultLicenceProvider licenceProvider, IFeatureMapping featureMapping) => Shown++;
+            public void ShowLicenceWindowModal(IDefaultLicenceProvider licenceProvider, IFeatureMapping featureMapping)
+            {
+                Shown++;
+                if (CannotBeCreated) throw new System.TypeLoadException("LicenceOverview");
+            }
         }
     }
 }

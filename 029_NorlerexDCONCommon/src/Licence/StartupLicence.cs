@@ -1,6 +1,7 @@
 using Norlerex.DCON.Common.Licence.Infrastructure;
 using Norlerex.DCON.Common.Licence.Infrastructure.LicenceProvider;
 using Norlerex.DCON.Common.Licence.Threads;
+using System;
 using System.Linq;
 
 namespace Norlerex.DCON.Common.Licence
@@ -47,7 +48,16 @@ namespace Norlerex.DCON.Common.Licence
             bool licenceed = IsAdsServerLicenced();
             if (!licenceed)
             {
-                LicenceWindowDisplayer.ShowLicenceWindowModal(LicenceProvider, FeatureMapping);
+                try
+                {
+                    LicenceWindowDisplayer.ShowLicenceWindowModal(LicenceProvider, FeatureMapping);
+                }
+                catch (TypeLoadException e)
+                {
+                    // Where the window cannot be created (no WPF, as under Mono) the start goes on
+                    // to the status check below, as after a failed query.
+                    FormFunctions.LoggerItemAddEx("[StartupLicence] Licence window not shown: " + e.Message, LogMessageType.Error);
+                }
             }
 
             try
