@@ -21,9 +21,11 @@ namespace Norlerex.DCON.Server.Tests
 
         /// <summary>Needs DISPLAY (Xvfb).</summary>
         [Fact]
-        public void ServerForm_ConnectsAfterLoad_ShowsTheLog_AndSavesALogFilter()
+        public void ServerForm_ConnectsAfterLoad_ShowsTheLog_SavesALogFilter_AndOpensTheLogFolder()
         {
             Environment.SetEnvironmentVariable("ADS_ROUTER_PORT", ServerFixture.FreePort().ToString());
+            var explorerLog = Path.Combine(Path.GetTempPath(), "dcon-explorer-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("EXPLORER_LOG", explorerLog);
             string[] shownLog = null;
             bool connected = false, errorsShown = true;
             Exception failure = null;
@@ -41,7 +43,14 @@ namespace Norlerex.DCON.Server.Tests
                         shownLog = log.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToArray();
                         ((CheckBox)Field(form, "checkBoxErrors")).Checked = false;
                         errorsShown = FormFunctions.ShowErrors;
-                        form.Close();
+                        try
+                        {
+                            ((ToolStripButton)Field(form, "toolStripButtonOpenLog")).PerformClick();
+                        }
+                        finally
+                        {
+                            form.Close();
+                        }
                     };
                     timer.Start();
                     Application.Run(form);
@@ -63,6 +72,10 @@ namespace Norlerex.DCON.Server.Tests
             Assert.Contains("Server is connected to port 27000", shownLog);
             Assert.False(errorsShown);
             Assert.Contains("\"ViewErrorLog\": false", File.ReadAllText(Program.ApplicationSettingsFile));
+            // The Windows Explorer stand-in beside the program (stubs/explorer) was asked for the log folder.
+            for (var wait = 0; wait < 50 && !File.Exists(explorerLog); wait++) Thread.Sleep(100);
+            Assert.Equal(Path.Combine(Program.AppDataFolder, "log"), File.ReadAllText(explorerLog).Trim());
+            File.Delete(explorerLog);
         }
 
         private static object Field(object target, string name) =>

@@ -629,7 +629,7 @@ public static ushort ADSServerPort { get; private set; } = 27000;
         private void toolStripButtonOpenLog_Click(object sender, EventArgs e)
         {
             // This opens Explorer on the log subfolder under the application data folder.
-            string logpath = Path.Combine(Program.AppDataFolder, "log\\");
+            string logpath = Path.Combine(Program.AppDataFolder, "log");
             System.Diagnostics.Process.Start("explorer", logpath);
         }
 
