@@ -33,6 +33,24 @@ namespace Norlerex.DCON.Server.Tests
             Assert.False(startup.IsAdsServerLicencedOrInDemo());
         }
 
+        [Fact]
+        public void DemoReminder_WhereTheWindowCannotBeCreated_ComesAgain()
+        {
+            var user = NorlerexFolders.UnitTest();
+            var system = NorlerexFolders.UnitTest();
+            var provider = new DefaultLicenceProvider(new EzmLicenceService(new EzmV1LicenseAlgorithm()), new DefaultPersistence(user),
+                new DefaultPersistence(system), new FeatureMapping(), new DefaultDateTimeProvider(), new LicenceBackupFileProvider(user, system));
+            provider.CreateNewRequestKey(AvailableProducts.Complete);
+            provider.PropagateProductUsage(new FeatureMapping().OrderNumberOfAdsServer);
+            var window = new ClosedWindow(true);
+            using var reminder = new VerifyLicenceThread(provider, window, 50);
+
+            reminder.Start();
+
+            for (var wait = 0; window.Shown < 2 && wait < 100; wait++) System.Threading.Thread.Sleep(50);
+            Assert.True(window.Shown >= 2);
+        }
+
         /// <summary>The licence overview closed without Start Demo.</summary>
         private sealed class ClosedWindow : ILicenceWindowDisplayer
         {

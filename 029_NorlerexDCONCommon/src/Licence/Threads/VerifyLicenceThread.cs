@@ -72,9 +72,18 @@ namespace Norlerex.DCON.Common.Licence.Threads
 
                                             WindowsIsOpen = true;
 
-                                            if (this.ShouldShowWindow())
+                                            try
                                             {
-                                                LicenceWindowDisplayer.ShowLicenceWindowModal(LicenceProvider, new FeatureMapping());
+                                                if (this.ShouldShowWindow())
+                                                {
+                                                    LicenceWindowDisplayer.ShowLicenceWindowModal(LicenceProvider, new FeatureMapping());
+                                                }
+                                            }
+                                            catch (TypeLoadException exception)
+                                            {
+                                                // As at the start: where the window cannot be created (no WPF, as
+                                                // under Mono) the reminder is logged and comes again.
+                                                FormFunctions.LoggerItemAddEx("[VerifyLicenceThread] Licence window not shown: " + exception.Message, LogMessageType.Error);
                                             }
 
                                             VerifyLicenceTimer.Enabled = true;
