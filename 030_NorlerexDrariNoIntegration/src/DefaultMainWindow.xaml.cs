@@ -52,7 +52,7 @@ namespace Norlerex.DrariNo.Integration
         private void ProcessLicenseActivation()
         {
             // A valid stored licence skips the dialog. Otherwise the modal activation dialog
-            // blocks the main window until it is closed. Closing it does not re-check the licence.
+            // blocks the main window until it is closed.
             if (Resolver.Resolve<ActivationHelper>().IsValidLicence())
             {
                 return;
@@ -61,6 +61,13 @@ namespace Norlerex.DrariNo.Integration
             Window activationDialog = Resolver.Resolve<LicenceActivationWindow>();
             activationDialog.Owner = this;
             activationDialog.ShowDialog();
+
+            // Checked again because the dialog can also be closed from its title bar without an
+            // activation; without a valid licence the application ends.
+            if (!Resolver.Resolve<ActivationHelper>().IsValidLicence())
+            {
+                Application.Current.Shutdown();
+            }
         }
     }
 }
