@@ -38,23 +38,13 @@ namespace Norlerex.Core.Base.DataAccess.Excel.Tests
         [Fact]
         public void Pocos_written_to_a_sheet_are_read_back()
         {
-            var screws = new List<Screw> { new Screw { Name = "M4", Count = 3, Torque = 2.5m, Checked = true }, new Screw { Name = "M6", Count = 7, Torque = 9m } };
+            var screws = new List<Screw> { new Screw { Name = "M4", Count = 3, Torque = 2.5m, Checked = true, CheckedAt = new DateTime(2026, 3, 14, 10, 30, 15) }, new Screw { Name = "M6", Count = 7, Torque = 9m } };
 
             using var reader = new ExcelReader(Write(screws));
             var read = reader.Read<Screw>("Screws");
 
             Assert.True(reader.HasWorkSheet("Screws"));
-            Assert.Equal(new[] { "M4|3|2.5|True", "M6|7|9|False" }, read.Select(s => $"{s.Name}|{s.Count}|{s.Torque}|{s.Checked}"));
-        }
-
-        [Fact]
-        public void A_date_time_is_read_back_with_its_time_of_day()
-        {
-            var checkedAt = new DateTime(2026, 3, 14, 10, 30, 15);
-
-            using var reader = new ExcelReader(Write(new List<Screw> { new Screw { Name = "M4", CheckedAt = checkedAt } }));
-
-            Assert.Equal(checkedAt, reader.Read<Screw>().Single().CheckedAt);
+            Assert.Equal(new[] { "M4|3|2.5|True|2026-03-14T10:30:15", "M6|7|9|False|0001-01-01T00:00:00" }, read.Select(s => $"{s.Name}|{s.Count}|{s.Torque}|{s.Checked}|{s.CheckedAt:s}"));
         }
 
         [Fact]
