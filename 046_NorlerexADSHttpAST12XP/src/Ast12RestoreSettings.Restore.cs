@@ -7,9 +7,9 @@ namespace Norlerex.ADSHttp.AST12.XP
 {
     public partial class Ast12RestoreSettings
     {
-        /// <summary>Sets the controller back to its factory settings, the network settings too when asked.</summary>
-        public override bool Restore(bool withNetwork) =>
-            Run(() => DefaultSettingsService.RestoreDefaultSettings(new DefaultSetting { SetDefaultNetworkSettings = withNetwork }).GetAwaiter().GetResult());
+        /// <summary>Sets the controller back to its factory settings, the network settings too unless they are to be kept.</summary>
+        public override bool Restore(bool keepNetworkSettings) =>
+            Run(() => DefaultSettingsService.RestoreDefaultSettings(new DefaultSetting { SetDefaultNetworkSettings = !keepNetworkSettings }).GetAwaiter().GetResult());
 
         /// <summary>Has the controller take one part of the backup file, or all of them (index 0).</summary>
         public override bool RestoreIndividual(string filePath, uint indexOffset)

@@ -20,7 +20,7 @@ namespace AstControllerStandIn
     {
         public const string RestMeasurementsPath = "/api/v1.0/processdata/measurements";
 
-        /// <summary>Settings fields shown as a choice (select, or radio buttons on AST5); all others are text fields.</summary>
+        /// <summary>Settings fields shown as a choice (select, or radio buttons on AST5 and AST10); all others are text fields.</summary>
         private static readonly HashSet<string> ChoiceFields = new HashSet<string>
         {
             "language", "torqueunit", "direction", "speedreduction", "freestart", "beeperactive", "print", "directchange",
@@ -118,7 +118,7 @@ namespace AstControllerStandIn
             foreach (var field in Settings)
             {
                 if (!ChoiceFields.Contains(field.Key)) script.Append($"$(\"form[name='MainForm'] input[name='{field.Key}']\").val(\"{field.Value}\");\n");
-                else if (Platform.Contains("AST5")) script.Append($"$(\"form[name='MainForm'] input[name='{field.Key}'][value='{field.Value}']\").attr(\"checked\", true);\n");
+                else if (Platform.Contains("AST5") || Platform.Contains("AST10")) script.Append($"$(\"form[name='MainForm'] input[name='{field.Key}'][value='{field.Value}']\").attr(\"checked\", true);\n");
                 else script.Append($"$(\"form[name='MainForm'] select[name='{field.Key}'] option[value='{field.Value}']\").attr(\"selected\", \"selected\");\n");
             }
             return AstReply.Html($"<html><head><title>Settings</title></head><body><form name=\"MainForm\"></form><script>\n{script}</script></body></html>");

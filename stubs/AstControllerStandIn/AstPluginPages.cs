@@ -1,8 +1,10 @@
 // Plain stand-in of an AST controller: the pages the DCON server's AST plug-ins request on top of the client pages.
 // AST10/AST11/AST40/ComCenter 10 read their version, system, tool, clock and program pages, write settings with cgiread
 // "site=ex&cmd=set", and back up and restore their programs; AST12 reads and writes JSON under the REST path /api/v1.0/
-// (port 8081 on a real controller), where a backup file is made from the kept data and a restore takes its named parts,
-// a settings reset the kept factory settings, and a restart is counted; its current curve comes from its curve folder.
+// (port 8081 on a real controller), where a DELETE removes the data under its path, a backup file is made from the kept
+// data and a restore takes its named parts (any other file is kept under /backup/), a settings reset the kept factory
+// settings, and a restart is counted; its current curve comes from its curve folder, its actual final values (CSV) from
+// its final values folder.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -110,7 +112,17 @@ namespace AstControllerStandIn
                     return true;
                 case "backup/upload": // a restore: the backup file holds its parts by name, each as data by REST path
                     var request = JObject.Parse(body);
-                    var backup = JObject.Parse(Encoding.UTF8.GetString(Convert.FromBase64String((string)request["BackupFileBytesString"])));
+                    var file = Convert.FromBase64String((string)request["BackupFileBytesString"]);
+                    JObject backup;
+                    try
+                    {
+                        backup = JObject.Parse(Encoding.UTF8.GetString(file));
+                    }
+                    catch (JsonReaderException) // not the stand-in's own form: kept as it came
+                    {
+                        PutFile("/backup/" + (string)request["BackupFileName"], file);
+                        return true;
+                    }
                     foreach (var part in backup.Properties().Where(p => (bool?)request[p.Name] == true))
                         foreach (var entry in ((JObject)part.Value).Properties()) RestData[entry.Name] = entry.Value.ToString(Formatting.None);
                     return true;
@@ -193,9 +205,17 @@ namespace AstControllerStandIn
             // AST12's current curve, from its curve folder.
             if (IsAst12 && r.Path == "/ProcessData/MeasurementsDownload/Download")
                 return Files.TryGetValue($"{DataRoot}/curvedata/{r["fileName"]}", out var curve) ? AstReply.File(curve.Data) : null;
+            // AST12's actual final values, from its final values folder.
+            if (IsAst12 && r.Path == "/ProcessData/FinalValuesDownload/Download")
+                return Files.TryGetValue($"{DataRoot}/finaldata/{r["fileName"]}", out var values) ? AstReply.File(values.Data) : null;
             if (IsAst12 && r.Path.StartsWith(RestPath) && !r.Path.StartsWith(RestMeasurementsPath))
             {
                 if (r.Method == "POST" && RestWrite(r.Path.Substring(RestPath.Length), Encoding.UTF8.GetString(r.Body))) return AstReply.Json("");
+                if (r.Method == "DELETE")
+                {
+                    RestData.Keys.Where(k => k == r.Path || k.StartsWith(r.Path + "/")).ToList().ForEach(k => RestData.Remove(k));
+                    return AstReply.Json("");
+                }
                 if (r.Method == "POST") RestData[r.Path] = Encoding.UTF8.GetString(r.Body);
                 return RestData.TryGetValue(r.Path, out var json) ? AstReply.Json(json) : null;
             }

@@ -121,6 +121,37 @@ namespace Norlerex.ADSHttp.Tests
             });
         }
 
+        /// <summary>The actual values are the controller's CSV file of them.</summary>
+        [Fact]
+        public void ReadsTheActualValuesAsCsv()
+        {
+            WithAst12((controller, client) =>
+            {
+                controller.PutFile("/processdata/finaldata/actual.csv", Encoding.UTF8.GetBytes("1;2.5;720\n"));
+                Assert.Equal("1;2.5;720\n\0", Encoding.UTF8.GetString(client.Read(0x3800, 0, 100).Data));
+            });
+        }
+
+        /// <summary>Restoring the default settings keeps the network settings at offset 1 and resets them at offset 0.</summary>
+        [Fact]
+        public void RestoresTheDefaultSettings_KeepingTheNetworkSettingsAtOffset1()
+        {
+            WithAst12((controller, client) =>
+            {
+                controller.RestDefaults["/api/v1.0/settings/general"] = "{\"DeviceName\":\"AST12\"}";
+                controller.RestDefaults["/api/v1.0/settings/network"] = "{\"Dhcp\":true}";
+                controller.RestData["/api/v1.0/settings/general"] = "{\"DeviceName\":\"Line 4\"}";
+                controller.RestData["/api/v1.0/settings/network"] = "{\"Dhcp\":false}";
+
+                Assert.Equal(NoError, client.Write(0x3740, 1, new byte[0]));
+                Assert.Equal("{\"DeviceName\":\"AST12\"}", controller.RestData["/api/v1.0/settings/general"]);
+                Assert.Equal("{\"Dhcp\":false}", controller.RestData["/api/v1.0/settings/network"]);
+
+                Assert.Equal(NoError, client.Write(0x3740, 0, new byte[0]));
+                Assert.Equal("{\"Dhcp\":true}", controller.RestData["/api/v1.0/settings/network"]);
+            });
+        }
+
         /// <summary>
         /// A backup the controller makes is downloaded to a file; a restore of the screw programs hands the file back
         /// and the controller takes only its programs; a restart request reaches the controller.

@@ -112,6 +112,26 @@ namespace Norlerex.ADSHttp.Tests
             }
         }
 
+        /// <summary>AST10 shows its choice settings as selected form values; they are read by name.</summary>
+        [Fact]
+        public void Ast10Device_ReadsItsChoiceSettings()
+        {
+            using (var controller = new AstController("AST10", 80).WithPluginPages())
+            using (var client = new AdsClient(Fixture.Server.RouterPort, ServerFixture.AmsPort))
+            {
+                controller.Settings["torqueunit"] = "2";
+                Assert.Equal(NoError, client.Write(0x3000, 1, AdsClient.PlcString("127.0.0.1")));
+                try
+                {
+                    Assert.Equal("2\0", Encoding.UTF8.GetString(client.ReadWrite(0x3605, 0, 100, AdsClient.PlcString("torqueunit")).Data));
+                }
+                finally
+                {
+                    client.Write(0x3000, 2, new byte[0]);
+                }
+            }
+        }
+
         /// <summary>AST12 works on the REST API: the clock is read and set through the date and time settings.</summary>
         [Fact]
         public void Ast12Device_ReadsAndSetsTheControllersClockOverRest()
@@ -179,6 +199,22 @@ namespace Norlerex.ADSHttp.Tests
                 Assert.Equal("program 1", Encoding.ASCII.GetString(controller.Files["/norlerex/programs/backup.tar.gz"].Data));
 
                 Assert.Equal(-4, Astupld("127.0.0.1", "AST10", file));
+            }
+        }
+
+        /// <summary>ASTUPLD finds the AST12 plug-in too: the controller's programs give way to the uploaded file.</summary>
+        [Fact]
+        public void Astupld_UploadsTheFileToAnAst12()
+        {
+            var file = Path.Combine(Path.GetTempPath(), "ast12-programs.tar.gz");
+            File.WriteAllBytes(file, Encoding.ASCII.GetBytes("program 1"));
+            using (var controller = new AstController("AST12", 80, 8081).WithPluginPages())
+            {
+                controller.RestData["/api/v1.0/screwdrivingsequences/1"] = "{\"SequenceTitle\":\"Old\"}";
+
+                Assert.Equal(0, Astupld("127.0.0.1", "AST12", file));
+                Assert.False(controller.RestData.ContainsKey("/api/v1.0/screwdrivingsequences/1"));
+                Assert.Equal("program 1", Encoding.ASCII.GetString(controller.Files["/backup/ast12-programs.tar.gz"].Data));
             }
         }
 

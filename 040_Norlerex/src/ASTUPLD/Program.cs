@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Norlerex.ADSHttp.AST;
+using Norlerex.ADSHttp.AST12.XP;
 using Norlerex.DCON.Server;
 using Norlerex.DCON.Server.Infrastructure;
 using Norlerex.UI.Language;
@@ -217,10 +218,11 @@ namespace Norlerex.ASTUPLD
 
         static private void LoadLocalPlugins()
         {
-            // The handler is attached only for this scan so later plugin searches do not fill
+            // The handler is attached only for these scans so later plugin searches do not fill
             // LoadedPlugins.
             PluginLoader.PluginFound += PluginLoader_LocalPluginFound;
             PluginLoader.FindPluginType(typeof(AST40).Assembly);
+            PluginLoader.FindPluginType(typeof(AST12).Assembly);
             PluginLoader.PluginFound -= PluginLoader_LocalPluginFound;
         }
 
