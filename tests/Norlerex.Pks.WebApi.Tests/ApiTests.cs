@@ -261,6 +261,7 @@ public sealed class ApiTests(PksWebApiHost api)
     [Fact]
     public async Task BackupIsCreatedDownloadedAndRestored_AndSettingsAreSavedAfterTheRestore()
     {
+        var deviceName = (await GetJson("settings/general")).GetProperty("DeviceName").GetString();
         var created = await Client.PostAsync("service/backup/download", null);
         Assert.True(created.StatusCode == HttpStatusCode.OK, await created.Content.ReadAsStringAsync());
         var backups = await GetJson("service/backup");
@@ -271,9 +272,11 @@ public sealed class ApiTests(PksWebApiHost api)
 
         var name = "u" + Guid.NewGuid().ToString("N")[..10];
         Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("settings/users", new { UserName = name, UserGroup = "Operator", IsUserActive = true })).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("settings/general", new { DeviceName = name, SystemLanguage = "en" })).StatusCode);
         var restored = await Client.PostAsJsonAsync("service/backup/upload", new { BackupFileName = file, BackupFileBytesString = Convert.ToBase64String(backup) });
         Assert.True(restored.StatusCode == HttpStatusCode.OK, await restored.Content.ReadAsStringAsync());
         Assert.DoesNotContain(name, (await GetJson("settings/users")).ToString());
+        Assert.Equal(deviceName, (await GetJson("settings/general")).GetProperty("DeviceName").GetString());
         Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("settings/users", new { UserName = name, UserGroup = "Operator", IsUserActive = true })).StatusCode);
     }
 }

@@ -64,6 +64,7 @@ namespace Norlerex.Pks.WebApi.Domain.Service.Backup.Upload.Api
 
                 BackupHandler.DeleteDatabaseRecoveryFile();
 
+                GeneralSettingsServiceDb.ClearCachedGeneralSetting();
                 PublishGeneralSettingsChangedEvent();
                 
                 MigrateExistingDatabase.ExecuteEvenIfItWasExecutedBefore(); // migrate, if new database does not has new optimized images

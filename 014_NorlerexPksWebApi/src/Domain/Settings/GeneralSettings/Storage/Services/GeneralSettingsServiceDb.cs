@@ -9,7 +9,8 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.GeneralSettings.Storage.Services
     {
         /// <summary>
         /// Static, so the cached row is shared by every instance of this service and lives for the
-        /// whole process; it is filled on the first read and replaced on each save.
+        /// whole process; it is filled on the first read and replaced on each save. A backup restore
+        /// clears it (<see cref="ClearCachedGeneralSetting"/>), so the next read takes the restored row.
         /// </summary>
         private static GeneralSettingDb _inDatabaseItem;
         private readonly IEventPublisher _eventPublisher;
@@ -26,6 +27,11 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.GeneralSettings.Storage.Services
            // Only the first row is read, and an empty table yields null, which is then never
            // cached, so the query runs again on the next call.
            return _inDatabaseItem ?? (_inDatabaseItem = _dataAccess.FirstOrDefault<GeneralSettingDb>("Select * from GeneralSettingsDb LIMIT 1"));
+        }
+
+        public static void ClearCachedGeneralSetting()
+        {
+            _inDatabaseItem = null;
         }
 
         public void SaveGeneralSetting(GeneralSettingDb generalSettingDb)
