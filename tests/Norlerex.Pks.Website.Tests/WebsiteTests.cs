@@ -38,6 +38,9 @@ public sealed class WebsiteTests(PksWebsiteHost site)
         var home = await client.GetStringAsync("/Home/Home");
         Assert.Contains("href=\"/Settings/GeneralTab\"", home);
         Assert.Contains("href=\"/Service/Manuals\"", home);
+        var service = await client.GetStringAsync("/Service/Manuals");
+        Assert.Contains("href=\"/Service/HardwareMonitor\"", service);
+        Assert.DoesNotContain("href=\"/Service/Help\"", service);
     }
 
     [Fact]
@@ -148,6 +151,42 @@ public sealed class WebsiteTests(PksWebsiteHost site)
         var create = await client.GetAsync("/Settings/UserAdministrationCreate");
         Assert.Equal(HttpStatusCode.Redirect, create.StatusCode);
         Assert.StartsWith("/Account/Login/", create.Headers.Location!.PathAndQuery);
+    }
+
+    [Fact]
+    public async Task MqttAndWebhookSettingsAreSavedFromTheirPages()
+    {
+        var client = await AdminClient();
+        var user = "mqtt" + Random.Shared.Next(10000, 99999);
+        var mqtt = await client.PostAsync("/Settings/Mqtt/Edit", new FormUrlEncodedContent(new Dictionary<string, string>
+        {
+            ["IsEnabled"] = "false", ["Username"] = user, ["Password"] = "pw", ["BrokerUrl"] = "127.0.0.1", ["BrokerPort"] = "1883",
+            ["CockpitCustomerArea"] = "area", ["ConnectionErrorHandling"] = "Buffer", ["__RequestVerificationToken"] = PksWebsiteHost.Token(await client.GetStringAsync("/Settings/Mqtt"))
+        }));
+        Assert.Equal("", await mqtt.Content.ReadAsStringAsync());
+        Assert.Equal(user, (await site.ApiClient.GetFromJsonAsync<JsonElement>("settings/industry40/mqtt")).GetProperty("Username").GetString());
+
+        var page = await client.GetStringAsync("/Settings/Webhook");
+        Assert.Contains("name=\"SelectedEventsDict[EndOfSequence]\"", page);
+        var url = $"http://127.0.0.1:9/{user}";
+        var webhook = await client.PostAsync("/Settings/Webhook/Edit", new FormUrlEncodedContent(new[]
+        {
+            KeyValuePair.Create("IsActive", "false"), KeyValuePair.Create("PayloadUrl", url),
+            KeyValuePair.Create("SelectedEventsDict[EndOfSequence]", "true"), KeyValuePair.Create("SelectedEventsDict[EndOfSequence]", "false"),
+            KeyValuePair.Create("SelectedEventsDict[All]", "false"), KeyValuePair.Create("__RequestVerificationToken", PksWebsiteHost.Token(page))
+        }));
+        Assert.Equal("", await webhook.Content.ReadAsStringAsync());
+        var saved = await site.ApiClient.GetFromJsonAsync<JsonElement>("settings/industry40/webhook");
+        Assert.Equal(url, saved.GetProperty("PayloadUrl").GetString());
+        Assert.Equal("[\"EndOfSequence\"]", saved.GetProperty("SelectionOfEvents").GetRawText());
+    }
+
+    [Fact]
+    public async Task StoreModuleDetailShowsTheModuleWithItsPage()
+    {
+        var detail = await (await AdminClient()).GetStringAsync("/NorlerexStore/SoftwareDetail?moduleId=barcode");
+        Assert.DoesNotContain("alert-danger", detail);
+        Assert.Contains("value=\"../../Settings/BarcodeOverview\"", detail);
     }
 
     private static Task<HttpResponseMessage> PostDelete(HttpClient client, string page, int barcodeId, string word) =>

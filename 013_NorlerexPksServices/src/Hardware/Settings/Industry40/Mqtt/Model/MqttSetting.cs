@@ -43,7 +43,6 @@ namespace Norlerex.Pks.Services.Hardware.Settings.Industry40.Mqtt.Model
         /// The pattern has no start anchor, so it also matches a string that merely ends in
         /// alphanumerics. MaxLength(255) still caps the total length.
         /// </summary>
-        [Required]
         [RegularExpression("([a-zA-Z0-9]{0,255})?$")]    //optional: '' or max 255 char string
         [MaxLength(255)]
         public string SerialNumberOfDevice { get; set; }
