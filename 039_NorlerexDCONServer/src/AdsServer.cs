@@ -415,7 +415,7 @@ namespace Norlerex.DCON.Server
         }
         /// <summary>
         /// Offset 1 creates a device, 3 creates a special device and 2 deletes one; any other
-        /// offset only sets adsError, which the caller does not send back.
+        /// offset is answered with DeviceServiceNotSupported.
         /// </summary>
         private bool HandleCreateAndDeleteDevice(MessageBuffer adsMessage, ref AdsErrorCode adsError)
         {
@@ -449,6 +449,7 @@ namespace Norlerex.DCON.Server
                 default:
                     adsError = AdsErrorCode.DeviceServiceNotSupported;
                     Logger.LogError($"[AdsWriteInd] Create failed. Idx:{adsMessage.slot})");
+                    ServerFunctions.EmitWriteResult(adsMessage, adsError);
                     skipDeviceInformer = true;
                     break;
             }

@@ -10,7 +10,7 @@ namespace Norlerex.DCON.Server.Tests
     [Collection("Server")]
     public class AdsServerTests
     {
-        private const uint NoError = 0, DeviceInvalidGroup = 0x702, DeviceInvalidAccess = 0x704, DeviceLicenseNotFound = 0x724;
+        private const uint NoError = 0, DeviceServiceNotSupported = 0x701, DeviceInvalidGroup = 0x702, DeviceInvalidAccess = 0x704, DeviceLicenseNotFound = 0x724;
         private readonly ServerFixture Fixture;
 
         public AdsServerTests(ServerFixture fixture)
@@ -52,12 +52,13 @@ namespace Norlerex.DCON.Server.Tests
         }
 
         [Fact]
-        public void UnknownSlotOrGroup_IsAnsweredWithItsErrorCode()
+        public void UnknownSlotGroupOrSlotCommand_IsAnsweredWithItsErrorCode()
         {
             using (var client = new AdsClient(Fixture.RouterPort, ServerFixture.AmsPort))
             {
                 Assert.Equal(DeviceInvalidAccess, client.Read(0x5010, 1, 4).Result);
                 Assert.Equal(DeviceInvalidGroup, client.ReadWrite(0x10099, 0, 4, new byte[4]).Result);
+                Assert.Equal(DeviceServiceNotSupported, client.Write(0x8000, 7, new byte[0]));
             }
         }
 
