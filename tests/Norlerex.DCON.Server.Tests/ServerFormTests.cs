@@ -21,7 +21,7 @@ namespace Norlerex.DCON.Server.Tests
 
         /// <summary>Needs DISPLAY (Xvfb).</summary>
         [Fact]
-        public void ServerForm_ConnectsAfterLoad_ShowsTheLog_SavesALogFilter_AndOpensTheLogFolder()
+        public void ServerForm_ConnectsAfterLoad_ShowsTheLog_GoesOnAfterSettings_SavesALogFilter_AndOpensTheLogFolder()
         {
             Environment.SetEnvironmentVariable("ADS_ROUTER_PORT", ServerFixture.FreePort().ToString());
             var explorerLog = Path.Combine(Path.GetTempPath(), "dcon-explorer-" + Guid.NewGuid().ToString("N"));
@@ -39,6 +39,8 @@ namespace Norlerex.DCON.Server.Tests
                     {
                         timer.Stop();
                         connected = ServerForm.Server.IsConnected;
+                        // The licence overview cannot open under Mono (no WPF): logged, and the program goes on.
+                        ((ToolStripButton)Field(form, "toolStripButtonSettings")).PerformClick();
                         var log = (ListView)Field(form, "listViewLog");
                         shownLog = log.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToArray();
                         ((CheckBox)Field(form, "checkBoxErrors")).Checked = false;
@@ -70,6 +72,7 @@ namespace Norlerex.DCON.Server.Tests
             Assert.Null(failure);
             Assert.True(connected);
             Assert.Contains("Server is connected to port 27000", shownLog);
+            Assert.Contains(shownLog, line => line.StartsWith("[ServerForm] Licence window not shown"));
             Assert.False(errorsShown);
             Assert.Contains("\"ViewErrorLog\": false", File.ReadAllText(Program.ApplicationSettingsFile));
             // The Windows Explorer stand-in beside the program (stubs/explorer) was asked for the log folder.

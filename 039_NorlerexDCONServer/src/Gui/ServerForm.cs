@@ -1316,9 +1316,18 @@ public static ushort ADSServerPort { get; private set; } = 27000;
         private void ToolStripButtonSettings_Click(object sender, EventArgs e)
         {
             var licenceWindowDisplayer = new Norlerex.DCON.Common.Licence.LicenceWindowDisplayer();
-            licenceWindowDisplayer.ShowLicenceWindowModal(
-            Program.DefaultLicenceProvider,
-            new Norlerex.DCON.Common.Licence.Infrastructure.LicenceProvider.FeatureMapping());
+            try
+            {
+                licenceWindowDisplayer.ShowLicenceWindowModal(
+                Program.DefaultLicenceProvider,
+                new Norlerex.DCON.Common.Licence.Infrastructure.LicenceProvider.FeatureMapping());
+            }
+            catch (TypeLoadException ex)
+            {
+                // As at the start: where the window cannot be created (no WPF, as under Mono) it is
+                // logged and the program goes on.
+                Logger.LogError("[ServerForm] Licence window not shown: " + ex.Message);
+            }
         }
 
         private void toolStripButtonHelp_Click(object sender, EventArgs e)
