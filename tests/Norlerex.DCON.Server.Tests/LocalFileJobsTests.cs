@@ -253,7 +253,7 @@ namespace Norlerex.DCON.Server.Tests
         }
 
         [Fact]
-        public void FfsGraphFile_IsWritten_AndHandedToBin2Csv()
+        public void FfsGraphFile_IsWritten_AndConvertedToCsvByBin2Csv()
         {
             var graph = Path.Combine(Folder, "graphs", "curve.ffs");
             var log = Path.Combine(Folder, "bin2csv.log");
@@ -268,10 +268,16 @@ namespace Norlerex.DCON.Server.Tests
                 Assert.Equal(Code(AdsErrorCode.NoError), plc.Write(0x912, 0, request));
                 Assert.Equal(new byte[] { 1, 2, 3, 4 }, File.ReadAllBytes(graph));
 
-                // The stand-in converts nothing: the missing CSV is reported, the binary file is kept.
-                Assert.Equal(Code(AdsErrorCode.ClientError), plc.Write(0x912, 2, request));
-                Assert.Equal($"bin2csv {graph} {Path.ChangeExtension(graph, ".csv")} 0", File.ReadAllText(log).Trim());
+                // Offset 2 keeps the binary file beside the CSV, offset 1 removes it.
+                var csv = Path.ChangeExtension(graph, ".csv");
+                Assert.Equal(Code(AdsErrorCode.NoError), plc.Write(0x912, 2, request));
+                Assert.Equal($"bin2csv {graph} {csv} 0", File.ReadAllText(log).Trim());
+                Assert.Equal("1,2,3,4", File.ReadAllText(csv).Trim());
                 Assert.True(File.Exists(graph));
+                File.Delete(csv);
+                Assert.Equal(Code(AdsErrorCode.NoError), plc.Write(0x912, 1, request));
+                Assert.True(File.Exists(csv));
+                Assert.False(File.Exists(graph));
 
                 Assert.Equal(Code(AdsErrorCode.DeviceInvalidOffset), plc.Write(0x912, 7, request));
             }

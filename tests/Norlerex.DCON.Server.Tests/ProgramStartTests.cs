@@ -13,7 +13,7 @@ namespace Norlerex.DCON.Server.Tests
     public class ProgramStartTests
     {
         [Fact]
-        public void ReadmeStart_InTheDemo_AnswersDeviceInfo_AndFindsBin2Csv()
+        public void ReadmeStart_InTheDemo_AnswersDeviceInfo_AndConvertsAGraphFileWithBin2Csv()
         {
             var configuration = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent.Name;
             var routerPort = ServerFixture.FreePort();
@@ -42,8 +42,9 @@ namespace Norlerex.DCON.Server.Tests
 
                                 var request = new byte[255 + 4];
                                 Encoding.ASCII.GetBytes(graph).CopyTo(request, 0);
-                                plc.Write(0x912, 2, request);
+                                Assert.Equal(0u, plc.Write(0x912, 2, request));
                                 Assert.StartsWith("bin2csv " + graph, File.ReadAllText(graph + ".log"));
+                                Assert.Equal("0,0,0,0", File.ReadAllText(Path.ChangeExtension(graph, ".csv")).Trim());
                                 return;
                             }
                         }
@@ -58,6 +59,7 @@ namespace Norlerex.DCON.Server.Tests
                     if (!server.HasExited) server.Kill();
                     File.Delete(graph);
                     File.Delete(graph + ".log");
+                    File.Delete(Path.ChangeExtension(graph, ".csv"));
                 }
             }
         }
