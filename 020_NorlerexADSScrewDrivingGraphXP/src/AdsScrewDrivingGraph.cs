@@ -205,8 +205,8 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP
 
         /// <summary>
         /// Fallback for when the newer viewer cannot be used. A load request on a window that is
-        /// already visible becomes a Refresh, which restarts the viewer with the previously stored
-        /// parameters, not with the new ones from this message.
+        /// already visible becomes a Refresh, which restarts the viewer with the new parameters
+        /// from this message.
         /// </summary>
         private void HandleLegacyGraphViewer( MessageBuffer msg )
         {
@@ -231,7 +231,7 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP
                             }
                             else
                             {
-                                LegacyScrewDrivingGraph.Refresh();
+                                LegacyScrewDrivingGraph.Refresh( parameters );
                             }
                         }
                         catch (Exception e)

@@ -34,10 +34,10 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP
         public static bool Visible { get; private set; }
 
         /// <summary>
-        /// Restarts the older viewer with the last parameters passed to Show. The running process
-        /// is killed first, so the new one starts with the current arguments.
+        /// Restarts the older viewer with the given parameters (a new load request's file and
+        /// settings). The running process is killed first, so the new one starts with them.
         /// </summary>
-        public static void Refresh()
+        public static void Refresh(ScrewDrivingGraphParams parameters)
         {
             try
             {
@@ -45,7 +45,7 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP
                 // Show waits for (up to 5 s) before it starts the viewer again.
                 if (ProcessGraphViewer != null) Hide();
                 for (var wait = 0; Visible && wait < 50; wait++) System.Threading.Thread.Sleep(100);
-                Show(ScrewDrivingGraphParams);
+                Show(parameters);
             }
             catch (Exception e)
             {
@@ -55,7 +55,6 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP
 
         /// <summary>
         /// Starts the older viewer with the given parameters unless it is already marked visible.
-        /// The parameters are stored first, so a later Refresh reuses them even if starting fails.
         /// </summary>
         public static void Show(ScrewDrivingGraphParams parameters )
         {

@@ -51,7 +51,7 @@ namespace Norlerex.Schraubkurve.Tests
         }
 
         [Fact]
-        public void SecondLoad_RestartsTheRunningViewer_WhoseEndLeavesTheServerRunning()
+        public void SecondLoad_RestartsTheRunningViewerWithTheSecondFile_WhoseEndLeavesTheServerRunning()
         {
             var first = CurveFile.Write(Path.Combine(Path.GetTempPath(), "plugin-first.dat"), 2, 0, (100, 0, 1, 1), (0, 0, 0, 0));
             var second = CurveFile.Write(Path.Combine(Path.GetTempPath(), "plugin-second.dat"), 2, 0, (700, 0, 1, 1), (0, 0, 0, 0));
@@ -62,6 +62,7 @@ namespace Norlerex.Schraubkurve.Tests
 
                 // The viewer ends as when its window is closed; the plug-in's Exited handler runs on a pool thread.
                 var viewer = Process.GetProcessById(Assert.Single(Viewers()));
+                Assert.Contains("/File:" + second + "\0", File.ReadAllText($"/proc/{viewer.Id}/cmdline"));
                 viewer.Kill();
                 Assert.True(viewer.WaitForExit(10000));
                 for (var i = 0; i < 50 && TrackedViewer != null; i++) Thread.Sleep(100);
