@@ -324,10 +324,11 @@ namespace Norlerex.ADS.PFCI
         /// </summary>
         private void BtnSetSetup_MouseDown(object sender, MouseEventArgs e)
         {
-            // Only the config address and the access code are written before the sequence runs.
-            // The com address, gateway and DNS boxes are shown but are not written back here.
+            // Only the config address and the access code are written before the sequence runs;
+            // setPW hands the code to the configuration packet as well. The com address, gateway
+            // and DNS boxes are shown but are not written back here.
             _PFCI.DCollection.Config_IPAdresse = CONF_IPTextBox.DisplayText;
-            _PFCI.DCollection.Config_Password = LabelPassword.DisplayText;
+            _PFCI.Conf.setPW(this, LabelPassword.DisplayText);
 
             // _sequenz holds _PFCI.Conf.DoWork from the constructor onward. Destroy and the
             // Disposed handler unsubscribe it, and invoking an empty event throws.

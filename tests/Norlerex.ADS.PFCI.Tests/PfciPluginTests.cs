@@ -135,7 +135,7 @@ namespace Norlerex.ADS.PFCI.Tests
         }
 
         [Fact]
-        public void ExtendedDialog_SetsUpTheNetworkModuleOverUdp()
+        public void ExtendedDialog_SetsUpTheNetworkModuleOverUdp_WithTheTypedPassword()
         {
             using (var client = new AdsClient(Fixture.RouterPort, 27000))
             {
@@ -146,14 +146,19 @@ namespace Norlerex.ADS.PFCI.Tests
                     var show = new byte[] { (byte)'d', (byte)'e', 0, 7, 0, 100, 0, 100, 0, 202, 1, 79, 1 };
                     Assert.Equal(NoError, client.Write(0x9920, 1, show));
                     Thread.Sleep(1000);
+                    FakeInput.Click(100 + 385, 100 + 44); // the password field
+                    Thread.Sleep(500);
+                    FakeInput.Type("4711\r");
+                    Thread.Sleep(500);
                     FakeInput.Click(100 + 386, 100 + 132); // the network part's Set button
                     for (var i = 0; i < 30 && Fixture.Device.LastConfiguration == null; i++) Thread.Sleep(100);
 
                     var packet = Fixture.Device.LastConfiguration;
                     Assert.Equal(new byte[] { 127, 0, 0, 1 }, packet.Skip(4).Take(4).ToArray());
-                    // line 1 after flags, the one-byte password "0" and the gateway: RS-232, 8 bits, 1 stop bit, port 10001
-                    Assert.Equal(0x4C, packet[17]);
-                    Assert.Equal(10001, BitConverter.ToUInt16(packet, 21));
+                    Assert.Equal("4711", Encoding.ASCII.GetString(packet, 12, 4));
+                    // line 1 after flags, the password and the gateway: RS-232, 8 bits, 1 stop bit, port 10001
+                    Assert.Equal(0x4C, packet[20]);
+                    Assert.Equal(10001, BitConverter.ToUInt16(packet, 24));
                     Assert.Equal(NoError, client.Write(0x9920, 2, new byte[0]));
                 }
                 finally
@@ -252,7 +257,31 @@ namespace Norlerex.ADS.PFCI.Tests
 
                 XCloseDisplay(display);
             }) { IsBackground = true }.Start();
-            return stop;
+            return new Stopper(stop);
+        }
+
+        /// <summary>Disposing a CancellationTokenSource does not cancel it: this cancels it.</summary>
+        private sealed class Stopper : IDisposable
+        {
+            private readonly CancellationTokenSource Stop;
+
+            public Stopper(CancellationTokenSource stop) => Stop = stop;
+
+            public void Dispose() => Stop.Cancel();
+        }
+
+        /// <summary>Types digits and "\r" (Return) where the pointer is.</summary>
+        public static void Type(string keys)
+        {
+            var display = XOpenDisplay(null);
+            foreach (var c in keys)
+            {
+                var key = XKeysymToKeycode(display, (UIntPtr)(c == '\r' ? 0xFF0D : c));
+                XTestFakeKeyEvent(display, key, 1, UIntPtr.Zero);
+                XTestFakeKeyEvent(display, key, 0, UIntPtr.Zero);
+            }
+
+            XCloseDisplay(display);
         }
 
         public static void Click(int x, int y)
