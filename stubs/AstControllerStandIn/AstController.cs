@@ -172,7 +172,7 @@ namespace AstControllerStandIn
 
             if (request.Headers.TryGetValue("Transfer-Encoding", out var encoding) && encoding.Contains("chunked")) request.Body = ReadChunked(stream);
             request.Headers.TryGetValue("Content-Type", out var type);
-            if (type != null && type.StartsWith("multipart/form-data")) AddMultipart(request, WithDashedBoundaries(request, type));
+            if (type != null && type.StartsWith("multipart/form-data")) AddMultipart(request, type);
             else if (length > 0) AddFields(request, Latin1.GetString(request.Body));
             return request;
         }

@@ -78,20 +78,6 @@ namespace AstControllerStandIn
             return Convert.ToInt32(line.ToString().Trim().Split(';')[0], 16);
         }
 
-        /// <summary>
-        /// The plug-ins' uploads put the announced boundary itself, without the two leading dashes, before each
-        /// part: the body is given the dashes, and its closing line is cut off, before the parts are read.
-        /// </summary>
-        private static string WithDashedBoundaries(AstRequest request, string contentType)
-        {
-            var boundary = contentType.Substring(contentType.IndexOf("boundary=") + 9).Trim('"');
-            var body = Latin1.GetString(request.Body);
-            if (body.StartsWith("--" + boundary)) return contentType;
-            var end = body.LastIndexOf("\r\n--" + boundary + "--");
-            request.Body = Latin1.GetBytes((end < 0 ? body : body.Substring(0, end)).Replace(boundary + "\r\n", "--" + boundary + "\r\n"));
-            return contentType;
-        }
-
         /// <summary>A controller's error page names its status in the page itself.</summary>
         private static AstReply Missing() => AstReply.Html("<html><head><title>404 Not Found</title></head><body>404 Not Found</body></html>", 404);
 

@@ -21,13 +21,10 @@ namespace Norlerex.Common.Tests
                 using (var client = listener.AcceptTcpClient())
                 {
                     var stream = client.GetStream();
-                    var request = new StringBuilder();
-                    var buffer = new byte[1024];
-                    while (!request.ToString().Contains("\r\n\r\n"))
-                        request.Append(Encoding.ASCII.GetString(buffer, 0, stream.Read(buffer, 0, buffer.Length)));
+                    var request = ReadRequest(stream);
                     var answer = Encoding.ASCII.GetBytes("HTTP/1.0 200 OK\r\nContent-Type: text/html\r\n\r\n<title>AST12</title>");
                     stream.Write(answer, 0, answer.Length);
-                    return request.ToString();
+                    return request;
                 }
             });
             ASTHttpEventArgs result = null;
@@ -44,6 +41,40 @@ namespace Norlerex.Common.Tests
             Assert.False(webThread._IsBusy);
         }
 
+        /// <summary>
+        /// A device that closes without a byte gives no data. One that keeps the connection open unless the
+        /// request asks to close it gives its empty body, not its headers. Neither call may hang.
+        /// </summary>
+        [Theory]
+        [InlineData("")]
+        [InlineData("HTTP/1.0 200 OK\r\nContent-Length: 0\r\n\r\n")]
+        public void ReadUrl_EndsWhenTheDeviceIsDone_AndGivesOnlyTheBody(string answer)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            Task.Run(() =>
+            {
+                using (var client = listener.AcceptTcpClient())
+                {
+                    var stream = client.GetStream();
+                    var request = ReadRequest(stream);
+                    stream.Write(Encoding.ASCII.GetBytes(answer), 0, answer.Length);
+                    if (!request.Contains("Connection: close")) stream.Read(new byte[1], 0, 1);
+                }
+            });
+
+            var read = Task.Run(() =>
+            {
+                TcpClient socket = null;
+                return GetWebPage.ReadUrl($"http://127.0.0.1:{port}/", "", GetWebPage.HttpType.Get, ref socket);
+            });
+
+            Assert.True(read.Wait(10000));
+            listener.Stop();
+            Assert.Empty(read.Result);
+        }
+
         [Fact]
         public void ReadUrl_GetWithBody_LogsTheErrorAndGivesNoData()
         {
@@ -54,6 +85,16 @@ namespace Norlerex.Common.Tests
             Assert.Empty(data);
             Assert.Contains(FormFunctions.GetShownLogMessages(),
                 m => m.LogMessageType == LogMessageType.Error && m.LogMessage.Contains("Body.Length > 0"));
+        }
+
+        /// <summary>The request's header block, as the device's side of the connection reads it.</summary>
+        private static string ReadRequest(NetworkStream stream)
+        {
+            var request = new StringBuilder();
+            var buffer = new byte[1024];
+            while (!request.ToString().Contains("\r\n\r\n"))
+                request.Append(Encoding.ASCII.GetString(buffer, 0, stream.Read(buffer, 0, buffer.Length)));
+            return request.ToString();
         }
     }
 }

@@ -167,7 +167,7 @@ namespace Norlerex.Common
             try
             {
                 var ms = new MemoryStream();
-                ms.Write(boundary + "\r\n");
+                ms.Write("--" + boundary + "\r\n");
                 ms.Write("Content-Disposition: form-data; name=" + pageData.Name);
                 if (pageData.filename != string.Empty)
                 {
@@ -207,7 +207,6 @@ namespace Norlerex.Common
                 // The closing delimiter is the boundary wrapped in "--" on both sides. It must be
                 // the last stream so that it ends the body.
                 lmsPar.Add(new MemoryStream(System.Text.Encoding.ASCII.GetBytes(
-                                                "\r\n" +
                                                 "--" + boundary + "--\r\n")));
 
 
@@ -297,9 +296,14 @@ namespace Norlerex.Common
 
                         ns.Flush();
 
-                        // Blocks, polling every 2 ms, until the device has sent at least one byte.
+                        // Blocks, polling every 2 ms, until the device has sent at least one byte
+                        // or has closed the connection.
                         while (socket.Client.Available <= 0)
                         {
+                            if (socket.Client.Poll(1, SelectMode.SelectRead) && socket.Client.Available == 0)
+                            {
+                                break;
+                            }
                             System.Threading.Thread.Sleep(2);
                         }
 
@@ -390,13 +394,17 @@ namespace Norlerex.Common
                 {
                     using (var lms = new MemoryStream())
                     {
-                        lms.Write(hString(pathAndQueryString));
+                        lms.Write(hString(pathAndQueryString).Replace("Connection: Keep-Alive", "Connection: close"));
                         lms.Write(body);
                         lms.WriteTo(ns);
                         ns.Flush();
 
                         while (socket.Client.Available <= 0)
                         {
+                            if (socket.Client.Poll(1, SelectMode.SelectRead) && socket.Client.Available == 0)
+                            {
+                                break;
+                            }
                             System.Threading.Thread.Sleep(2);
                         }
 
@@ -440,7 +448,7 @@ namespace Norlerex.Common
             try
             {
                 var first = 0;
-                for (var i = 0; i < (input.Length - after.Count); i++)
+                for (var i = 0; i <= (input.Length - after.Count); i++)
                 {
                     // TakeWhile counts the matching prefix, and the Where succeeds only when all
                     // separator bytes matched.
