@@ -169,7 +169,7 @@ namespace Norlerex.Common
         public static Boolean ValBit(this Int16 VAR, Byte Place)
         {
             Int16 Var = (Int16)(1 << Place);   //0000 0001 (1左移Place位) 短整型
-            return ((VAR & Var) > 0);
+            return ((VAR & Var) != 0);
         }
 
         /// <summary>
@@ -226,7 +226,7 @@ namespace Norlerex.Common
         public static Boolean ValBit(this Int32 VAR, Byte Place)
         {
             Int32 Var = (1 << Place);   //0000 0010 (1左移Place位) int整型
-            return ((VAR & Var) > 0);
+            return ((VAR & Var) != 0);
         }
 
         /// <summary>
@@ -291,7 +291,7 @@ namespace Norlerex.Common
         public static Boolean ValBit(this Int64 VAR, Byte Place)//检验指定位数是否为1（快）
         {
             Int64 Var = (1L << Place);
-            return ((VAR & Var) > 0);
+            return ((VAR & Var) != 0);
         }
 
         // =================
