@@ -208,7 +208,9 @@ namespace Norlerex.Common
 
                     // Parses with the current thread culture, so the same text can differ per
                     // user: "01/02/2010" is 2 January under en-US and 1 February under en-GB.
-                    DateTime result = DateTime.Parse(ss);
+                    DateTime result;
+                    if (!DateTime.TryParse(ss, out result))
+                        result = DateTime.ParseExact(ss, formats.ToArray(), ci, DateTimeStyles.None);
                     return result;
                 }
                 else
@@ -313,12 +315,22 @@ namespace Norlerex.Common
             string ttl = "ReadXML->";
             try
             {
-                XmlSerializer xmlSerializer = new XmlSerializer(typeof(object));
+                XmlSerializer xmlSerializer = new XmlSerializer(Objekt.GetType());
                 // FileMode.Open needs an existing file; a missing one is logged as
                 // FileNotFoundException.
                 using (System.IO.FileStream fileStream = System.IO.File.Open(Path, System.IO.FileMode.Open))
                 {
-                    Objekt = (object)xmlSerializer.Deserialize(fileStream);
+                    object loaded = xmlSerializer.Deserialize(fileStream);
+                    foreach (PropertyInfo pi in Objekt.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+                    {
+                        if (pi.CanRead && pi.CanWrite && pi.GetIndexParameters().Length == 0)
+                            pi.SetValue(Objekt, pi.GetValue(loaded, null), null);
+                    }
+                    foreach (FieldInfo fi in Objekt.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+                    {
+                        if (!fi.IsInitOnly)
+                            fi.SetValue(Objekt, fi.GetValue(loaded));
+                    }
                 }
             }
             catch (Exception ex)
@@ -336,7 +348,7 @@ namespace Norlerex.Common
             string ttl = "WriteXML->";
             try
             {
-                XmlSerializer xmlSerializer = new XmlSerializer(typeof(object));
+                XmlSerializer xmlSerializer = new XmlSerializer(Objekt == null ? typeof(object) : Objekt.GetType());
                 // File.Create overwrites and truncates an existing file.
                 using (System.IO.FileStream fileStream = System.IO.File.Create(Path))
                 {
