@@ -130,11 +130,11 @@ namespace Norlerex.UI.Language
                     InputLanguage.CurrentInputLanguage = l;
                     return true;
                 }
-                // Debugger.Break still fires when a match falls through to this point, and then
-                // again on the line below before false is returned.
-                Debugger.Break();
+                // With a debugger attached, Debugger.Break fires when a match falls through to
+                // this point, and then again on the line below before false is returned.
+                if (Debugger.IsAttached) Debugger.Break();
             }
-            Debugger.Break();
+            if (Debugger.IsAttached) Debugger.Break();
             return false;
         }
 
@@ -383,14 +383,14 @@ namespace Norlerex.UI.Language
             if (string.IsNullOrEmpty(text)) return false;
 
             bool stringManipulated = false;
-            // Each pass translates the first @TEXT_ key found. A key missing from the table is
-            // left in the text and matches again on the next pass, so the loop only ends once
-            // every key in the text has a translation.
+            // Each pass translates the first @TEXT_ key found. A key with no lookup result is
+            // written back without its @, so it does not match again on the next pass.
             while (rg.IsMatch(text))
             {
                 stringManipulated = true;
                 var m = rg.Match(text);
                 string tra = texts.GetLangText(m.Groups[1].Value);
+                if (string.IsNullOrEmpty(tra)) tra = m.Groups[1].Value;
                 if (!string.IsNullOrEmpty(tra))
                 {
                     // Replace swaps every copy of the matched key plus its following character,
@@ -697,9 +697,8 @@ namespace Norlerex.UI.Language
                                 return false;
                         }
 
-                        // Column1 is the default name of a DataColumn with an empty header. With a
-                        // named first column this expression throws out of the method.
-                        uint maxId = Convert.ToUInt32(m_LanguageTexts.Compute("Max(Column1)", string.Empty));
+                        // The maximum is taken over the first column, whatever its header name.
+                        uint maxId = Convert.ToUInt32(m_LanguageTexts.Compute("Max([" + m_LanguageTexts.Columns[0].ColumnName.Replace("\\", "\\\\").Replace("]", "\\]") + "])", string.Empty));
                         count = 0;
                         while (!parser.EndOfData)
                         {
@@ -757,7 +756,7 @@ namespace Norlerex.UI.Language
                     return lng;
                 }
 
-                int index = Array.IndexOf(AvailableLangIdentifiers, lng);
+                int index = AvailableLangIdentifiers == null ? -1 : Array.IndexOf(AvailableLangIdentifiers, lng);
                 // Index 0 is the number column, so a match there is not treated as a language.
                 if (index > 0)
                 {
