@@ -76,7 +76,7 @@ namespace Norlerex.Common
         {
             return "GET " + pathAndQueryString + " HTTP/1.0\r\n" +
                    "Host: 127.0.0.1\r\n" +
-                   "Connection: Keep-Alive\r\n" +
+                   "Connection: close\r\n" +
                    "Accept: text/html\r\n" +
                    "User-Agent: CSharpTests\r\n\r\n";
         }
@@ -85,7 +85,7 @@ namespace Norlerex.Common
         {
             return "POST " + pathAndQueryString + " HTTP/1.0\r\n" +
                    "Host: 127.0.0.1\r\n" +
-                   "Connection: Keep-Alive\r\n" +
+                   "Connection: close\r\n" +
                    "Accept: text/html\r\n" +
                    "User-Agent: CSharpTests\r\n\r\n";
         }
@@ -93,7 +93,7 @@ namespace Norlerex.Common
         {
             return "PUT " + pathAndQueryString + " HTTP/1.0\r\n" +
                    "Host: 127.0.0.1\r\n" +
-                   "Connection: Keep-Alive\r\n" +
+                   "Connection: close\r\n" +
                    "Accept: text/html\r\n" +
                    "User-Agent: CSharpTests\r\n\r\n";
         }
@@ -101,7 +101,7 @@ namespace Norlerex.Common
         {
             return "DELETE " + pathAndQueryString + " HTTP/1.0\r\n" +
                    "Host: 127.0.0.1\r\n" +
-                   "Connection: Keep-Alive\r\n" +
+                   "Connection: close\r\n" +
                    "Accept: text/html\r\n" +
                    "User-Agent: CSharpTests\r\n\r\n";
         }
@@ -394,7 +394,7 @@ namespace Norlerex.Common
                 {
                     using (var lms = new MemoryStream())
                     {
-                        lms.Write(hString(pathAndQueryString).Replace("Connection: Keep-Alive", "Connection: close"));
+                        lms.Write(hString(pathAndQueryString));
                         lms.Write(body);
                         lms.WriteTo(ns);
                         ns.Flush();
