@@ -15,7 +15,7 @@ namespace Norlerex.FFS.Chart
         /// <summary>
         /// Read the Curve From the Binary Reader
         /// </summary>
-        public static Curve ReadCurve(BinaryReader br, uint curveID = 101)
+        public static Curve ReadCurve(BinaryReader br, uint curveID = IdentifierDefinitions.ID_Curve)
         {
             // The entry maps only ID 101 to a type, so any other curve ID leaves the entry without
             // a known type.
@@ -47,14 +47,14 @@ namespace Norlerex.FFS.Chart
         private static uint ToTypeId(System.Type t)
         {
             // Every type maps to 101, the only curve ID that ToType knows.
-            return 101;
+            return IdentifierDefinitions.ID_Curve;
         }
 
         private static System.Type ToType(uint nr)
         {
             switch (nr)
             {
-                case 101:
+                case IdentifierDefinitions.ID_Curve:
                     return typeof(iCurvev1);
                 default:
                     return null;

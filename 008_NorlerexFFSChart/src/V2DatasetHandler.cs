@@ -117,7 +117,7 @@ namespace Norlerex.FFS.Chart
 
 
             // Get as String -> Encode and all the other stuff
-            FE.GetEntryData(201, js, comp);
+            FE.GetEntryData(IdentifierDefinitions.ID_Dataset, js, comp);
             FE.writeTo(bw);
 
             // Done
@@ -129,7 +129,7 @@ namespace Norlerex.FFS.Chart
         {
             switch (nr)
             {
-                case 201:
+                case IdentifierDefinitions.ID_Dataset:
                     return true;
 
                 default:
@@ -140,14 +140,14 @@ namespace Norlerex.FFS.Chart
         private static uint ToTypeIdDataset(System.Type t)
         {
             // Every type maps to 201, the only dataset ID.
-            return 201;
+            return IdentifierDefinitions.ID_Dataset;
         }
 
         private static Type ToType(uint nr)
         {
             switch (nr)
             {
-                case 201:
+                case IdentifierDefinitions.ID_Dataset:
                     return typeof(string);
                 default:
                     return null;

@@ -23,7 +23,7 @@ namespace Norlerex.FFS.Chart
             var FE = new FileEntry(ToType, ToTypeIdProcessInfo);
             // ID 30 must match ProcessTypeWhitelistFun and ToType so that ReadProcessInformations
             // finds this entry.
-            FE.GetEntryData(30, fileInfo, comp);
+            FE.GetEntryData(IdentifierDefinitions.ID_ProcessInfo, fileInfo, comp);
 
             FE.writeTo(bw);
 
@@ -49,7 +49,7 @@ namespace Norlerex.FFS.Chart
 
             // ID 5 must match ProcessStepNamesWhitelistFun and ToType so that ReadProcessStepNames
             // finds this entry.
-            FE.GetEntryData(5, x, comp);
+            FE.GetEntryData(IdentifierDefinitions.ID_ProcessStepNames, x, comp);
 
             FE.writeTo(bw);
 
@@ -116,7 +116,7 @@ namespace Norlerex.FFS.Chart
         {
             switch (nr)
             {
-                case 5:
+                case IdentifierDefinitions.ID_ProcessStepNames:
                     return true;
 
                 default:
@@ -128,7 +128,7 @@ namespace Norlerex.FFS.Chart
         {
             switch (nr)
             {
-                case 30:
+                case IdentifierDefinitions.ID_ProcessInfo:
                     return true;
 
                 default:
@@ -140,13 +140,13 @@ namespace Norlerex.FFS.Chart
         {
             // Every type maps to 30; a separate mapping per section keeps process info and step
             // names under different IDs.
-            return 30;
+            return IdentifierDefinitions.ID_ProcessInfo;
         }
 
         private static uint ToTypeIdProcessNames(System.Type t)
         {
             // Every type maps to 5, the step names ID.
-            return 5;
+            return IdentifierDefinitions.ID_ProcessStepNames;
         }
 
         private static System.Type ToType(uint nr)
@@ -154,9 +154,9 @@ namespace Norlerex.FFS.Chart
             // One mapping serves both sections, so the IDs 30 and 5 must stay distinct.
             switch (nr)
             {
-                case 30:
+                case IdentifierDefinitions.ID_ProcessInfo:
                     return typeof(iADFSFileInfo);
-                case 5:
+                case IdentifierDefinitions.ID_ProcessStepNames:
                     return typeof(iProcessStepsDefinitions);
                 default:
                     return null;
