@@ -182,42 +182,42 @@ namespace nNorlerexGrid
 
             // Tables are searched in this fixed order, so if two tables ever shared a symbol, the
             // earlier table would win. The rotational-acceleration table is searched last.
-            var t = from item in LengthSymbols where item.Value == symbol select item;
-            if (t.Count() > 0)
-                return new LengthUnitEx(t.First().Key);
-            var t2 = from item in AngleSymbols where item.Value == symbol select item;
-            if (t2.Count() > 0)
-                return new AngleUnitEx(t2.First().Key);
-            var t3 = from item in MomentumSymbols where item.Value == symbol select item;
-            if (t3.Count() > 0)
-                return new MomentumEx(t3.First().Key);
-            var t4 = from item in ForceSymbols where item.Value == symbol select item;
-            if (t4.Count() > 0)
-                return new ForceEx(t4.First().Key);
-            var t5 = from item in TimeSymbols where item.Value == symbol select item;
-            if (t5.Count() > 0)
-                return new TimeEx(t5.First().Key);
-            var t6 = from item in RotationSymbols where item.Value == symbol select item;
-            if (t6.Count() > 0)
-                return new RotationSpeedEx(t6.First().Key);
-            var t7 = from item in SpeedSymbols where item.Value == symbol select item;
-            if (t7.Count() > 0)
-                return new SpeedEx(t7.First().Key);
-            var t8 = from item in AccLinSymbols where item.Value == symbol select item;
-            if (t8.Count() > 0)
-                return new AccelerationLinEx(t8.First().Key);
-            var t9 = from item in CurrentSymbols where item.Value == symbol select item;
-            if (t9.Count() > 0)
-                return new CurrentEx(t9.First().Key);
-            var ta = from item in FractionSymbols where item.Value == symbol select item;
-            if (ta.Count() > 0)
-                return new FractionEx(ta.First().Key);
-            var tb = from item in TemperatureSymbols where item.Value == symbol select item;
-            if (tb.Count() > 0)
-                return new TemperatureEx(tb.First().Key);
-            var tc = from item in AccRotSymbols where item.Value == symbol select item;
-            if (tc.Count() > 0)
-                return new AccelerationRotEx(tc.First().Key);
+            var lengthMatches = from item in LengthSymbols where item.Value == symbol select item;
+            if (lengthMatches.Count() > 0)
+                return new LengthUnitEx(lengthMatches.First().Key);
+            var angleMatches = from item in AngleSymbols where item.Value == symbol select item;
+            if (angleMatches.Count() > 0)
+                return new AngleUnitEx(angleMatches.First().Key);
+            var momentumMatches = from item in MomentumSymbols where item.Value == symbol select item;
+            if (momentumMatches.Count() > 0)
+                return new MomentumEx(momentumMatches.First().Key);
+            var forceMatches = from item in ForceSymbols where item.Value == symbol select item;
+            if (forceMatches.Count() > 0)
+                return new ForceEx(forceMatches.First().Key);
+            var timeMatches = from item in TimeSymbols where item.Value == symbol select item;
+            if (timeMatches.Count() > 0)
+                return new TimeEx(timeMatches.First().Key);
+            var rotationSpeedMatches = from item in RotationSymbols where item.Value == symbol select item;
+            if (rotationSpeedMatches.Count() > 0)
+                return new RotationSpeedEx(rotationSpeedMatches.First().Key);
+            var speedMatches = from item in SpeedSymbols where item.Value == symbol select item;
+            if (speedMatches.Count() > 0)
+                return new SpeedEx(speedMatches.First().Key);
+            var accelerationLinMatches = from item in AccLinSymbols where item.Value == symbol select item;
+            if (accelerationLinMatches.Count() > 0)
+                return new AccelerationLinEx(accelerationLinMatches.First().Key);
+            var currentMatches = from item in CurrentSymbols where item.Value == symbol select item;
+            if (currentMatches.Count() > 0)
+                return new CurrentEx(currentMatches.First().Key);
+            var fractionMatches = from item in FractionSymbols where item.Value == symbol select item;
+            if (fractionMatches.Count() > 0)
+                return new FractionEx(fractionMatches.First().Key);
+            var temperatureMatches = from item in TemperatureSymbols where item.Value == symbol select item;
+            if (temperatureMatches.Count() > 0)
+                return new TemperatureEx(temperatureMatches.First().Key);
+            var accelerationRotMatches = from item in AccRotSymbols where item.Value == symbol select item;
+            if (accelerationRotMatches.Count() > 0)
+                return new AccelerationRotEx(accelerationRotMatches.First().Key);
 
             return null;
         }
