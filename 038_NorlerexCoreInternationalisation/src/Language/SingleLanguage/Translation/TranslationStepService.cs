@@ -20,7 +20,7 @@ public sealed class TranslationStepService
 		// texts containing {0} also get formatted.
 		OrderedSteps.Add(new TranslateWord());
 		OrderedSteps.Add(new RecursiveResolving());
-		OrderedSteps.Add(new RecursiveResolving2());
+		OrderedSteps.Add(new RecursiveRefResolving());
 		OrderedSteps.Add(new ResolveParameter());
 	}
 

@@ -5,7 +5,7 @@ using Norlerex.Core.Internationalisation.Language.Infrastructure;
 
 namespace Norlerex.Core.Internationalisation.Language.SingleLanguage.Translation.Steps;
 
-public sealed class RecursiveResolving2 : ITranslationStep
+public sealed class RecursiveRefResolving : ITranslationStep
 {
 	public int OrderToCall => 1;
 
