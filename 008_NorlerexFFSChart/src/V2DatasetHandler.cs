@@ -32,8 +32,7 @@ namespace Norlerex.FFS.Chart
 
                 // The cast throws if the entry holds something other than a string, and the catch
                 // then turns that into null.
-                string statistics = (string)FE.getEntryObject();
-                return statistics;
+                return (string)FE.getEntryObject();
             }
             catch (Exception)
             {

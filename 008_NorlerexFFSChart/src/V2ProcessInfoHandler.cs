@@ -102,8 +102,7 @@ namespace Norlerex.FFS.Chart
                 br.BaseStream.Seek(size, SeekOrigin.Begin);
 
                 // A non-matching entry object gives null instead of an exception.
-                var info = FE.getEntryObject() as iADFSFileInfo;
-                return info;
+                return FE.getEntryObject() as iADFSFileInfo;
             }
             catch (Exception)
             {

@@ -174,8 +174,7 @@ namespace nNorlerexFileEntryLib {
 						if (genType == null) {
 							return null;
 						} else {
-							object temp = Convert.ChangeType(binf.Deserialize(MS), genType);
-							return temp;
+							return Convert.ChangeType(binf.Deserialize(MS), genType);
 						}
 
 					}

@@ -24,8 +24,7 @@ namespace Norlerex.Update.Client.Check
             var json = this.GetJsonResult();
             // Returns null when the response body is empty; a malformed body throws
             // JsonReaderException.
-            var model = JsonConvert.DeserializeObject<UpdateResult>(json);
-            return model;
+            return JsonConvert.DeserializeObject<UpdateResult>(json);
           
         }
 
@@ -49,8 +48,7 @@ namespace Norlerex.Update.Client.Check
             // failures surface as WebException.
             using (WebClient wc = new WebClient())
             {
-                var json = wc.DownloadString(url);
-                return json;
+                return wc.DownloadString(url);
             }
         }
     }

@@ -68,9 +68,7 @@ namespace Norlerex.Core.Base.Crosscutting.Events
 
             var implementations = Cache[t];
 
-            var consumers = implementations.Select(c => DependencyResolver.Resolve<IEventConsumer<T>>(c.ImplementationClass)).ToList();
-
-            return consumers;
+            return implementations.Select(c => DependencyResolver.Resolve<IEventConsumer<T>>(c.ImplementationClass)).ToList();
         }
 
         private class Implementation

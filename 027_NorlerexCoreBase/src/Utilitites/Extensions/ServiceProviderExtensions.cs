@@ -33,9 +33,7 @@ namespace Norlerex.Core.Base.Utilitites.Extensions
                 return null;
             }
 
-            var obj = Activator.CreateInstance(serviceType, parameterValues);
-
-            return obj;
+            return Activator.CreateInstance(serviceType, parameterValues);
         }
 
         /// <summary>

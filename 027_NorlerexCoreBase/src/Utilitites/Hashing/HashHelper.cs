@@ -15,8 +15,7 @@ namespace Norlerex.Core.Base.Utilitites.Hashing
             using (var mySHA256 = SHA256.Create())
             {
                 var hashValue = mySHA256.ComputeHash(fileData);
-                string hashAsBase64String = Convert.ToBase64String(hashValue);
-                return hashAsBase64String;
+                return Convert.ToBase64String(hashValue);
             }
         }
 

@@ -65,9 +65,7 @@ public sealed class TranslationForSingleLanguage : ITranslationForSingleLanguage
 
 	private static SingleTranslation GetCopy(SingleTranslation translation)
 	{
-		var result = translation.Clone();
-
-		return result;
+		return translation.Clone();
 	}
 
 }

@@ -67,9 +67,7 @@ namespace Norlerex.Core.Base.Crosscutting.Events.AsyncEvents
 
             var implementations = Cache[t];
 
-            var consumers = implementations.Select(c => DependencyResolver.Resolve<IAsyncEventConsumer<T>>(c.ImplementationClass)).ToList();
-
-            return consumers;
+            return implementations.Select(c => DependencyResolver.Resolve<IAsyncEventConsumer<T>>(c.ImplementationClass)).ToList();
         }
 
 

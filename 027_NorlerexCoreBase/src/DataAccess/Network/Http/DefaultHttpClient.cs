@@ -46,8 +46,7 @@ public class DefaultHttpClient : IHttpClient, IDisposable
         // PostAsJsonAsync.
         if (response.IsSuccessStatusCode)
         {
-            var obj = await response.Content.ReadAsJsonAsync<T>();
-            return obj;
+            return await response.Content.ReadAsJsonAsync<T>();
         }
 
         return default(T);
@@ -59,8 +58,7 @@ public class DefaultHttpClient : IHttpClient, IDisposable
 
         if (response.IsSuccessStatusCode)
         {
-            var obj = await response.Content.ReadAsJsonAsync<T>();
-            return obj;
+            return await response.Content.ReadAsJsonAsync<T>();
         }
 
         return default(T);
@@ -120,40 +118,34 @@ public class DefaultHttpClient : IHttpClient, IDisposable
 
     public async Task<string> GetStringAsync(Uri requestUrl)
     {
-        var result = await HttpClient.GetStringAsync(requestUrl);
-        return result;
+        return await HttpClient.GetStringAsync(requestUrl);
     }
 
     public async Task<string> GetStringAsync(string requestUrl)
     {
         // new Uri(string) accepts only an absolute URI, so a relative path throws
         // UriFormatException here instead of being combined with BaseAddress.
-        var result = await HttpClient.GetStringAsync(new Uri(requestUrl));
-        return result;
+        return await HttpClient.GetStringAsync(new Uri(requestUrl));
     }
     public async Task<byte[]> GetByteArrayAsync(Uri requestUrl)
     {
-        var obj = await HttpClient.GetByteArrayAsync(requestUrl);
-        return obj;
+        return await HttpClient.GetByteArrayAsync(requestUrl);
     }
 
     public async Task<HttpResponseMessage> GetAsync(Uri requestUrl)
     {
-        var result = await HttpClient.GetAsync(requestUrl);
-        return result;
+        return await HttpClient.GetAsync(requestUrl);
     }
 
     public async Task<HttpResponseMessage> GetAsync(Uri requestUrl, AuthenticationHeaderValue authentication)
     {
         // Resolves to the HttpClient extension, which puts the header on this request only.
-        var result = await HttpClient.GetAsync(requestUrl, authentication);
-        return result;
+        return await HttpClient.GetAsync(requestUrl, authentication);
     }
 
     public async Task<HttpResponseMessage> GetAsync(Uri requestUrl, AuthenticationHeaderValue authentication, CancellationToken cancellationToken)
     {
-        var result = await HttpClient.GetAsync(requestUrl, authentication, cancellationToken);
-        return result;
+        return await HttpClient.GetAsync(requestUrl, authentication, cancellationToken);
     }
 
 

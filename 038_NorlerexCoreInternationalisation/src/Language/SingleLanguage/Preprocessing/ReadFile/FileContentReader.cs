@@ -11,8 +11,6 @@ public sealed class FileContentReader
 	public List<FileContentEntry> GetRows(string languageIsoCode, IExcelSheet sheet)
 	{
 		var reader = new SingleRowsReader(languageIsoCode, sheet);
-		var result = reader.Read();
-
-		return result;
+		return reader.Read();
 	}
 }
