@@ -42,14 +42,14 @@ namespace Norlerex.FFS.Chart
 
             // The dictionary is wrapped so the entry is stored under the iProcessStepsDefinitions
             // type that ToType returns for ID 5.
-            var x = new iProcessStepsDefinitions
+            var stepDefinitions = new iProcessStepsDefinitions
             {
                 Definitions = names
             };
 
             // ID 5 must match ProcessStepNamesWhitelistFun and ToType so that ReadProcessStepNames
             // finds this entry.
-            FE.GetEntryData(IdentifierDefinitions.ID_ProcessStepNames, x, comp);
+            FE.GetEntryData(IdentifierDefinitions.ID_ProcessStepNames, stepDefinitions, comp);
 
             FE.writeTo(bw);
 
