@@ -73,7 +73,7 @@ namespace Norlerex.FileFormats.Core.Adfs
             {
                 var measuredSerie = ToSingle(singleGraph);
                 // A non-zero user level marks the curve as internal.
-                if (((nCommonInterfaces.iCurvev1)singleGraph).UserLevel != 0)
+                if (singleGraph.UserLevel != 0)
                 {
                     measuredSerie.IsInternalCurve = true;
                 }
@@ -93,7 +93,7 @@ namespace Norlerex.FileFormats.Core.Adfs
         private MeasuredSerie ToSingle(Curve singleGraph)
         {
             // An unknown display name throws from the lookup and aborts the whole read.
-            SeriesType singleGraphType = MapAdfsSeriesTypes.GetMapping(((nCommonInterfaces.iCurvev1)singleGraph).DisplayName);
+            SeriesType singleGraphType = MapAdfsSeriesTypes.GetMapping(singleGraph.DisplayName);
             var single = new MeasuredSerie(new Norlerex.Core.Internationalisation.Units.Model.Time(), UnitY(singleGraphType))
             {
                 SeriesType = singleGraphType
@@ -101,7 +101,7 @@ namespace Norlerex.FileFormats.Core.Adfs
 
             // Keys are the x values. Values are converted to double through dynamic and fail at
             // run time if they are not numeric.
-            foreach (var point in (Dictionary<double, object>)singleGraph.DisplayCurvePoints)
+            foreach (var point in singleGraph.DisplayCurvePoints)
             {
                 NoUnit valueXWithUnits = new NoUnit((decimal)point.Key);
                 double value = (double)(dynamic)point.Value;
