@@ -32,8 +32,7 @@ namespace Norlerex.FFS.Chart
 
                 // The cast throws if the entry holds something other than a string, and the catch
                 // then turns that into null.
-                string statistics = (string)FE.getEntryObject();
-                return statistics;
+                return (string)FE.getEntryObject();
             }
             catch (Exception)
             {
@@ -117,7 +116,7 @@ namespace Norlerex.FFS.Chart
 
 
             // Get as String -> Encode and all the other stuff
-            FE.GetEntryData(201, js, comp);
+            FE.GetEntryData(IdentifierDefinitions.ID_Dataset, js, comp);
             FE.writeTo(bw);
 
             // Done
@@ -129,7 +128,7 @@ namespace Norlerex.FFS.Chart
         {
             switch (nr)
             {
-                case 201:
+                case IdentifierDefinitions.ID_Dataset:
                     return true;
 
                 default:
@@ -140,14 +139,14 @@ namespace Norlerex.FFS.Chart
         private static uint ToTypeIdDataset(System.Type t)
         {
             // Every type maps to 201, the only dataset ID.
-            return 201;
+            return IdentifierDefinitions.ID_Dataset;
         }
 
         private static Type ToType(uint nr)
         {
             switch (nr)
             {
-                case 201:
+                case IdentifierDefinitions.ID_Dataset:
                     return typeof(string);
                 default:
                     return null;

@@ -23,7 +23,7 @@ namespace Norlerex.FFS.Chart
             var FE = new FileEntry(ToType, ToTypeIdProcessInfo);
             // ID 30 must match ProcessTypeWhitelistFun and ToType so that ReadProcessInformations
             // finds this entry.
-            FE.GetEntryData(30, fileInfo, comp);
+            FE.GetEntryData(IdentifierDefinitions.ID_ProcessInfo, fileInfo, comp);
 
             FE.writeTo(bw);
 
@@ -42,14 +42,14 @@ namespace Norlerex.FFS.Chart
 
             // The dictionary is wrapped so the entry is stored under the iProcessStepsDefinitions
             // type that ToType returns for ID 5.
-            var x = new iProcessStepsDefinitions
+            var stepDefinitions = new iProcessStepsDefinitions
             {
                 Definitions = names
             };
 
             // ID 5 must match ProcessStepNamesWhitelistFun and ToType so that ReadProcessStepNames
             // finds this entry.
-            FE.GetEntryData(5, x, comp);
+            FE.GetEntryData(IdentifierDefinitions.ID_ProcessStepNames, stepDefinitions, comp);
 
             FE.writeTo(bw);
 
@@ -102,8 +102,7 @@ namespace Norlerex.FFS.Chart
                 br.BaseStream.Seek(size, SeekOrigin.Begin);
 
                 // A non-matching entry object gives null instead of an exception.
-                var info = FE.getEntryObject() as iADFSFileInfo;
-                return info;
+                return FE.getEntryObject() as iADFSFileInfo;
             }
             catch (Exception)
             {
@@ -116,7 +115,7 @@ namespace Norlerex.FFS.Chart
         {
             switch (nr)
             {
-                case 5:
+                case IdentifierDefinitions.ID_ProcessStepNames:
                     return true;
 
                 default:
@@ -128,7 +127,7 @@ namespace Norlerex.FFS.Chart
         {
             switch (nr)
             {
-                case 30:
+                case IdentifierDefinitions.ID_ProcessInfo:
                     return true;
 
                 default:
@@ -140,13 +139,13 @@ namespace Norlerex.FFS.Chart
         {
             // Every type maps to 30; a separate mapping per section keeps process info and step
             // names under different IDs.
-            return 30;
+            return IdentifierDefinitions.ID_ProcessInfo;
         }
 
         private static uint ToTypeIdProcessNames(System.Type t)
         {
             // Every type maps to 5, the step names ID.
-            return 5;
+            return IdentifierDefinitions.ID_ProcessStepNames;
         }
 
         private static System.Type ToType(uint nr)
@@ -154,9 +153,9 @@ namespace Norlerex.FFS.Chart
             // One mapping serves both sections, so the IDs 30 and 5 must stay distinct.
             switch (nr)
             {
-                case 30:
+                case IdentifierDefinitions.ID_ProcessInfo:
                     return typeof(iADFSFileInfo);
-                case 5:
+                case IdentifierDefinitions.ID_ProcessStepNames:
                     return typeof(iProcessStepsDefinitions);
                 default:
                     return null;
