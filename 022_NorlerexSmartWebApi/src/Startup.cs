@@ -105,8 +105,7 @@ namespace Norlerex.Smart.WebApi
                             errorFailedDescription.Errors.Add(new ErrorFailedDescription.ErrorFailedEntry {Description = error.ErrorMessage});
                         }
 
-                        IActionResult returnResult = new BadRequestObjectResult(errorFailedDescription);
-                        return returnResult;
+                        return new BadRequestObjectResult(errorFailedDescription);
                     };
                 });
 

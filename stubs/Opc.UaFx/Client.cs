@@ -458,8 +458,7 @@ namespace Opc.UaFx.Client
                 }
                 catch (Exception) { }
             });
-            var subscription = new OpcSubscription(null, connection.Dispose);
-            return subscription;
+            return new OpcSubscription(null, connection.Dispose);
         }
     }
 

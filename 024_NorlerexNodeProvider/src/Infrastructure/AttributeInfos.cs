@@ -23,8 +23,7 @@ namespace Norlerex.NodeProvider.Infrastructure
             if (pathProperty == null) return null;
 
             // The Path property must be a string, or this cast throws.
-            var pathName = (string) pathProperty.GetValue(attribute);
-            return pathName;
+            return (string) pathProperty.GetValue(attribute);
         }
 
         public static FunctionType GetApiMethod(MemberInfo methodType)
@@ -41,8 +40,7 @@ namespace Norlerex.NodeProvider.Infrastructure
 
             // The property value must be this FunctionType enum or a compatible boxed value, or
             // the cast throws.
-            var methodValue = (FunctionType) methodProperty.GetValue(attribute);
-            return methodValue;
+            return (FunctionType) methodProperty.GetValue(attribute);
         }
     }
 }

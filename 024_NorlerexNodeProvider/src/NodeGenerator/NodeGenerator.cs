@@ -42,9 +42,8 @@ namespace Norlerex.NodeProvider.NodeGenerator
         private static Assembly LoadAssembly(string assemblyName)
         {
             // SingleOrDefault throws if two loaded assemblies share the simple name.
-            var assembly = AppDomain.CurrentDomain.GetAssemblies()
+            return AppDomain.CurrentDomain.GetAssemblies()
                 .SingleOrDefault(asm => asm.GetName().Name == assemblyName);
-            return assembly;
         }
 
         private Dictionary<Type, Type> GetFilteredInterfaces(Assembly assembly, Func<Type, bool> filterFunction)

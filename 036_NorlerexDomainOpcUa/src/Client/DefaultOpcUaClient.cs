@@ -139,22 +139,19 @@ namespace Norlerex.Domain.OpcUa.Client
                 opcBrowseNode.Options = OpcBrowseOptions.IncludeAll;
             }
 
-            var nodeInfos = Client.BrowseNodes(rootNodeIds);
-            return nodeInfos;
+            return Client.BrowseNodes(rootNodeIds);
         }
 
         public OpcStatus WriteNodeValue(
             OpcNodeId nodeId,
             object value)
         {
-            var status = Client.WriteNode(nodeId, value);
-            return status;
+            return Client.WriteNode(nodeId, value);
         }
 
         public OpcValue ReadNodeValue(OpcNodeId nodeId)
         {
-            var nodeValue = Client.ReadNode(nodeId);
-            return nodeValue;
+            return Client.ReadNode(nodeId);
         }
 
         public string ReadNodeValueAsString(OpcNodeId nodeId)
@@ -181,8 +178,7 @@ namespace Norlerex.Domain.OpcUa.Client
 
         public byte[] ReadFile(OpcNodeId fileNodeId)
         {
-            byte[] file = OpcFile.ReadAllBytes(Client, fileNodeId);
-            return file;
+            return OpcFile.ReadAllBytes(Client, fileNodeId);
         }
 
         public Type GetDataType(OpcNodeId nodeId)
@@ -199,8 +195,7 @@ namespace Norlerex.Domain.OpcUa.Client
                 return opcDataTypeInfo.UnderlyingType;
             }
 
-            var dataType = OpcData.GetType(nodeId);
-            return dataType;
+            return OpcData.GetType(nodeId);
         }
 
         public void ChangeSecuritySettings(OpcUaServerSecuritySettings securitySettings)

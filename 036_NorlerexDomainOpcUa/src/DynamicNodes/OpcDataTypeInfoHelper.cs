@@ -34,8 +34,7 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes
         /// <returns>OPC data type information.</returns>
         public static OpcDataTypeInfo GetOpcDataTypeInfoOf(Type type)
         {
-            var data = GetTypeInfo(type);
-            return data;
+            return GetTypeInfo(type);
         }
 
         /// <summary>

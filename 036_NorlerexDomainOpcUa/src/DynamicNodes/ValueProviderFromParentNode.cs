@@ -49,8 +49,7 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes
                 parentNode.ReadVariableValue(context);
             }
 
-            var valueForThis = GetValueForThisFromParentNode(parentNode, currentNode);
-            return valueForThis;
+            return GetValueForThisFromParentNode(parentNode, currentNode);
         }
 
         /// <summary>
@@ -101,8 +100,7 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes
 
             // Parent node value is one object
             var propertyInfo = parentNodeValue.GetType().GetProperty(nameValue);
-            var result = propertyInfo?.GetValue(parentNodeValue);
-            return result;
+            return propertyInfo?.GetValue(parentNodeValue);
         }
     }
 }

@@ -30,8 +30,7 @@ namespace Norlerex.Domain.OpcUa.Infrastructure
             var index = match.Groups[1].Value;
 
             // A digit run too long for an int makes int.Parse throw an OverflowException.
-            var result = int.Parse(index, CultureInfo.InvariantCulture);
-            return result;
+            return int.Parse(index, CultureInfo.InvariantCulture);
         }
 
         public static int GetChildIndexFromName(this string name)
@@ -44,8 +43,7 @@ namespace Norlerex.Domain.OpcUa.Infrastructure
             var match = ArrayMemberRegex.Match(name);
             var index = match.Groups[1].Value;
 
-            var result = int.Parse(index, CultureInfo.InvariantCulture);
-            return result;
+            return int.Parse(index, CultureInfo.InvariantCulture);
         }
     }
 }

@@ -147,7 +147,7 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes
             var type = NodeDataType.GetCorrectTypeWithoutArrayInformation();
             // The item count comes from an attribute on the element type, or a default.
             var length = ArrayNodeCreation.GetDimensionFromAttributeOrDefault(type, this);
-            ArrayDimensions = OpcDataTypes.GetArrayDimensions((int)length);
+            ArrayDimensions = OpcDataTypes.GetArrayDimensions(length);
 
             for (var i = 0; i < length; i++)
             {
@@ -318,8 +318,7 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes
                 return value;
             }
 
-            var arr = CreateArrayInstanceInternal(value.GetType(), ref childArrayDimensions);
-            return arr;
+            return CreateArrayInstanceInternal(value.GetType(), ref childArrayDimensions);
         }
 
 

@@ -38,8 +38,6 @@ public static class StringExtensions
         Array.Copy(bytes, 0, cleanBytes, 0, offset + 1);
 
         var filteredString = Encoding.UTF8.GetString(cleanBytes);
-        var trimmedStrings = filteredString.TrimEnd();
-
-        return trimmedStrings;
+        return filteredString.TrimEnd();
     }
 }

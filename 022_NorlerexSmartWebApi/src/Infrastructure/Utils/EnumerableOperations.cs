@@ -11,7 +11,6 @@ public static class EnumerableOperations
     /// </summary>
     public static int FirstAvailableInt(this IEnumerable<int> blockedIntegers)
     {
-        var firstFreeInt = Enumerable.Range(0, int.MaxValue).Except(blockedIntegers).First();
-        return firstFreeInt;
+        return Enumerable.Range(0, int.MaxValue).Except(blockedIntegers).First();
     }
 }

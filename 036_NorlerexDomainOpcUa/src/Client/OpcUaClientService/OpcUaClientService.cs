@@ -225,9 +225,7 @@ namespace Norlerex.Domain.OpcUa.Client.OpcUaClientService
 
         public byte[] ReadFile(string nodeId)
         {
-            byte[] file = OpcUaClient.ReadFile(nodeId);
-
-            return file;
+            return OpcUaClient.ReadFile(nodeId);
         }
 
         private object ReadEnumValueOrDefault(string nodeId, object nodeValue)

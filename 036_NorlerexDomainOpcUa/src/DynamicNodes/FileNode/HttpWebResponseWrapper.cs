@@ -33,9 +33,7 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes.FileNode
             // only once.
             using (var streamReader = new System.IO.StreamReader(responseStream))
             {
-                var result = streamReader.ReadToEnd();
-
-                return result;
+                return streamReader.ReadToEnd();
             }
         }
     }

@@ -59,16 +59,13 @@ namespace Norlerex.Domain.OpcUa.NodeCreator.Utensils
         {
             // A read counts as handled when any pair already has a read with the same return type,
             // even if it is a different function.
-            var result = this.AllGetFunctionsList.Where(singleFunction =>
+            return this.AllGetFunctionsList.Where(singleFunction =>
                 alreadyHandledFunctionPairsList.Select(x => x.ReadFunction.FunctionModel.FunctionInfo).All(x => x.ReturnType != singleFunction.FunctionInfo.ReturnType));
-
-            return result;
         }
 
         public IEnumerable<FunctionModel> BuildUnhandledWebsocketFunctionsList(IEnumerable<INodeFunctionPair> alreadyHandledFunctionPairsList)
         {
-            var result = this.AllGetWebsocketsFunctionsList;
-            return result;
+            return this.AllGetWebsocketsFunctionsList;
         }
 
         public IEnumerable<FunctionModel> BuildUnhandledWriteFunctionsList(IEnumerable<INodeFunctionPair> alreadyHandledFunctionPairsList)

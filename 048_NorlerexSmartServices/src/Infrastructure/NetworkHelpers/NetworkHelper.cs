@@ -19,8 +19,7 @@ public static class NetworkHelper
 
         var item = interfaceProperties.GetIPProperties();
         var ipMacConfig = item.UnicastAddresses.FirstOrDefault(x => x.Address.AddressFamily == AddressFamily.InterNetwork);
-        var ipMacConfigResult = ipMacConfig?.Address.ToString();
-        return ipMacConfigResult;
+        return ipMacConfig?.Address.ToString();
     }
 
     /// <summary>
@@ -31,17 +30,16 @@ public static class NetworkHelper
     {
         if (!RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
         {
-            var result = NetworkInterface
+            return NetworkInterface
                                 .GetAllNetworkInterfaces()
                                 .FirstOrDefault(c => c.NetworkInterfaceType != NetworkInterfaceType.Loopback
                                           && c.OperationalStatus == OperationalStatus.Up);
-            return result;
         }
         else
         {
             // On Windows, interfaces whose names contain "virtual", "vEthernet" or "Switch" are
             // skipped so a virtual adapter is not reported as the machine address.
-            var result = NetworkInterface
+            return NetworkInterface
                                 .GetAllNetworkInterfaces()
                                 .FirstOrDefault(c => c.NetworkInterfaceType != NetworkInterfaceType.Loopback
                                                      && c.OperationalStatus == OperationalStatus.Up
@@ -49,7 +47,6 @@ public static class NetworkHelper
                                                          StringComparison.OrdinalIgnoreCase)
                                                      && !c.Name.Contains("vEthernet", StringComparison.OrdinalIgnoreCase)
                                                      && !c.Name.Contains("Switch", StringComparison.OrdinalIgnoreCase));
-            return result;
         }
     }
 }

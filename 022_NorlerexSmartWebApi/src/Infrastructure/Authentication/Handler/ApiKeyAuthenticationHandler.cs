@@ -27,9 +27,7 @@ namespace Norlerex.Smart.WebApi.Infrastructure.Authentication.Handler
             if (string.IsNullOrEmpty(apiToken))
                 return null;
 
-            var user = UserAuthenticationService.AuthenticateByToken(apiToken);
-
-            return user;
+            return UserAuthenticationService.AuthenticateByToken(apiToken);
         }
 
         private async Task EnsureLicencedApi()

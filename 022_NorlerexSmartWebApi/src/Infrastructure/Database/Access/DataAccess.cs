@@ -99,8 +99,7 @@ public class DataAccess : IDataAccess
             throw new InvalidEnumArgumentException($"The value '{value}' cannot be converted to an value of '{propertyName}'");
         }
 
-        var returnValue = Convert.ChangeType(value, typeOfProperty, System.Globalization.CultureInfo.InvariantCulture);
-        return returnValue;
+        return Convert.ChangeType(value, typeOfProperty, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public void Execute(string sql) => Execute(sql, null);

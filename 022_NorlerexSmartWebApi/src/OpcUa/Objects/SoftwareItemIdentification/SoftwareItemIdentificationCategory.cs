@@ -44,9 +44,7 @@ public class SoftwareItemIdentificationCategory : IOpcCategory
     /// </summary>
     public UpdateState CheckForUpdate()
     {
-        var result = UpdateCheckerExecutor.CheckForUpdate();
-
-        return result;
+        return UpdateCheckerExecutor.CheckForUpdate();
     }
 
 }

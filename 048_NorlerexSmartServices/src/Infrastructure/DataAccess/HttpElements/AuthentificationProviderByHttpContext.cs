@@ -39,7 +39,6 @@ public class AuthentificationProviderByHttpContext : IAuthentificationProvider
 
     private AuthenticationHeaderValue AuthentificationByUserName()
     {
-        var result = new AuthenticationHeaderValue(AuthorizationScheme, HttpContext.GetCurrentUserNameBase64TextEncoded());
-        return result;
+        return new AuthenticationHeaderValue(AuthorizationScheme, HttpContext.GetCurrentUserNameBase64TextEncoded());
     }
 }

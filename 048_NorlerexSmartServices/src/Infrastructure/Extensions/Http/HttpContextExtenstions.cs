@@ -27,7 +27,6 @@ public static class HttpContextExtenstions
         if (string.IsNullOrWhiteSpace(userName))
             return string.Empty;
 
-        var convertedToBase64 = Convert.ToBase64String(Encoding.UTF8.GetBytes(userName));
-        return convertedToBase64;
+        return Convert.ToBase64String(Encoding.UTF8.GetBytes(userName));
     }
 }

@@ -14,8 +14,7 @@ public sealed class KeyValueDbService : IKeyValueDbService
 
     public List<Services.Hardware.Internal.KeyValueStorage.Model.KeyValue> GetAll()
     {
-        var keyValue = DataAccess.ToList<Services.Hardware.Internal.KeyValueStorage.Model.KeyValue>("Select * from KeyValues");
-        return keyValue;
+        return DataAccess.ToList<Services.Hardware.Internal.KeyValueStorage.Model.KeyValue>("Select * from KeyValues");
     }
 
     public void Update(Services.Hardware.Internal.KeyValueStorage.Model.KeyValue value)
@@ -33,7 +32,6 @@ public sealed class KeyValueDbService : IKeyValueDbService
 
     public Services.Hardware.Internal.KeyValueStorage.Model.KeyValue GetByKey(string key)
     {
-        var keyValue = DataAccess.FirstOrDefault<Services.Hardware.Internal.KeyValueStorage.Model.KeyValue>("Select * from KeyValues where Key = @key", new { key });
-        return keyValue;
+        return DataAccess.FirstOrDefault<Services.Hardware.Internal.KeyValueStorage.Model.KeyValue>("Select * from KeyValues where Key = @key", new { key });
     }
 }

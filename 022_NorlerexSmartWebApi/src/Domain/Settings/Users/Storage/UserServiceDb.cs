@@ -10,8 +10,7 @@ namespace Norlerex.Smart.WebApi.Domain.Settings.Users.Storage
 
     public List<UserDb>? GetAll()
     {
-      List<UserDb>? returnValue = DataAccess.ToList<UserDb>("select * from UsersDb order by UserId DESC ");
-      return returnValue;
+      return DataAccess.ToList<UserDb>("select * from UsersDb order by UserId DESC ");
     }
 
     public UserDb? GetByCredentials(string userName, string password)
@@ -20,14 +19,12 @@ namespace Norlerex.Smart.WebApi.Domain.Settings.Users.Storage
       string hash = hashHelper.ComputeHash(password);
 
       string increasedUsername = userName.ToLowerInvariant();
-      UserDb? user = DataAccess.FirstOrDefault<UserDb?>("Select * from UsersDb where UserNameToLower = @userNameToLower and KeyPhrase = @hash LIMIT 1", new { userNameToLower = increasedUsername, hash });
-      return user;
+      return DataAccess.FirstOrDefault<UserDb?>("Select * from UsersDb where UserNameToLower = @userNameToLower and KeyPhrase = @hash LIMIT 1", new { userNameToLower = increasedUsername, hash });
     }
 
     public UserDb? GetByApiToken(string apiToken)
     {
-      UserDb? user = DataAccess.FirstOrDefault<UserDb?>("Select * from UsersDb where ApiToken = @ApiToken", new { ApiToken = apiToken });
-      return user;
+      return DataAccess.FirstOrDefault<UserDb?>("Select * from UsersDb where ApiToken = @ApiToken", new { ApiToken = apiToken });
     }
 
     public void Delete(string userid)
@@ -55,8 +52,7 @@ namespace Norlerex.Smart.WebApi.Domain.Settings.Users.Storage
 
     public UserDb? GetByUserId(string userId)
     {
-      UserDb? user = DataAccess.FirstOrDefault<UserDb?>("Select * from UsersDb where UserId = @userId", new { userId });
-      return user;
+      return DataAccess.FirstOrDefault<UserDb?>("Select * from UsersDb where UserId = @userId", new { userId });
     }
 
     public void ChangePassword(UserDb user, string newPassword)
@@ -83,14 +79,12 @@ namespace Norlerex.Smart.WebApi.Domain.Settings.Users.Storage
     public User? GetByUserName(string userName)
     {
       string increasedUsername = userName.ToLowerInvariant();
-      UserDb? user = DataAccess.FirstOrDefault<UserDb?>("Select * from UsersDb where UserNameToLower = @userNameToLower", new { userNameToLower = increasedUsername});
-      return user;
+      return DataAccess.FirstOrDefault<UserDb?>("Select * from UsersDb where UserNameToLower = @userNameToLower", new { userNameToLower = increasedUsername});
     }
 
     public int CurrentUserCount()
     {
-      int currentCount = DataAccess.FirstOrDefault<int>("Select COUNT(*) from UsersDb");
-      return currentCount;
+      return DataAccess.FirstOrDefault<int>("Select COUNT(*) from UsersDb");
     }
   }
 }

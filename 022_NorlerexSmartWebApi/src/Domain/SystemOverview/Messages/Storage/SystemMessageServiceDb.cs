@@ -53,8 +53,7 @@ public sealed class SystemMessageServiceDb(IDataAccess dataAccess, IEventPublish
 
   public int MessageCountSince(DateTime sinceThisDay)
   {
-    int returnValue = DataAccess.FirstOrDefault<int>("Select COUNT(*) from PossibleSystemmessages where OccuredOn >= @sinceThisDay AND OccuredOn <= @now", new {sinceThisDay, now = DateTime.Now});
-    return returnValue;
+    return DataAccess.FirstOrDefault<int>("Select COUNT(*) from PossibleSystemmessages where OccuredOn >= @sinceThisDay AND OccuredOn <= @now", new {sinceThisDay, now = DateTime.Now});
   }
 
   public List<PossibleSystemMessageDb> GetTopMessages(DateTime since, int count)

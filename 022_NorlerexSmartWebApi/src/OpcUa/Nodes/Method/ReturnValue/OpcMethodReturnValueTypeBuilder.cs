@@ -62,8 +62,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Nodes.Method.ReturnValue
             var moduleBuilder = dynamicAssembly.DefineDynamicModule(className);
             // Emitted types derive from OpcMethodReturnValueBase so they carry IsOk and
             // ResultDetails like the hand-written wrappers.
-            var typeBuilder = moduleBuilder.DefineType(className, TypeAttributes.Public | TypeAttributes.BeforeFieldInit | TypeAttributes.AutoClass, typeof(OpcMethodReturnValueBase));
-            return typeBuilder;
+            return moduleBuilder.DefineType(className, TypeAttributes.Public | TypeAttributes.BeforeFieldInit | TypeAttributes.AutoClass, typeof(OpcMethodReturnValueBase));
         }
 
         /// <summary>

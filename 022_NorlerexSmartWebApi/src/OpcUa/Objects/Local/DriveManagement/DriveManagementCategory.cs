@@ -35,8 +35,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Local.DriveManagement
             {
                 driveInfos.Add(new DriveInfo(FileSystem, drive.Name));
             }
-            var tempDriveInfos = driveInfos.ToArray();
-            return tempDriveInfos;
+            return driveInfos.ToArray();
         }
 
         public int GetDrivesCount()

@@ -81,9 +81,7 @@ public class ToolsCategory : IOpcCategory
         if (result.SuccessfulPings == 0)
             return false;
 
-        bool result2 = TryIfConnectionToHostIsPossible(hostAddress, port, timeOutInMilliseconds);
-
-        return result2;
+        return TryIfConnectionToHostIsPossible(hostAddress, port, timeOutInMilliseconds);
     }
 
     /// <summary>

@@ -31,9 +31,7 @@ public class ActivationKeyFileComposer
         DeleteTempFileIfPossible(fileNameWithPath);
 
         // File content travels as Base64 in the JSON response.
-        var returnValue = new ActivationRequest { RequestKey = new RequestKeyFile { FileName = fileName, FileContent = Convert.ToBase64String(fileContent) } };
-
-        return returnValue;
+        return new ActivationRequest { RequestKey = new RequestKeyFile { FileName = fileName, FileContent = Convert.ToBase64String(fileContent) } };
     }
 
     /// <summary>

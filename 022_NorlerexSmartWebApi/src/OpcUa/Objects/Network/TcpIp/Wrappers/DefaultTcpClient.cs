@@ -228,9 +228,7 @@ public class DefaultTcpClient : IDefaultTcpClient, IDisposable
     public IDefaultNetworkStream GetStream()
     {
         var networkStream = InternalClient.GetStream();
-        IDefaultNetworkStream defaultNetworkStream = new DefaultNetworkStream(networkStream);
-
-        return defaultNetworkStream;
+        return new DefaultNetworkStream(networkStream);
     }
 
     /// <summary>

@@ -83,8 +83,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Devices.Norlerex.Ast.Model.Screwdr
             
             // Re-serialized with the injected settings, so the returned JSON follows them rather
             // than the device's raw formatting.
-            string returnValue = JsonConvert.SerializeObject(result.SuccessContent, SerializerSettings);
-            return returnValue;
+            return JsonConvert.SerializeObject(result.SuccessContent, SerializerSettings);
 
         }
 
@@ -100,9 +99,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Devices.Norlerex.Ast.Model.Screwdr
             
             var allPrograms = allProgramsResult.SuccessContent;
             
-            var concreteProgram = allPrograms.FirstOrDefault(x => x.SequenceNumber == programNumber);
-
-            return concreteProgram;
+            return allPrograms.FirstOrDefault(x => x.SequenceNumber == programNumber);
         }
     }
 }

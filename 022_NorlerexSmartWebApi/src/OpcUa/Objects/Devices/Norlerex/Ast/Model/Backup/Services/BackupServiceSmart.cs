@@ -33,7 +33,6 @@ public class BackupServiceSmart
         if (!result.Succeeded) throw new GatewayFailedException(result.StatusCode, result.FailureContent);
 
         // The bytes are loaded into memory in full before returning.
-        var backupAsByteArray = await HttpClient.GetByteArrayAsync(result.SuccessContent.Url);
-        return backupAsByteArray;
+        return await HttpClient.GetByteArrayAsync(result.SuccessContent.Url);
     }
 }

@@ -33,8 +33,7 @@ public class MeasurementServiceSmart
         
         // The file is fetched from the URL the device reports, through the raw HTTP client rather
         // than the gateway.
-        var measurementFileAsByteArray = await HttpClient.GetByteArrayAsync(lastMeasurementFile.Url);
-        return measurementFileAsByteArray;
+        return await HttpClient.GetByteArrayAsync(lastMeasurementFile.Url);
     }
 
     /// <summary>
