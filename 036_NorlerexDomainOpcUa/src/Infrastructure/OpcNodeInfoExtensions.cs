@@ -78,9 +78,9 @@ namespace Norlerex.Domain.OpcUa.Infrastructure
 
         public static bool IsVariableNode(this OpcNodeInfo node, out OpcVariableNodeInfo variableNode)
         {
-            if (node is OpcVariableNodeInfo node1)
+            if (node is OpcVariableNodeInfo opcVariableNodeInfo)
             {
-                variableNode = node1;
+                variableNode = opcVariableNodeInfo;
                 return true;
             }
 

@@ -18,8 +18,8 @@ namespace Norlerex.Smart.WebApi.Domain.Settings.Users.Storage
       HashHelper hashHelper = new();
       string hash = hashHelper.ComputeHash(password);
 
-      string increasedUsername = userName.ToLowerInvariant();
-      return DataAccess.FirstOrDefault<UserDb?>("Select * from UsersDb where UserNameToLower = @userNameToLower and KeyPhrase = @hash LIMIT 1", new { userNameToLower = increasedUsername, hash });
+      string userNameToLower = userName.ToLowerInvariant();
+      return DataAccess.FirstOrDefault<UserDb?>("Select * from UsersDb where UserNameToLower = @userNameToLower and KeyPhrase = @hash LIMIT 1", new { userNameToLower, hash });
     }
 
     public UserDb? GetByApiToken(string apiToken)
@@ -65,12 +65,12 @@ namespace Norlerex.Smart.WebApi.Domain.Settings.Users.Storage
 
     public bool HasDuplicate(string editUserWithId, string userName)
     {
-      string increasedUsername = userName.ToLowerInvariant();
+      string userNameToLower = userName.ToLowerInvariant();
       string sql = "Select * from UsersDb where UserNameToLower = @userNameToLower and UserId != @editUserWithId LIMIT 1";
       if (string.IsNullOrEmpty(editUserWithId))
         sql = "Select * from UsersDb where UserNameToLower = @userNameToLower LIMIT 1";
 
-      UserDb? returnValue = DataAccess.FirstOrDefault<UserDb?>(sql, new { userNameToLower = increasedUsername, editUserWithId });
+      UserDb? returnValue = DataAccess.FirstOrDefault<UserDb?>(sql, new { userNameToLower, editUserWithId });
       if (returnValue == null)
         return false;
       return true;
@@ -78,8 +78,8 @@ namespace Norlerex.Smart.WebApi.Domain.Settings.Users.Storage
 
     public User? GetByUserName(string userName)
     {
-      string increasedUsername = userName.ToLowerInvariant();
-      return DataAccess.FirstOrDefault<UserDb?>("Select * from UsersDb where UserNameToLower = @userNameToLower", new { userNameToLower = increasedUsername});
+      string userNameToLower = userName.ToLowerInvariant();
+      return DataAccess.FirstOrDefault<UserDb?>("Select * from UsersDb where UserNameToLower = @userNameToLower", new { userNameToLower});
     }
 
     public int CurrentUserCount()

@@ -208,9 +208,9 @@ public class TcpClient : IDisposable, IOpcArrayItem
                 return new TcpReceiveReturnValue();
         }
 
-        int readBytes2 = stream.Read(receivedByte, 0, countOfCharactersToReceive);
+        int readBytes = stream.Read(receivedByte, 0, countOfCharactersToReceive);
         var encoding = EncodingMapper.GetEncodingFromEncodingEnum(Encoding);
-        string partialResult = encoding.GetString(receivedByte, 0, readBytes2);
+        string partialResult = encoding.GetString(receivedByte, 0, readBytes);
 
         var returnData = new TcpReceiveReturnValue
         {

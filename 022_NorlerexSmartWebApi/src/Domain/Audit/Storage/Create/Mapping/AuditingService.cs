@@ -41,7 +41,7 @@ public sealed class AuditingService : IApiAuditingService
         // The table name is the type name after RemoveDbSuffix, and the history endpoints query by
         // that same name.
         var tableName = typeof(TDatabase).Name.RemoveDbSuffix();
-        var tmp = new List<AuditTrail>();
+        var audits = new List<AuditTrail>();
         // One timestamp is read up front so that every row from this delete carries the same Date.
         var currentDateTime = DateTimeProvider.CurrentDateTime;
 
@@ -62,26 +62,26 @@ public sealed class AuditingService : IApiAuditingService
 
             foreach (var member in tableMemberExpression)
             {
-                var val3 = member.GetValue(dirtyObject);
+                var value = member.GetValue(dirtyObject);
 
                 var columnName = member.Name;
 
                 // A delete records the value it had as OldValue and always leaves NewValue null.
-                var tmpAuditEntry = new AuditTrail() {Action = "DeleteAudit", Table = tableName, Column = columnName, NewValue = null, Date = currentDateTime, UserName = userName};
+                var auditEntry = new AuditTrail() {Action = "DeleteAudit", Table = tableName, Column = columnName, NewValue = null, Date = currentDateTime, UserName = userName};
                 
                 // A null property keeps OldValue null rather than an empty string.
-                if (val3 != null)
-                    tmpAuditEntry.OldValue = Convert.ToString(val3, culture);
+                if (value != null)
+                    auditEntry.OldValue = Convert.ToString(value, culture);
 
-                tmp.Add(tmpAuditEntry);
+                audits.Add(auditEntry);
             }
 
             // Sequence and BarCodeEntry get an extra marker row, because some of their changes are
             // not captured per column.
             if (tableName.IsTheSameIgnoreCase("Sequence") || tableName.IsTheSameIgnoreCase("BarCodeEntry") )
-                tmp.Add(new AuditTrail() { Table = tableName, Action = "DeleteAudit", Column = "PlusMoreChanges", OldValue = string.Empty, NewValue = "PlusMoreChangesNottracked", Date = currentDateTime, UserName = userName});
+                audits.Add(new AuditTrail() { Table = tableName, Action = "DeleteAudit", Column = "PlusMoreChanges", OldValue = string.Empty, NewValue = "PlusMoreChangesNottracked", Date = currentDateTime, UserName = userName});
 
-        AddToDatabase(tmp);
+        AddToDatabase(audits);
     }
 
     public void AuditCreate<TViewModel>(TViewModel dirtyViewModel)
@@ -89,7 +89,7 @@ public sealed class AuditingService : IApiAuditingService
         // The table name comes from the type argument, so callers must pass the type that matches
         // the audited table.
         var tableName = typeof(TViewModel).Name.RemoveDbSuffix();
-        var tmp = new List<AuditTrail>();
+        var audits = new List<AuditTrail>();
         var currentDateTime = DateTimeProvider.CurrentDateTime;
         var tableMemberExpression = AuditConfiguration.GetPropertyInfoForTable<TViewModel>();
 
@@ -101,25 +101,25 @@ public sealed class AuditingService : IApiAuditingService
 
         foreach (var member in tableMemberExpression)
         {
-            var val3 = member.GetValue(dirtyViewModel);
+            var value = member.GetValue(dirtyViewModel);
 
             var columnName = member.Name;
 
             // A create has no previous value, so OldValue is always null.
-            var tmpAuditEntry = new AuditTrail() { Table = tableName, Action = "CreateAudit", Column = columnName, OldValue = null, Date = currentDateTime, UserName = userName};
+            var auditEntry = new AuditTrail() { Table = tableName, Action = "CreateAudit", Column = columnName, OldValue = null, Date = currentDateTime, UserName = userName};
                 
-            if (val3 != null)
-                tmpAuditEntry.NewValue = Convert.ToString(val3, culture);
+            if (value != null)
+                auditEntry.NewValue = Convert.ToString(value, culture);
 
-            tmp.Add(tmpAuditEntry);
+            audits.Add(auditEntry);
         }
 
         // This adds the same untracked-changes marker row as in AuditDelete for Sequence and
         // BarCodeEntry.
         if (tableName.IsTheSameIgnoreCase("Sequence") ||  tableName.IsTheSameIgnoreCase("BarCodeEntry") )
-            tmp.Add(new AuditTrail() { Table = tableName, Action = "CreateAudit", Column = "PlusMoreChanges", OldValue = string.Empty, NewValue = "PlusMoreChangesNottracked", Date = currentDateTime, UserName = userName});
+            audits.Add(new AuditTrail() { Table = tableName, Action = "CreateAudit", Column = "PlusMoreChanges", OldValue = string.Empty, NewValue = "PlusMoreChangesNottracked", Date = currentDateTime, UserName = userName});
 
-        AddToDatabase(tmp);
+        AddToDatabase(audits);
     }
 
     /// <summary>
@@ -157,17 +157,17 @@ public sealed class AuditingService : IApiAuditingService
             var columnName = member.Name;
 
             // OldValue and NewValue stay null wherever the corresponding property value is null.
-            var tmpAuditEntry = new AuditTrail() { Table = tableName, Action = "EditAudit", Column = columnName, Date = dateTime, UserName = userName};
+            var auditEntry = new AuditTrail() { Table = tableName, Action = "EditAudit", Column = columnName, Date = dateTime, UserName = userName};
             
             if (oldValue != null)
             {
-                tmpAuditEntry.OldValue = Convert.ToString(oldValue, culture);
+                auditEntry.OldValue = Convert.ToString(oldValue, culture);
             }
             if (newValue != null)
             {
-                tmpAuditEntry.NewValue = Convert.ToString(newValue, culture);
+                auditEntry.NewValue = Convert.ToString(newValue, culture);
             }
-            existingAudits.Add(tmpAuditEntry);
+            existingAudits.Add(auditEntry);
         }
 
         // For edits, only ProcedureSecurity gets the untracked-changes marker row.

@@ -18,9 +18,9 @@ public class TcpReceiveReturnValue
         // example, 3 bytes set to 5 gives 2 trailing zeros.
         set
         {
-            var tmp = ServerResponseRaw;
-            Array.Resize(ref tmp, value);
-            ServerResponseRaw = tmp;
+            var rawResponse = ServerResponseRaw;
+            Array.Resize(ref rawResponse, value);
+            ServerResponseRaw = rawResponse;
         }
     }
 

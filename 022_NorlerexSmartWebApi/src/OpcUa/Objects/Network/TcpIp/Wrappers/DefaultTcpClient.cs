@@ -246,10 +246,10 @@ public class DefaultTcpClient : IDefaultTcpClient, IDisposable
 
         try
         {
-            var tmp = new byte[1];
+            var probe = new byte[1];
 
             InternalClient.Client.Blocking = false;
-            InternalClient.Client.Send(tmp, 1, SocketFlags.None);
+            InternalClient.Client.Send(probe, 1, SocketFlags.None);
             return true; // is still connected
         }
         catch (SocketException ex)
