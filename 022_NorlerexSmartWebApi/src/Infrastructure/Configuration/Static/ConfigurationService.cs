@@ -9,7 +9,7 @@ public sealed class ConfigurationService : IConfigurationService
         get
         {
             var path = FileAccessWrapper.GetExistingDirectoryPathFor();
-            path += "Smart.db";
+            path += FileAccessWrapper.DatabaseFileName;
             return $"Data Source={path};Cache=Shared";
         }
     }

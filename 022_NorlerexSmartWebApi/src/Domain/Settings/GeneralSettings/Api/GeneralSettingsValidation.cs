@@ -13,7 +13,7 @@ public sealed class GeneralSettingsValidation : AbstractValidator<GeneralSetting
         RuleFor(x => x.DeviceName)
             .NotNull()
             .NotEmpty()
-            .MaximumLength(32);
+            .MaximumLength(GeneralSetting.MaxLengthDeviceName);
 
         var languages = AllAvailableLanguages.Languages(translationService);
         RuleFor(x => x.SystemLanguage)

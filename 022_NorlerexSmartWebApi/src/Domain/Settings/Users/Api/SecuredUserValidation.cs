@@ -7,7 +7,7 @@ namespace Norlerex.Smart.WebApi.Domain.Settings.Users.Api
   {
     public SecuredUserValidation()
     {
-      RuleFor(x => x.Keyphrase).NotNull().NotEmpty().MinimumLength(4).MaximumLength(20);
+      RuleFor(x => x.Keyphrase).NotNull().NotEmpty().MinimumLength(User.MinPasswdLength).MaximumLength(User.MaxPasswdLength);
     }
   }
 }

@@ -20,8 +20,8 @@ public sealed class UserValidation : AbstractValidator<User>
 		RuleFor(x => x.UserName)
 			.NotNull()
 			.NotEmpty()
-			.MinimumLength(2)
-			.MaximumLength(20);
+			.MinimumLength(User.MinLengthUserName)
+			.MaximumLength(User.MaxLengthUserName);
 
 		RuleFor(x => x.UserName).Custom((userName, context) =>
 		{

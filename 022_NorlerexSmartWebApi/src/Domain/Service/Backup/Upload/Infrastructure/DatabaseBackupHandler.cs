@@ -111,6 +111,6 @@ public class DatabaseBackupHandler
         // The live file is deleted before the move because File.Move fails when the target already
         // exists.
         FileSystem.File.Delete(databasePath);
-        FileSystem.File.Move(Path.Combine(tempBackupUnzipPath, "Smart.db"), databasePath);
+        FileSystem.File.Move(Path.Combine(tempBackupUnzipPath, FileAccessWrapper.DatabaseFileName), databasePath);
     }
 }
