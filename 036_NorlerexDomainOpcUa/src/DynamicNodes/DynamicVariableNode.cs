@@ -34,8 +34,7 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes
             this.IsChild = false;
             // JsonSerializerSettings must be registered in the service provider, otherwise
             // construction throws. Only root nodes hold these settings.
-            var temp = serviceProvider.GetRequiredService<JsonSerializerSettings>(); 
-            this.JsonSerializerSettings = temp;
+            this.JsonSerializerSettings = serviceProvider.GetRequiredService<JsonSerializerSettings>();
             SetAccessLevelForNode(nodeFunctionPair);
             InitValue(nodeDataType);
             SetupExecutor(serviceProvider);
@@ -97,8 +96,7 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes
                     // ArrayDimensions update below.
                     return;
                 }
-                object typeInstance = Activator.CreateInstance(type);
-                this.Value = typeInstance;
+                this.Value = Activator.CreateInstance(type);
             }
 
             // ArrayDimensions is derived from the value just assigned, so it matches the

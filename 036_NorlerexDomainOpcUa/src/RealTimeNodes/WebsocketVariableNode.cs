@@ -72,8 +72,7 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes
                 // Standard types keep the base default value. Only complex types get an instance
                 // so their fields can be read.
                 if (type.IsStandardType()) return;
-                var arr = Activator.CreateInstance(type);
-                Value = arr;
+                Value = Activator.CreateInstance(type);
             }
 
             ArrayDimensions = OpcDataTypes.GetArrayDimensions(Value);

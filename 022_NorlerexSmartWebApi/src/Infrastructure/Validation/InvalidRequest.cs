@@ -38,9 +38,7 @@ public static class InvalidRequest
     private static ErrorFailedEntry ToErrorMessage(ValidationFailure entry)
     {
         var description = new ErrorFailedEntry();
-        var message = entry.ErrorMessage;
-
-        description.Description = message;
+        description.Description = entry.ErrorMessage;
         return description;
     }
 }
