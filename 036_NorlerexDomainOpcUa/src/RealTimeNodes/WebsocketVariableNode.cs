@@ -251,9 +251,9 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes
             // Exact type matching means subclasses of OpcFileNode are not updated here.
             foreach (var child in children.Where(x => x.GetType() == typeof(OpcFileNode)).Select(x => (OpcFileNode) x))
             {
-                var test =
+                var apiUri =
                     ValueProviderFromParentNode.GetValueFromParentProperty(node, result, child.Name.Value.RemoveArrayPrefix());
-                ((DynamicFileInfoWebsocket)child.File).ApiUri = (Uri)test;
+                ((DynamicFileInfoWebsocket)child.File).ApiUri = (Uri)apiUri;
                 child.ApplyChanges(context);
             }
         }
