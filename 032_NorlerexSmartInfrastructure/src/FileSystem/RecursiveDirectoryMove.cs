@@ -24,8 +24,8 @@ namespace Norlerex.Smart.Infrastructure.FileSystem
                 return;
 
             CreateTargetDirectoryIfNotExists(targetDirectory);
-            CopySingleFilesFromSourceRootDirectory(targetDirectory, sourceDirectoryInfo);
-            CopySubDirectories(targetDirectory, sourceDirectoryInfo);
+            MoveSingleFilesFromSourceRootDirectory(targetDirectory, sourceDirectoryInfo);
+            MoveSubDirectories(targetDirectory, sourceDirectoryInfo);
         }
 
         private void CreateTargetDirectoryIfNotExists(string targetDirectory)
@@ -40,7 +40,7 @@ namespace Norlerex.Smart.Infrastructure.FileSystem
         /// MoveTo throws if a file with the same name already exists in the target, which stops the
         /// move partway.
         /// </summary>
-        private static void CopySingleFilesFromSourceRootDirectory(string targetDirectory, IDirectoryInfo sourceDirectoryInfo)
+        private static void MoveSingleFilesFromSourceRootDirectory(string targetDirectory, IDirectoryInfo sourceDirectoryInfo)
         {
             foreach (var file in sourceDirectoryInfo.GetFiles())
             {
@@ -49,7 +49,7 @@ namespace Norlerex.Smart.Infrastructure.FileSystem
             }
         }
 
-        private void CopySubDirectories(string targetDirectory, IDirectoryInfo sourceDirectoryInfo)
+        private void MoveSubDirectories(string targetDirectory, IDirectoryInfo sourceDirectoryInfo)
         {
             foreach (var subDir in sourceDirectoryInfo.GetDirectories())
             {
