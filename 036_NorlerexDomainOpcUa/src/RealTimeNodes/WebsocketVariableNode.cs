@@ -72,8 +72,7 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes
                 // Standard types keep the base default value. Only complex types get an instance
                 // so their fields can be read.
                 if (type.IsStandardType()) return;
-                var arr = Activator.CreateInstance(type);
-                Value = arr;
+                Value = Activator.CreateInstance(type);
             }
 
             ArrayDimensions = OpcDataTypes.GetArrayDimensions(Value);
@@ -147,7 +146,7 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes
             var type = NodeDataType.GetCorrectTypeWithoutArrayInformation();
             // The item count comes from an attribute on the element type, or a default.
             var length = ArrayNodeCreation.GetDimensionFromAttributeOrDefault(type, this);
-            ArrayDimensions = OpcDataTypes.GetArrayDimensions((int)length);
+            ArrayDimensions = OpcDataTypes.GetArrayDimensions(length);
 
             for (var i = 0; i < length; i++)
             {
@@ -252,9 +251,9 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes
             // Exact type matching means subclasses of OpcFileNode are not updated here.
             foreach (var child in children.Where(x => x.GetType() == typeof(OpcFileNode)).Select(x => (OpcFileNode) x))
             {
-                var test =
+                var apiUri =
                     ValueProviderFromParentNode.GetValueFromParentProperty(node, result, child.Name.Value.RemoveArrayPrefix());
-                ((DynamicFileInfoWebsocket)child.File).ApiUri = (Uri)test;
+                ((DynamicFileInfoWebsocket)child.File).ApiUri = (Uri)apiUri;
                 child.ApplyChanges(context);
             }
         }
@@ -318,8 +317,7 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes
                 return value;
             }
 
-            var arr = CreateArrayInstanceInternal(value.GetType(), ref childArrayDimensions);
-            return arr;
+            return CreateArrayInstanceInternal(value.GetType(), ref childArrayDimensions);
         }
 
 
