@@ -53,11 +53,9 @@ namespace Norlerex.Mvc.Telerik.Extensions.HtmlHelper
             // attribute shows the member name.
             var localizedDisplayAttribute = prop.GetCustomAttribute<LocalizedDisplayNameAttribute>(false);
 
-            string returnTranslation = localizedDisplayAttribute is object
+            return localizedDisplayAttribute is object
                            ? translationService.Translate(localizedDisplayAttribute.DisplayName)
                            : memberExpression.Member.Name;
-
-            return returnTranslation;
         }
     }
 }

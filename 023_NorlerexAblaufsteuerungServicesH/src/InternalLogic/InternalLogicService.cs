@@ -39,9 +39,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.InternalLogic
 
             if (result.Succeeded)
             {
-                var internalLogicPrograms = JsonConvert.DeserializeObject<List<InternalLogicProgram>>(result.SuccessContent.InternalLogicPrograms);
-
-                return internalLogicPrograms;
+                return JsonConvert.DeserializeObject<List<InternalLogicProgram>>(result.SuccessContent.InternalLogicPrograms);
             }
 
             throw new GatewayFailedException(result.StatusCode, result.FailureContent);
@@ -96,9 +94,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.InternalLogic
                 throw new GatewayFailedException(result.StatusCode, result.FailureContent);
             }
 
-            var program = JsonConvert.DeserializeObject<InternalLogicCurrentProgram>(result.SuccessContent.InternalLogicSequence);
-
-            return program;
+            return JsonConvert.DeserializeObject<InternalLogicCurrentProgram>(result.SuccessContent.InternalLogicSequence);
         }
 
         public async Task<InternalLogicCurrentProgram> GetTemplate(string templateId)
@@ -112,9 +108,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.InternalLogic
                 throw new GatewayFailedException(result.StatusCode, result.FailureContent);
             }
 
-            var program = JsonConvert.DeserializeObject<InternalLogicCurrentProgram>(result.SuccessContent.InternalLogicSequence);
-
-            return program;
+            return JsonConvert.DeserializeObject<InternalLogicCurrentProgram>(result.SuccessContent.InternalLogicSequence);
         }
 
         public async Task<InternalLogicInputsOutputs> GetAllInputsOutputs()
@@ -165,8 +159,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.InternalLogic
 
             if (result.Succeeded)
             {
-                var resultingProgram = JsonConvert.DeserializeObject<InternalLogicCurrentProgram>(result.SuccessContent.InternalLogicSequence);
-                return resultingProgram;
+                return JsonConvert.DeserializeObject<InternalLogicCurrentProgram>(result.SuccessContent.InternalLogicSequence);
             }
 
             if (result.StatusCode == HttpStatusCode.BadRequest)

@@ -80,14 +80,11 @@ namespace Norlerex.Mvc.Core.Extensions.HtmlHelper
             // The four leading spaces separate the link text from the icon drawn by the CSS
             // classes.
             var linkTextTmp = "    " + linkText;
-            IHtmlContentBuilder htmlLink =
-                new HtmlContentBuilder().AppendHtml(htmlHelper.ActionLink(linkTextTmp, menuLinkLocation.ActionName,
+            return new HtmlContentBuilder().AppendHtml(htmlHelper.ActionLink(linkTextTmp, menuLinkLocation.ActionName,
                         menuLinkLocation.ControllerBaseName + menuLinkLocation.ControllerExtensionName, new {area = menuLinkLocation.Area},
                         new { @class = cssClasses }))
                     .AppendHtml("<input type=hidden " + cssClasses + "'>")
                     .AppendHtml("</input>");
-
-            return htmlLink;
         }
 
         /// <summary>
@@ -162,8 +159,7 @@ namespace Norlerex.Mvc.Core.Extensions.HtmlHelper
         {
             if (!evaluation)
             {
-                IHtmlContent empty = new HtmlContentBuilder().Append(string.Empty);
-                return empty;
+                return new HtmlContentBuilder().Append(string.Empty);
             }
 
             return value;

@@ -29,12 +29,9 @@ namespace Norlerex.Mvc.Core.Extensions.HtmlHelper
                     navigationLinkInfo.ControllerName, new { area = navigationLinkInfo.AreaName },
                     new { @class = cssClasses });
 
-            IHtmlContentBuilder htmlLink =
-                new HtmlContentBuilder().AppendHtml(link)
+            return new HtmlContentBuilder().AppendHtml(link)
                     .AppendHtml("<input type='hidden'>")
                     .AppendHtml("</input>");
-
-            return htmlLink;
         }
     }
 }

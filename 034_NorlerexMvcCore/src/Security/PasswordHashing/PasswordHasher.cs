@@ -29,13 +29,12 @@ namespace Norlerex.Mvc.Core.Security.PasswordHashing
         {
             // PBKDF2 with HMAC-SHA1, 10000 iterations and a 32-byte key; changing any of these
             // makes existing stored hashes fail to match.
-            string hashedPassword = Convert.ToBase64String(KeyDerivation.Pbkdf2(
+            return Convert.ToBase64String(KeyDerivation.Pbkdf2(
                 password,
                 salt,
                 KeyDerivationPrf.HMACSHA1,
                 10000,
                 256 / 8));
-            return hashedPassword;
         }
 
         public bool PasswordMatchesHash(string password, string passwordHash)

@@ -28,9 +28,7 @@ namespace Norlerex.Mvc.Core.Startup.ServiceRegistration
             List<Type> implementations = typeLoader.Load<IServiceRegistration>();
             // Each registration type needs a public parameterless constructor, otherwise
             // activation throws.
-            List<IServiceRegistration> registrations = implementations.Select(c => (IServiceRegistration)Activator.CreateInstance(c)).ToList();
-
-            return registrations;
+            return implementations.Select(c => (IServiceRegistration)Activator.CreateInstance(c)).ToList();
         }
     }
 }

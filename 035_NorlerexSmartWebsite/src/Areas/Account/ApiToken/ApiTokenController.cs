@@ -29,12 +29,10 @@ namespace Norlerex.Smart.Website.Areas.Account.ApiToken
     private async Task<ApiTokenViewModel> GetCurrentUserProfile()
     {
       var user = await UserService.GetUser(HttpContext.User.GetUserId());
-      var userProfileModelView = new ApiTokenViewModel()
+      return new ApiTokenViewModel()
         {
           ApiToken = user.ApiToken 
         };
-
-      return userProfileModelView;
     }
     
     [HttpPost]

@@ -20,7 +20,7 @@ public class SettingLoader : ISettingLoader
     {
         Smart.Services.Hardware.Settings.GeneralSettings.Model.GeneralSetting generalSetting = await GeneralSettingsService.GetGeneralSetting();
 
-        WizardViewModel wizardViewModel = new()
+        return new WizardViewModel()
         {
             SelectedLanguage = generalSetting.SystemLanguage,
             SelectableLanguages = GetSelectableLanguages(),
@@ -30,8 +30,6 @@ public class SettingLoader : ISettingLoader
             ConfirmPassword = string.Empty,
             PageIndex = null
         };
-
-        return wizardViewModel;
     }
 
     private IEnumerable<SelectListItem> GetSelectableLanguages()
@@ -46,8 +44,6 @@ public class SettingLoader : ISettingLoader
             supportedLanguages.Add(selectListItem);
         }
 
-        IOrderedEnumerable<SelectListItem> orderedEnumerable = supportedLanguages.OrderBy(x => x.Text);
-        IEnumerable<SelectListItem> selectListItems = orderedEnumerable;
-        return selectListItems;
+        return supportedLanguages.OrderBy(x => x.Text);
     }
 }

@@ -149,8 +149,7 @@ namespace Norlerex.Smart.Website.Areas.NorlerexStore.SoftwareDetail
         private async Task<SoftwareViewModel> GetViewModel(string moduleId, string controllerOrigin, string controllerOriginAction)
         {
             ActivatableModule module = await this.ActivatableModules.GetActivatableModule(moduleId);
-            SoftwareViewModel viewModel = ConvertTo(module, controllerOrigin, controllerOriginAction);
-            return viewModel;
+            return ConvertTo(module, controllerOrigin, controllerOriginAction);
         }
 
         #endregion

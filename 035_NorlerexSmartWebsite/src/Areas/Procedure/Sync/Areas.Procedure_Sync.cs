@@ -195,8 +195,7 @@ public sealed class SyncController : ProcedureBaseController
 
     private static SyncViewModel GenerateGeneralViewModel()
     {
-        var viewModel = new SyncViewModel();
-        return viewModel;
+        return new SyncViewModel();
     }
 }
 

@@ -119,8 +119,7 @@ namespace Norlerex.Smart.Website.Areas.Settings.Security
                 // The synchronous CopyTo blocks the request thread for the length of the upload.
                 file.CopyTo(memoryStream);
                 byte[] fileBytes = memoryStream.ToArray();
-                var base64String = Convert.ToBase64String(fileBytes);
-                return base64String;
+                return Convert.ToBase64String(fileBytes);
             }
         }
     }

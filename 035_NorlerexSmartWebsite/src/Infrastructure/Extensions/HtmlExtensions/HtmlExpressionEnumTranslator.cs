@@ -22,8 +22,7 @@ namespace Norlerex.Smart.Website.Infrastructure.Extensions.HtmlExtensions
             var boundElement = html.GetModelValueByExpression(expression);
             if (boundElement is bool b)
             {
-                var returnValue = b == true ? translationService.Translate("BooleanTrueDisplay") : translationService.Translate("BooleanFalseDisplay");
-                return returnValue;
+                return b == true ? translationService.Translate("BooleanTrueDisplay") : translationService.Translate("BooleanFalseDisplay");
             }
             // For a null or non-bool value the text is empty.
             return string.Empty;

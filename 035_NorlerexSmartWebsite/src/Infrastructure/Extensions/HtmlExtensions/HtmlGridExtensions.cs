@@ -29,9 +29,7 @@ public static class HtmlGridExtensions
         // to the grid depends on how the view writes it.
         _ = helper.RenderPartialAsync("Infrastructure/_GridPartialScript", scriptModel);
 
-        GridBuilder<TValue> gridBuilder = GetGridBuilder(helper, kendoGridOptions, scriptModel.ScriptName);
-
-        return gridBuilder;
+        return GetGridBuilder(helper, kendoGridOptions, scriptModel.ScriptName);
     }
 
     private static GridBuilder<TValue> GetGridBuilder<TModel, TValue>(IHtmlHelper<TModel> helper, KendoGridOptions<TValue> kendoGridOptions, string scriptName) where TValue : class

@@ -22,12 +22,11 @@ public sealed class SecurityViewModel
 
     public ProcedureSecurity ToDomainModel()
     {
-        ProcedureSecurity procedureSecurity = new()
+        return new ProcedureSecurity()
         {
             Authentication = Authentication.ToDomainModel(),
             General = General.ToDomainModel()
         };
-        return procedureSecurity;
     }
 
     private void InitAuthentication(ProcedureSecurity procedureSecurity)

@@ -131,9 +131,7 @@ namespace Norlerex.Smart.Website.Infrastructure.Authorization.PageAuthorization.
                 }
             }
 
-            var ret = this.CachedByGroups[key];
-
-            return ret;
+            return this.CachedByGroups[key];
         }
 
         /// <summary>

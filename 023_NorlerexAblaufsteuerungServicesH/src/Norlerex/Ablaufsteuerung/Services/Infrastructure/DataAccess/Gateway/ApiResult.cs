@@ -39,14 +39,12 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.DataAccess.Gateway
 
 		public static ApiResult<TSuccess, TFailure> Failure(HttpStatusCode statusCode, TFailure failureContent)
 		{
-			var result = new ApiResult<TSuccess, TFailure>
+			return new ApiResult<TSuccess, TFailure>
 			{
 				FailureContent = failureContent,
 				StatusCode = statusCode,
 				Succeeded = false
 			};
-
-			return result;
 		}
 
 		/// <summary>
@@ -55,14 +53,12 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.DataAccess.Gateway
 		/// </summary>
 		public static ApiResult<TSuccess, TFailure> Success(HttpStatusCode statusCode, TSuccess successContent)
 		{
-			var result = new ApiResult<TSuccess, TFailure>
+			return new ApiResult<TSuccess, TFailure>
 			{
 				SuccessContent = successContent,
 				StatusCode = statusCode,
 				Succeeded = true
 			};
-
-			return result;
 		}
 	}
 }

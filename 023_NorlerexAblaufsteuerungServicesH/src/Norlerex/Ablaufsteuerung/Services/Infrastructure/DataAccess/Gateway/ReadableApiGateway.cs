@@ -74,9 +74,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.DataAccess.Gateway
 		private async Task<HttpResponseMessage> GetResponse(Uri url)
 		{
 			var provider = this.Provider.GetAuthentification();
-			var response = await HttpClient.GetAsync(url, provider);
-
-			return response;
+			return await HttpClient.GetAsync(url, provider);
 		}
 	}
 }

@@ -35,8 +35,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.DataAccess.HttpElemen
 		/// </summary>
 		private System.Net.Http.Headers.AuthenticationHeaderValue AuthentificationByUserName()
 		{
-			var result = new AuthenticationHeaderValue(AuthorizationScheme, this.HttpContext.GetCurrentUserNameBase64TextEncoded());
-			return result;
+			return new AuthenticationHeaderValue(AuthorizationScheme, this.HttpContext.GetCurrentUserNameBase64TextEncoded());
 		}
 	}
 }

@@ -17,8 +17,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.Extensions.Http
             {
                 return string.Empty;
             }
-            var encodedText = Convert.ToBase64String(Encoding.UTF8.GetBytes(textToEncode));
-            return encodedText;
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(textToEncode));
         }
     }
 }
