@@ -79,8 +79,8 @@ namespace Norlerex.Mvc.Core.Extensions.HtmlHelper
 
             // The four leading spaces separate the link text from the icon drawn by the CSS
             // classes.
-            var linkTextTmp = "    " + linkText;
-            return new HtmlContentBuilder().AppendHtml(htmlHelper.ActionLink(linkTextTmp, menuLinkLocation.ActionName,
+            var paddedLinkText = "    " + linkText;
+            return new HtmlContentBuilder().AppendHtml(htmlHelper.ActionLink(paddedLinkText, menuLinkLocation.ActionName,
                         menuLinkLocation.ControllerBaseName + menuLinkLocation.ControllerExtensionName, new {area = menuLinkLocation.Area},
                         new { @class = cssClasses }))
                     .AppendHtml("<input type=hidden " + cssClasses + "'>")

@@ -23,16 +23,16 @@ namespace Norlerex.Mvc.Core.Extensions.HtmlHelper
         {
             IHtmlContentBuilder builder = new HtmlContentBuilder();
 
-            object parm = new { @class = FormControlFormControlLgRounded };
+            object htmlAttributes = new { @class = FormControlFormControlLgRounded };
 
             // Any supplied attributes replace the default class completely, so callers who still
             // want the styling must include it themselves.
             if (additionalViewData != null)
             {
-                parm = additionalViewData;
+                htmlAttributes = additionalViewData;
             }
 
-            builder = builder.AppendHtml(html.PasswordFor(expression, parm));
+            builder = builder.AppendHtml(html.PasswordFor(expression, htmlAttributes));
 
             // The validation message follows the input, so the error text appears directly under
             // the password field.

@@ -19,8 +19,8 @@ namespace Norlerex.Mvc.Core.Extensions.HtmlHelper
         public static IHtmlContent ValidatableTextBoxFor<TModel, TValue>(this IHtmlHelper<TModel> html,
                     Expression<Func<TModel, TValue>> expression, string format = "")
         {
-            var viewbag = new { @class = TextBoxClass };
-            return ValidatableTextBoxFor(html, expression, format, viewbag);
+            var htmlAttributes = new { @class = TextBoxClass };
+            return ValidatableTextBoxFor(html, expression, format, htmlAttributes);
         }
 
         /// <summary>
@@ -55,8 +55,8 @@ namespace Norlerex.Mvc.Core.Extensions.HtmlHelper
         /// </summary>
         public static IHtmlContent ReadOnlyTextBox<TModel>(this IHtmlHelper<TModel> html, string htmlId, string value)
         {
-            var viewbag = new { @class = TextBoxClass, @readonly = TextboxReadonlyAttribute };
-            return html.TextBox(htmlId, value, viewbag);
+            var htmlAttributes = new { @class = TextBoxClass, @readonly = TextboxReadonlyAttribute };
+            return html.TextBox(htmlId, value, htmlAttributes);
         }
 
         public static IHtmlContent ValidatableTextBoxFor<TModel, TValue>(this IHtmlHelper<TModel> html,
@@ -71,10 +71,10 @@ namespace Norlerex.Mvc.Core.Extensions.HtmlHelper
         public static IHtmlContent ValidatableTextBoxFor<TModel, TValue>(this IHtmlHelper<TModel> html,
             Expression<Func<TModel, TValue>> expression, string format, bool readOnly)
         {
-            object viewbag;
+            object htmlAttributes;
             if (readOnly == true)
             {
-                viewbag = new
+                htmlAttributes = new
                 {
                     @class = TextBoxClass,
                     @readonly = TextboxReadonlyAttribute
@@ -82,10 +82,10 @@ namespace Norlerex.Mvc.Core.Extensions.HtmlHelper
             }
             else
             {
-                viewbag = new { @class = TextBoxClass };
+                htmlAttributes = new { @class = TextBoxClass };
             }
 
-            return ValidatableTextBoxFor(html, expression, format, viewbag);
+            return ValidatableTextBoxFor(html, expression, format, htmlAttributes);
         }
 
         /// <summary>

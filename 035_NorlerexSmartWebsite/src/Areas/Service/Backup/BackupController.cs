@@ -128,12 +128,12 @@ namespace Norlerex.Smart.Website.Areas.Service.Backup
         {
             if (HttpContext is null) return givenUrl;
 
-            string s = HttpContext.Features.Get<Microsoft.AspNetCore.Http.Features.IHttpConnectionFeature>()?.LocalIpAddress?.ToString() ?? "127.0.0.1";
+            string localIpAddress = HttpContext.Features.Get<Microsoft.AspNetCore.Http.Features.IHttpConnectionFeature>()?.LocalIpAddress?.ToString() ?? "127.0.0.1";
             // Addresses shorter than 6 characters are replaced by the loopback address.
-            if(s.Length < 6) s = "127.0.0.1";
+            if(localIpAddress.Length < 6) localIpAddress = "127.0.0.1";
 
             string url = givenUrl.ToString();
-            url = url.Replace("127.0.0.1", s);
+            url = url.Replace("127.0.0.1", localIpAddress);
 
             string httpText = HttpContext.Request.IsHttps ? "https://" : "http://";
             url = url.Replace("http://", httpText);
