@@ -20,7 +20,7 @@ namespace Norlerex.DCON.Server.Tests
             var graph = Path.Combine(Path.GetTempPath(), "dcon-" + Guid.NewGuid().ToString("N") + ".ffs");
             var start = new ProcessStartInfo("mono", "Norlerex.DCON.Server.exe port=27000")
             {
-                WorkingDirectory = Path.Combine(ServerFixture.RepositoryFolder, "039_NorlerexDCONServer", "bin", configuration, "net48"),
+                WorkingDirectory = Path.Combine(ServerFixture.RepositoryFolder, "Norlerex.DCON.Server", "bin", configuration, "net48"),
                 UseShellExecute = false
             };
             start.EnvironmentVariables["ADS_ROUTER_PORT"] = routerPort.ToString();

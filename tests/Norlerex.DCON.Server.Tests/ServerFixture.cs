@@ -39,7 +39,7 @@ namespace Norlerex.DCON.Server.Tests
 
             // The program's own language ("en", a neutral culture), set as Program.Main sets it before the
             // server starts: the server's threads take this thread's culture.
-            LanguageSettings.LanguageFile = Path.Combine(RepositoryFolder, "039_NorlerexDCONServer", "src", "Resources", "Language.csv");
+            LanguageSettings.LanguageFile = Path.Combine(RepositoryFolder, "Norlerex.DCON.Server", "src", "Resources", "Language.csv");
             LanguageSettings.Separator = ',';
             LanguageSettings.LoadFromDisk = true;
             LanguageSwitcher.SetLanguage(Program.Settings.Language);

@@ -44,7 +44,7 @@ public sealed class PksWebsiteHost : IAsyncLifetime
         var webPort = FreePort();
         WebsiteUrl = $"http://127.0.0.1:{webPort}";
         var configuration = new DirectoryInfo(AppContext.BaseDirectory).Parent!.Name;
-        var dll = Path.Combine(root.FullName, "015_NorlerexPKSWebsite", "bin", configuration, "net10.0", "Norlerex.Pks.Website.dll");
+        var dll = Path.Combine(root.FullName, "Norlerex.Pks.Website", "bin", configuration, "net10.0", "Norlerex.Pks.Website.dll");
         Website = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" --urls {WebsiteUrl} --Data:ApiBaseUrl=http://127.0.0.1:{apiPort}/api/v1.0/ --Data:ServerBasePath={WebsiteUrl}/")
             { RedirectStandardOutput = true })!;
         Website.OutputDataReceived += (_, _) => { };
