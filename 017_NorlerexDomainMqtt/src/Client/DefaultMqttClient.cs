@@ -262,8 +262,7 @@ namespace Norlerex.Domain.Mqtt.Client
             if (!IsConnected)
                 return null;
 
-            var publishResult = await MqttClient.PublishAsync(rawMessage);
-            return publishResult;
+            return await MqttClient.PublishAsync(rawMessage);
         }
 
         public async Task SubscribeWithCallback(string topic, Action<MqttApplicationMessage> messageReceiveCallback)

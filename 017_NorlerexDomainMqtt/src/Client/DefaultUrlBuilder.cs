@@ -45,8 +45,7 @@ namespace Norlerex.Domain.Mqtt.Client
         {
             // Rebuilt every call so later changes to ClientSettings take effect.
             this.InitBaseUrl();
-            string topicWithBaseUrl = BaseUrlWithSlashAtEnd + topic;
-            return topicWithBaseUrl;
+            return BaseUrlWithSlashAtEnd + topic;
         }
     }
 }

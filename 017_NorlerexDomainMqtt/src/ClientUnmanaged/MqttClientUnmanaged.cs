@@ -222,8 +222,7 @@ namespace Norlerex.Domain.Mqtt.ClientUnmanaged
 
         protected virtual async Task<MqttClientPublishResult> PublishRoutedMessageInternal(CancellationToken cancellationToken, MqttApplicationMessage connectMessage)
         {
-            var result = await Client.PublishAsync(connectMessage, cancellationToken);
-            return result;
+            return await Client.PublishAsync(connectMessage, cancellationToken);
         }
 
         /// <summary>

@@ -54,8 +54,7 @@ namespace Norlerex.Pks.Infrastructure.OperatingSystem.FileAccessWrapper
         public static string GetExistingDirectoryPathFor(string folder, bool createDirectoryiIfNotExists)
         {
             if (createDirectoryiIfNotExists) return GetExistingDirectoryPathFor(folder);
-            var pathToReturn = RuntimeInformation.IsOSPlatform(OSPlatform.Windows) ? (WindowsRootPath + folder) : LinuxRootPath + folder;
-            return pathToReturn;
+            return RuntimeInformation.IsOSPlatform(OSPlatform.Windows) ? (WindowsRootPath + folder) : LinuxRootPath + folder;
         }
     }
 }

@@ -152,14 +152,12 @@ namespace Norlerex.Pks.Services.Infrastructure.Configuration
         /// </summary>
         public Uri SequencesUriDetails(int sequenceId)
         {
-            var uri = new Uri(ApiBaseUri, "sequences/" + sequenceId);
-            return uri;
+            return new Uri(ApiBaseUri, "sequences/" + sequenceId);
         }
 
         public Uri SequencesUriCopy(int sequenceId)
         {
-            var uri = new Uri(ApiBaseUri, "sequences/copy/" + sequenceId);
-            return uri;
+            return new Uri(ApiBaseUri, "sequences/copy/" + sequenceId);
         }
 
         /// <summary>
@@ -167,8 +165,7 @@ namespace Norlerex.Pks.Services.Infrastructure.Configuration
         /// </summary>
         public Uri SequencesUriDetailsWitoutImages(int sequenceId)
         {
-            var uri = new Uri(ApiBaseUri, "sequences/Get/" + sequenceId);
-            return uri;
+            return new Uri(ApiBaseUri, "sequences/Get/" + sequenceId);
         }
 
         /// <summary>
@@ -176,14 +173,12 @@ namespace Norlerex.Pks.Services.Infrastructure.Configuration
         /// </summary>
         public Uri SequencesUriDetailsDelete(int sequenceId)
         {
-            var uri = new Uri(ApiBaseUri, "sequences/" + sequenceId);
-            return uri;
+            return new Uri(ApiBaseUri, "sequences/" + sequenceId);
         }
 
         public Uri SequencesUriForImageUpdate()
         {
-            var uri = new Uri(ApiBaseUri, "sequences/AppendImage");
-            return uri;
+            return new Uri(ApiBaseUri, "sequences/AppendImage");
         }
 
         public Uri ManualsUri => new Uri(ApiBaseUri, "service/manuals");

@@ -24,8 +24,7 @@ namespace Norlerex.Pks.WebApi.Domain.SequencesDbImages
             var selsectImages =
                 "Select count(Image) from SequenceImages where SequenceIdentifier = @sequenceId";
 
-            var images = DataAccess.FirstOrDefault<int>(selsectImages, new {sequenceId});
-            return images;
+            return DataAccess.FirstOrDefault<int>(selsectImages, new {sequenceId});
         }
 
         public List<string> GetAllImages(int sequenceId)
@@ -33,8 +32,7 @@ namespace Norlerex.Pks.WebApi.Domain.SequencesDbImages
             var selsectImages = "Select Image from SequenceImages where SequenceIdentifier = @sequenceId"
                                 + " order by ImageIndex asc";
 
-            var images = DataAccess.ToList<string>(selsectImages, new {sequenceId});
-            return images;
+            return DataAccess.ToList<string>(selsectImages, new {sequenceId});
         }
 
         /// <summary>
@@ -45,8 +43,7 @@ namespace Norlerex.Pks.WebApi.Domain.SequencesDbImages
             var selsectImages = "Select Image from SequenceImages where SequenceIdentifier = @sequenceId"
                                 + " and ImageIndex = @index";
 
-            var singleImage = DataAccess.FirstOrDefault<string>(selsectImages, new {sequenceId, index});
-            return singleImage;
+            return DataAccess.FirstOrDefault<string>(selsectImages, new {sequenceId, index});
         }
 
         /// <summary>

@@ -33,8 +33,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Extensions
             byte[] bytes2 = new byte[i + 1];
             Array.Copy(bytes, bytes2, i + 1);
             string theString2 = Encoding.UTF8.GetString(bytes2);
-            string theString3 = theString2.TrimEnd();
-            return theString3;
+            return theString2.TrimEnd();
         }
     }
 }

@@ -20,8 +20,7 @@ namespace Norlerex.Pks.Website.Infrastructure.Alerts
                 translationService.Translate("CommonRuntimeErrorDevice"),
                 translationService.Translate("CommonRuntimeError"),
                 exception);
-            var decoratedAction = DecorateWithException(result, decoration, decorationAction);
-            return decoratedAction;
+            return DecorateWithException(result, decoration, decorationAction);
         }
 
         private static ActionResult DecorateWithException(ActionResult result, ExceptionDecoration exceptionDecoration, Func<ActionResult, string, string, ActionResult> decorationAction)
@@ -54,8 +53,7 @@ namespace Norlerex.Pks.Website.Infrastructure.Alerts
                 translationService.Translate("CommonRuntimeErrorDevice"),
                 translationService.Translate("CommonRuntimeError"),
                 exception);
-            var decoratedAction = DecorateWithException(result, decoration, decorationAction);
-            return decoratedAction;
+            return DecorateWithException(result, decoration, decorationAction);
         }
     }
 }

@@ -35,7 +35,6 @@ public sealed class ViewLocationExpander : IViewLocationExpander
         var customLocations = defaultLocations;
         // Union keeps these custom locations ahead of the framework defaults and drops any
         // duplicates, so custom folders are searched first.
-        var result = customLocations.Union(viewLocations);
-        return result;
+        return customLocations.Union(viewLocations);
     }
 }

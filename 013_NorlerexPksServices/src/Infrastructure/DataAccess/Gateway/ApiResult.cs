@@ -14,13 +14,12 @@ namespace Norlerex.Pks.Services.Infrastructure.DataAccess.Gateway
             HttpStatusCode statusCode,
             TFailure failureContent)
         {
-            var instance = new ApiResult<TSuccess, TFailure>
+            return new ApiResult<TSuccess, TFailure>
             {
                 FailureContent = failureContent,
                 StatusCode = statusCode,
                 Succeeded = false
             };
-            return instance;
         }
 
         public static ApiResult<TSuccess, TFailure> Success(
@@ -28,13 +27,12 @@ namespace Norlerex.Pks.Services.Infrastructure.DataAccess.Gateway
             TSuccess successContent
             )
         {
-            var instance = new ApiResult<TSuccess, TFailure>
+            return new ApiResult<TSuccess, TFailure>
             {
                 SuccessContent = successContent,
                 StatusCode = statusCode,
                 Succeeded = true
             };
-            return instance;
         }
 
         /// <returns>True, wenn der Request erfolgreich durchlief.</returns>

@@ -30,8 +30,7 @@ namespace Norlerex.Pks.Services.Infrastructure.DataAccess.HttpElements
 
         private AuthenticationHeaderValue AuthentificationByUserName()
         {
-            var authenticationHeaderValue = new AuthenticationHeaderValue(AuthorizationScheme, HttpContext.GetCurrentUserNameBase64TextEncoded());
-            return authenticationHeaderValue;
+            return new AuthenticationHeaderValue(AuthorizationScheme, HttpContext.GetCurrentUserNameBase64TextEncoded());
         }
     }
 }

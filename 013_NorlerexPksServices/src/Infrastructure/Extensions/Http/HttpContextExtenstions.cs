@@ -27,8 +27,7 @@ namespace Norlerex.Pks.Services.Infrastructure.Extensions.Http
             }
 
             // The name is UTF-8 encoded and then Base64 encoded, for example "ab" becomes "YWI=".
-            var encoded = Convert.ToBase64String(Encoding.UTF8.GetBytes(username));
-            return encoded;
+            return Convert.ToBase64String(Encoding.UTF8.GetBytes(username));
         }
     }
 }

@@ -27,8 +27,7 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Storage
 
         public List<Sequence> GetAll()
         {
-            List<Sequence> sequences = DataAccess.ToList<Sequence>("Select ProductName,SequenceIdentifier, SequenceNumber,SequenceIsValidForOperationMode from Sequences order by SequenceIdentifier DESC");
-            return sequences;
+            return DataAccess.ToList<Sequence>("Select ProductName,SequenceIdentifier, SequenceNumber,SequenceIsValidForOperationMode from Sequences order by SequenceIdentifier DESC");
         }
 
         public Sequence GetBySequenceNumber(int number)

@@ -13,14 +13,13 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Authentication.Handler
 
         private static User DefaultUser()
         {
-            User user = new User()
+            return new User()
             {
                 UserId = "System",
                 UserName = "System",
                 UserGroup = UserGroup.Expert,
                 IsUserActive = true
             };
-            return user;
         }
     }
 }

@@ -28,8 +28,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Authentication.Handler
             if (string.IsNullOrEmpty(apiToken))
                 return null;
 
-            User user = UserAuthenticationService.AuthenticateByToken(apiToken);
-            return user;
+            return UserAuthenticationService.AuthenticateByToken(apiToken);
         }
 
         private async Task EnsureLicencedApi()

@@ -30,8 +30,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Database.Access
             // This string has no shared-cache option, unlike ConfigurationService.
             using var sqliteConnection = new SqliteConnection(ConnectionString());
 
-            var result = sqliteConnection.QueryFirstOrDefault<T>(sqlCommand, param);
-            return result;
+            return sqliteConnection.QueryFirstOrDefault<T>(sqlCommand, param);
         }
 
         public void Execute(string sql, object param = null)

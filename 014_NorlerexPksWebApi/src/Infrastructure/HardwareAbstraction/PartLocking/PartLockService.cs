@@ -35,8 +35,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PartLocking
         /// </summary>
         public bool CurrentValue()
         {
-            bool value = GpioController.GetValue((int)PinNumbersPartLock.GPIO51);
-            return value;
+            return GpioController.GetValue((int)PinNumbersPartLock.GPIO51);
         }
     }
 }

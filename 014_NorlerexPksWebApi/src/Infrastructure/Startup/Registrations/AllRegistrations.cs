@@ -19,7 +19,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Startup.Registrations
             {
                 // Capacity matches the ten registrations; each registration also carries its own
                 // StepNumber.
-                var result = new List<IServiceRegistration>(10)
+                return new List<IServiceRegistration>(10)
                 {
                     new Authentication(),
                     new Infrastructures(),
@@ -33,7 +33,6 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Startup.Registrations
                     new ProcessStepFieldbusMode(),
                     new Fieldbus(),
                 };
-                return result;
             }
         }
     }

@@ -59,8 +59,7 @@ namespace Norlerex.Pks.WebApi.Process.Modes.AstMode
         {
             // The pin counts as still pressed only when unlocking is enabled, so a stuck pin
             // cannot block a sequence that does not use it.
-            var result = ProcessModel.Sequence.PartUnlockingBehaviour.IsEnabled && PartUnLockRequestedByPin.IsUnlockRequested();
-            return result;
+            return ProcessModel.Sequence.PartUnlockingBehaviour.IsEnabled && PartUnLockRequestedByPin.IsUnlockRequested();
         }
 
         private void WaitUntilPartUnlockPinIsReleased()

@@ -18,13 +18,12 @@ namespace Norlerex.Pks.Website.Areas.Home.Models
         /// </summary>
         public static SystemDataItem ToViewModel(SystemDataModelItem systemDataModelItem)
         {
-            var systemDataItem = new SystemDataItem
+            return new SystemDataItem
             {
                 Key = systemDataModelItem.Key,
                 LocalizedText = systemDataModelItem.LocalizedText,
                 Value = systemDataModelItem.Value
             };
-            return systemDataItem;
         }
     }
 }

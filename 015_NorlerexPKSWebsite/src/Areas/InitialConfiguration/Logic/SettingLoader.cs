@@ -67,8 +67,7 @@ namespace Norlerex.Pks.Website.Areas.InitialConfiguration.Logic
                 selectableLanguages.Add(option);
             }
 
-            var ordereSelectableLanguages = selectableLanguages.OrderBy(x => x.Text);
-            return ordereSelectableLanguages;
+            return selectableLanguages.OrderBy(x => x.Text);
         }
     }
 }

@@ -138,8 +138,7 @@ namespace Norlerex.Pks.Website.Areas.NorlerexStore.SoftwareDetail
         private async System.Threading.Tasks.Task<SoftwareViewModel> GetViewModel(string moduleId, string controllerOrigin, string controllerOriginAction)
         {
             var module = await ActivatableModules.GetActivatableModule(moduleId);
-            var viewModel = ConvertTo(module, controllerOrigin, controllerOriginAction);
-            return viewModel;
+            return ConvertTo(module, controllerOrigin, controllerOriginAction);
         }
     }
 }

@@ -38,8 +38,7 @@ namespace Norlerex.Pks.Website.Areas.ProcessData.Downloads
             var executable = HostingEnvironment.ContentRootPath;
             var directory = new DirectoryInfo(executable);
             var parentDirectory = directory.Parent.FullName;
-            var returnValue = Path.Combine(parentDirectory, DestinationPath, fileName);
-            return returnValue;
+            return Path.Combine(parentDirectory, DestinationPath, fileName);
         }
     }
     

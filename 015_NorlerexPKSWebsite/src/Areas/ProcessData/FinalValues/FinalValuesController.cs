@@ -98,8 +98,7 @@ namespace Norlerex.Pks.Website.Areas.ProcessData.FinalValues
         private async Task<FinalValuesViewModel> GetFinalValuesViewModel()
         {
             var model = await FinalValuesService.GetFinalValues();
-            var viewModel = new FinalValuesViewModel(model, TranslationService);
-            return viewModel;
+            return new FinalValuesViewModel(model, TranslationService);
         }
     }
     

@@ -402,8 +402,7 @@ namespace Norlerex.Pks.Website.Areas.ProcessData.Overview
             
             if (role == null) return UserGroup.Operator;
             
-            var claimsToUserGroup = Enum.Parse<UserGroup>(role);
-            return claimsToUserGroup;
+            return Enum.Parse<UserGroup>(role);
         }
     }
 }

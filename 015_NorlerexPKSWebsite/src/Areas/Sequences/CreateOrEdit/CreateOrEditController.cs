@@ -114,13 +114,12 @@ public sealed class CreateOrEditController : SequencesBaseController
         {
             var sequence = await SequenceService.Get(sequenceId);
             var sequenceSteps = MessagePackSerializer.Serialize(sequence.SequenceSteps);
-            var sequenceAsBytes = Json(new
+            return Json(new
             {
                 success = true,
                 sequenceIdentifier = sequence.SequenceIdentifier,
                 dataObject = sequenceSteps
             });
-            return sequenceAsBytes;
         }
         catch (GatewayFailedException ex)
         {

@@ -125,8 +125,7 @@ namespace Norlerex.Pks.Website.Areas.Service.HardwareMonitor
             
             if (role == null) return UserGroup.Operator;
             
-            var user = (UserGroup)System.Enum.Parse(typeof(UserGroup), role);
-            return user;
+            return (UserGroup)System.Enum.Parse(typeof(UserGroup), role);
         }
     }
 }

@@ -44,14 +44,13 @@ namespace Norlerex.Pks.Website.Areas.Service.TypePlateSettings
         /// </summary>
         public TypePlate ToModel()
         {
-            var typePlate = new TypePlate
+            return new TypePlate
             {
                 SerialNumber = SerialNumber,
                 UseZ = UseZ,
                 UseX = UseX,
                 UseY = UseY
             };
-            return typePlate;
         }
     }
 }

@@ -166,8 +166,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.Update
                 Directory.CreateDirectory(updateFolder);
             }
 
-            var updatePacket = Path.Combine(HostingEnvironment.WebRootPath, "App_Data", "Update.zip");
-            return updatePacket;
+            return Path.Combine(HostingEnvironment.WebRootPath, "App_Data", "Update.zip");
         }
     }
 }

@@ -53,12 +53,11 @@ namespace Norlerex.Domain.Mqtt.Server.Topics.ProcessMessages
         private static MqttApplicationMessage CreateMqttApplicationMessage(FinalResult finalResult, string deviceSerialNumber, string topic)
         {
             // Exactly-once QoS is fixed here, independent of the client's configurable level.
-            MqttApplicationMessage message = new MqttApplicationMessageBuilder()
+            return new MqttApplicationMessageBuilder()
                 .WithTopic(deviceSerialNumber + "/" + topic)
                 .WithPayload(JsonConvert.SerializeObject(finalResult))
                 .WithQualityOfServiceLevel(MqttQualityOfServiceLevel.ExactlyOnce)
                 .Build();
-            return message;
         }
 
         private MqttApplicationMessage CreateMqttApplicationMessage(FinalResultWithId finalResultWithId, string customerArea, string deviceId, string topic)
@@ -67,12 +66,11 @@ namespace Norlerex.Domain.Mqtt.Server.Topics.ProcessMessages
             // from them on every call.
             DefaultUrlBuilder.ClientSettings.CustomArea = customerArea;
             DefaultUrlBuilder.ClientSettings.DeviceId = deviceId;
-            MqttApplicationMessage message = new MqttApplicationMessageBuilder()
+            return new MqttApplicationMessageBuilder()
                 .WithTopic(DefaultUrlBuilder.GenerateTopicWithArea(topic))
                 .WithPayload(JsonConvert.SerializeObject(finalResultWithId))
                 .WithQualityOfServiceLevel(MqttQualityOfServiceLevel.ExactlyOnce)
                 .Build();
-            return message;
         }
     }
 }

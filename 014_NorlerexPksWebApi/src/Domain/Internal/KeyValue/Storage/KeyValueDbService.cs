@@ -15,8 +15,7 @@ namespace Norlerex.Pks.WebApi.Domain.Internal.KeyValue.Storage
 
         public List<Services.Hardware.Internal.KeyValueStorage.Model.KeyValue> GetAll()
         {
-            var keyValues = DataAccess.ToList<Services.Hardware.Internal.KeyValueStorage.Model.KeyValue>("Select * from KeyValues", null);
-            return keyValues;
+            return DataAccess.ToList<Services.Hardware.Internal.KeyValueStorage.Model.KeyValue>("Select * from KeyValues", null);
         }
 
         public void Update(Services.Hardware.Internal.KeyValueStorage.Model.KeyValue value)

@@ -58,8 +58,7 @@ namespace Norlerex.Pks.WebApi.Domain.Internal.TypePlates.Storage
         private static string PathToTypePlate()
         {
             var path = FileAccessWrapper.GetExistingDirectoryPathFor("");
-            var filePath = Path.Combine(path, TypePlateJsonFile);
-            return filePath;
+            return Path.Combine(path, TypePlateJsonFile);
         }
     }
 }

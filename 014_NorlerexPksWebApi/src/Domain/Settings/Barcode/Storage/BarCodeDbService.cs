@@ -113,17 +113,15 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Barcode.Storage
 
         private List<BarcodeEntryRecipe> GetRecipes(int barCodeId)
         {
-            var recipes = _dataAccess.ToList<BarcodeEntryRecipe>("Select * from BarcodeEntryRecipes where BarcodeId = @barCodeId", new
+            return _dataAccess.ToList<BarcodeEntryRecipe>("Select * from BarcodeEntryRecipes where BarcodeId = @barCodeId", new
             {
                 barCodeId
             });
-            return recipes;
         }
 
         public int CurrentCount()
         {
-            var currentCount = _dataAccess.FirstOrDefault<int>("Select COUNT(*) from BarCodeEntrys");
-            return currentCount;
+            return _dataAccess.FirstOrDefault<int>("Select COUNT(*) from BarCodeEntrys");
         }
 
         /// <summary>

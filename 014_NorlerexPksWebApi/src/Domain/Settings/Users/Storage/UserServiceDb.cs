@@ -30,8 +30,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Users.Storage
         }
         public UserDb GetByApiToken(string apiToken)
         {
-            var user = DataAccess.FirstOrDefault<UserDb>("Select * from UsersDb where ApiToken = @apiToken", new { apiToken });
-            return user;
+            return DataAccess.FirstOrDefault<UserDb>("Select * from UsersDb where ApiToken = @apiToken", new { apiToken });
         }
         public void Delete(string userid)
         {
@@ -59,8 +58,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Users.Storage
 
         public UserDb GetByUserId(string userId)
         {
-            UserDb user = DataAccess.FirstOrDefault<UserDb>("Select * from UsersDb where UserId = @userId", new { userId });
-            return user;
+            return DataAccess.FirstOrDefault<UserDb>("Select * from UsersDb where UserId = @userId", new { userId });
         }
 
         public void ChangePassword(UserDb user, string newPassword)

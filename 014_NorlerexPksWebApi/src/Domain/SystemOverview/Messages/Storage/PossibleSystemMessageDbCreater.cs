@@ -10,7 +10,7 @@ namespace Norlerex.Pks.WebApi.Domain.SystemOverview.Messages.Storage
 
         public static PossibleSystemMessageDb ForDbUpgradeFailure(Exception exception)
         {
-            var possibleSystemMessage = new PossibleSystemMessageDb
+            return new PossibleSystemMessageDb
             {
                 OccuredOn = DateTime.Now,
                 ErrorCode = PossibleSystemMessageDbCreaterAll.ErrorDbMigration.Code,
@@ -19,11 +19,10 @@ namespace Norlerex.Pks.WebApi.Domain.SystemOverview.Messages.Storage
                 Category = ErrorCategory.Error,
                 MessageVersion = MessageVersion
             };
-            return possibleSystemMessage;
         }
         public static PossibleSystemMessageDb ForAstLink(Exception e)
         {
-            var possibleSystemMessage = new PossibleSystemMessageDb
+            return new PossibleSystemMessageDb
             {
                 OccuredOn = DateTime.Now,
                 ErrorCode = PossibleSystemMessageDbCreaterAll.AstLink.Code,
@@ -32,12 +31,11 @@ namespace Norlerex.Pks.WebApi.Domain.SystemOverview.Messages.Storage
                 Category = ErrorCategory.Error,
                 MessageVersion = MessageVersion
             };
-            return possibleSystemMessage;
         }
 
         public static PossibleSystemMessageDb ForDebug(Exception e)
         {
-            var possibleSystemMessage = new PossibleSystemMessageDb
+            return new PossibleSystemMessageDb
             {
                 OccuredOn = DateTime.Now,
                 ErrorCode = PossibleSystemMessageDbCreaterAll.Debug.Code,
@@ -46,7 +44,6 @@ namespace Norlerex.Pks.WebApi.Domain.SystemOverview.Messages.Storage
                 Category = ErrorCategory.Error,
                 MessageVersion = MessageVersion
             };
-            return possibleSystemMessage;
         }
     }
 }

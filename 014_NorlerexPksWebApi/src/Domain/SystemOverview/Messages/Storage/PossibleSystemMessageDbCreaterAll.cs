@@ -41,7 +41,7 @@ namespace Norlerex.Pks.WebApi.Domain.SystemOverview.Messages.Storage
 
         public PossibleSystemMessage Get(ITranslationService translationService, PossibleMessage message)
         {
-            var possibleSystemMessage = new PossibleSystemMessage
+            return new PossibleSystemMessage
             {
                 PossibleSolution = translationService.Translate(message.Solution),
                 ErrorCode = message.Code,
@@ -50,7 +50,6 @@ namespace Norlerex.Pks.WebApi.Domain.SystemOverview.Messages.Storage
                 MessageTitle = translationService.Translate(message.Title),
                 OccuredOn = DateTime.Now
             };
-            return possibleSystemMessage;
         }
     }
 }

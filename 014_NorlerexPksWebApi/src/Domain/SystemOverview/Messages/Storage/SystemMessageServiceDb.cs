@@ -78,8 +78,7 @@ namespace Norlerex.Pks.WebApi.Domain.SystemOverview.Messages.Storage
 
         public int MessageCountSince(DateTime sinceThisDay)
         {
-            var count = DataAccess.FirstOrDefault<int>("Select COUNT(*) from PossibleSystemmessages where OccuredOn >= @sinceThisDay AND OccuredOn <= @now", new { sinceThisDay, now = DateTime.Now });
-            return count;
+            return DataAccess.FirstOrDefault<int>("Select COUNT(*) from PossibleSystemmessages where OccuredOn >= @sinceThisDay AND OccuredOn <= @now", new { sinceThisDay, now = DateTime.Now });
         }
 
     }

@@ -38,14 +38,12 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.AstControl.LowL
 
         public bool GetSystemState()
         {
-            var value = GpioController.GetValueWithInvertedLogic(66);
-            return value;
+            return GpioController.GetValueWithInvertedLogic(66);
         }
 
         public bool GetPinValueInverted(int pin)
         {
-            var value = GpioController.GetValueWithInvertedLogic(pin);
-            return value;
+            return GpioController.GetValueWithInvertedLogic(pin);
         }
 
         /// <summary>
@@ -68,8 +66,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.AstControl.LowL
 
         public bool IsReady()
         {
-            var isReady = GpioController.GetValueWithInvertedLogic(68);
-            return isReady;
+            return GpioController.GetValueWithInvertedLogic(68);
         }
 
         public void StartFreigabe(bool start)

@@ -61,8 +61,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Ethern
         {
             // The name is read as a fixed 30 bytes, then cleaned into a string.
             var readResult = await FieldBusFunctions.GetParameterAsync(DeviceNameOffset, DeviceNameReadWriteLength);
-            var result = Encoding.UTF8.GetString(readResult).CleanFieldBusString();
-            return result;
+            return Encoding.UTF8.GetString(readResult).CleanFieldBusString();
         }
 
         public async Task WriteSettings(FieldBusInfo fieldBusInfo)
@@ -117,8 +116,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Ethern
         {
             var readResult = await FieldBusFunctions.GetParameterAsync(FlagsAddress, FlagsReadLength);
             // Two bytes joined low byte first, the reverse of the write in WriteSettings.
-            var result = readResult[0] | ((int)readResult[1] << 8);
-            return result;
+            return readResult[0] | ((int)readResult[1] << 8);
         }
 
     }

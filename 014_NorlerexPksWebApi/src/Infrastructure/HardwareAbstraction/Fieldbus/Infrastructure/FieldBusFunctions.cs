@@ -133,8 +133,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
             // Eight bytes are four registers, and each byte becomes one element of the version
             // array.
             var readResult = await GetParameterAsync(20, 8);
-            int[] result = readResult.Select(x => (int)x).ToArray();
-            return result;
+            return readResult.Select(x => (int)x).ToArray();
         }
 
         private async Task<int> ReadModuleHardwareVersion()
@@ -142,8 +141,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
             // Only the first byte of the register is used, which is its low byte on a
             // little-endian host.
             var readResult = await GetParameterAsync(5, 2);
-            var result = readResult[0];
-            return result;
+            return readResult[0];
         }
 
 
@@ -153,8 +151,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
             // The register bytes come back in reverse order of the dotted form, so they are
             // flipped before building the address: 4,3,2,1 gives 1.2.3.4.
             Array.Reverse(ipBytes);
-            var result = new IPAddress(ipBytes);
-            return result;
+            return new IPAddress(ipBytes);
         }
 
         public static ushort[] ByteArrayToUShortArray(byte[] data)
@@ -218,8 +215,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
 
             var shellHelper = new ShellHelper();
             var result = await shellHelper.BashCommandWithResultOutput(uartActivationCheck);
-            var isOpen = result.Contains(UartActivationCheckValue, StringComparison.InvariantCultureIgnoreCase);
-            return isOpen;
+            return result.Contains(UartActivationCheckValue, StringComparison.InvariantCultureIgnoreCase);
         }
 
         private bool OpenFieldbusPort()
@@ -260,8 +256,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
             var readResult = await GetParameterAsync(moduleFieldbusTypeReadAddress, 2);
             // The low byte of register 59 is cast directly to the enum, so a value the enum does
             // not know stays as a bare number rather than Undefined.
-            var result = (FieldBusTypes)readResult[0];
-            return result;
+            return (FieldBusTypes)readResult[0];
         }
 
         public IModbusSerialMaster ModbusSerialMaster;

@@ -53,14 +53,13 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
             var outBytes = await FieldBus.GetParameterAsync(ReadAddress, 2);
             var readResult = outBytes[0];
 
-            var result = new FieldbusInputs
+            return new FieldbusInputs
             {
                 Heartbeat = GetBit(readResult, 0),
                 IoLed = GetBit(readResult, 1),
                 NioLed = GetBit(readResult, 2),
                 ReadyLed = GetBit(readResult, 3)
             };
-            return result;
         }
 
 

@@ -16,8 +16,7 @@ namespace Norlerex.Pks.WebApi.Process.Modes.AstMode.AstLinks
             }
             var value = array[index];
             var safer = value.TrimEnd(new[] { ' ', '\t', '\n', '\r' });
-            var safest = safer.TrimStart(' ');
-            return safest;
+            return safer.TrimStart(' ');
         }
     }
 }

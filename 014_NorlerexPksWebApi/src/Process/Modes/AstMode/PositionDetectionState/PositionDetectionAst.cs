@@ -94,8 +94,7 @@ namespace Norlerex.Pks.WebApi.Process.Modes.AstMode.PositionDetectionState
 
         public virtual bool IsInPosition(WorldPosition currentWorldPosition)
         {
-            var isInPosition = InPositionDetection.IsInPosition(currentWorldPosition);
-            return isInPosition;
+            return InPositionDetection.IsInPosition(currentWorldPosition);
         }
 
         /// <summary>

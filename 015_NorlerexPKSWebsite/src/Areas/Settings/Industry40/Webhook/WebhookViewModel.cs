@@ -71,7 +71,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.Industry40.Webhook
         {
             SynchronizeSelectionOfEventsAndSelectedEventsDict();
 
-            var webhookSetting = new WebhookSetting
+            return new WebhookSetting
             {
                 IsActive = IsActive,
                 PayloadUrl = PayloadUrl,
@@ -84,7 +84,6 @@ namespace Norlerex.Pks.Website.Areas.Settings.Industry40.Webhook
                 },
                 SelectionOfEvents = SelectionOfEvents
             };
-            return webhookSetting;
         }
 
         /// <summary>
@@ -108,8 +107,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.Industry40.Webhook
         {
             // T must be an enum type, otherwise GetValues throws.
             var enumValueArray = (T[])(System.Enum.GetValues(typeof(T)));
-            var enumValueList = new List<T>(enumValueArray);
-            return enumValueList;
+            return new List<T>(enumValueArray);
         }
 
         public Dictionary<EventsForWebhooks, bool> GetSelectedEventsDict()

@@ -63,8 +63,7 @@ namespace Norlerex.Pks.Website.Infrastructure.Authorization.PageAuthorization.Mi
         {
             // Only the first role claim is used; any further role claims on the principal are
             // ignored.
-            Claim? claim = context.User.Claims.FirstOrDefault(x => x.Type.IsTheSameIgnoreCase("http://schemas.microsoft.com/ws/2008/06/identity/claims/role"));
-            return claim;
+            return context.User.Claims.FirstOrDefault(x => x.Type.IsTheSameIgnoreCase("http://schemas.microsoft.com/ws/2008/06/identity/claims/role"));
         }
 
         private UserGroup GetUserGroupFromClaim(Claim userGroupClaim)

@@ -32,8 +32,7 @@ namespace Norlerex.Pks.WebApi.Domain.Processdata.FinalValues.Storage.Services
         {
             // Lists only id, date and status, leaving out the stored CSV content.
             var selectQuery = "Select Id, Date, Status from FinalValues order by Date DESC;";
-            var values = DataAccess.ToList<FinalValuesDb>(selectQuery);
-            return values;
+            return DataAccess.ToList<FinalValuesDb>(selectQuery);
         }
 
         public string GetContentForAllItems()
@@ -53,8 +52,7 @@ namespace Norlerex.Pks.WebApi.Domain.Processdata.FinalValues.Storage.Services
             var selectQuery = "Select FileContent from FinalValues where Id = @finalValuesId";
             var content = DataAccess.FirstOrDefault<string>(selectQuery, new {finalValuesId});
             // If no row matches, only the header and a newline are returned.
-            var result = CsvHeader + Environment.NewLine + content;
-            return result;
+            return CsvHeader + Environment.NewLine + content;
         }
 
         public string GetLatest()
@@ -63,8 +61,7 @@ namespace Norlerex.Pks.WebApi.Domain.Processdata.FinalValues.Storage.Services
             // them.
             var selectQuery = "Select FileContent from FinalValues order by id desc LIMIT 1";
             var content = DataAccess.FirstOrDefault<string>(selectQuery);
-            var result = CsvHeader + Environment.NewLine + content;
-            return result;
+            return CsvHeader + Environment.NewLine + content;
         }
 
         public async Task Insert(FinalValuesDb finalValuesDb)

@@ -36,8 +36,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.In.
         /// </summary>
         public bool IsSelectedProgramSet()
         {
-            var value = GetValue(66);
-            return value;
+            return GetValue(66);
         }
 
         /// <summary>
@@ -45,8 +44,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.In.
         /// </summary>
         public bool WasIo()
         {
-            var programAnstoß = GetValue(5);
-            return programAnstoß;
+            return GetValue(5);
         }
 
         /// <summary>
@@ -54,8 +52,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.In.
         /// </summary>
         public bool IsReady()
         {
-            var programFree = GetValue(4);
-            return programFree;
+            return GetValue(4);
         }
 
         public int SelectedProgramm()
@@ -73,14 +70,12 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.In.
             var reversed = GetLogicalValue(b6) + GetLogicalValue(b5) + GetLogicalValue(b4) + GetLogicalValue(b3) + GetLogicalValue(b2) + GetLogicalValue(b1) + GetLogicalValue(b0);
             // Parses the 7-character binary string; "0000101" gives 5, and the result is always in
             // 0 to 127.
-            var d = Convert.ToInt32(reversed, 2);
-            return d;
+            return Convert.ToInt32(reversed, 2);
         }
 
         public bool GetValue(int pin)
         {
-            var value = GpioController.GetValueWithInvertedLogic(pin);
-            return value;
+            return GpioController.GetValueWithInvertedLogic(pin);
         }
 
         private static string GetLogicalValue(in bool pinValue)

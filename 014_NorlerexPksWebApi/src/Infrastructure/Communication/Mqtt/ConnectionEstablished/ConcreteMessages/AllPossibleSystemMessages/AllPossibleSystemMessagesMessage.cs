@@ -44,8 +44,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Communication.Mqtt.ConnectionEstabl
         private PossibleMessageFromApi GetForLanguage(string twoLetterIsoCode)
         {
             var messages = PossibleSystemMessageDb.GetAllSupportedMessages(twoLetterIsoCode);
-            var allMessagesForLanguage = new PossibleMessageFromApi(twoLetterIsoCode, messages);
-            return allMessagesForLanguage;
+            return new PossibleMessageFromApi(twoLetterIsoCode, messages);
         }
 
         public int Step => 2;
