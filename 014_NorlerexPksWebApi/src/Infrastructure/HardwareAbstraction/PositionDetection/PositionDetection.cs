@@ -94,8 +94,8 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PositionDetecti
         }
         
         /// <summary>
-        /// Reads the three channels one after another. Each value is cast to int and then
-        /// compensated with the current temperature.
+        /// Reads the three channels one after another. Each value is compensated with the current
+        /// temperature.
         /// </summary>
         public async Task<WorldPosition> GetCurrentWorldPosition()
         {
@@ -103,9 +103,9 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PositionDetecti
             var yValue = await AnalogInputs.ReadAnalogInput(AnalogInputChannels.AnalogIn1_YValue, false);
             var zValue = await AnalogInputs.ReadAnalogInput(AnalogInputChannels.AnalogIn2_ZValue, false);
 
-            var compensatedX = TemperatureCompensation.CalculateCompensatedDigitValue((int)xValue);
-            var compensatedY = TemperatureCompensation.CalculateCompensatedDigitValue((int)yValue);
-            var compensatedZ = TemperatureCompensation.CalculateCompensatedDigitValue((int)zValue);
+            var compensatedX = TemperatureCompensation.CalculateCompensatedDigitValue(xValue);
+            var compensatedY = TemperatureCompensation.CalculateCompensatedDigitValue(yValue);
+            var compensatedZ = TemperatureCompensation.CalculateCompensatedDigitValue(zValue);
             
             return new WorldPosition
             {

@@ -77,7 +77,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.TemperatureMeas
         private async Task AquireTemperature()
         {
             var digit = await AnalogInputs.ReadAnalogInput(AnalogInputChannels.AnalogIn3_Temperature,false);
-            var tempGrad = GetGradCelsius((int)digit);
+            var tempGrad = GetGradCelsius(digit);
 
             // The first reading seeds the previous value, so the first average equals that
             // reading.

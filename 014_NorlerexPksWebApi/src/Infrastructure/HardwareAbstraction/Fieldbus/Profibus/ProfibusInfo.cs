@@ -29,8 +29,8 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Profib
 
             //Read profibus adress and baudrate
             byte[] pbValues = await FieldBusFunctions.GetParameterAsync(ValuesOffset, ValuesReadLength);
-            info.ProfibusBaudrate = (int)pbValues[1];
-            info.ModulAdress = (int)pbValues[0];
+            info.ProfibusBaudrate = pbValues[1];
+            info.ModulAdress = pbValues[0];
             info.ModbusBaudrate = await ReadProfibusModBusBaudRate();
 
             await FieldBusFunctions.ReadCommonFieldBusInfoValues(info);
