@@ -13,14 +13,14 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PartUnlocking
             
             // Pin 44 is opened as an input here, so the pin is ready before IsUnlockRequested is
             // first called.
-            GpioController.OpenPin(44, PinMode.Input);
+            GpioController.OpenPin(PartUnLockPins.UnlockPartRequest, PinMode.Input);
         }
 
         /// <summary>
         /// Returns pin 44 as read through the inverted-logic path.
         /// </summary>
         public bool IsUnlockRequested()
-        { var value = GpioController.GetValueWithInvertedLogic(44);
+        { var value = GpioController.GetValueWithInvertedLogic(PartUnLockPins.UnlockPartRequest);
         
          return value;
         }

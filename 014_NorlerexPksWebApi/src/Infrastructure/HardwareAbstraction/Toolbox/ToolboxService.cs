@@ -18,18 +18,18 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Toolbox
 
             // The constructor opens the pins and drives all outputs low, so the station starts
             // with no result shown and not ready.
-            gpioController.OpenPin(5, PinMode.Input);
-            gpioController.OpenPin(4, PinMode.Input);
-            gpioController.OpenPin(23, PinMode.Input);
-            gpioController.OpenPin(26, PinMode.Input);
+            gpioController.OpenPin(ToolboxPins.Pin0, PinMode.Input);
+            gpioController.OpenPin(ToolboxPins.Pin1, PinMode.Input);
+            gpioController.OpenPin(ToolboxPins.Pin2, PinMode.Input);
+            gpioController.OpenPin(ToolboxPins.StartFreigabe, PinMode.Input);
             
-            gpioController.OpenPin(3, PinMode.Output);
-            gpioController.OpenPin(115, PinMode.Output);
-            gpioController.OpenPin(49, PinMode.Output);
+            gpioController.OpenPin(ToolboxPins.NIO, PinMode.Output);
+            gpioController.OpenPin(ToolboxPins.IO, PinMode.Output);
+            gpioController.OpenPin(ToolboxPins.Ready, PinMode.Output);
 
-            gpioController.Write(3, false);
-            gpioController.Write(115, false);
-            gpioController.Write(49, false);
+            gpioController.Write(ToolboxPins.NIO, false);
+            gpioController.Write(ToolboxPins.IO, false);
+            gpioController.Write(ToolboxPins.Ready, false);
         }
 
         public bool GetPin(int pin)
@@ -54,25 +54,25 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Toolbox
         {
             if (wasIo)
             {
-                GpioController.Write(115, true);
-                GpioController.Write(3, false);
+                GpioController.Write(ToolboxPins.IO, true);
+                GpioController.Write(ToolboxPins.NIO, false);
             }
             else
             {
-                GpioController.Write(115, false);
-                GpioController.Write(3, true);
+                GpioController.Write(ToolboxPins.IO, false);
+                GpioController.Write(ToolboxPins.NIO, true);
             }
         }
 
         public void RemoveIoNio()
         {
-            GpioController.Write(115, false);
-            GpioController.Write(3, false);
+            GpioController.Write(ToolboxPins.IO, false);
+            GpioController.Write(ToolboxPins.NIO, false);
         }
 
         public void SetReady(bool value)
         {
-            GpioController.Write(49, value);
+            GpioController.Write(ToolboxPins.Ready, value);
         }
 
 
@@ -82,9 +82,9 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Toolbox
         /// </summary>
         public int GetSelectedToolNumber()
         {
-            var pos4 = GpioController.GetValueWithInvertedLogic(23);
-            var pos2 = GpioController.GetValueWithInvertedLogic(4);
-            var pos1 = GpioController.GetValueWithInvertedLogic(5);
+            var pos4 = GpioController.GetValueWithInvertedLogic(ToolboxPins.Pin2);
+            var pos2 = GpioController.GetValueWithInvertedLogic(ToolboxPins.Pin1);
+            var pos1 = GpioController.GetValueWithInvertedLogic(ToolboxPins.Pin0);
 
             var value = GetLogicalValue(pos4) + GetLogicalValue(pos2) + GetLogicalValue(pos1);
             // Parses the three-character string as base 2, so the result is always 0 to 7.

@@ -51,18 +51,18 @@ namespace Norlerex.Pks.WebApi.Domain.Service.HardwareMonitor.Logic
             
             section.AddInputPin(TranslationService.Translate("AstReady"), AstControl.IsReady());
             section.AddInputPin(TranslationService.Translate("AstSystemStatus"), AstControl.GetSystemState());
-            section.AddInputPin(TranslationService.Translate("IoStatus"), AstControl.GetPinValueInverted(67));
-            section.AddInputPin(TranslationService.Translate("NioStatus"), AstControl.GetPinValueInverted(69));
+            section.AddInputPin(TranslationService.Translate("IoStatus"), AstControl.GetPinValueInverted(AstPins.Io));
+            section.AddInputPin(TranslationService.Translate("NioStatus"), AstControl.GetPinValueInverted(AstPins.Nio));
             
-            section.AddOutputPin(TranslationService.Translate("AstStart"), !AstControl.GetPinValueInverted(47), pin: 47);
-            section.AddOutputPin(TranslationService.Translate("AstStartFreigabe"), !AstControl.GetPinValueInverted(46), pin: 46);
-            section.AddOutputPin(TranslationService.Translate("Program0"), !AstControl.GetPinValueInverted(27), pin: 27);
-            section.AddOutputPin(TranslationService.Translate("Program1"), !AstControl.GetPinValueInverted(65), pin: 65);
-            section.AddOutputPin(TranslationService.Translate("Program2"), !AstControl.GetPinValueInverted(22), pin: 22);
-            section.AddOutputPin(TranslationService.Translate("Program3"), !AstControl.GetPinValueInverted(61), pin: 61);
-            section.AddOutputPin(TranslationService.Translate("Program4"), !AstControl.GetPinValueInverted(30), pin: 30);
-            section.AddOutputPin(TranslationService.Translate("Program5"), !AstControl.GetPinValueInverted(60), pin: 60);
-            section.AddOutputPin(TranslationService.Translate("Program6"), !AstControl.GetPinValueInverted(31), pin: 31);
+            section.AddOutputPin(TranslationService.Translate("AstStart"), !AstControl.GetPinValueInverted(AstPins.Start), pin: AstPins.Start);
+            section.AddOutputPin(TranslationService.Translate("AstStartFreigabe"), !AstControl.GetPinValueInverted(AstPins.StartFreigabe), pin: AstPins.StartFreigabe);
+            section.AddOutputPin(TranslationService.Translate("Program0"), !AstControl.GetPinValueInverted(AstPins.Program0), pin: AstPins.Program0);
+            section.AddOutputPin(TranslationService.Translate("Program1"), !AstControl.GetPinValueInverted(AstPins.Program1), pin: AstPins.Program1);
+            section.AddOutputPin(TranslationService.Translate("Program2"), !AstControl.GetPinValueInverted(AstPins.Program2), pin: AstPins.Program2);
+            section.AddOutputPin(TranslationService.Translate("Program3"), !AstControl.GetPinValueInverted(AstPins.Program3), pin: AstPins.Program3);
+            section.AddOutputPin(TranslationService.Translate("Program4"), !AstControl.GetPinValueInverted(AstPins.Program4), pin: AstPins.Program4);
+            section.AddOutputPin(TranslationService.Translate("Program5"), !AstControl.GetPinValueInverted(AstPins.Program5), pin: AstPins.Program5);
+            section.AddOutputPin(TranslationService.Translate("Program6"), !AstControl.GetPinValueInverted(AstPins.Program6), pin: AstPins.Program6);
             
             return section;
         }
@@ -75,7 +75,7 @@ namespace Norlerex.Pks.WebApi.Domain.Service.HardwareMonitor.Logic
 
             section.AddInputPin(TranslationService.Translate("IsUnlockRequested"), PartUnlock.IsUnlockRequested());
             
-            section.AddOutputPin(TranslationService.Translate("IsPartLockedByPks"), PartLockService.CurrentValue(), pin: 51);
+            section.AddOutputPin(TranslationService.Translate("IsPartLockedByPks"), PartLockService.CurrentValue(), pin: PartLockPins.LockPart);
             section.AddInputPin(TranslationService.Translate("PartPresentSensor"), PartPresentSensor.IsPartPresent());
             return section;
         }
@@ -86,13 +86,13 @@ namespace Norlerex.Pks.WebApi.Domain.Service.HardwareMonitor.Logic
 
             section.SectionName = TranslationService.Translate("ToolboxSection");
                 
-            section.AddInputPin(TranslationService.Translate("ToolboxSectionPin0"), ToolboxService.GetPinWithInvertedLogic(5));
-            section.AddInputPin(TranslationService.Translate("ToolboxSectionPin1"), ToolboxService.GetPinWithInvertedLogic(4));
-            section.AddInputPin(TranslationService.Translate("ToolboxSectionPin2"), ToolboxService.GetPinWithInvertedLogic(23));
+            section.AddInputPin(TranslationService.Translate("ToolboxSectionPin0"), ToolboxService.GetPinWithInvertedLogic(ToolboxPins.Pin0));
+            section.AddInputPin(TranslationService.Translate("ToolboxSectionPin1"), ToolboxService.GetPinWithInvertedLogic(ToolboxPins.Pin1));
+            section.AddInputPin(TranslationService.Translate("ToolboxSectionPin2"), ToolboxService.GetPinWithInvertedLogic(ToolboxPins.Pin2));
             
-            section.AddOutputPin(TranslationService.Translate("ToolboxSectionPinStartIO"), ToolboxService.GetPin(115), pin: 115);
-            section.AddOutputPin(TranslationService.Translate("ToolboxSectionPinStartNIO"), ToolboxService.GetPin(3), pin: 3);
-            section.AddOutputPin(TranslationService.Translate("ToolboxSectionPinStartReady"), ToolboxService.GetPin(49), pin: 49);
+            section.AddOutputPin(TranslationService.Translate("ToolboxSectionPinStartIO"), ToolboxService.GetPin(ToolboxPins.IO), pin: ToolboxPins.IO);
+            section.AddOutputPin(TranslationService.Translate("ToolboxSectionPinStartNIO"), ToolboxService.GetPin(ToolboxPins.NIO), pin: ToolboxPins.NIO);
+            section.AddOutputPin(TranslationService.Translate("ToolboxSectionPinStartReady"), ToolboxService.GetPin(ToolboxPins.Ready), pin: ToolboxPins.Ready);
             
             return section;
         }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Norlerex.Core.Internationalisation.Language;
 using Norlerex.Pks.Services.Hardware.Service.HardwareMonitor.Model;
+using Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc;
 using Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.In.LowLevel;
 using Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.Out;
 
@@ -43,13 +44,13 @@ namespace Norlerex.Pks.WebApi.Domain.Service.HardwareMonitor.Logic
             section.AddInputPin(TranslationService.Translate("PlcIOStatusPin"), Input.WasIo());
             section.AddInputPin(TranslationService.Translate("AstReady"), Input.IsReady());
             section.AddInputPin(TranslationService.Translate("PlcProgramSet"), Input.IsSelectedProgramSet());
-            section.AddInputPin(TranslationService.Translate("Program0"), Input.GetValue(67));
-            section.AddInputPin(TranslationService.Translate("Program1"), Input.GetValue(69));
-            section.AddInputPin(TranslationService.Translate("Program2"), Input.GetValue(68));
-            section.AddInputPin(TranslationService.Translate("Program3"), Input.GetValue(45));
-            section.AddInputPin(TranslationService.Translate("Program4"), Input.GetValue(44));
-            section.AddInputPin(TranslationService.Translate("Program5"), Input.GetValue(23));
-            section.AddInputPin(TranslationService.Translate("Program6"), Input.GetValue(26));
+            section.AddInputPin(TranslationService.Translate("Program0"), Input.GetValue(ExternalPlcInSignals.Programm0));
+            section.AddInputPin(TranslationService.Translate("Program1"), Input.GetValue(ExternalPlcInSignals.Programm1));
+            section.AddInputPin(TranslationService.Translate("Program2"), Input.GetValue(ExternalPlcInSignals.Programm2));
+            section.AddInputPin(TranslationService.Translate("Program3"), Input.GetValue(ExternalPlcInSignals.Programm3));
+            section.AddInputPin(TranslationService.Translate("Program4"), Input.GetValue(ExternalPlcInSignals.Programm4));
+            section.AddInputPin(TranslationService.Translate("Program5"), Input.GetValue(ExternalPlcInSignals.Programm5));
+            section.AddInputPin(TranslationService.Translate("Program6"), Input.GetValue(ExternalPlcInSignals.Programm6));
             
             return section;
         }
@@ -60,17 +61,17 @@ namespace Norlerex.Pks.WebApi.Domain.Service.HardwareMonitor.Logic
 
             section.SectionName = TranslationService.Translate("PlcOutput");
             
-            section.AddOutputPin(TranslationService.Translate("IsSystemOk"), Output.GetValue(47), pin: 47);
-            section.AddOutputPin(TranslationService.Translate("IsProgrammOk"), Output.GetValue(46), pin:46);
-            section.AddOutputPin(TranslationService.Translate("IsPartDone"), Output.GetValue(48), pin:48);
-            section.AddOutputPin(TranslationService.Translate("IsValidPositionDetected"), Output.GetValue(27), pin:27);
-            section.AddOutputPin(TranslationService.Translate("IsOverStepWithNumber0"), Output.GetValue(65), pin:65);
-            section.AddOutputPin(TranslationService.Translate("IsOverStepWithNumber1"), Output.GetValue(22), pin:22);
-            section.AddOutputPin(TranslationService.Translate("IsOverStepWithNumber2"), Output.GetValue(61), pin:61);
-            section.AddOutputPin(TranslationService.Translate("IsOverStepWithNumber3"), Output.GetValue(30), pin:30);
-            section.AddOutputPin(TranslationService.Translate("IsOverStepWithNumber4"), Output.GetValue(60), pin:60);
-            section.AddOutputPin(TranslationService.Translate("IsOverStepWithNumber5"), Output.GetValue(31), pin:31);
-            section.AddOutputPin(TranslationService.Translate("IsOverStepWithNumber6"), Output.GetValue(50), pin:50);
+            section.AddOutputPin(TranslationService.Translate("IsSystemOk"), Output.GetValue(ExternalPlcOutSignals.IsSystemOk), pin: ExternalPlcOutSignals.IsSystemOk);
+            section.AddOutputPin(TranslationService.Translate("IsProgrammOk"), Output.GetValue(ExternalPlcOutSignals.IsProgrammOk), pin: ExternalPlcOutSignals.IsProgrammOk);
+            section.AddOutputPin(TranslationService.Translate("IsPartDone"), Output.GetValue(ExternalPlcOutSignals.IsPartDone), pin: ExternalPlcOutSignals.IsPartDone);
+            section.AddOutputPin(TranslationService.Translate("IsValidPositionDetected"), Output.GetValue(ExternalPlcOutSignals.IsValidPositionDetected), pin: ExternalPlcOutSignals.IsValidPositionDetected);
+            section.AddOutputPin(TranslationService.Translate("IsOverStepWithNumber0"), Output.GetValue(ExternalPlcOutSignals.IsOverStepWithNumber0), pin: ExternalPlcOutSignals.IsOverStepWithNumber0);
+            section.AddOutputPin(TranslationService.Translate("IsOverStepWithNumber1"), Output.GetValue(ExternalPlcOutSignals.IsOverStepWithNumber1), pin: ExternalPlcOutSignals.IsOverStepWithNumber1);
+            section.AddOutputPin(TranslationService.Translate("IsOverStepWithNumber2"), Output.GetValue(ExternalPlcOutSignals.IsOverStepWithNumber2), pin: ExternalPlcOutSignals.IsOverStepWithNumber2);
+            section.AddOutputPin(TranslationService.Translate("IsOverStepWithNumber3"), Output.GetValue(ExternalPlcOutSignals.IsOverStepWithNumber3), pin: ExternalPlcOutSignals.IsOverStepWithNumber3);
+            section.AddOutputPin(TranslationService.Translate("IsOverStepWithNumber4"), Output.GetValue(ExternalPlcOutSignals.IsOverStepWithNumber4), pin: ExternalPlcOutSignals.IsOverStepWithNumber4);
+            section.AddOutputPin(TranslationService.Translate("IsOverStepWithNumber5"), Output.GetValue(ExternalPlcOutSignals.IsOverStepWithNumber5), pin: ExternalPlcOutSignals.IsOverStepWithNumber5);
+            section.AddOutputPin(TranslationService.Translate("IsOverStepWithNumber6"), Output.GetValue(ExternalPlcOutSignals.IsOverStepWithNumber6), pin: ExternalPlcOutSignals.IsOverStepWithNumber6);
             
             return section;
         }

@@ -18,27 +18,27 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.AstControl.LowL
             GpioController = gpioController;
 
             //inputs
-            GpioController.OpenPin(66, PinMode.Input);
-            GpioController.OpenPin(67, PinMode.Input);
-            GpioController.OpenPin(69, PinMode.Input);
-            GpioController.OpenPin(68, PinMode.Input);
+            GpioController.OpenPin(AstPins.SystemIo, PinMode.Input);
+            GpioController.OpenPin(AstPins.Io, PinMode.Input);
+            GpioController.OpenPin(AstPins.Nio, PinMode.Input);
+            GpioController.OpenPin(AstPins.Ready, PinMode.Input);
 
             //output, do not read value, as the value will be inverted automatically!
-            GpioController.OpenPin(47, PinMode.Output); //Zwischenstop Steuerung
-            GpioController.OpenPin(46, PinMode.Output); //Freigabe
-            GpioController.OpenPin(27, PinMode.Output);
-            GpioController.OpenPin(65, PinMode.Output);
-            GpioController.OpenPin(22, PinMode.Output);
-            GpioController.OpenPin(61, PinMode.Output);
-            GpioController.OpenPin(30, PinMode.Output);
-            GpioController.OpenPin(60, PinMode.Output);
-            GpioController.OpenPin(31, PinMode.Output);
+            GpioController.OpenPin(AstPins.Start, PinMode.Output); //Zwischenstop Steuerung
+            GpioController.OpenPin(AstPins.StartFreigabe, PinMode.Output); //Freigabe
+            GpioController.OpenPin(AstPins.Program0, PinMode.Output);
+            GpioController.OpenPin(AstPins.Program1, PinMode.Output);
+            GpioController.OpenPin(AstPins.Program2, PinMode.Output);
+            GpioController.OpenPin(AstPins.Program3, PinMode.Output);
+            GpioController.OpenPin(AstPins.Program4, PinMode.Output);
+            GpioController.OpenPin(AstPins.Program5, PinMode.Output);
+            GpioController.OpenPin(AstPins.Program6, PinMode.Output);
         }
 
 
         public bool GetSystemState()
         {
-            return GpioController.GetValueWithInvertedLogic(66);
+            return GpioController.GetValueWithInvertedLogic(AstPins.SystemIo);
         }
 
         public bool GetPinValueInverted(int pin)
@@ -51,12 +51,12 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.AstControl.LowL
         /// </summary>
         public bool? GetCycleResult()
         {
-            var io = GpioController.GetValueWithInvertedLogic(67);
+            var io = GpioController.GetValueWithInvertedLogic(AstPins.Io);
             if (io)
             {
                 return true;
             }
-            var nio = GpioController.GetValueWithInvertedLogic(69);
+            var nio = GpioController.GetValueWithInvertedLogic(AstPins.Nio);
             if (nio)
             {
                 return false;
@@ -66,12 +66,12 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.AstControl.LowL
 
         public bool IsReady()
         {
-            return GpioController.GetValueWithInvertedLogic(68);
+            return GpioController.GetValueWithInvertedLogic(AstPins.Ready);
         }
 
         public void StartFreigabe(bool start)
         {
-            GpioController.Write(46, start);
+            GpioController.Write(AstPins.StartFreigabe, start);
         }
 
         /// <summary>
@@ -81,13 +81,13 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.AstControl.LowL
         public void SetProgramm(int program)
         {
             var array = new BitArray(BitConverter.GetBytes(program));
-            GpioController.Write(27, array.GetBitValue(0));
-            GpioController.Write(65, array.GetBitValue(1));
-            GpioController.Write(22, array.GetBitValue(2));
-            GpioController.Write(61, array.GetBitValue(3));
-            GpioController.Write(30, array.GetBitValue(4));
-            GpioController.Write(60, array.GetBitValue(5));
-            GpioController.Write(31, array.GetBitValue(6));
+            GpioController.Write(AstPins.Program0, array.GetBitValue(0));
+            GpioController.Write(AstPins.Program1, array.GetBitValue(1));
+            GpioController.Write(AstPins.Program2, array.GetBitValue(2));
+            GpioController.Write(AstPins.Program3, array.GetBitValue(3));
+            GpioController.Write(AstPins.Program4, array.GetBitValue(4));
+            GpioController.Write(AstPins.Program5, array.GetBitValue(5));
+            GpioController.Write(AstPins.Program6, array.GetBitValue(6));
 
         }
 

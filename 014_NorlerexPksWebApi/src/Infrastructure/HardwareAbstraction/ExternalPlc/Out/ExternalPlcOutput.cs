@@ -17,19 +17,19 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.Out
             GpioController = gpioController;
 
             //programm
-            GpioController.OpenPin(27, PinMode.Output);
-            GpioController.OpenPin(65, PinMode.Output);
-            GpioController.OpenPin(22, PinMode.Output);
-            GpioController.OpenPin(61, PinMode.Output);
-            GpioController.OpenPin(30, PinMode.Output);
-            GpioController.OpenPin(60, PinMode.Output);
-            GpioController.OpenPin(31, PinMode.Output);
+            GpioController.OpenPin(ExternalPlcOutSignals.IsValidPositionDetected, PinMode.Output);
+            GpioController.OpenPin(ExternalPlcOutSignals.IsOverStepWithNumber0, PinMode.Output);
+            GpioController.OpenPin(ExternalPlcOutSignals.IsOverStepWithNumber1, PinMode.Output);
+            GpioController.OpenPin(ExternalPlcOutSignals.IsOverStepWithNumber2, PinMode.Output);
+            GpioController.OpenPin(ExternalPlcOutSignals.IsOverStepWithNumber3, PinMode.Output);
+            GpioController.OpenPin(ExternalPlcOutSignals.IsOverStepWithNumber4, PinMode.Output);
+            GpioController.OpenPin(ExternalPlcOutSignals.IsOverStepWithNumber5, PinMode.Output);
 
-            GpioController.OpenPin(50, PinMode.Output);
+            GpioController.OpenPin(ExternalPlcOutSignals.IsOverStepWithNumber6, PinMode.Output);
 
-            GpioController.OpenPin(48, PinMode.Output);
-            GpioController.OpenPin(47, PinMode.Output);
-            GpioController.OpenPin(46, PinMode.Output);
+            GpioController.OpenPin(ExternalPlcOutSignals.IsPartDone, PinMode.Output);
+            GpioController.OpenPin(ExternalPlcOutSignals.IsSystemOk, PinMode.Output);
+            GpioController.OpenPin(ExternalPlcOutSignals.IsProgrammOk, PinMode.Output);
             // Reset needs the pins opened above, otherwise the writes fail.
             Reset();
         }
@@ -37,22 +37,22 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.Out
         public void SetSystemOk(bool value)
         {
             // Always writes high; the value argument has no effect.
-            GpioController.Write(47, true);
+            GpioController.Write(ExternalPlcOutSignals.IsSystemOk, true);
         }
 
         public void SetProgrammOk(bool value)
         {
-            GpioController.Write(46, value);
+            GpioController.Write(ExternalPlcOutSignals.IsProgrammOk, value);
         }
 
         public void SetPartDone(bool value)
         {
-            GpioController.Write(48, value);
+            GpioController.Write(ExternalPlcOutSignals.IsPartDone, value);
         }
 
         public void IsValidPositionDetected(bool value)
         {
-            GpioController.Write(27, value);
+            GpioController.Write(ExternalPlcOutSignals.IsValidPositionDetected, value);
         }
 
         /// <summary>
@@ -63,13 +63,13 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.Out
         {
             var programmNumber = positionNumber + 1;
             var array = new BitArray(System.BitConverter.GetBytes(programmNumber));
-            GpioController.Write(65, array.GetBitValue(0));
-            GpioController.Write(22, array.GetBitValue(1));
-            GpioController.Write(61, array.GetBitValue(2));
-            GpioController.Write(30, array.GetBitValue(3));
-            GpioController.Write(60, array.GetBitValue(4));
-            GpioController.Write(31, array.GetBitValue(5));
-            GpioController.Write(50, array.GetBitValue(6));
+            GpioController.Write(ExternalPlcOutSignals.IsOverStepWithNumber0, array.GetBitValue(0));
+            GpioController.Write(ExternalPlcOutSignals.IsOverStepWithNumber1, array.GetBitValue(1));
+            GpioController.Write(ExternalPlcOutSignals.IsOverStepWithNumber2, array.GetBitValue(2));
+            GpioController.Write(ExternalPlcOutSignals.IsOverStepWithNumber3, array.GetBitValue(3));
+            GpioController.Write(ExternalPlcOutSignals.IsOverStepWithNumber4, array.GetBitValue(4));
+            GpioController.Write(ExternalPlcOutSignals.IsOverStepWithNumber5, array.GetBitValue(5));
+            GpioController.Write(ExternalPlcOutSignals.IsOverStepWithNumber6, array.GetBitValue(6));
         }
 
         public void Reset()

@@ -17,18 +17,18 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.In.
             GpioController = gpioController;
 
             //free
-            gpioController.OpenPin(4, PinMode.Input);
-            gpioController.OpenPin(66, PinMode.Input); //66
-            gpioController.OpenPin(5, PinMode.Input);
-            gpioController.OpenPin(67, PinMode.Input);//67
+            gpioController.OpenPin(ExternalPlcInSignals.IsReadyIndicatingThightening, PinMode.Input);
+            gpioController.OpenPin(ExternalPlcInSignals.IsSelectedProgrammSet, PinMode.Input); //66
+            gpioController.OpenPin(ExternalPlcInSignals.WasIo, PinMode.Input);
+            gpioController.OpenPin(ExternalPlcInSignals.Programm0, PinMode.Input);//67
 
             //program
-            gpioController.OpenPin(69, PinMode.Input);//69
-            gpioController.OpenPin(68, PinMode.Input);//68
-            gpioController.OpenPin(45, PinMode.Input);//45
-            gpioController.OpenPin(44, PinMode.Input);//44
-            gpioController.OpenPin(23, PinMode.Input);//23
-            gpioController.OpenPin(26, PinMode.Input);//26
+            gpioController.OpenPin(ExternalPlcInSignals.Programm1, PinMode.Input);//69
+            gpioController.OpenPin(ExternalPlcInSignals.Programm2, PinMode.Input);//68
+            gpioController.OpenPin(ExternalPlcInSignals.Programm3, PinMode.Input);//45
+            gpioController.OpenPin(ExternalPlcInSignals.Programm4, PinMode.Input);//44
+            gpioController.OpenPin(ExternalPlcInSignals.Programm5, PinMode.Input);//23
+            gpioController.OpenPin(ExternalPlcInSignals.Programm6, PinMode.Input);//26
         }
 
         /// <summary>
@@ -36,7 +36,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.In.
         /// </summary>
         public bool IsSelectedProgramSet()
         {
-            return GetValue(66);
+            return GetValue(ExternalPlcInSignals.IsSelectedProgrammSet);
         }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.In.
         /// </summary>
         public bool WasIo()
         {
-            return GetValue(5);
+            return GetValue(ExternalPlcInSignals.WasIo);
         }
 
         /// <summary>
@@ -52,18 +52,18 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.In.
         /// </summary>
         public bool IsReady()
         {
-            return GetValue(4);
+            return GetValue(ExternalPlcInSignals.IsReadyIndicatingThightening);
         }
 
         public int SelectedProgramm()
         {
-            var b0 = GetValue(67);
-            var b1 = GetValue(69);
-            var b2 = GetValue(68);
-            var b3 = GetValue(45);
-            var b4 = GetValue(44);
-            var b5 = GetValue(23);
-            var b6 = GetValue(26);
+            var b0 = GetValue(ExternalPlcInSignals.Programm0);
+            var b1 = GetValue(ExternalPlcInSignals.Programm1);
+            var b2 = GetValue(ExternalPlcInSignals.Programm2);
+            var b3 = GetValue(ExternalPlcInSignals.Programm3);
+            var b4 = GetValue(ExternalPlcInSignals.Programm4);
+            var b5 = GetValue(ExternalPlcInSignals.Programm5);
+            var b6 = GetValue(ExternalPlcInSignals.Programm6);
 
             // The bits are joined into a string from b6 down to b0, so b0 on pin 67 is the lowest
             // bit.
