@@ -19,9 +19,7 @@ namespace Norlerex.Pks.Services.Infrastructure
             // Content usually arrives as an untyped object, so it is written back to JSON first
             // and then read as TValue with the same options, including the custom converters.
             var stringContent = JsonSerializer.Serialize(content, JsonConverterProvider.JsonSerializerOptions);
-            var result = JsonSerializer.Deserialize<TValue>(stringContent, JsonConverterProvider.JsonSerializerOptions);
-
-            return result;
+            return JsonSerializer.Deserialize<TValue>(stringContent, JsonConverterProvider.JsonSerializerOptions);
         }
     }
 }

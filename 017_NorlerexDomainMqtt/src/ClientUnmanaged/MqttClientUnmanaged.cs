@@ -184,7 +184,7 @@ namespace Norlerex.Domain.Mqtt.ClientUnmanaged
 
             // TLS 1.2 with full certificate validation; a clean session means subscriptions are
             // not kept between connects.
-            var mqttClientOptions = new MqttClientOptionsBuilder()
+            return new MqttClientOptionsBuilder()
                 .WithClientId(connectionInfo.ClientId)
                 .WithTcpServer(connectionInfo.Server, connectionInfo.Port)
                 .WithCredentials(connectionInfo.Username, connectionInfo.Password)
@@ -201,8 +201,6 @@ namespace Norlerex.Domain.Mqtt.ClientUnmanaged
                 .WithKeepAlivePeriod(TimeSpan.FromSeconds(30))
                 .WithWillMessage(willMessage)
                 .Build();
-
-            return mqttClientOptions;
 
         }
 

@@ -103,10 +103,8 @@ public class WideAreaNetworkAccessMiddleware
     private static bool WanAccessAllowed()
     {
         // The current security settings are read on every request that reaches this check.
-        var wanAccessAllowed = SecuritySettingsServiceDb.GetCurrentSettings()
+        return SecuritySettingsServiceDb.GetCurrentSettings()
             .AllowNetworkRequestsFromWan;
-
-        return wanAccessAllowed;
     }
 
     /// <summary>

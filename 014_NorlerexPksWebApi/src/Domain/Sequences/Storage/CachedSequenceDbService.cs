@@ -39,9 +39,7 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Storage
 
         public Sequence GetReduced(int sequenceId)
         {
-            Sequence sequence = DefaultSequenceDbService.GetReduced(sequenceId);
-
-            return sequence;
+            return DefaultSequenceDbService.GetReduced(sequenceId);
         }
 
         public Sequence GetBySequenceNumber(int number)

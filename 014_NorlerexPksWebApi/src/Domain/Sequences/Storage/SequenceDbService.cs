@@ -57,12 +57,10 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Storage
         public Sequence GetReduced(int sequenceId)
         {
             string sqlStatement = @"Select ProductName,SequenceIdentifier, SequenceNumber,SequenceIsValidForOperationMode from Sequences where SequenceIdentifier = @sequenceId LIMIT 1";
-            Sequence sequenceReduced = DataAccess.FirstOrDefault<Sequence>(sqlStatement, new
+            return DataAccess.FirstOrDefault<Sequence>(sqlStatement, new
             {
                 sequenceId
             });
-
-            return sequenceReduced;
         }
 
         public void UpdateOrCreate(Sequence sequence, bool doNotUpdateImages = false)
@@ -165,12 +163,10 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Storage
         {
             // Maps the first column of the first matching row to a bool; when there is no row, the
             // result is false.
-            bool doesIdExists = DataAccess.FirstOrDefault<bool>("Select * from Sequences where SequenceIdentifier = @sequenceId", new
+            return DataAccess.FirstOrDefault<bool>("Select * from Sequences where SequenceIdentifier = @sequenceId", new
             {
                 sequenceId
             });
-
-            return doesIdExists;
         }
     }
 }

@@ -69,9 +69,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus
             if (!FieldBusFunctions.IsFieldbusModuleAvailable)
                 throw new FieldbusModuleNotAvailableException();
 
-            FieldbusInputs fieldbusInputs = await FieldBusIoHandler.ReadFieldBusInputs();
-
-            return fieldbusInputs;
+            return await FieldBusIoHandler.ReadFieldBusInputs();
         }
 
         // Not in use 
@@ -102,9 +100,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus
             // Reads 2 at parameter 999, but BitConverter.ToInt32 needs at least 4 bytes and throws
             // if the result is shorter.
             byte[] readResult = await FieldBusFunctions.GetParameterAsync(999, 2);
-            int result = BitConverter.ToInt32(readResult);
-
-            return result;
+            return BitConverter.ToInt32(readResult);
         }
     }
 }

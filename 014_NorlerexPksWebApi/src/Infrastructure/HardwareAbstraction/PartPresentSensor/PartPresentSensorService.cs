@@ -22,9 +22,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PartPresentSens
         public bool IsPartPresent()
         {
             // A low level on the pin means a part is present.
-            bool result = GpioController.GetValueWithInvertedLogic((int)PinNumbersPartPresentSensor.GPIO45);
-
-            return result;
+            return GpioController.GetValueWithInvertedLogic((int)PinNumbersPartPresentSensor.GPIO45);
         }
     }
 }

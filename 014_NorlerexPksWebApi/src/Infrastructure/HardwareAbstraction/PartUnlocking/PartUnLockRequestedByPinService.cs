@@ -20,9 +20,8 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PartUnlocking
         /// Returns pin 44 as read through the inverted-logic path.
         /// </summary>
         public bool IsUnlockRequested()
-        { var value = GpioController.GetValueWithInvertedLogic(PartUnLockPins.UnlockPartRequest);
-        
-         return value;
+        {
+            return GpioController.GetValueWithInvertedLogic(PartUnLockPins.UnlockPartRequest);
         }
     }
 }

@@ -47,9 +47,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.TemperatureMeas
             var temperatureCompensation = 0.0001;
             var exceedTemperatureMalus = 1;
             var result = temperatureCompensation * gradCelsTemperatureDifference;
-            var compensatedValue = Convert.ToInt32(Math.Round(digits/(result+exceedTemperatureMalus)));
-
-            return compensatedValue;
+            return Convert.ToInt32(Math.Round(digits/(result+exceedTemperatureMalus)));
         }
 
         public void StartAquireTemperature() => StartAquireTemperature(10*1000);
@@ -93,17 +91,13 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.TemperatureMeas
         private static double GetGradCelsius(int rawValue)
         {
             var voltValue = ConvertRawAnalogValueToVolt(rawValue);
-            var gradCelsValue = VoltToGradC(voltValue);
-
-            return gradCelsValue;
+            return VoltToGradC(voltValue);
         }
 
         private static double ConvertRawAnalogValueToVolt(int rawValue)
         {
             // Maps the 12-bit range 0–4095 onto 0–1.8 V. For example, 2048 becomes about 0.900 V.
-            var volt = (1.8 * (rawValue / 4095.0));
-
-            return volt;
+            return (1.8 * (rawValue / 4095.0));
         }
 
         private static double VoltToGradC(double value)

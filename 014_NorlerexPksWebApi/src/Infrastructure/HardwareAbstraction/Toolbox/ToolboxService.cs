@@ -34,16 +34,12 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Toolbox
 
         public bool GetPin(int pin)
         {
-            var pinValue = GpioController.GetValue(pin);
-
-            return pinValue;
+            return GpioController.GetValue(pin);
         }
 
         public bool GetPinWithInvertedLogic(int pin)
         {
-            bool pinValue = GpioController.GetValueWithInvertedLogic(pin);
-
-            return pinValue;
+            return GpioController.GetValueWithInvertedLogic(pin);
         }
 
         /// <summary>
@@ -88,9 +84,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Toolbox
 
             var value = GetLogicalValue(pos4) + GetLogicalValue(pos2) + GetLogicalValue(pos1);
             // Parses the three-character string as base 2, so the result is always 0 to 7.
-            int selectedToolNumber = Convert.ToInt32(value, 2);
-
-            return selectedToolNumber;
+            return Convert.ToInt32(value, 2);
         }
 
         private static string GetLogicalValue(in bool pinValue) => pinValue ? "1" : "0";

@@ -56,11 +56,9 @@ public sealed class CurrentNetworkSettings
 
     private static NetworkInterface GetNetworkInterface()
     {
-        var networkInterface = NetworkInterface.GetAllNetworkInterfaces().FirstOrDefault(c =>
+        return NetworkInterface.GetAllNetworkInterfaces().FirstOrDefault(c =>
                    c.NetworkInterfaceType != NetworkInterfaceType.Loopback
                    && c.OperationalStatus == OperationalStatus.Up);
-
-        return networkInterface;
     }
 
     private static NetworkSettingStatic DefaultEmptySettings()

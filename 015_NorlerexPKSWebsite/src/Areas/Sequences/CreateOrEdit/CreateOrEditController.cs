@@ -221,9 +221,7 @@ public sealed class CreateOrEditController : SequencesBaseController
         // Only clears this local; the caller drops its own reference separately.
         sequence = null; // Frees memory
 
-        var createdOrUpdatedId = await SequenceService.UpdateOrCreateAndReturnsNewId(postSequence);
-
-        return createdOrUpdatedId;
+        return await SequenceService.UpdateOrCreateAndReturnsNewId(postSequence);
     }
 
     public async Task<IActionResult> GetLastPosition()

@@ -44,9 +44,7 @@ namespace Norlerex.Pks.WebApi.Domain.Internal.KeyValue.Storage
 
         public Services.Hardware.Internal.KeyValueStorage.Model.KeyValue GetByKey(string key)
         {
-            var keyValue = DataAccess.FirstOrDefault<Services.Hardware.Internal.KeyValueStorage.Model.KeyValue>("Select * from KeyValues where Key = @key", new { key });
-
-            return keyValue;
+            return DataAccess.FirstOrDefault<Services.Hardware.Internal.KeyValueStorage.Model.KeyValue>("Select * from KeyValues where Key = @key", new { key });
         }
     }
 }

@@ -24,9 +24,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Users.Storage
             var hash = hashHelper.ComputeHash(password);
             var userNameToLower = userName.ToLowerInvariant();
 
-            var user = DataAccess.FirstOrDefault<UserDb>("Select * from UsersDb where UserNameToLower = @userNameToLower and KeyPhrase = @hash LIMIT 1", new { userNameToLower, hash });
-
-            return user;
+            return DataAccess.FirstOrDefault<UserDb>("Select * from UsersDb where UserNameToLower = @userNameToLower and KeyPhrase = @hash LIMIT 1", new { userNameToLower, hash });
         }
         public UserDb GetByApiToken(string apiToken)
         {
@@ -83,16 +81,12 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Users.Storage
         public Services.Hardware.Settings.Users.Model.User GetByUserName(string userName)
         {
             var userNameLower = userName.ToLowerInvariant();
-            var user = DataAccess.FirstOrDefault<UserDb>("Select * from UsersDb where UserNameToLower = @userNameToLower", new { userNameToLower = userNameLower});
-
-            return user;
+            return DataAccess.FirstOrDefault<UserDb>("Select * from UsersDb where UserNameToLower = @userNameToLower", new { userNameToLower = userNameLower});
         }
 
         public int CurrentUserCount()
         {
-            var count = DataAccess.FirstOrDefault<int>("Select COUNT(*) from UsersDb");
-
-            return count;
+            return DataAccess.FirstOrDefault<int>("Select COUNT(*) from UsersDb");
         }
     }
 }

@@ -40,9 +40,7 @@ namespace Norlerex.Pks.WebApi.Domain.SystemOverview.SystemData.Storage
 
         private SystemDataItem GetItem(string key, string languageKey, string value)
         {
-            var systemDataItemViewModel = new SystemDataItem { Key = key, LocalizedText = TranslationService.Translate(languageKey), Value = value };
-
-            return systemDataItemViewModel;
+            return new SystemDataItem { Key = key, LocalizedText = TranslationService.Translate(languageKey), Value = value };
         }
     }
 }

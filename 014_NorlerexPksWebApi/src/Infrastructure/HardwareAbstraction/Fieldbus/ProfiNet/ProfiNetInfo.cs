@@ -108,17 +108,13 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.ProfiN
         private async Task<string> ReadProfiNetDeviceType()
         {
             byte[] readResult = await FieldBusFunctions.GetParameterAsync(DeviceTypeOffset, DeviceTypeReadLength);
-            string result = Encoding.UTF8.GetString(readResult).CleanFieldBusString();
-
-            return result;
+            return Encoding.UTF8.GetString(readResult).CleanFieldBusString();
         }
 
         private async Task<string> ReadProfiNetOrderNumber()
         {
             byte[] readResult = await FieldBusFunctions.GetParameterAsync(OrderNumberOffset, OrderNumberReadLength);
-            string result = Encoding.UTF8.GetString(readResult).CleanFieldBusString();
-
-            return result;
+            return Encoding.UTF8.GetString(readResult).CleanFieldBusString();
         }
 
         private async Task<string> ReadProfiNetStationName()
@@ -131,9 +127,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.ProfiN
 
             //Lese StationNamen aus
             byte[] readResult = await FieldBusFunctions.GetParameterAsync(StationNameOffset, readLength);
-            string result = Encoding.UTF8.GetString(readResult).CleanFieldBusString();
-
-            return result;
+            return Encoding.UTF8.GetString(readResult).CleanFieldBusString();
         }
 
         private async Task<string> ReadProfiNetStationType()
@@ -145,9 +139,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.ProfiN
 
             //Lese StationTypes aus
             byte[] readResult = await FieldBusFunctions.GetParameterAsync(StationTypeOffset, stationNameLength);
-            string result = Encoding.UTF8.GetString(readResult).CleanFieldBusString();
-
-            return result;
+            return Encoding.UTF8.GetString(readResult).CleanFieldBusString();
         }
 
         private async Task<IPAddress> ReadIpAddress()

@@ -52,9 +52,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Profib
         {
             byte[] readResult = await FieldBusFunctions.GetParameterAsync(ModBusBaudRateOffset, ModBusBaudRateReadLength);
             // A little-endian count of hundreds of baud: bytes 0x80,0x25 give 9600 × 100 = 960000.
-            int result = (readResult[0] | (readResult[1] << 8)) * 100;
-
-            return result;
+            return (readResult[0] | (readResult[1] << 8)) * 100;
         }
     }
 }

@@ -86,14 +86,12 @@ namespace Norlerex.Pks.WebApi.Domain.Service.Backup.Download.Api
         {
             var currentNetworkSettings = new CurrentNetworkSettings().GetCurrentSettings();
 
-            var backupFile = new BackupFile
+            return new BackupFile
             {
                 DateTime = DateTimeProvider.CurrentDateTime,
                 Name = outputZipFileName,
                 Url = $"http://{currentNetworkSettings.IpAddress}:8081/api/v1.0/service/backup/filedownload/{outputZipFileName}"
             };
-
-            return backupFile;
         }
     }
 }

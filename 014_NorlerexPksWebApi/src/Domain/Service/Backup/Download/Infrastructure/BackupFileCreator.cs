@@ -36,13 +36,11 @@ namespace Norlerex.Pks.WebApi.Domain.Service.Backup.Download.Infrastructure
             // Builds names such as "pks_backup_20240305_093012.zip" from local time, with month
             // and day zero-padded. Two backups made in the same second get the same name, and
             // File.Create overwrites the earlier one.
-            var outputZipFilePath = Path.Combine(backupFolderPath, string.Format("pks_backup_{0}", DateTime.Now.Year)
+            return Path.Combine(backupFolderPath, string.Format("pks_backup_{0}", DateTime.Now.Year)
                                                                    + DateTime.Now.Month.ToString(CultureInfo.InvariantCulture).PadLeft(2, '0')
                                                                    + DateTime.Now.Day.ToString(CultureInfo.InvariantCulture).PadLeft(2, '0')
                                                                    + "_"
                                                                    + $"{DateTime.Now:HHmmss}.zip");
-
-            return outputZipFilePath;
         }
 
         private static void SetGeneralZipSettings(ZipOutputStream outputStream)

@@ -33,7 +33,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Industry40.Mqtt.Storage
 
         public MqttSetting GetModelFromMqttSettingDb()
         {
-            var model = new MqttSetting()
+            return new MqttSetting()
             {
                 IsEnabled = IsEnabled,
                 Username = Username,
@@ -46,8 +46,6 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Industry40.Mqtt.Storage
                 ConnectionErrorHandling = ConnectionErrorHandling,
                 MqttStateInfo = new MqttStateInfo()
             };
-
-            return model;
         }
 
         public override string ToString()
