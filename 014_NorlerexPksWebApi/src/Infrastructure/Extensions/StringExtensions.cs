@@ -30,10 +30,10 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Extensions
             while (i >= 0 && bytes[i] == 0) --i;
             // When the string is all NULs, i ends at -1, so the copy length is 0 and the result is
             // an empty string.
-            byte[] bytes2 = new byte[i + 1];
-            Array.Copy(bytes, bytes2, i + 1);
-            string theString2 = Encoding.UTF8.GetString(bytes2);
-            return theString2.TrimEnd();
+            byte[] bytesWithoutTrailingNuls = new byte[i + 1];
+            Array.Copy(bytes, bytesWithoutTrailingNuls, i + 1);
+            string withoutTrailingNuls = Encoding.UTF8.GetString(bytesWithoutTrailingNuls);
+            return withoutTrailingNuls.TrimEnd();
         }
     }
 }

@@ -69,14 +69,14 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Network
         {
             // The whole file is replaced: only loopback and eth0 stay configured, and eth0 is
             // always static.
-            var inA = "auto lo" + Environment.NewLine +
+            var interfacesFileContent = "auto lo" + Environment.NewLine +
                     "iface lo inet loopback" + Environment.NewLine +
                     "auto eth0" + Environment.NewLine +
                     "iface eth0 inet static" + Environment.NewLine +
                     "     address " + model.IpAddress + Environment.NewLine +
                     "     netmask " + model.Subnet + Environment.NewLine +
                     "     gateway " + model.Gateway + Environment.NewLine;
-            System.IO.File.WriteAllText("/etc/network/interfaces", inA);
+            System.IO.File.WriteAllText("/etc/network/interfaces", interfacesFileContent);
             // The networking service is restarted so it reloads the file written above.
             this.ShellHelper.BashCommand("systemctl restart networking");
         }
