@@ -13,7 +13,7 @@ namespace Norlerex.Pks.Infrastructure.FileSystem
         }
 
         /// <summary>
-        /// Files are moved, not copied, despite the helper names. A missing source does nothing.
+        /// Files are moved, not copied. A missing source does nothing.
         /// The emptied source folders remain afterwards.
         /// </summary>
         public virtual void MoveAll(string sourceDirectory, string targetDirectory)
@@ -22,8 +22,8 @@ namespace Norlerex.Pks.Infrastructure.FileSystem
             if (!sourceDirectoryInfo.Exists) return;
 
             CreateTargetDirectoryIfNotExists(targetDirectory);
-            CopySingleFilesFromSourceRootDirectory(targetDirectory, sourceDirectoryInfo);
-            CopySubDirectories(targetDirectory, sourceDirectoryInfo);
+            MoveSingleFilesFromSourceRootDirectory(targetDirectory, sourceDirectoryInfo);
+            MoveSubDirectories(targetDirectory, sourceDirectoryInfo);
         }
 
         private void CreateTargetDirectoryIfNotExists(string targetDirectory)
@@ -34,7 +34,7 @@ namespace Norlerex.Pks.Infrastructure.FileSystem
             }
         }
 
-        private static void CopySingleFilesFromSourceRootDirectory(string targetDirectory, IDirectoryInfo sourceDirectoryInfo)
+        private static void MoveSingleFilesFromSourceRootDirectory(string targetDirectory, IDirectoryInfo sourceDirectoryInfo)
         {
             foreach (var fileInfo in sourceDirectoryInfo.GetFiles())
             {
@@ -48,7 +48,7 @@ namespace Norlerex.Pks.Infrastructure.FileSystem
         /// Recurses through MoveAll, so each level creates its target folder before its files
         /// arrive.
         /// </summary>
-        private void CopySubDirectories(string targetDirectory, IDirectoryInfo sourceDirectoryInfo)
+        private void MoveSubDirectories(string targetDirectory, IDirectoryInfo sourceDirectoryInfo)
         {
             foreach (var subSourceDirectoryInfo in sourceDirectoryInfo.GetDirectories())
             {
