@@ -134,11 +134,10 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.ProfiN
         {
             //Lese Länge des Stationstypes aus
             byte[] readLengthResult = await FieldBusFunctions.GetParameterAsync(StationTypeLengthOffset, StationTypeLengthReadLength);
-            // Despite its name, this holds the station type length.
-            ushort stationNameLength = BitConverter.ToUInt16(readLengthResult, 0);
+            ushort stationTypeLength = BitConverter.ToUInt16(readLengthResult, 0);
 
             //Lese StationTypes aus
-            byte[] readResult = await FieldBusFunctions.GetParameterAsync(StationTypeOffset, stationNameLength);
+            byte[] readResult = await FieldBusFunctions.GetParameterAsync(StationTypeOffset, stationTypeLength);
             return Encoding.UTF8.GetString(readResult).CleanFieldBusString();
         }
 
