@@ -114,13 +114,12 @@ public sealed class CreateOrEditController : SequencesBaseController
         {
             var sequence = await SequenceService.Get(sequenceId);
             var sequenceSteps = MessagePackSerializer.Serialize(sequence.SequenceSteps);
-            var sequenceAsBytes = Json(new
+            return Json(new
             {
                 success = true,
                 sequenceIdentifier = sequence.SequenceIdentifier,
                 dataObject = sequenceSteps
             });
-            return sequenceAsBytes;
         }
         catch (GatewayFailedException ex)
         {
@@ -222,9 +221,7 @@ public sealed class CreateOrEditController : SequencesBaseController
         // Only clears this local; the caller drops its own reference separately.
         sequence = null; // Frees memory
 
-        var createdOrUpdatedId = await SequenceService.UpdateOrCreateAndReturnsNewId(postSequence);
-
-        return createdOrUpdatedId;
+        return await SequenceService.UpdateOrCreateAndReturnsNewId(postSequence);
     }
 
     public async Task<IActionResult> GetLastPosition()

@@ -24,14 +24,11 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Users.Storage
             var hash = hashHelper.ComputeHash(password);
             var userNameToLower = userName.ToLowerInvariant();
 
-            var user = DataAccess.FirstOrDefault<UserDb>("Select * from UsersDb where UserNameToLower = @userNameToLower and KeyPhrase = @hash LIMIT 1", new { userNameToLower, hash });
-
-            return user;
+            return DataAccess.FirstOrDefault<UserDb>("Select * from UsersDb where UserNameToLower = @userNameToLower and KeyPhrase = @hash LIMIT 1", new { userNameToLower, hash });
         }
         public UserDb GetByApiToken(string apiToken)
         {
-            var user = DataAccess.FirstOrDefault<UserDb>("Select * from UsersDb where ApiToken = @apiToken", new { apiToken });
-            return user;
+            return DataAccess.FirstOrDefault<UserDb>("Select * from UsersDb where ApiToken = @apiToken", new { apiToken });
         }
         public void Delete(string userid)
         {
@@ -59,8 +56,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Users.Storage
 
         public UserDb GetByUserId(string userId)
         {
-            UserDb user = DataAccess.FirstOrDefault<UserDb>("Select * from UsersDb where UserId = @userId", new { userId });
-            return user;
+            return DataAccess.FirstOrDefault<UserDb>("Select * from UsersDb where UserId = @userId", new { userId });
         }
 
         public void ChangePassword(UserDb user, string newPassword)
@@ -85,16 +81,12 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Users.Storage
         public Services.Hardware.Settings.Users.Model.User GetByUserName(string userName)
         {
             var userNameLower = userName.ToLowerInvariant();
-            var user = DataAccess.FirstOrDefault<UserDb>("Select * from UsersDb where UserNameToLower = @userNameToLower", new { userNameToLower = userNameLower});
-
-            return user;
+            return DataAccess.FirstOrDefault<UserDb>("Select * from UsersDb where UserNameToLower = @userNameToLower", new { userNameToLower = userNameLower});
         }
 
         public int CurrentUserCount()
         {
-            var count = DataAccess.FirstOrDefault<int>("Select COUNT(*) from UsersDb");
-
-            return count;
+            return DataAccess.FirstOrDefault<int>("Select COUNT(*) from UsersDb");
         }
     }
 }

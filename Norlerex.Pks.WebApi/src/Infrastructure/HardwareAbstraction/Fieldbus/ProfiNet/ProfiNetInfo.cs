@@ -108,17 +108,13 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.ProfiN
         private async Task<string> ReadProfiNetDeviceType()
         {
             byte[] readResult = await FieldBusFunctions.GetParameterAsync(DeviceTypeOffset, DeviceTypeReadLength);
-            string result = Encoding.UTF8.GetString(readResult).CleanFieldBusString();
-
-            return result;
+            return Encoding.UTF8.GetString(readResult).CleanFieldBusString();
         }
 
         private async Task<string> ReadProfiNetOrderNumber()
         {
             byte[] readResult = await FieldBusFunctions.GetParameterAsync(OrderNumberOffset, OrderNumberReadLength);
-            string result = Encoding.UTF8.GetString(readResult).CleanFieldBusString();
-
-            return result;
+            return Encoding.UTF8.GetString(readResult).CleanFieldBusString();
         }
 
         private async Task<string> ReadProfiNetStationName()
@@ -131,23 +127,18 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.ProfiN
 
             //Lese StationNamen aus
             byte[] readResult = await FieldBusFunctions.GetParameterAsync(StationNameOffset, readLength);
-            string result = Encoding.UTF8.GetString(readResult).CleanFieldBusString();
-
-            return result;
+            return Encoding.UTF8.GetString(readResult).CleanFieldBusString();
         }
 
         private async Task<string> ReadProfiNetStationType()
         {
             //Lese Länge des Stationstypes aus
             byte[] readLengthResult = await FieldBusFunctions.GetParameterAsync(StationTypeLengthOffset, StationTypeLengthReadLength);
-            // Despite its name, this holds the station type length.
-            ushort stationNameLength = BitConverter.ToUInt16(readLengthResult, 0);
+            ushort stationTypeLength = BitConverter.ToUInt16(readLengthResult, 0);
 
             //Lese StationTypes aus
-            byte[] readResult = await FieldBusFunctions.GetParameterAsync(StationTypeOffset, stationNameLength);
-            string result = Encoding.UTF8.GetString(readResult).CleanFieldBusString();
-
-            return result;
+            byte[] readResult = await FieldBusFunctions.GetParameterAsync(StationTypeOffset, stationTypeLength);
+            return Encoding.UTF8.GetString(readResult).CleanFieldBusString();
         }
 
         private async Task<IPAddress> ReadIpAddress()

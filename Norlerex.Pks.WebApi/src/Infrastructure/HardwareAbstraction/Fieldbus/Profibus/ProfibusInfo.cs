@@ -29,8 +29,8 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Profib
 
             //Read profibus adress and baudrate
             byte[] pbValues = await FieldBusFunctions.GetParameterAsync(ValuesOffset, ValuesReadLength);
-            info.ProfibusBaudrate = (int)pbValues[1];
-            info.ModulAdress = (int)pbValues[0];
+            info.ProfibusBaudrate = pbValues[1];
+            info.ModulAdress = pbValues[0];
             info.ModbusBaudrate = await ReadProfibusModBusBaudRate();
 
             await FieldBusFunctions.ReadCommonFieldBusInfoValues(info);
@@ -52,9 +52,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Profib
         {
             byte[] readResult = await FieldBusFunctions.GetParameterAsync(ModBusBaudRateOffset, ModBusBaudRateReadLength);
             // A little-endian count of hundreds of baud: bytes 0x80,0x25 give 9600 × 100 = 960000.
-            int result = (readResult[0] | (readResult[1] << 8)) * 100;
-
-            return result;
+            return (readResult[0] | (readResult[1] << 8)) * 100;
         }
     }
 }

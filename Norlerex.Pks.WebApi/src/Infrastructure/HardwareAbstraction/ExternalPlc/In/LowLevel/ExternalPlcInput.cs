@@ -17,18 +17,18 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.In.
             GpioController = gpioController;
 
             //free
-            gpioController.OpenPin(4, PinMode.Input);
-            gpioController.OpenPin(66, PinMode.Input); //66
-            gpioController.OpenPin(5, PinMode.Input);
-            gpioController.OpenPin(67, PinMode.Input);//67
+            gpioController.OpenPin(ExternalPlcInSignals.IsReadyIndicatingThightening, PinMode.Input);
+            gpioController.OpenPin(ExternalPlcInSignals.IsSelectedProgrammSet, PinMode.Input); //66
+            gpioController.OpenPin(ExternalPlcInSignals.WasIo, PinMode.Input);
+            gpioController.OpenPin(ExternalPlcInSignals.Programm0, PinMode.Input);//67
 
             //program
-            gpioController.OpenPin(69, PinMode.Input);//69
-            gpioController.OpenPin(68, PinMode.Input);//68
-            gpioController.OpenPin(45, PinMode.Input);//45
-            gpioController.OpenPin(44, PinMode.Input);//44
-            gpioController.OpenPin(23, PinMode.Input);//23
-            gpioController.OpenPin(26, PinMode.Input);//26
+            gpioController.OpenPin(ExternalPlcInSignals.Programm1, PinMode.Input);//69
+            gpioController.OpenPin(ExternalPlcInSignals.Programm2, PinMode.Input);//68
+            gpioController.OpenPin(ExternalPlcInSignals.Programm3, PinMode.Input);//45
+            gpioController.OpenPin(ExternalPlcInSignals.Programm4, PinMode.Input);//44
+            gpioController.OpenPin(ExternalPlcInSignals.Programm5, PinMode.Input);//23
+            gpioController.OpenPin(ExternalPlcInSignals.Programm6, PinMode.Input);//26
         }
 
         /// <summary>
@@ -36,8 +36,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.In.
         /// </summary>
         public bool IsSelectedProgramSet()
         {
-            var value = GetValue(66);
-            return value;
+            return GetValue(ExternalPlcInSignals.IsSelectedProgrammSet);
         }
 
         /// <summary>
@@ -45,8 +44,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.In.
         /// </summary>
         public bool WasIo()
         {
-            var programAnstoß = GetValue(5);
-            return programAnstoß;
+            return GetValue(ExternalPlcInSignals.WasIo);
         }
 
         /// <summary>
@@ -54,33 +52,30 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.In.
         /// </summary>
         public bool IsReady()
         {
-            var programFree = GetValue(4);
-            return programFree;
+            return GetValue(ExternalPlcInSignals.IsReadyIndicatingThightening);
         }
 
         public int SelectedProgramm()
         {
-            var b0 = GetValue(67);
-            var b1 = GetValue(69);
-            var b2 = GetValue(68);
-            var b3 = GetValue(45);
-            var b4 = GetValue(44);
-            var b5 = GetValue(23);
-            var b6 = GetValue(26);
+            var b0 = GetValue(ExternalPlcInSignals.Programm0);
+            var b1 = GetValue(ExternalPlcInSignals.Programm1);
+            var b2 = GetValue(ExternalPlcInSignals.Programm2);
+            var b3 = GetValue(ExternalPlcInSignals.Programm3);
+            var b4 = GetValue(ExternalPlcInSignals.Programm4);
+            var b5 = GetValue(ExternalPlcInSignals.Programm5);
+            var b6 = GetValue(ExternalPlcInSignals.Programm6);
 
             // The bits are joined into a string from b6 down to b0, so b0 on pin 67 is the lowest
             // bit.
             var reversed = GetLogicalValue(b6) + GetLogicalValue(b5) + GetLogicalValue(b4) + GetLogicalValue(b3) + GetLogicalValue(b2) + GetLogicalValue(b1) + GetLogicalValue(b0);
             // Parses the 7-character binary string; "0000101" gives 5, and the result is always in
             // 0 to 127.
-            var d = Convert.ToInt32(reversed, 2);
-            return d;
+            return Convert.ToInt32(reversed, 2);
         }
 
         public bool GetValue(int pin)
         {
-            var value = GpioController.GetValueWithInvertedLogic(pin);
-            return value;
+            return GpioController.GetValueWithInvertedLogic(pin);
         }
 
         private static string GetLogicalValue(in bool pinValue)
