@@ -21,7 +21,7 @@ public class EchoBack : IEsfmCommand
         Payload = new byte[]
         {
             ConnectionOptions.ControllerId,
-            0x08,
+            KnownFunctionCodes.EchoBack,
             ConstDataToSend,
             ConstDataToSend,
             testDataToSend.HighByte(),

@@ -25,7 +25,7 @@ public class ForcedYSignalOutput : IEsfmCommand
         // 0x00.
         Payload = new byte[]
         {
-            ConnectionOptions.ControllerId, 0x05,
+            ConnectionOptions.ControllerId, KnownFunctionCodes.ForcedYSignalOutput,
             0x00, (byte)stateChangeFlag, (byte)(ContactState ? 255 : 0), 0x00
         };
     }

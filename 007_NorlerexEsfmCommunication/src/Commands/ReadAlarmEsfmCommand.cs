@@ -23,7 +23,7 @@ public class ReadAlarmEsfmCommand : IEsfmCommand
 
         Payload = new byte[]
         {
-            ConnectionOptions.ControllerId, 0x03, address.HighByte(), address.LowByte(), ReadWordsHigh, ReadWordsLow
+            ConnectionOptions.ControllerId, KnownFunctionCodes.ReadData, address.HighByte(), address.LowByte(), ReadWordsHigh, ReadWordsLow
         };
     }
 

@@ -28,7 +28,7 @@ public class ReadBasicParameterCommand : IEsfmCommand
         Payload = new byte[]
         {
             ConnectionOptions.ControllerId,
-            0x03,
+            KnownFunctionCodes.ReadData,
             StepBaseAddress.HighByte(),
             StepBaseAddress.LowByte(),
             ReadWordsHigh,

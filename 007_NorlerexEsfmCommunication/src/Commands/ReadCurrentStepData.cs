@@ -28,7 +28,7 @@ public class ReadCurrentStepData : IEsfmCommand
     {
         Payload = new byte[]
         {
-            ConnectionOptions.ControllerId, 0x03, StartAddressHigh, StartAddressLow, ReadWordsHigh, ReadWordsLow
+            ConnectionOptions.ControllerId, KnownFunctionCodes.ReadData, StartAddressHigh, StartAddressLow, ReadWordsHigh, ReadWordsLow
         };
     }
 

@@ -77,7 +77,7 @@ public class ReadStatusDataEsfmCommand : IEsfmCommand
         Payload = new byte[]
         {
             ConnectionOptions.ControllerId,
-            0x03,
+            KnownFunctionCodes.ReadData,
             ReadStartNumberHigh,
             ReadStartNumberLow,
             ReadWordsHigh,

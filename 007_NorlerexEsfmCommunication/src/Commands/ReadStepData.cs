@@ -32,7 +32,7 @@ public class ReadStepData : IEsfmCommand
         Payload = new byte[]
         {
             ConnectionOptions.ControllerId,
-            0x03,
+            KnownFunctionCodes.ReadData,
             address.HighByte(),
             address.LowByte(),
             ReadWordsHigh,

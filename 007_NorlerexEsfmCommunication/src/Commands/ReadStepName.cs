@@ -34,7 +34,7 @@ public class ReadStepName : IEsfmCommand
         Payload = new byte[]
         {
             ConnectionOptions.ControllerId,
-            0x03,
+            KnownFunctionCodes.ReadData,
             address.HighByte(),
             address.LowByte(),
             ReadWordsHigh,

@@ -90,7 +90,7 @@ namespace Norlerex.Esfm.Communication.Commands
             Payload = new byte[]
            {
                 ConnectionOptions.ControllerId,
-                0x03,
+                KnownFunctionCodes.ReadData,
                 ReadStartNumberHigh,
                 ReadStartNumberLow,
                 ReadWordsHigh,

@@ -44,7 +44,7 @@ namespace Norlerex.Esfm.Communication.Commands
         public byte[] Payload => new byte[]
         {
             ConnectionOptions.ControllerId,
-            0x02,
+            KnownFunctionCodes.ReadXSignals,
             ReadStartNumberHigh,
             ReadStartNumberLow,
             ReadPointsHigh,

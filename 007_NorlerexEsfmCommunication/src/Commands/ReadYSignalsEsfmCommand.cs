@@ -60,7 +60,7 @@ namespace Norlerex.Esfm.Communication.Commands
         public byte[] Payload => new byte[]
         {
             ConnectionOptions.ControllerId,
-            0x01,
+            KnownFunctionCodes.ReadYSignals,
             ReadStartNumberHigh,
             ReadStartNumberLow,
             ReadPointsHigh,

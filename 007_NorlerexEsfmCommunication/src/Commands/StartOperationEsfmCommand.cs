@@ -48,7 +48,7 @@ namespace Norlerex.Esfm.Communication.Commands
             Payload = new byte[]
             {
                 ConnectionOptions.ControllerId,
-                0x10,
+                KnownFunctionCodes.WriteData,
                 StartAddressHigh,
                 StartAddressLow,
                 WordsWrittenHigh,

@@ -72,7 +72,7 @@ namespace Norlerex.Esfm.Communication.Commands
             var partOne = new byte[]
             {
                 ConnectionOptions.ControllerId,
-                0x10,
+                KnownFunctionCodes.WriteData,
                 StartAddressHigh,
                 StartAddressLow,
                 WrittenWordHigh,

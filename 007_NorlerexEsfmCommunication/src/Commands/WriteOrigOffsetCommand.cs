@@ -68,7 +68,7 @@ namespace Norlerex.Esfm.Communication.Commands
             var partOne = new byte[]
             {
                 ConnectionOptions.ControllerId,
-                0x10,
+                KnownFunctionCodes.WriteData,
                 StartAddressHigh,
                 StartAddressLow,
                 WrittenWordHigh,

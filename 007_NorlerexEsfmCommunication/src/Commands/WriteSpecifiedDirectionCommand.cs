@@ -60,7 +60,7 @@ public class WriteSpecifiedDirectionCommand: IEsfmCommand
     private void BuildPayLoad()
     {
         byte[] prefix = {
-            ConnectionOptions.ControllerId, 0x10, 
+            ConnectionOptions.ControllerId, KnownFunctionCodes.WriteData, 
             StartAddressHigh,
             StartAddressLow,
             WrittenWordHigh,

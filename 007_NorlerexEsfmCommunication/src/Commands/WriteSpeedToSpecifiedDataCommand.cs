@@ -59,7 +59,7 @@ public class WriteSpeedToSpecifiedDataCommand: IEsfmCommand
     private void BuildPayLoad()
     {
         byte[] prefix = {
-            ConnectionOptions.ControllerId, 0x10, 
+            ConnectionOptions.ControllerId, KnownFunctionCodes.WriteData, 
             StartAddressHigh,
             StartAddressLow,
             WrittenWordHigh,

@@ -29,7 +29,7 @@ public class WriteStepEsfmCommand: IEsfmCommand
 
         byte[] prefix =
         {
-            ConnectionOptions.ControllerId, 0x10, 
+            ConnectionOptions.ControllerId, KnownFunctionCodes.WriteData, 
             address.HighByte(),
             address.LowByte(),
             0x00,

@@ -30,7 +30,7 @@ public class WriteStepNameCommand: IEsfmCommand
 
         byte[] prefix =
         {
-            ConnectionOptions.ControllerId, 0x10, 
+            ConnectionOptions.ControllerId, KnownFunctionCodes.WriteData, 
             address.HighByte(),
             address.LowByte(),
             0x00,

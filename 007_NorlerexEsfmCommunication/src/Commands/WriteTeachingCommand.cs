@@ -164,7 +164,7 @@ public class WriteTeachingCommand: IEsfmCommand
     private void BuildPayLoad()
     {
         byte[] prefix = {
-            ConnectionOptions.ControllerId, 0x10, 
+            ConnectionOptions.ControllerId, KnownFunctionCodes.WriteData, 
             StartAddressHigh,
             StartAddressLow,
             WrittenWordHigh,
