@@ -43,8 +43,7 @@ namespace Norlerex.Ast.Communication.FinalResults
         /// </summary>
         public async Task<List<FinalResult>> GetAsync(string address, CancellationToken cancellationToken)
         {
-            var finalResult = await this.GetAsyncFromDate(address, DateTime.MinValue, cancellationToken);
-            return finalResult;
+            return await this.GetAsyncFromDate(address, DateTime.MinValue, cancellationToken);
         }
 
         public async Task<List<FinalResult>> GetAsyncFromDate(string address, DateTime dateFrom, CancellationToken cancellationToken)

@@ -27,8 +27,7 @@ namespace Norlerex.Ast.Communication.Measurement
 		{
 			var hardwareType = await HardwareDetectionService.DetectHardwareTypeAsync(address, cancelToken);
 			var concreteDownloader = AlgorithmForDownload.GetDownloaderFor(hardwareType);
-			var recordedMeasurements = await concreteDownloader.AvailableMeasurementsAsync(address, cancelToken);
-			return recordedMeasurements;
+			return await concreteDownloader.AvailableMeasurementsAsync(address, cancelToken);
 		}
 
 		/// <summary>
@@ -38,8 +37,7 @@ namespace Norlerex.Ast.Communication.Measurement
 		public async Task<byte[]> DownloadMeasurement(string address, RecordedMeasurement recording, CancellationToken cancelToken)
 		{
 			var concreteDownloader = AlgorithmForDownload.GetDownloaderFor(recording.DetectedHardwareType);
-			var legacyHtmlString = await concreteDownloader.DownloadMeasurementAsync(address, recording, cancelToken);
-			return legacyHtmlString;
+			return await concreteDownloader.DownloadMeasurementAsync(address, recording, cancelToken);
 		}
 	}
 

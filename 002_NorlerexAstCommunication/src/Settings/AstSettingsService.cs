@@ -30,8 +30,7 @@ namespace Norlerex.Ast.Communication.Settings
             CancellationToken cancelToken, IDictionary<string,string> additionalValues)
         {
             var downloader = await GetSender(address, cancelToken);
-            var result = await downloader.SetProgrammNumberAsync(address, programNumber, cancelToken, additionalValues);
-            return result;
+            return await downloader.SetProgrammNumberAsync(address, programNumber, cancelToken, additionalValues);
         }
 
         /// <summary>

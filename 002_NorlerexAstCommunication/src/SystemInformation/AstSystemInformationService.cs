@@ -31,8 +31,7 @@ namespace Norlerex.Ast.Communication.SystemInformation
         public async Task<string> SerialNumber(string address, CancellationToken cancelToken)
         {
             var downloader = await GetDownloader(address, cancelToken);
-            var result = await downloader.SerialNumberAsync(address, cancelToken);
-            return result;
+            return await downloader.SerialNumberAsync(address, cancelToken);
         }
 
         /// <summary>
@@ -44,8 +43,7 @@ namespace Norlerex.Ast.Communication.SystemInformation
         public async Task<string> SoftwareVersion(string address, CancellationToken cancelToken)
         {
             var downloader = await GetDownloader(address, cancelToken);
-            var result = await downloader.SoftwareVersionAsync(address, cancelToken);
-            return result;
+            return await downloader.SoftwareVersionAsync(address, cancelToken);
         }
 
         /// <summary>
@@ -57,8 +55,7 @@ namespace Norlerex.Ast.Communication.SystemInformation
         public async Task<SystemData> GetSystemData(string address, CancellationToken cancelToken)
         {
             var downloader = await GetDownloader(address, cancelToken);
-            var result = await downloader.SystemDataAsync(address, cancelToken);
-            return result;
+            return await downloader.SystemDataAsync(address, cancelToken);
         }
 
         /// <summary>

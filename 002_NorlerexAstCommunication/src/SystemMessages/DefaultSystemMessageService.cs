@@ -46,8 +46,7 @@ namespace Norlerex.Ast.Communication.SystemMessages
             var parser = finalResultFactory.CreateParser();
             // The parser receives the whole downloaded page and finds the message block in it by
             // itself.
-            var list = parser.GetSystemMessageFromStringList(systemMessages);
-            return list;
+            return parser.GetSystemMessageFromStringList(systemMessages);
         }
     }
 }

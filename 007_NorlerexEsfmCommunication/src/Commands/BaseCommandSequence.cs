@@ -35,8 +35,7 @@ public abstract class BaseCommandSequence
         IEsfmCommand operation)
     {
         var cts = new CancellationTokenSource(TimeSpan.FromSeconds(timeoutInSeconds));
-        var result = await ExecuteCommandWithResult(cts, operation);
-        return result;
+        return await ExecuteCommandWithResult(cts, operation);
     }
 
     /// <summary>

@@ -74,8 +74,7 @@ namespace Norlerex.Esfm.Communication.Commands
                     .ToArray();
 
                 // Encoding.Default is UTF-8 on .NET 6, so bytes are decoded as UTF-8.
-                var unitName = Encoding.Default.GetString(data);
-                return unitName;
+                return Encoding.Default.GetString(data);
             }
             catch (ArgumentException ex)
             {

@@ -41,8 +41,7 @@ namespace Norlerex.Ast.Communication.HardwareDetection.Default
             }
 
             var match = RegexSiteTitle.Match(siteContent);
-            var titleName = match.Groups["title"].Value;
-            return titleName;
+            return match.Groups["title"].Value;
         }
     }
 }

@@ -20,15 +20,13 @@ namespace Norlerex.Ast.Communication.Infrastructure.DownloadService
         ///<inheritdoc cref="IDownloadService"/>
         public async Task<string> DownloadSiteAsync(string url, CancellationToken cancellationToken)
         {
-            var site = await ReadAsStringAsync(url, cancellationToken, DefaultTimeOut);
-            return site;
+            return await ReadAsStringAsync(url, cancellationToken, DefaultTimeOut);
         }
 
         ///<inheritdoc cref="IDownloadService"/>
         public async Task<string> DownloadSiteAsync(string url, CancellationToken cancellationToken, int timeout)
         {
-            var site = await ReadAsStringAsync(url, cancellationToken, timeout);
-            return site;
+            return await ReadAsStringAsync(url, cancellationToken, timeout);
         }
 
         ///<inheritdoc cref="IDownloadService"/>
@@ -45,8 +43,7 @@ namespace Norlerex.Ast.Communication.Infrastructure.DownloadService
                 return string.Empty;
             }
 
-            var content = await response.Content.ReadAsStringAsync();
-            return content;
+            return await response.Content.ReadAsStringAsync();
         }
 
         ///<inheritdoc cref="IDownloadService"/>
@@ -62,8 +59,7 @@ namespace Norlerex.Ast.Communication.Infrastructure.DownloadService
 
             if (uri.Scheme.ToUpperInvariant() == "FILE")
             {
-                var data = await LoadFromLocalFile(uri, cancellationToken);
-                return data;
+                return await LoadFromLocalFile(uri, cancellationToken);
             }
 
             using HttpClient webClient = new HttpClient();
@@ -71,8 +67,7 @@ namespace Norlerex.Ast.Communication.Infrastructure.DownloadService
             webClient.Timeout = TimeSpan.FromSeconds(10);
 
             using HttpResponseMessage response = await webClient.GetAsync(uri, cancellationToken);
-            var bytes = await response.Content.ReadAsByteArrayAsync();
-            return bytes;
+            return await response.Content.ReadAsByteArrayAsync();
         }
 
         private static void AddApiToken(string apiToken, HttpClient webClient)

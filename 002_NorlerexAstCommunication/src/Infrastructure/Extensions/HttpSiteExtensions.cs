@@ -21,8 +21,7 @@ namespace Norlerex.Ast.Communication.Infrastructure.Extensions
             }
 
             var match = RegexSiteTitle.Match(siteContent);
-            var titleName = match.Groups["title"].Value;
-            return titleName;
+            return match.Groups["title"].Value;
         }
     }
 }

@@ -36,8 +36,7 @@ namespace Norlerex.Ast.Communication.Infrastructure.HttpClient
             // Non-success status codes come back as a response rather than an exception;
             // cancellation surfaces as an exception. The caller owns the returned response and
             // must dispose it.
-            HttpResponseMessage response = await HttpClient.PostAsync(requestUri, content, cancellationToken);
-            return response;
+            return await HttpClient.PostAsync(requestUri, content, cancellationToken);
         }
 
         public void Dispose()

@@ -52,8 +52,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Plugin
       }
 
       // Plugins for one prefix start in ordinal path order, e.g. "Start1.bat" before "Start2.exe".
-      var filesToExecute = matchingFiles.OrderBy(c => c).ToList();
-      return filesToExecute;
+      return matchingFiles.OrderBy(c => c).ToList();
     }
 
     private static void SafeExcecute(string currentMatch, string[] parameters)

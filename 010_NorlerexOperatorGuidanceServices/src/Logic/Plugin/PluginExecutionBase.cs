@@ -17,8 +17,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Plugin
         var location = typeof(PluginExecutionBase).Assembly.Location;
         var otherInfo = new DirectoryInfo(location);
 
-        var parentPath = Path.Combine(otherInfo.Parent.FullName, PluginPath);
-        return parentPath;
+        return Path.Combine(otherInfo.Parent.FullName, PluginPath);
       }
     }
   }

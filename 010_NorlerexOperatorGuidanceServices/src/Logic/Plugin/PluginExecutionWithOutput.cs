@@ -75,8 +75,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Plugin
         }
       }
 
-      var filesToExecute = matchingFiles.OrderBy(c => c).ToList();
-      return filesToExecute;
+      return matchingFiles.OrderBy(c => c).ToList();
     }
   }
 }

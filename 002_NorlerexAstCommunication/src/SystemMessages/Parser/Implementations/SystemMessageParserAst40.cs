@@ -43,8 +43,7 @@ namespace Norlerex.Ast.Communication.SystemMessages.Parser.Implementations
             // marker.
             var length = endIndexMessages - startIndexMessages;
             var systemMessagesPage = GetSystemMessageWithoutHtmlElements(htmlPage, startIndexMessages, length);
-            var result = ParseMessages(systemMessagesPage);
-            return result;
+            return ParseMessages(systemMessagesPage);
         }
 
         private static string Remove(string regEx, string input)

@@ -171,8 +171,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.WindowAutomation.PowerPoint
             {
                 // Commas become dots before parsing with the invariant culture, so "2,5" and "2.5"
                 // both read as 2.5.
-                var returner = decimal.Parse(value.Replace(',', '.'), CultureInfo.InvariantCulture);
-                return returner;
+                return decimal.Parse(value.Replace(',', '.'), CultureInfo.InvariantCulture);
             }
             catch
             {

@@ -100,8 +100,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.WindowAutomation.PowerPoint
             {
                 // Throws when no slide show is running.
                 var current = ApplicationClass.Presentations[1];
-                var slideIndex = current.SlideShowWindow.View.Slide.SlideIndex;
-                return slideIndex;
+                return current.SlideShowWindow.View.Slide.SlideIndex;
             }
         }
 

@@ -76,8 +76,7 @@ namespace Norlerex.Ast.Communication.Measurement.Algorithms.Implementations.Ast1
         ///<inheritdoc cref="IConcreteDownloader"/>
         public async Task<byte[]> DownloadMeasurementAsync(string address, RecordedMeasurement measurement, CancellationToken cancelToken)
         {
-            byte[] downloadMeasurementAsync = await DownloadService.DownloadFileAsync(measurement.Identifier, cancelToken);
-            return downloadMeasurementAsync;
+            return await DownloadService.DownloadFileAsync(measurement.Identifier, cancelToken);
         }
     }
 }

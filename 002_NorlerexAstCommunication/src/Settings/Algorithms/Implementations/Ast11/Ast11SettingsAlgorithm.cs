@@ -78,8 +78,7 @@ namespace Norlerex.Ast.Communication.Settings.Algorithms.Implementations.Ast11
         private async Task<string> GetSiteContent(string address, CancellationToken cancelToken)
         {
             var routeAddress = address.HttpUrlWithPath(SettingsUrl);
-            var settingsPage = await this.DownloadService.DownloadSiteAsync(routeAddress, cancelToken);
-            return settingsPage;
+            return await this.DownloadService.DownloadSiteAsync(routeAddress, cancelToken);
         }
     }
 }

@@ -83,8 +83,7 @@ namespace Norlerex.Ast.Communication.Settings.Algorithms.Implementations.Ast5
         private async Task<string> GetSiteContent(string address, CancellationToken cancelToken)
         {
             var url = address.HttpUrlWithPath(SettingsUrlForRequest);
-            var siteContent = await DownloadService.DownloadSiteAsync(url, cancelToken);
-            return siteContent;
+            return await DownloadService.DownloadSiteAsync(url, cancelToken);
         }
     }
 }

@@ -31,8 +31,7 @@ namespace Norlerex.Ast.Communication.SystemInformation.Algorithms.Implementation
                 return string.Empty;
             }
 
-            var serialnumber = matchCollection.Cast<Match>().First(x => x.Value.Contains(systemInfoId)).Groups[1].Value;
-            return serialnumber;
+            return matchCollection.Cast<Match>().First(x => x.Value.Contains(systemInfoId)).Groups[1].Value;
         }
     }
 }

@@ -65,8 +65,7 @@ namespace Norlerex.Ast.Communication.SystemInformation.Algorithms.Implementation
         private async Task<string> GetSiteContent(string address, CancellationToken cancelToken)
         {
             var url = address.HttpUrlWithPath( MeasurementsUrl);
-            var siteContent = await DownloadService.DownloadSiteAsync(url, cancelToken);
-            return siteContent;
+            return await DownloadService.DownloadSiteAsync(url, cancelToken);
         }
     }
 }

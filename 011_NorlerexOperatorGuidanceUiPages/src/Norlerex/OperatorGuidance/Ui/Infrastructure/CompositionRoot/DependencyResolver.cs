@@ -170,8 +170,7 @@ namespace Norlerex.OperatorGuidance.Ui.Infrastructure.CompositionRoot
 
         public T Resolve<T>()
         {
-            var service = Container.Resolve<T>();
-            return service;
+            return Container.Resolve<T>();
         }
 
         /// <summary>
