@@ -193,7 +193,7 @@ public class Connection : IConnection
                         }
                         // The two header bytes and two trailing bytes are removed; for example, a
                         // 9-byte reply gives 5 data bytes.
-                        var receivedBytes = GetDataBytesBytesFromReceivedData(receivedRawBytes);
+                        var receivedBytes = GetDataBytesFromReceivedData(receivedRawBytes);
                         command.DoReceived(receivedBytes);
                     }
                 }
@@ -213,7 +213,7 @@ public class Connection : IConnection
 
     private static bool IsConnectionBroken(byte[] receivedBytes) => receivedBytes.Length == 0;
 
-    private static byte[] GetDataBytesBytesFromReceivedData(byte[] receivedBytes)
+    private static byte[] GetDataBytesFromReceivedData(byte[] receivedBytes)
     {
         // A reply shorter than 4 bytes makes the length negative and throws, which is reported as
         // CommunicationUnknown.
@@ -222,9 +222,9 @@ public class Connection : IConnection
         return result;
     }
 
-    private static bool ResponseCodeCheck(byte commandPayload, byte receivedBytes)
+    private static bool ResponseCodeCheck(byte sentFunctionCode, byte receivedFunctionCode)
     {
-        if (commandPayload != receivedBytes)
+        if (sentFunctionCode != receivedFunctionCode)
         {
             return false;
         }

@@ -129,7 +129,7 @@ namespace Norlerex.OperatorGuidance.Ui.Pages.StartProcess.ByPlugin
 
             DemoModeService.ShowWaitWindowIfInDemoMode();
 
-            var sendMe = new OpenProcessPageRequest
+            var openProcessPageRequest = new OpenProcessPageRequest
             {
                 ComponentSerialNumber = this.ComponentSerialNumber,
                 SelectedComponentId = BuildableComponentsId.Value
@@ -137,7 +137,7 @@ namespace Norlerex.OperatorGuidance.Ui.Pages.StartProcess.ByPlugin
 
             // The window closes before the request is published.
             CloseAction.Invoke();
-            EventPublisher.Publish(sendMe);
+            EventPublisher.Publish(openProcessPageRequest);
         }
 
         private void Cancel(object obj)

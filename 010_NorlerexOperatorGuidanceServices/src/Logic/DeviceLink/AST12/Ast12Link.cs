@@ -72,7 +72,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.DeviceLink.AST12
             Task.Run(() => StartMe(CancelToken.Token), CancelToken.Token);
         }
 
-        private async Task StartMe(CancellationToken cancelTokenToken)
+        private async Task StartMe(CancellationToken cancellationToken)
         {
             var httpClient = new HttpClient();
             httpClient.Timeout = new TimeSpan(0, 0, 0, 1);
@@ -83,7 +83,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.DeviceLink.AST12
             {
                 try
                 {
-                    if (cancelTokenToken.IsCancellationRequested)
+                    if (cancellationToken.IsCancellationRequested)
                     {
                         httpClient.Dispose();
                         break;
@@ -102,7 +102,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.DeviceLink.AST12
                         PublishNewData(content);
                     }
 
-                    await Task.Delay(UserConfiguration.PoolingTimeInMilliseconds, cancelTokenToken);
+                    await Task.Delay(UserConfiguration.PoolingTimeInMilliseconds, cancellationToken);
                 }
                 catch
                 {
@@ -119,17 +119,17 @@ namespace Norlerex.OperatorGuidance.Services.Logic.DeviceLink.AST12
 
             // The first line is treated as a header and only the second line is read. A file with
             // fewer than two lines throws here, and the polling loop's catch absorbs it.
-            var myLine2 = lines[1]; // 0-index based
-            var lines1 = myLine2.Split(';');
-            var sequence = SafeToString.SafeGet(lines1, 2);
-            var status = SafeToString.SafeGet(lines1, 3);
-            var duration = SafeToString.SafeGet(lines1, 4);
-            var torqueMain = SafeToString.SafeGet(lines1, 9);
-            var angleMain = SafeToString.SafeGet(lines1, 10);
-            var torque2 = SafeToString.SafeGet(lines1, 12);
-            var angle2 = SafeToString.SafeGet(lines1, 13);
-            var torque3 = SafeToString.SafeGet(lines1, 15);
-            var angle3 = SafeToString.SafeGet(lines1, 16);
+            var resultLine = lines[1]; // 0-index based
+            var fields = resultLine.Split(';');
+            var sequence = SafeToString.SafeGet(fields, 2);
+            var status = SafeToString.SafeGet(fields, 3);
+            var duration = SafeToString.SafeGet(fields, 4);
+            var torqueMain = SafeToString.SafeGet(fields, 9);
+            var angleMain = SafeToString.SafeGet(fields, 10);
+            var torque2 = SafeToString.SafeGet(fields, 12);
+            var angle2 = SafeToString.SafeGet(fields, 13);
+            var torque3 = SafeToString.SafeGet(fields, 15);
+            var angle3 = SafeToString.SafeGet(fields, 16);
 
             // Runs of the release program are skipped and publish nothing.
             if (UserConfiguration.ReleaseProgrammNr.IsTheSameIgnoreCase(sequence))

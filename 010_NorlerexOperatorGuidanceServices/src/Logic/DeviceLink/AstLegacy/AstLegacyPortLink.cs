@@ -82,7 +82,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.DeviceLink.AstLegacy
             Task.Run(() => StartMe(CancelToken.Token), CancelToken.Token);
         }
 
-        private async Task StartMe(CancellationToken cancelTokenToken)
+        private async Task StartMe(CancellationToken cancellationToken)
         {
             var httpClient = new HttpClient();
             httpClient.Timeout = new TimeSpan(0, 0, 0, 1);
@@ -93,7 +93,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.DeviceLink.AstLegacy
             {
                 try
                 {
-                    if (cancelTokenToken.IsCancellationRequested)
+                    if (cancellationToken.IsCancellationRequested)
                     {
                         httpClient.Dispose();
                         break;
@@ -113,7 +113,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.DeviceLink.AstLegacy
                         PublishNewData(content);
                     }
 
-                    await Task.Delay(UserConfiguration.PoolingTimeInMilliseconds, cancelTokenToken);
+                    await Task.Delay(UserConfiguration.PoolingTimeInMilliseconds, cancellationToken);
                 }
                 catch
                 {

@@ -48,10 +48,10 @@ namespace Norlerex.OperatorGuidance.Services.Logic.WindowAutomation.PowerPoint
             {
                 // Defaults: program 1, a good result moves to the next slide, a bad result stays
                 // on this slide. On slide 3 of 5 that gives IO 4 and NIO 3.
-                var addToToReturnValues = new PageCommand {ActivePageProgramNumber = 1, ActivePage = oSlide.SlideNumber, NextPageOnIo = oSlide.SlideNumber + 1, NextPageOnNio = oSlide.SlideNumber};
+                var pageCommand = new PageCommand {ActivePageProgramNumber = 1, ActivePage = oSlide.SlideNumber, NextPageOnIo = oSlide.SlideNumber + 1, NextPageOnNio = oSlide.SlideNumber};
                 // The last slide has no following slide, so its IO target is left null instead of
                 // being flagged as out of range.
-                if (addToToReturnValues.NextPageOnIo > currentPresentation.Slides.Count) addToToReturnValues.NextPageOnIo = null;
+                if (pageCommand.NextPageOnIo > currentPresentation.Slides.Count) pageCommand.NextPageOnIo = null;
 
                 if (oSlide.HasNotesPage != Microsoft.Office.Core.MsoTriState.msoFalse)
                 {
@@ -64,7 +64,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.WindowAutomation.PowerPoint
                             Microsoft.Office.Interop.PowerPoint.TextFrame oTextFrame = oShape.TextFrame;
                             // Set for any text placeholder on the notes page, even when its text
                             // holds no "Guidance:" command.
-                            addToToReturnValues.ExtractedByGuidance = true;
+                            pageCommand.ExtractedByGuidance = true;
                             try
                             {
                                 Microsoft.Office.Interop.PowerPoint.TextRange textRange = oTextFrame.TextRange;
@@ -84,39 +84,39 @@ namespace Norlerex.OperatorGuidance.Services.Logic.WindowAutomation.PowerPoint
                                         // becomes "2,5" and parses as 2.5; an unreadable value
                                         // falls back to 1.
                                         var valueToSet = innerText.Replace("Guidance:Sleep", string.Empty).Replace("Guidance: Sleep", string.Empty).Replace("s", "").Trim();
-                                        addToToReturnValues.SleepTime = SafeGetDecimal(valueToSet, 1);
+                                        pageCommand.SleepTime = SafeGetDecimal(valueToSet, 1);
                                     }
                                     else if (innerText.Contains("WaitForNavigation"))
                                     {
-                                        addToToReturnValues.WaitForNavigation = true;
+                                        pageCommand.WaitForNavigation = true;
                                     }
                                     else if (innerText.Contains("EndPresentation"))
                                     {
-                                        addToToReturnValues.EndPresentation = true;
+                                        pageCommand.EndPresentation = true;
                                     }
                                     else if (innerText.Contains("WaitForRepair"))
                                     {
-                                        addToToReturnValues.WaitForRepair = true;
+                                        pageCommand.WaitForRepair = true;
                                         // "Guidance:WaitForRepair:4" selects program 4; both
                                         // targets are set to this slide, so the show stays here
                                         // until navigated away.
                                         split[0] = split[0].Replace("WaitForRepair:", "");
-                                        addToToReturnValues.ActivePageProgramNumber = SafeGetInteger(split[0], addToToReturnValues.ActivePageProgramNumber);
-                                        addToToReturnValues.NextPageOnIo = oSlide.SlideNumber;
-                                        addToToReturnValues.NextPageOnNio = oSlide.SlideNumber;
+                                        pageCommand.ActivePageProgramNumber = SafeGetInteger(split[0], pageCommand.ActivePageProgramNumber);
+                                        pageCommand.NextPageOnIo = oSlide.SlideNumber;
+                                        pageCommand.NextPageOnNio = oSlide.SlideNumber;
                                         // An entry starting with a carriage return is text from
                                         // the next line of the notes, not an address, so the
                                         // configured address is used.
-                                        if(split.Length > 1 && !split[1].StartsWith("\r")) addToToReturnValues.IpAdressToUse = split[1];                                                  else addToToReturnValues.IpAdressToUse = UserConfiguration.IpAdress;  
+                                        if(split.Length > 1 && !split[1].StartsWith("\r")) pageCommand.IpAdressToUse = split[1];                                                  else pageCommand.IpAdressToUse = UserConfiguration.IpAdress;  
                                     }
                                     else
                                     {
-                                        addToToReturnValues.ActivePageProgramNumber = SafeGetInteger(split[0], addToToReturnValues.ActivePageProgramNumber);
+                                        pageCommand.ActivePageProgramNumber = SafeGetInteger(split[0], pageCommand.ActivePageProgramNumber);
 
-                                        if (split.Length > 1) addToToReturnValues.NextPageOnIo = SafeGetInteger(split[1], addToToReturnValues.NextPageOnIo);
-                                        if (split.Length > 2) addToToReturnValues.NextPageOnNio = SafeGetInteger(split[2], addToToReturnValues.NextPageOnNio);
-                                        if (split.Length > 3 && !split[3].StartsWith("\r")) addToToReturnValues.IpAdressToUse = split[3];
-                                        else addToToReturnValues.IpAdressToUse = UserConfiguration.IpAdress;
+                                        if (split.Length > 1) pageCommand.NextPageOnIo = SafeGetInteger(split[1], pageCommand.NextPageOnIo);
+                                        if (split.Length > 2) pageCommand.NextPageOnNio = SafeGetInteger(split[2], pageCommand.NextPageOnNio);
+                                        if (split.Length > 3 && !split[3].StartsWith("\r")) pageCommand.IpAdressToUse = split[3];
+                                        else pageCommand.IpAdressToUse = UserConfiguration.IpAdress;
                                     }
                                 }
 
@@ -134,28 +134,28 @@ namespace Norlerex.OperatorGuidance.Services.Logic.WindowAutomation.PowerPoint
 
                 // Targets are checked after all shapes are parsed, so only the values that finally
                 // apply are validated.
-                if (addToToReturnValues.NextPageOnIo > currentPresentation.Slides.Count)
+                if (pageCommand.NextPageOnIo > currentPresentation.Slides.Count)
                 {
-                    var builder = string.Format("On Page {0}: the slide with number {1} on IO does not exist", addToToReturnValues.ActivePage, addToToReturnValues.NextPageOnIo);
+                    var builder = string.Format("On Page {0}: the slide with number {1} on IO does not exist", pageCommand.ActivePage, pageCommand.NextPageOnIo);
                     exceptions.AppendLine(builder);
                 }
 
-                if (addToToReturnValues.NextPageOnNio > currentPresentation.Slides.Count)
+                if (pageCommand.NextPageOnNio > currentPresentation.Slides.Count)
                 {
-                    var builder = string.Format("On Page {0}: the slide with number {1} on NIO does not exist", addToToReturnValues.ActivePage, addToToReturnValues.NextPageOnNio);
+                    var builder = string.Format("On Page {0}: the slide with number {1} on NIO does not exist", pageCommand.ActivePage, pageCommand.NextPageOnNio);
                     exceptions.AppendLine(builder);
                 }
 
                 // Programs above 16 are rejected only for the Comcenter ED connection.
-                if (UserConfiguration.ConnectionTypeToUse == ConnectionType.NetworkComcenterEd && addToToReturnValues.ActivePageProgramNumber > 16)
+                if (UserConfiguration.ConnectionTypeToUse == ConnectionType.NetworkComcenterEd && pageCommand.ActivePageProgramNumber > 16)
                 {
-                    var builder = string.Format("On Page {0}: the programm number {1} is larger then 16 (maximum for Comcenter ED)", addToToReturnValues.ActivePage, addToToReturnValues.ActivePageProgramNumber);
+                    var builder = string.Format("On Page {0}: the programm number {1} is larger then 16 (maximum for Comcenter ED)", pageCommand.ActivePage, pageCommand.ActivePageProgramNumber);
                     exceptions.AppendLine(builder);
                 }
 
                 // Makes sure every command has an address, even slides without any guidance text.
-                if (string.IsNullOrEmpty(addToToReturnValues.IpAdressToUse)) addToToReturnValues.IpAdressToUse = UserConfiguration.IpAdress;
-                returnValue.Add(addToToReturnValues);
+                if (string.IsNullOrEmpty(pageCommand.IpAdressToUse)) pageCommand.IpAdressToUse = UserConfiguration.IpAdress;
+                returnValue.Add(pageCommand);
             }
 
             // All errors from every slide are gathered into one exception, so a single load

@@ -113,11 +113,11 @@ namespace Norlerex.OperatorGuidance.Services.Logic.WindowAutomation.PowerPoint
             get
             {
                 var current = ApplicationClass.Presentations[1];
-                Microsoft.Office.Interop.PowerPoint.Slide current1 = current.SlideShowWindow.View.Slide;
+                Microsoft.Office.Interop.PowerPoint.Slide slide = current.SlideShowWindow.View.Slide;
 
-                if (current1.HasNotesPage == Microsoft.Office.Core.MsoTriState.msoFalse) return false;
+                if (slide.HasNotesPage == Microsoft.Office.Core.MsoTriState.msoFalse) return false;
 
-                foreach (Microsoft.Office.Interop.PowerPoint.Shape currentShape in current1.NotesPage.Shapes)
+                foreach (Microsoft.Office.Interop.PowerPoint.Shape currentShape in slide.NotesPage.Shapes)
                 {
                     if (currentShape.Type == Microsoft.Office.Core.MsoShapeType.msoPlaceholder && currentShape.HasTextFrame == Microsoft.Office.Core.MsoTriState.msoTrue)
                     {
