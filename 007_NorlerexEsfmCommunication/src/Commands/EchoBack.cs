@@ -57,9 +57,9 @@ public class EchoBack : IEsfmCommand
     /// </summary>
     private static short GetResultValueFromDataBytes(IReadOnlyList<byte> dataBytes)
     {
-        var xSignalBytes = new[] { dataBytes[2], dataBytes[3] };
+        var echoedBytes = new[] { dataBytes[2], dataBytes[3] };
 
-        return xSignalBytes.GetShort();
+        return echoedBytes.GetShort();
     }
 
     public byte[] Payload { get; }

@@ -112,18 +112,18 @@ namespace Norlerex.Ast.Communication.Settings.Algorithms.Implementations.Ast11
     private static string ExtractValue(string regex, string page, params string[] replaceStrings)
     {
       // The field name is inserted without escaping, so it has to contain no regex metacharacters.
-      var realregex = string.Format(CultureInfo.InvariantCulture, regex, replaceStrings[0]);
-      var reg = new Regex(realregex);
+      var mainPattern = string.Format(CultureInfo.InvariantCulture, regex, replaceStrings[0]);
+      var reg = new Regex(mainPattern);
       // A failed match gives an empty string instead of null, so the fields are never null.
-      var x = reg.Match(page).ToString();
+      var value = reg.Match(page).ToString();
       // Removals run in order and on every occurrence, so a value that happens to contain one of
       // the literal fragments, such as the field name itself, would be cut down too.
       foreach (var r in replaceStrings)
       {
-        x = x.Replace(r, string.Empty, StringComparison.Ordinal);
+        value = value.Replace(r, string.Empty, StringComparison.Ordinal);
       }
 
-      return x;
+      return value;
     }
 
   }
