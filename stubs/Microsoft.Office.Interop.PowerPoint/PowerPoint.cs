@@ -33,23 +33,23 @@ namespace Microsoft.Office.Interop.PowerPoint
 
     public class Presentations : IEnumerable
     {
-        private readonly List<Presentation> Open_ = new List<Presentation>();
+        private readonly List<Presentation> OpenPresentations = new List<Presentation>();
 
         /// <summary>One-based, as in PowerPoint.</summary>
-        public Presentation this[int index] => Open_[index - 1];
+        public Presentation this[int index] => OpenPresentations[index - 1];
 
-        public int Count => Open_.Count;
+        public int Count => OpenPresentations.Count;
 
         public Presentation Open(string fileName, MsoTriState readOnly, MsoTriState untitled, MsoTriState withWindow)
         {
             var presentation = new Presentation(this, fileName);
-            Open_.Add(presentation);
+            OpenPresentations.Add(presentation);
             return presentation;
         }
 
-        internal void Remove(Presentation presentation) => Open_.Remove(presentation);
-        internal void Clear() => Open_.Clear();
-        public IEnumerator GetEnumerator() => Open_.GetEnumerator();
+        internal void Remove(Presentation presentation) => OpenPresentations.Remove(presentation);
+        internal void Clear() => OpenPresentations.Clear();
+        public IEnumerator GetEnumerator() => OpenPresentations.GetEnumerator();
     }
 
     public class Presentation
