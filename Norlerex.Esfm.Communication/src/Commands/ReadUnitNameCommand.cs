@@ -74,8 +74,7 @@ namespace Norlerex.Esfm.Communication.Commands
                     .ToArray();
 
                 // Encoding.Default is UTF-8 on .NET 6, so bytes are decoded as UTF-8.
-                var unitName = Encoding.Default.GetString(data);
-                return unitName;
+                return Encoding.Default.GetString(data);
             }
             catch (ArgumentException ex)
             {
@@ -90,7 +89,7 @@ namespace Norlerex.Esfm.Communication.Commands
             Payload = new byte[]
            {
                 ConnectionOptions.ControllerId,
-                0x03,
+                KnownFunctionCodes.ReadData,
                 ReadStartNumberHigh,
                 ReadStartNumberLow,
                 ReadWordsHigh,
