@@ -114,7 +114,7 @@ namespace Norlerex.DCON.Server.LocalPlugins
                 uint slotIndependentIndexGroup = msg.indexGroup.SlotIndependentValue();
                 switch (slotIndependentIndexGroup)
                 {
-                    case 0x5:
+                    case LocalDeviceKnownOffsets.GroupOffset_Write_CopyPaste:
                         try { localADSResult = HandleClipboardCopyPaste(msg); }
                         catch (Exception ex)
                         {
@@ -130,7 +130,7 @@ namespace Norlerex.DCON.Server.LocalPlugins
                         }
                         return;
 
-                    case 0x914:
+                    case LocalDeviceKnownOffsets.GroupOffset_Write_PrintFile:
                         var fullFileName = System.Text.Encoding.UTF8.GetString(msg.data).Trim0();
                         try { localADSResult = HandlePrintFile(fullFileName); }
                         catch (Exception ex)
@@ -144,16 +144,16 @@ namespace Norlerex.DCON.Server.LocalPlugins
                         }
                         return;
 
-                    case 0x910:
+                    case LocalDeviceKnownOffsets.GroupOffset_Write_ScrewingGraph:
                         pluginString = KnownPluginTypes.ScrewingGraph;
                         isPluginCall = true;
                         break;
-                    case 0x911:
+                    case LocalDeviceKnownOffsets.GroupOffset_Write_Browser:
                         pluginString = KnownPluginTypes.BrowserDialog;
                         isPluginCall = true;
                         break;
 
-                    case 0x912:
+                    case LocalDeviceKnownOffsets.GroupOffset_Write_FfsCreateGraph:
                         try { adsError = AdsErrorCode.NoError; HandleWriteFfsGraphFile(msg); localADSResult = adsError; }
                         catch (Exception ex)
                         {
@@ -166,7 +166,7 @@ namespace Norlerex.DCON.Server.LocalPlugins
                         }
                         return;
 
-                    case 0x913:
+                    case LocalDeviceKnownOffsets.GroupOffset_Write_CopyMoveFile:
                         try { localADSResult = HandleFileCopyMove(msg.data); }
                         catch (Exception ex)
                         {
@@ -178,14 +178,14 @@ namespace Norlerex.DCON.Server.LocalPlugins
                             EmitWriteResult(msg, localADSResult);
                         }
                         return;
-                    case 0x10040:
+                    case LocalDeviceKnownOffsets.GroupOffset_Write_Excel_Export:
                         try
                         {
-                            if (msg.indexOffset == 3)
+                            if (msg.indexOffset == LocalDeviceKnownOffsets.IndexOffset_Write_Excel2SignedPdf)
                             {
                                 localADSResult = HandleExcelPdfExport(msg);
                             }
-                            else if (msg.indexOffset == 17)
+                            else if (msg.indexOffset == LocalDeviceKnownOffsets.IndexOffset_ReadWrite_Excel_MsOfficeOpenSave)
                             {
                                 localADSResult = HandleOpenXlsDocumentWithMsOffice(msg.data);
                             }
@@ -200,13 +200,13 @@ namespace Norlerex.DCON.Server.LocalPlugins
                             EmitWriteResult(msg, localADSResult);
                         }
                         return;
-                    case 0x10060:
+                    case LocalDeviceKnownOffsets.GroupOffset_TcpConnection:
                         {
                             try
                             {
                                 switch (msg.indexOffset)
                                 {
-                                    case 2:
+                                    case LocalDeviceKnownOffsets.IndexOffset_TcpDisconnect_Write:
                                         try { HandleTcpDisconnect(msg); }
                                         catch (Exception ex)
                                         {
@@ -214,7 +214,7 @@ namespace Norlerex.DCON.Server.LocalPlugins
                                             localADSResult = AdsErrorCode.DeviceInvalidData;
                                         }
                                         break;
-                                    case 3:
+                                    case LocalDeviceKnownOffsets.IndexOffset_TcpDisconnectAll_Write:
                                         try { HandleTcpDisconnectAll(); }
                                         catch (Exception ex)
                                         {
@@ -310,7 +310,7 @@ namespace Norlerex.DCON.Server.LocalPlugins
             {
                 var buffer = Array.Empty<byte>();
                 slotIndependentIndexGroup = msg.indexGroup & 0xFF0FFF;
-                if (slotIndependentIndexGroup == 0x10000)
+                if (slotIndependentIndexGroup == LocalDeviceKnownOffsets.GroupOffset_Read_Mouse)
                 {
                     localADSResult = HandleMouseEvents(msg, out buffer);
                 }
@@ -332,7 +332,7 @@ namespace Norlerex.DCON.Server.LocalPlugins
             AdsErrorCode localADSResult;
             switch (msg.indexOffset)
             {
-                case 1:
+                case LocalDeviceKnownOffsets.IndexOffset_Read_GetMouseMoveEvent:
                     if (MouseListener != null && MouseListener.Enabled)
                     {
                         using (var binaryWriter = new BinaryWriter(new MemoryStream()))
@@ -362,7 +362,7 @@ namespace Norlerex.DCON.Server.LocalPlugins
                         localADSResult = AdsErrorCode.DeviceNotInitialized;
                     break;
 
-                case 2:
+                case LocalDeviceKnownOffsets.IndexOffset_Read_GetMouseClickEvent:
                     if (MouseListener != null && MouseListener.Enabled)
                     {
                         using (var binaryWriter = new BinaryWriter(new MemoryStream()))
@@ -403,27 +403,27 @@ namespace Norlerex.DCON.Server.LocalPlugins
 
                 switch (msg.indexGroup & 0xF0FFF)
                 {
-                    case 0x10010:
+                    case LocalDeviceKnownOffsets.GroupOffset_ReadWrite_XMLReader:
                         buffer = HandleXmlReadRequest(msg);
                         break;
-                    case 0x10020:
+                    case LocalDeviceKnownOffsets.GroupOffset_ReadWrite_DiskFreeSpace:
                         buffer = HandleReadDiskFreeSpace(msg);
                         Logger.LogDebug("[FileSystem.GetTotalFreeSpace] Result:" + Encoding.UTF8.GetString(buffer));
                         break;
-                    case 0x10030:
+                    case LocalDeviceKnownOffsets.GroupOffset_ReadWrite_GetFileInfo:
                         buffer = HandleReadFileInfos(msg);
                         Logger.LogDebug("[FileSystem.GetFileInfo] Result:" + Encoding.UTF8.GetString(buffer));
                         break;
-                    case 0x10031:
+                    case LocalDeviceKnownOffsets.GroupOffset_ReadWrite_FileSearch:
                         adsError = HandleFileSearch(msg, out buffer);
                         break;
-                    case 0x10040:
-                        if (msg.indexOffset == 0 || msg.indexOffset == 1)
+                    case LocalDeviceKnownOffsets.GroupOffset_ReadWrite_Excel:
+                        if (msg.indexOffset == LocalDeviceKnownOffsets.IndexOffset_ReadWrite_Excel_Read || msg.indexOffset == LocalDeviceKnownOffsets.IndexOffset_ReadWrite_Excel_Write)
                         {
                             
                             adsError = HandleExcelReadWrite(msg, ref buffer);
                         }
-                        else if (msg.indexOffset == 2)
+                        else if (msg.indexOffset == LocalDeviceKnownOffsets.IndexOffset_ReadWrite_Excel_Find)
                         {
                             adsError = HandleExcelFind(msg, ref buffer);
                         }
@@ -432,13 +432,13 @@ namespace Norlerex.DCON.Server.LocalPlugins
                             adsError = AdsErrorCode.DeviceInvalidOffset;
                         }
                         break;
-                    case 0x10050:
+                    case LocalDeviceKnownOffsets.GroupOffset_ReadWrite_PingIp:
                         adsError = HandlePing(msg, out buffer);
                         break;
-                    case 0x10060:
+                    case LocalDeviceKnownOffsets.GroupOffset_TcpConnection:
                         adsError = HandleTcpConnection(msg, ref buffer);
                         break;
-                    case 0x10070:
+                    case LocalDeviceKnownOffsets.GroupOffset_ReadWrite_UrlQuery:
                         adsError = HandleUrlQuery(msg, out buffer);
                         break;
                     default:
@@ -503,7 +503,7 @@ namespace Norlerex.DCON.Server.LocalPlugins
             }
             switch (msg.indexOffset)
             {
-                case 0:  //read
+                case LocalDeviceKnownOffsets.IndexOffset_ReadWrite_Excel_Read:  //read
                     if (ExcelOperator.Read(excelCommand))
                     {
                         resultData = BuildResultArray(excelCommand);
@@ -513,7 +513,7 @@ namespace Norlerex.DCON.Server.LocalPlugins
                         return AdsErrorCode.InternalError;
                     }
                     break;
-                case 1:
+                case LocalDeviceKnownOffsets.IndexOffset_ReadWrite_Excel_Write:
                     if (!ExcelOperator.Write(excelCommand))
                     {
                         return AdsErrorCode.InternalError;
@@ -720,9 +720,9 @@ namespace Norlerex.DCON.Server.LocalPlugins
 
             switch (msg.indexOffset)
             {
-                case 0x1:
+                case LocalDeviceKnownOffsets.IndexOffset_FileSearch:
                     break;
-                case 0x2:
+                case LocalDeviceKnownOffsets.IndexOffset_FileSearchAndDelete:
                     useRegex = true;
                     break;
                 default:
@@ -952,7 +952,7 @@ namespace Norlerex.DCON.Server.LocalPlugins
             var localADSResult = AdsErrorCode.NoError;
             switch (msg.indexOffset)
             {
-                case 1:
+                case LocalDeviceKnownOffsets.IndexOffset_TcpConnect_ReadWrite:
                     try { localADSResult = HandleTcpConnect(msg, out msgBuffer); }
                     catch (Exception ex)
                     {
@@ -960,7 +960,7 @@ namespace Norlerex.DCON.Server.LocalPlugins
                         localADSResult = AdsErrorCode.InternalError;
                     }
                     break;
-                case 4:
+                case LocalDeviceKnownOffsets.IndexOffset_TcpSendMessage_ReadWrite:
                     try { localADSResult = HandleTcpSendMessage(msg, out msgBuffer); }
                     catch (TcpNoDataException nodataEx)
                     {

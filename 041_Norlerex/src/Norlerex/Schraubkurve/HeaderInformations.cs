@@ -19,8 +19,8 @@ namespace Norlerex.Schraubkurve
         /// <summary>
         /// Replaces the array with a new one of 15 elements, the same length as the initial value.
         /// </summary>
-        public void ResetItems() => Items = new ScrewingDataType[15];
+        public void ResetItems() => Items = new ScrewingDataType[ScrewingDataConstants.NoOfScrewingDataTypes];
 
-        public ScrewingDataType[] Items { get; set; } = new ScrewingDataType[15];
+        public ScrewingDataType[] Items { get; set; } = new ScrewingDataType[ScrewingDataConstants.NoOfScrewingDataTypes];
     }
 }
