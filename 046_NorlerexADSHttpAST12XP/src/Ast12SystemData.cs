@@ -24,7 +24,7 @@ namespace Norlerex.ADSHttp.AST12.XP
         {
             // Builds a new typed copy on every access. Entries whose value is not a SystemDataItem
             // end up as null values.
-            get => ((Dictionary<string, object>)AllEntries).
+            get => AllEntries.
              Select(x => new KeyValuePair<string, SystemDataItem>(x.Key, x.Value as SystemDataItem)).
              ToDictionary(x => x.Key, y => y.Value);
         }
@@ -52,7 +52,7 @@ namespace Norlerex.ADSHttp.AST12.XP
         public override string Read(string aPar, bool aReload)
         {
             // Loads on request, or lazily when nothing has been loaded yet.
-            if (aReload || !((Dictionary<string, object>)AllEntries).Any())
+            if (aReload || !AllEntries.Any())
             {
                 Load();
             }
@@ -60,7 +60,7 @@ namespace Norlerex.ADSHttp.AST12.XP
             // A numeric key is a 1-based position in dictionary enumeration order, e.g. "2"
             // returns the second entry's value.
             if (int.TryParse(aPar, out int _keyAsIndex) &&
-                _keyAsIndex <= ((Dictionary<string, object>)AllEntries).Count)
+                _keyAsIndex <= AllEntries.Count)
             {
                 return AllSystemDataEntries.
                     ElementAt(_keyAsIndex - 1).Value.Value;
@@ -70,7 +70,7 @@ namespace Norlerex.ADSHttp.AST12.XP
             // yields an empty string, not an exception.
             string _keyToLower = aPar.ToLower(System.Globalization.CultureInfo.InvariantCulture);
 
-            if (!((Dictionary<string, object>)AllEntries).ContainsKey(_keyToLower))
+            if (!AllEntries.ContainsKey(_keyToLower))
             {
                 return string.Empty;
             }

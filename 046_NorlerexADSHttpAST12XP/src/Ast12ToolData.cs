@@ -25,7 +25,7 @@ namespace Norlerex.ADSHttp.AST12.XP
         public Dictionary<string, ToolDataItem> AllToolDataEntries
         {
             // Built anew on each access. Values that are not ToolDataItem become null.
-            get => ((Dictionary<string, object>)AllEntries).
+            get => AllEntries.
              Select(x => new KeyValuePair<string, ToolDataItem>(x.Key, x.Value as ToolDataItem)).
              ToDictionary(x => x.Key, y => y.Value);
         }
@@ -53,14 +53,14 @@ namespace Norlerex.ADSHttp.AST12.XP
         public override string Read(string aPar, bool aReload)
         {
             // Reloads when asked to, or when the cache is still empty.
-            if (aReload || !((Dictionary<string, object>)AllEntries).Any())
+            if (aReload || !AllEntries.Any())
             {
                 Load();
             }
 
             // Numeric keys select an entry by 1-based position, e.g. "1" returns the first entry.
             if (int.TryParse(aPar, out int _keyAsIndex) &&
-                _keyAsIndex <= ((Dictionary<string, object>)AllEntries).Count)
+                _keyAsIndex <= AllEntries.Count)
             {
                 return AllToolDataEntries.
                     ElementAt(_keyAsIndex - 1).Value.Value;
@@ -70,7 +70,7 @@ namespace Norlerex.ADSHttp.AST12.XP
             // string.
             string _keyToLower = aPar.ToLower(CultureInfo.InvariantCulture);
 
-            if (!((Dictionary<string, object>)AllEntries).ContainsKey(_keyToLower))
+            if (!AllEntries.ContainsKey(_keyToLower))
             {
                 return string.Empty;
             }
@@ -87,7 +87,7 @@ namespace Norlerex.ADSHttp.AST12.XP
         {
             // The key is lowercased to match the stored keys. No reload happens here, so only
             // entries already loaded can be written.
-            if (!((Dictionary<string, object>)AllEntries).TryGetValue(data.Key.ToLower(CultureInfo.InvariantCulture), out object toolDataProp))
+            if (!AllEntries.TryGetValue(data.Key.ToLower(CultureInfo.InvariantCulture), out object toolDataProp))
             {
                 return AdsErrorCode.DeviceSymbolNotFound;
             }

@@ -26,7 +26,7 @@ namespace Norlerex.ADSHttp.AST12.XP
         /// </summary>
         public Dictionary<string, ToolStateItem> AllToolStateEntries
         {
-            get => ((Dictionary<string, object>)AllEntries).
+            get => AllEntries.
              Select(x => new KeyValuePair<string, ToolStateItem>(x.Key, x.Value as ToolStateItem)).
              ToDictionary(x => x.Key, y => y.Value);
         }
@@ -55,7 +55,7 @@ namespace Norlerex.ADSHttp.AST12.XP
         /// <returns></returns>
         public override string Read(string aPar, bool aReload)
         {
-            if (aReload || !((Dictionary<string, object>)AllEntries).Any())
+            if (aReload || !AllEntries.Any())
             {
                 // Loads for this device's slot with a fixed second argument of 0.
                 Load(DeviceSlot, 0);
@@ -65,7 +65,7 @@ namespace Norlerex.ADSHttp.AST12.XP
             // ignores case, and a missing key returns an empty string.
             string _keyToLower = aPar.ToLower(CultureInfo.InvariantCulture);
 
-            if (!((Dictionary<string, object>)AllEntries).ContainsKey(_keyToLower))
+            if (!AllEntries.ContainsKey(_keyToLower))
             {
                 return string.Empty;
             }

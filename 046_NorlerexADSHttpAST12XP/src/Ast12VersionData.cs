@@ -24,7 +24,7 @@ namespace Norlerex.ADSHttp.AST12.XP
         {
             // Only entries whose key contains "version", in any letter case, are exposed. All
             // lookups below work on this filtered set.
-            get => ((Dictionary<string, object>)AllEntries).
+            get => AllEntries.
              Select(x => new KeyValuePair<string, SystemDataItem>(x.Key, x.Value as SystemDataItem)).
              Where(x => x.Key.ToLower(CultureInfo.InvariantCulture).Contains("version")).
              ToDictionary(x => x.Key, y => y.Value);

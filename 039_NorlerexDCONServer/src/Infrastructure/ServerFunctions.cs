@@ -105,7 +105,7 @@ namespace Norlerex.DCON.Server.Infrastructure
 
                 // Null data goes out as a zero-length answer, so no exception is raised for a
                 // missing payload.
-                err = Server.AdsReadRes(msg.rAddr, msg.invokeId, adsError, (uint)(msg.data == null ? 0 : Convert.ToUInt32(msg.data.Length)), msg.data);
+                err = Server.AdsReadRes(msg.rAddr, msg.invokeId, adsError, msg.data == null ? 0 : Convert.ToUInt32(msg.data.Length), msg.data);
                 if (err != AdsErrorCode.NoError)
                     Logger.LogError(string.Format("AdsReadRes failed: {0} @ id:{1} Group:0x{2:X5} IndexOffset:0x{3:X}",
                         err, msg.invokeId, msg.indexGroup, msg.indexOffset));
@@ -146,7 +146,7 @@ namespace Norlerex.DCON.Server.Infrastructure
                     Logger.LogError(okString);
 
                 // As with reads, null data is sent with length 0.
-                AdsErrorCode err = Server.AdsReadWriteRes(msg.rAddr, msg.invokeId, adsError, (uint)(msg.data == null ? 0 : Convert.ToUInt32(msg.data.Length)), msg.data);
+                AdsErrorCode err = Server.AdsReadWriteRes(msg.rAddr, msg.invokeId, adsError, msg.data == null ? 0 : Convert.ToUInt32(msg.data.Length), msg.data);
                 if (err != AdsErrorCode.NoError)
                     Logger.LogError(string.Format("ReadWrite Error AdsReadWriteRes failed: " +
                         "{0} @ id:{1} Group:0x{2:X5} Offset:0x{3:X}", err, msg.invokeId, msg.indexGroup, msg.indexOffset));

@@ -61,8 +61,8 @@ namespace Norlerex.ASTUPLD
                 rAddr = null,
                 invokeId = 0,
                 slot = 1,
-                indexGroup = (uint)0x1000,
-                indexOffset = (uint)0,
+                indexGroup = 0x1000,
+                indexOffset = 0,
                 data = Encoding.ASCII.GetBytes(ipOfController)
             };
 

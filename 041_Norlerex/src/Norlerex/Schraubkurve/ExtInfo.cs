@@ -164,8 +164,8 @@ namespace Norlerex.Schraubkurve
 		
 		public int writeTo(BinaryWriter bb)
 		{
-			bb.Write((int)mX);
-			bb.Write((double)mY);
+			bb.Write(mX);
+			bb.Write(mY);
 			for (int i = 0; i < mDesc.Length; i++)
 			{
 				// The 588 returned equals the bytes written only when the writer's encoding uses
@@ -193,8 +193,8 @@ namespace Norlerex.Schraubkurve
 		public int writeTo(BinaryWriter bb)
 		{
 			// Two Int16 values, 4 bytes, in the same order ExtInfo reads them.
-			bb.Write((short)mDisplayed);
-			bb.Write((short)mShowGrid);
+			bb.Write(mDisplayed);
+			bb.Write(mShowGrid);
 			return size();
 		}
 	}

@@ -550,10 +550,10 @@ namespace Norlerex.Schraubkurve
 							IsFirstAngleValue = false;
 							// Here the base is stored in degrees rather than raw counts, unlike
 							// the standard Angle item.
-							baseAngle = Round(((double)rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0);
+							baseAngle = Round((rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0);
 						}
 
-						angle = 1 * Round(((double)rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0) - baseAngle;
+						angle = 1 * Round((rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0) - baseAngle;
 						angle *= -1;
 
 						if (MaxAngleMotor < angle)
@@ -583,10 +583,10 @@ namespace Norlerex.Schraubkurve
 						if (IsFirstAngleValue)
 						{
 							IsFirstAngleValue = false;
-							baseAngle = Round(((double)rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0);
+							baseAngle = Round((rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0);
 						}
 
-						angle = 1 * Round(((double)rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0) - baseAngle;
+						angle = 1 * Round((rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0) - baseAngle;
 						angle *= -1;
 
 						if (MaxAngleMeasUnit2 < angle)
