@@ -109,22 +109,22 @@ namespace Norlerex.ADS.PFCI
             try
             {
                 byte[][] Res = null;
-                Res = CoPFCI.Cxxxx(5);
+                Res = CoPFCI.Cxxxx((int)Codes.AmplMinAbfragen);
                 if (Res != null)
                     DCollection.AMin = ComPFCi.GetValue(Res[1]);
-                Res = CoPFCI.Cxxxx(6);
+                Res = CoPFCI.Cxxxx((int)Codes.AmplMaxAbfragen);
                 if (Res != null)
                     DCollection.AMax = ComPFCi.GetValue(Res[1]);
-                Res = CoPFCI.Cxxxx(7);
+                Res = CoPFCI.Cxxxx((int)Codes.FreqMinAbfragen);
                 if (Res != null)
                     DCollection.FMin = ComPFCi.GetValue(Res[1]);
-                Res = CoPFCI.Cxxxx(8);
+                Res = CoPFCI.Cxxxx((int)Codes.FreqMaxAbfragen);
                 if (Res != null)
                     DCollection.FMax = ComPFCi.GetValue(Res[1]);
-                Res = CoPFCI.Cxxxx(15);
+                Res = CoPFCI.Cxxxx((int)Codes.RampeMinAbfragen);
                 if (Res != null)
                     DCollection.RMin = ComPFCi.GetValue(Res[1]);
-                Res = CoPFCI.Cxxxx(16);
+                Res = CoPFCI.Cxxxx((int)Codes.RampeMaxAbfragen);
                 if (Res != null)
                     DCollection.RMax = ComPFCi.GetValue(Res[1]);
             }
@@ -210,7 +210,7 @@ namespace Norlerex.ADS.PFCI
                  byte[][] Res;
             // Soft start and plain start use different request codes, picked by the Softstart flag
             // that the caller sets just before.
-            Res = CoPFCI.Cxxxx(Softstart ? 10 : 12);
+            Res = CoPFCI.Cxxxx(Softstart ? (int)Codes.FördertopfSEin : (int)Codes.FördertopfEin);
             if (Res != null)
             {
                 // The switch counts as done only when the reply equals the sent request.
@@ -249,7 +249,7 @@ namespace Norlerex.ADS.PFCI
             }
 
             bool erg;
-            byte[][] Res = CoPFCI.Cxxxx(11);
+            byte[][] Res = CoPFCI.Cxxxx((int)Codes.FördertopfAus);
             if (Res != null)
             {
                 erg = ByteFunctions.IsEqualTo(Res[0], Res[1]);
@@ -293,7 +293,7 @@ namespace Norlerex.ADS.PFCI
                 if (!PFCIsOn)//PFCi ist nicht aktiv - wird eingeschaltet
                     SwitchOn();
 
-                buff = CoPFCI.Cxxxx(27);
+                buff = CoPFCI.Cxxxx((int)Codes.Nachregelung);
                 if (buff == null)
                 {
                     FormFunctions.LoggerItemAddEx("PFCi100.Loadregulation: ON Error. No Answer!, Maybe it is already on.", LogMessageType.Warning);
@@ -307,7 +307,7 @@ namespace Norlerex.ADS.PFCI
             }
             else
             {
-                buff = CoPFCI.Cxxxx(28);
+                buff = CoPFCI.Cxxxx((int)Codes.NachregelungAus);
                 if (buff == null)
                 {
                     FormFunctions.LoggerItemAddEx("PFCi100.Loadregulation: OFF Error. No Answer!, Maybe it is already off.", LogMessageType.Warning);
@@ -332,7 +332,7 @@ namespace Norlerex.ADS.PFCI
             bool erg;
             byte[][] Res;
 
-            Res = CoPFCI.Cxxxx(40);
+            Res = CoPFCI.Cxxxx((int)Codes.VersionAbfragen);
             if (Res == null)
             {
                 return false;
@@ -385,7 +385,7 @@ namespace Norlerex.ADS.PFCI
                 if (!Off()) FormFunctions.LoggerItemAddEx("PFCi100 Off: ERROR", LogMessageType.Error);
             }
 
-            byte[][] buff = CoPFCI.Cxxxx(21);
+            byte[][] buff = CoPFCI.Cxxxx((int)Codes.WerteInEEPROM);
             bool erg;
             erg = buff != null && ByteFunctions.IsEqualTo(buff[0], buff[1]);
             if (!erg)
@@ -399,7 +399,7 @@ namespace Norlerex.ADS.PFCI
         private void BorderCompareAmplitude()
         {
             var value = 0;
-            byte[][] buff = CoPFCI.Cxxxx(1);
+            byte[][] buff = CoPFCI.Cxxxx((int)Codes.AmplitudeAbfragen);
             if (buff != null) value = ComPFCi.GetValue(buff[1]);
             if (value > DCollection.AMax)//zu hoch
             {
@@ -416,7 +416,7 @@ namespace Norlerex.ADS.PFCI
         private void BorderCompareFrequenz()
         {
             var value = 0;
-            byte[][] buff = CoPFCI.Cxxxx(2);
+            byte[][] buff = CoPFCI.Cxxxx((int)Codes.FrequenzAbfragen);
             if (buff != null) value = ComPFCi.GetValue(buff[1]);
             if (value > DCollection.FMax)
             {
@@ -434,7 +434,7 @@ namespace Norlerex.ADS.PFCI
         private void BorderCompareRampe()
         {
             var value = 0;
-            byte[][] buff = CoPFCI.Cxxxx(3);
+            byte[][] buff = CoPFCI.Cxxxx((int)Codes.RampeAbfragen);
             if (buff != null) value = ComPFCi.GetValue(buff[1]);
             if (value > DCollection.RMax)
             {

@@ -188,7 +188,7 @@ namespace Norlerex.ADS.PFCI
                 Sanftanlauf_OriginalValue = Pfci.Softstart;
 
                 // Read out load regulation watt
-                var CurrentValues = Pfci.CoPFCI.Cxxxx(29);
+                var CurrentValues = Pfci.CoPFCI.Cxxxx((int)Codes.NachregelungAbfrage);
 
                 // A null reply skips only this field. The reads that follow still run.
                 if (CurrentValues != null)
@@ -206,7 +206,7 @@ namespace Norlerex.ADS.PFCI
                 }
 
                 // Read out Amplitude
-                CurrentValues = Pfci.CoPFCI.Cxxxx(1);
+                CurrentValues = Pfci.CoPFCI.Cxxxx((int)Codes.AmplitudeAbfragen);
 
                 if (CurrentValues != null)
                 {
@@ -217,7 +217,7 @@ namespace Norlerex.ADS.PFCI
                 }
 
                 //Read out Frequenz
-                CurrentValues = Pfci.CoPFCI.Cxxxx(2);
+                CurrentValues = Pfci.CoPFCI.Cxxxx((int)Codes.FrequenzAbfragen);
 
                 if (CurrentValues != null)
                 {
@@ -228,7 +228,7 @@ namespace Norlerex.ADS.PFCI
                 }
 
                 // Read out Ramp
-                CurrentValues = Pfci.CoPFCI.Cxxxx(3);
+                CurrentValues = Pfci.CoPFCI.Cxxxx((int)Codes.RampeAbfragen);
 
                 if (CurrentValues != null)
                 {
@@ -239,7 +239,7 @@ namespace Norlerex.ADS.PFCI
                 }
 
                 // Read out waveform
-                CurrentValues = Pfci.CoPFCI.Cxxxx(13);
+                CurrentValues = Pfci.CoPFCI.Cxxxx((int)Codes.WaveformAbfragen);
 
                 if (CurrentValues != null)
                 {
@@ -331,7 +331,7 @@ namespace Norlerex.ADS.PFCI
 
             // The command number is 50 plus the slider position. For example, position 3 sends
             // Cxxxx(53). The slider then shows the value the device echoes back.
-            var CurrentValues = Pfci.CoPFCI.Cxxxx(50 + Waveformvalue);
+            var CurrentValues = Pfci.CoPFCI.Cxxxx((int)Codes.FirstWaveForm + Waveformvalue);
 
             if (CurrentValues != null)
             {
@@ -378,7 +378,7 @@ namespace Norlerex.ADS.PFCI
                 WriteCurrentValues();
                 Pfci.Off(true);
 
-                var status = Pfci.CoPFCI.Cxxxx(21);
+                var status = Pfci.CoPFCI.Cxxxx((int)Codes.WerteInEEPROM);
 
                 // The save counts as successful only when a reply arrives and its first two bytes
                 // are equal; a null reply is also logged as a failure.
@@ -409,7 +409,7 @@ namespace Norlerex.ADS.PFCI
                 FormFunctions.LoggerItemAddEx("PFCi100 - Failed to save Settings (Ramp).", LogMessageType.Error);
 
             // set original waveform
-            var result = Pfci.CoPFCI.Cxxxx(50 + Wellenform_OriginalValue);
+            var result = Pfci.CoPFCI.Cxxxx((int)Codes.FirstWaveForm + Wellenform_OriginalValue);
 
             if (result == null)
                 FormFunctions.LoggerItemAddEx("PFCi100 - Failed to save Settings (Waveform).", LogMessageType.Error);
