@@ -260,7 +260,7 @@ namespace Norlerex.ADS.PFCI {
 				return;
 
 			var mdata = new MessageDataCustomMessage {
-				data = "<END_APP>".toByteArray(),
+				data = IPCCommands.Cmd_EndApplication.toByteArray(),
 			};
 			_ipc.Send(mdata, IPCQueue.SendTimeout);
 			// Waits with no timeout for the window program to echo "<END_APP>"; the reset above
@@ -329,7 +329,7 @@ namespace Norlerex.ADS.PFCI {
 				var mdata = (MessageDataCustomMessage)data;
 				var strmessage = mdata.data.BarraytoS();
 				// Only the close echo is handled; any other custom message is ignored.
-				if (strmessage != "<END_APP>")
+				if (strmessage != IPCCommands.Cmd_EndApplication)
 					return;
 				if (DeleteIsPending)
 					_areWaitDelete.Set();

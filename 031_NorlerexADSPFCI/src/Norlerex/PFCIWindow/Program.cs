@@ -251,7 +251,7 @@ namespace Norlerex.PFCIWindow
 
         var msg = ByteFunctions.BarraytoS(cmsg.data);
         // Any other custom message is ignored without a reply.
-        if (msg != "<END_APP>")
+        if (msg != IPCCommands.Cmd_EndApplication)
           return;
 
         // The request is echoed back before teardown as the acknowledgement that the window is
