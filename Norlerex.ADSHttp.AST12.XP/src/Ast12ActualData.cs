@@ -56,8 +56,7 @@ namespace Norlerex.ADSHttp.AST12.XP
                 // answers.
                 var service = LatestFinalValueObjectService.GetLatestFinalValueObject().GetAwaiter().GetResult();
                 var structAsPar = LatestFinalValuesMapper.CreateFromRestApi(service);
-                var serialized =  JsonConvert.SerializeObject(structAsPar);
-                return serialized;
+                return JsonConvert.SerializeObject(structAsPar);
             }
             catch (Exception e)
             {
@@ -77,8 +76,7 @@ namespace Norlerex.ADSHttp.AST12.XP
                 // The download is decoded as UTF-8. A byte order mark, if present, stays in the
                 // returned text.
                 var encoding = new UTF8Encoding();
-                var content = encoding.GetString(downloadBytesVorgabe);
-                return content;
+                return encoding.GetString(downloadBytesVorgabe);
             }
             catch (Exception ex)
             {

@@ -45,8 +45,7 @@ namespace Norlerex.ADSHttp.AST12.XP
         /// </summary>
         private byte[] DownloadMeasurement(Uri uri)
         {
-            var downloadBytesVorgabe = HttpClient.GetByteArrayAsync(uri).GetAwaiter().GetResult();
-            return downloadBytesVorgabe;
+            return HttpClient.GetByteArrayAsync(uri).GetAwaiter().GetResult();
         }
     }
 }

@@ -26,8 +26,7 @@ namespace Norlerex.ADS.PFCI
       {
         if (Com != null && Com.Client != null && Com.Client.Client != null)
         {
-          var isConnected = Com.Client.Client.Connected;
-          return isConnected;
+          return Com.Client.Client.Connected;
         }
 
         return false;

@@ -31,8 +31,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP.AST10 {
 
                 // Parsed with German culture, day before month.
                 DateTime t = DateTime.Parse(Html, new CultureInfo("de-DE"));
-                string systemDate = t.ToString("dd.MM.yyyy HH:mm:ss");
-                return systemDate;
+                return t.ToString("dd.MM.yyyy HH:mm:ss");
             } catch (Exception e) {
                 Logger.LogError("[AST10ReadTimeData.ReadSystemTime] Exception:" + e.Message);
                 return string.Empty;

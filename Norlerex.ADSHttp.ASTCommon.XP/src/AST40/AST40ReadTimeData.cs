@@ -28,8 +28,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP.AST40 {
 
                 try {
                     DateTime t = Html.ToDateTime();
-                    string systemDate = t.ToString("dd.MM.yyyy HH:mm:ss");
-                    return systemDate;
+                    return t.ToString("dd.MM.yyyy HH:mm:ss");
                 } catch (Exception dex) {
                     // Rethrown with the message only so the outer catch logs it and returns an
                     // empty string.

@@ -219,8 +219,7 @@ namespace Norlerex.Common
                 // Uri reports -1 when no port is known for the scheme, so anything not above 1
                 // falls back to 80.
                 var myPort = myUri.Port > 1 ? myUri.Port : 80;
-                var toHost = UrlSendQuery(myUri.Host, myPort, lmsPar);
-                return toHost;
+                return UrlSendQuery(myUri.Host, myPort, lmsPar);
             }
             catch (Exception err)
             {

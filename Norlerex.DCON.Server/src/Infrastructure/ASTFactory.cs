@@ -48,8 +48,7 @@ namespace Norlerex.DCON.Server.Infrastructure
                         // A type found from the page title is constructed with the MessageBuffer
                         // as its only argument.
                         object[] args = { msg };
-                        var device = CreateInstance<ADSDevice>(typ, args);
-                        return device;
+                        return CreateInstance<ADSDevice>(typ, args);
                     }
 
                     Logger.LogError("[Factory.Get] A valid Type could not be found @ " + url);
@@ -69,8 +68,7 @@ namespace Norlerex.DCON.Server.Infrastructure
             var host = connectionInfo.HostAddress;
             // IPAddress.Parse accepts literal addresses only. A host name throws here and Get
             // returns null.
-            var hostIpAddress = IPAddress.Parse(host);
-            return hostIpAddress;
+            return IPAddress.Parse(host);
         }
 
         /// <summary>
@@ -212,8 +210,7 @@ namespace Norlerex.DCON.Server.Infrastructure
         private static string GetSiteContent(ref TcpClient socket, string requestUrl)
         {
             var content = GetWebPage.ReadUrl(requestUrl, string.Empty, GetWebPage.HttpType.Get, ref socket);
-            var site = Encoding.UTF8.GetString(content, 0, content.Length);
-            return site;
+            return Encoding.UTF8.GetString(content, 0, content.Length);
         }
 
         private static string GetAstHomeUrl(string url)

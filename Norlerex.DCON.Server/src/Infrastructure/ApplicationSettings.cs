@@ -41,8 +41,7 @@ namespace Norlerex.DCON.Server.Infrastructure
                 return rect;
             }
 
-            var scaledRectangle = new Rectangle(rect.X, rect.Y, Convert.ToInt32(rect.Width * scale), Convert.ToInt32(rect.Height * scale));
-            return scaledRectangle;
+            return new Rectangle(rect.X, rect.Y, Convert.ToInt32(rect.Width * scale), Convert.ToInt32(rect.Height * scale));
         }
 
         /// <summary>
@@ -67,8 +66,7 @@ namespace Norlerex.DCON.Server.Infrastructure
                 return rect;
             }
 
-            var scaledRectangle = new Rectangle(rect.X, rect.Y, Convert.ToInt32(rect.Width * scale), Convert.ToInt32(rect.Height * scale));
-            return scaledRectangle;
+            return new Rectangle(rect.X, rect.Y, Convert.ToInt32(rect.Width * scale), Convert.ToInt32(rect.Height * scale));
         }
 
         /// <summary>

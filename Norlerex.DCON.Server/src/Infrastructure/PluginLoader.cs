@@ -214,8 +214,7 @@ namespace Norlerex.DCON.Server.Infrastructure
             // Check just for exported types
             try
             {
-                var types = assembly.GetExportedTypes();
-                return types;
+                return assembly.GetExportedTypes();
             }
             catch (ReflectionTypeLoadException exLazyLoadError)
             {

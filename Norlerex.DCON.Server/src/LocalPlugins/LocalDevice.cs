@@ -709,8 +709,7 @@ namespace Norlerex.DCON.Server.LocalPlugins
         public AdsErrorCode HandleFileCopyMove(byte[] data)
         {
             var payload = data.ToStructureVerifyPackMode<FileCopyMovePayload>("HandleFileCopyMove");
-            var result = FileCopyService.Copy(payload);
-            return result;
+            return FileCopyService.Copy(payload);
         }
 
         private AdsErrorCode HandleFileSearch(MessageBuffer msg, out byte[] result)
@@ -876,8 +875,7 @@ namespace Norlerex.DCON.Server.LocalPlugins
             {
                 throw new ArgumentException($"No directory can be extracted for the path '{fileName}'");
             }
-            var csvPath = Path.Combine(locationOfFile, fileNameWithoutExtension + ".csv");
-            return csvPath;
+            return Path.Combine(locationOfFile, fileNameWithoutExtension + ".csv");
         }
 
         private static void CreateGraphFile(Stream dataStream, string fileName)

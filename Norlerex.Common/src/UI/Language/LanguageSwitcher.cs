@@ -439,8 +439,7 @@ namespace Norlerex.UI.Language
                         "[LanguageTexts.GetResourcStreamFromAssembly] Error: The Ressource '{0}' was not found in the Assembly: Translation not possible! ",
                         path));
             }
-            Stream st = asmbly.GetManifestResourceStream(resource);
-            return st;
+            return asmbly.GetManifestResourceStream(resource);
         }
     }
 
@@ -888,16 +887,14 @@ namespace Norlerex.UI.Language
                         {
                             // A literal backslash-r-backslash-n in the file becomes a real line
                             // break.
-                            string s2 = res.Replace(@"\r\n", "\r\n");
-                            return s2;
+                            return res.Replace(@"\r\n", "\r\n");
                         }
 
 
                         string txt = (string)maxRow["English"];
                         if (txt != string.Empty)
                         {
-                            string s2 = txt.Replace(@"\r\n", "\r\n");
-                            return s2;
+                            return txt.Replace(@"\r\n", "\r\n");
                         }
 
                         return identifier;
@@ -941,8 +938,7 @@ namespace Norlerex.UI.Language
                                 //check for unicodechars
                                 ReplaceUniCodeChars(ref langtext);
 
-                                string s2 = langtext.Replace(@"\r\n", "\r\n");
-                                return s2;
+                                return langtext.Replace(@"\r\n", "\r\n");
                             }
 
 

@@ -154,8 +154,7 @@ namespace Norlerex.PFCIWindow
 
       using (TextReader reader = new StreamReader(File.OpenRead(PidFilePath)))
       {
-        var id = Convert.ToInt32(reader.ReadLine());
-        return id;
+        return Convert.ToInt32(reader.ReadLine());
       }
     }
 

@@ -188,14 +188,12 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.BrowserWindow
             if (msgIndexOffset == IndexOffsetShow)
             {
                 var showBrowserWindow = msg.data.ToStructureVerifyPackMode<StShowBrowserWindow>();
-                var showBrowserWindowEx = showBrowserWindow.ToExtendedStructure();
-                return showBrowserWindowEx;
+                return showBrowserWindow.ToExtendedStructure();
             }
 
             if (msgIndexOffset == IndexOffsetShowEx)
             {
-                var result = msg.data.ToStructureVerifyPackMode<StShowBrowserWindowEx>();
-                return result;
+                return msg.data.ToStructureVerifyPackMode<StShowBrowserWindowEx>();
             }
 
             // Any other offset yields default, which the caller rejects as invalid data.

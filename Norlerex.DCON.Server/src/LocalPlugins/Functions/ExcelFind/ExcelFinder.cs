@@ -56,8 +56,7 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.ExcelFind
             }
 
             var range = $@"{match.Groups["startCol"]}{rowFound + 1}:{match.Groups["endCol"]}{rowFound + 1}";
-            var cells = excelSheet.GetCellRange(range);
-            return cells;
+            return excelSheet.GetCellRange(range);
         }
 
         private static dynamic GetDesiredResultPayloadObject(ExcelFindCommandPayload payload)

@@ -106,8 +106,7 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.ExcelReadWrite
 
 
 
-            var result = pdfSigner.SignFile(pdfFile, payload.CertFullFileName, payload.CertPassword, payload.Reason, payload.Contact, payload.Location, payload.TimeStampServerUrl);
-            return result;
+            return pdfSigner.SignFile(pdfFile, payload.CertFullFileName, payload.CertPassword, payload.Reason, payload.Contact, payload.Location, payload.TimeStampServerUrl);
         }
     }
 }

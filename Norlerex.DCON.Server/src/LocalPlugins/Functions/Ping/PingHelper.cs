@@ -46,8 +46,7 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.Ping
         private static byte[] CreateIcmpBuffer()
         {
             var icmpData = new string('x', 32);
-            var buffer = Encoding.ASCII.GetBytes(icmpData);
-            return buffer;
+            return Encoding.ASCII.GetBytes(icmpData);
         }
 
         /// <summary>
