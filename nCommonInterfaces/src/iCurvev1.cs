@@ -133,9 +133,8 @@ namespace nCommonInterfaces
             iCurvev1 ret = new iCurvev1();
             foreach (FieldInfo f in ret.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy))
             {
-                // Values are read from fields found on the base type of the runtime instance. Any
-                // field with no match there keeps its default in the clone.
-                FieldInfo tmp = this.GetType().BaseType.GetField(f.Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy);
+                // Values are read from this instance's iCurvev1 fields, whatever its runtime type.
+                FieldInfo tmp = typeof(iCurvev1).GetField(f.Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy);
                 if (tmp != null)
                 {
                     f.SetValue(ret, tmp.GetValue(this));
@@ -145,14 +144,15 @@ namespace nCommonInterfaces
         }
 
         /// <summary>
-        /// Copies every field found on this runtime type into target, sharing references. Target
+        /// Copies every field of this runtime type and its base types into target, sharing references. Target
         /// must have a compatible type, or FieldInfo.SetValue throws.
         /// </summary>
         public void SetValues(iCurvev1 target)
         {
-            foreach (FieldInfo f in this.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy))
+            for (Type t = this.GetType(); t != null; t = t.BaseType)
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
             {
-                FieldInfo tmp = this.GetType().GetField(f.Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy);
+                FieldInfo tmp = t.GetField(f.Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
                 if (tmp != null)
                 {
                     f.SetValue(target, tmp.GetValue(this));
