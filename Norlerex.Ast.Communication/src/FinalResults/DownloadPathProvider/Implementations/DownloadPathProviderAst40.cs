@@ -31,10 +31,10 @@ namespace Norlerex.Ast.Communication.FinalResults.DownloadPathProvider.Implement
             foreach (Match match in matches)
             {
                 var uri = new Uri(new Uri(basePath), string.Format(CultureInfo.InvariantCulture, PathToFinalResults, match.Groups[1].Value));
-                // The date is parsed with the current culture, so the dd-MM-yyyy order may be
-                // misread. A date that cannot be parsed becomes DateTime.MaxValue, which is always
+                // The date is parsed in dd-MM-yyyy order, independent of the current culture.
+                // A date that cannot be parsed becomes DateTime.MaxValue, which is always
                 // kept by the date filter. A duplicate link makes Add throw.
-                filePathsWithDate.Add(uri.ToString(), DateTime.TryParse(match.Groups[2].Value, out var parsedTime) ? parsedTime : DateTime.MaxValue);
+                filePathsWithDate.Add(uri.ToString(), DateTime.TryParseExact(match.Groups[2].Value, "d-M-yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out var parsedTime) ? parsedTime : DateTime.MaxValue);
             }
 
             return filePathsWithDate;
