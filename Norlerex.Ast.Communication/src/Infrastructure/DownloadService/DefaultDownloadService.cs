@@ -76,7 +76,7 @@ namespace Norlerex.Ast.Communication.Infrastructure.DownloadService
             {
                 byte[] credentials = Encoding.UTF8.GetBytes(apiToken);
                 var base64Credentials = Convert.ToBase64String(credentials);
-                webClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(base64Credentials);
+                webClient.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", base64Credentials);
             }
         }
 
