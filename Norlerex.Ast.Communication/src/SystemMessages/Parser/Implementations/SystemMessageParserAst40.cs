@@ -18,7 +18,7 @@ namespace Norlerex.Ast.Communication.SystemMessages.Parser.Implementations
         /// A row has a timestamp, then text made of word characters and whitespace, then a colon, a
         /// space and digits. Rows with other punctuation in the text do not match and are skipped.
         /// </summary>
-        private readonly string MatchSystemMessageRow = @"\d{4}-\d{2}-\d{2} \d{2}:\d{2}:\d{2} [\w\s\d]*: \d*";
+        private readonly string MatchSystemMessageRow = @"\d{4}-\d{2}-\d{2} \d{2}:\d{2}:\d{2} [\w\s\d]*: \d+";
         private readonly string MatchDatetime = @"\d{4}-\d{2}-\d{2} \d{2}:\d{2}:\d{2}";
         private readonly string MatchMessageText = @"[\w\s\d]*";
         /// <summary>
@@ -88,9 +88,9 @@ namespace Norlerex.Ast.Communication.SystemMessages.Parser.Implementations
                 CultureInfo.InvariantCulture);
             systemMessageString = systemMessageString.Replace(datetimeString, string.Empty);
             var messageText = messageTextRegEx.Match(systemMessageString).Value.Trim();
-            systemMessageString = systemMessageString.Replace(messageText, string.Empty);
+            systemMessageString = messageText.Length == 0 ? systemMessageString : systemMessageString.Replace(messageText, string.Empty);
             var errorCodeString = errorCodeRegex.Match(systemMessageString).Value;
-            // Throws if the code part is empty, because \d* also matches zero digits.
+            // The row pattern requires at least one digit, so the code part is not empty.
             var errorCode = int.Parse(errorCodeString, CultureInfo.InvariantCulture);
 
             var systemMessage = new SystemMessage()
