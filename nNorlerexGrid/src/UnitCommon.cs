@@ -511,12 +511,13 @@ namespace nNorlerexGrid
             return value;
         }
         /// <summary>
-        /// Temperature uses an offset, so it cannot go through Faktoren. The result depends only on
-        /// the target unit: BaseUnit is not read.
+        /// Temperature uses an offset, so it cannot go through Faktoren. The result depends on
+        /// the base unit and the target unit.
         /// </summary>
         public static dynamic Recalculate(Temperature BaseUnit, Temperature TargeUnit, dynamic value)
         {
-            if (TargeUnit == Temperature.GradCelsius) return value;
+            if (BaseUnit == TargeUnit) return value;
+            if (TargeUnit == Temperature.GradCelsius) return BaseUnit == Temperature.GradFahrenheit ? (value - 32) / 1.8 : value;
             if (TargeUnit == Temperature.GradFahrenheit)
             {
                 // For example, 20 becomes 20 * 1.8 + 32 = 68.
