@@ -34,9 +34,11 @@ namespace Norlerex.Common.WPF
 
         public static void Show(ContentControl parent, Window dlg)
         {
+            Label maskLabel = null;
+
             if (parent == null)
             {
-                // Thrown before the try block, so unlike other failures it reaches the caller.
+                // Thrown before the try block, so no mask is added.
                 throw new Exception("The Parent of MaskedDialog must not be null!");
             }
 
@@ -69,17 +71,21 @@ namespace Norlerex.Common.WPF
                     // 200 ms.
                     MaskLabel.Visibility = Visibility.Visible;
                     MaskLabel.BeginAnimation(UIElement.OpacityProperty, LabelShowAnimation);
+                    maskLabel = MaskLabel;
                 }
 
                 // Show is modeless and sets no Owner, so Topmost keeps the dialog above the masked
                 // window.
                 dlg.Topmost = true;
                 dlg.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-                // Any exception from here upward is swallowed, so a failure leaves the dialog
-                // unshown without telling the caller.
+                // A failure removes the mask again and reaches the caller.
                 dlg.Show();
             }
-            catch (Exception) { }
+            catch (Exception)
+            {
+                (maskLabel?.Parent as Panel)?.Children.Remove(maskLabel);
+                throw;
+            }
         }
 
         public static void Hide(Window dlg)
@@ -124,9 +130,10 @@ namespace Norlerex.Common.WPF
 
         public static bool? ShowDialog(ContentControl parent, Window dlg)
         {
-            // Stays false if anything throws, and a null dialog result also ends as false through
-            // the exception handler.
+            // Stays false until the dialog returns; any exception, including one from a null
+            // dialog result, reaches the caller after the mask is removed.
             bool result = false;
+            Label maskLabel = null;
 
             if (parent == null)
             {
@@ -156,6 +163,7 @@ namespace Norlerex.Common.WPF
 
                     MaskLabel.Visibility = Visibility.Visible;
                     MaskLabel.BeginAnimation(UIElement.OpacityProperty, LabelShowAnimation);
+                    maskLabel = MaskLabel;
                 }
 
                 dlg.WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -166,15 +174,19 @@ namespace Norlerex.Common.WPF
                 if (parentWnd.Content is Grid)
                 {
                     var _grdWindowRoot = (Grid) parentWnd.Content;
-                    MaskLabel.BeginAnimation(UIElement.OpacityProperty, LabelCollapseAnimation);
-                    _grdWindowRoot.Children.Remove(MaskLabel);
+                    maskLabel.BeginAnimation(UIElement.OpacityProperty, LabelCollapseAnimation);
+                    _grdWindowRoot.Children.Remove(maskLabel);
                     MaskLabel = null;
                     parentWnd.InvalidateVisual();
                 }
 
                 parentWnd.Focus();
             }
-            catch (Exception) { }
+            catch (Exception)
+            {
+                (maskLabel?.Parent as Panel)?.Children.Remove(maskLabel);
+                throw;
+            }
             return result;
         }
 
@@ -185,6 +197,7 @@ namespace Norlerex.Common.WPF
         public static bool? ShowDialog(ContentControl parent, CommonDialog dlg)
         {
             bool result = false;
+            Label maskLabel = null;
 
             if (parent == null)
             {
@@ -214,21 +227,26 @@ namespace Norlerex.Common.WPF
 
                     MaskLabel.Visibility = Visibility.Visible;
                     MaskLabel.BeginAnimation(UIElement.OpacityProperty, LabelShowAnimation);
+                    maskLabel = MaskLabel;
                 }
 
                 result = dlg.ShowDialog().Value;
                 if (parentWnd.Content is Grid)
                 {
                     var _grdWindowRoot = (Grid)parentWnd.Content;
-                    MaskLabel.BeginAnimation(UIElement.OpacityProperty, LabelCollapseAnimation);
-                    _grdWindowRoot.Children.Remove(MaskLabel);
+                    maskLabel.BeginAnimation(UIElement.OpacityProperty, LabelCollapseAnimation);
+                    _grdWindowRoot.Children.Remove(maskLabel);
                     MaskLabel = null;
                     parentWnd.InvalidateVisual();
                 }
 
                 parentWnd.Focus();
             }
-            catch (Exception) { }
+            catch (Exception)
+            {
+                (maskLabel?.Parent as Panel)?.Children.Remove(maskLabel);
+                throw;
+            }
             return result;
         }
     }
