@@ -107,7 +107,17 @@ namespace Norlerex.DataExchange.View.Console
 
             // Only parsing sets IsValid to true. ValidateInput can only lower it to false.
             this.IsValid = InputModelSetup.SetUpInputModel(startupEventArgs, this.InputModel);
-            this.SetUpFileToConvert();
+            if (this.IsValid)
+            {
+                try
+                {
+                    this.SetUpFileToConvert();
+                }
+                catch (Exception exception) when (exception is IOException || exception is ArgumentException)
+                {
+                    this.IsValid = false;
+                }
+            }
             this.SetUpGlobalInputParameters();
             this.ValidateInput();
 
