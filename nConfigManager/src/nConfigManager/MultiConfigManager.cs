@@ -25,8 +25,9 @@ namespace nConfigManager {
 
         protected MultiConfigManager(string name) {
             myname = name;
-            load();
-            System.AppDomain.CurrentDomain.ProcessExit += CurrentDomain_ProcessExit;
+            if (load()) {
+                System.AppDomain.CurrentDomain.ProcessExit += CurrentDomain_ProcessExit;
+            }
         }
 
         protected MultiConfigManager() {
@@ -67,8 +68,8 @@ namespace nConfigManager {
                 if (string.IsNullOrEmpty( _Filename)) {
                     _Filename = myname + ".JSON";
                 }
-                _Filename = Path.Combine(DirectoryPath, _Filename);
-                FileStream ss = new FileStream(_Filename, FileMode.Create);
+                string usedFilename = Path.Combine(DirectoryPath, _Filename);
+                FileStream ss = new FileStream(usedFilename, FileMode.Create);
                 StreamWriter sw = new StreamWriter(ss);
                 sw.Write(JsonConvert.SerializeObject(this, Formatting.Indented, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, SerializationBinder = new NoAssemblySerializationBinder() }));
                 sw.Flush();
