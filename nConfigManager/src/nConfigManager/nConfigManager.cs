@@ -64,8 +64,9 @@ namespace nConfigManager {
 		public Dictionary<string, object> Configurations { get; set; } = new Dictionary<string, object>();
 
 		protected ConfigManager() : base() {
-			load();
-			AppDomain.CurrentDomain.ProcessExit += CurrentDomain_ProcessExit;
+			if (load()) {
+				AppDomain.CurrentDomain.ProcessExit += CurrentDomain_ProcessExit;
+			}
 
 		}
 
@@ -90,7 +91,7 @@ namespace nConfigManager {
 						ret = true;
 					}
 				}
-			} finally {
+			} catch {
 				ret = false;
 			}
 
@@ -121,7 +122,7 @@ namespace nConfigManager {
 							ret = true;
 						}
 					}
-				} finally {
+				} catch {
 					ret = false;
 				}
 				Loading = false;
