@@ -11,8 +11,7 @@ public abstract class BaseCommandSequence
 {
     protected IConnection Connection;
     /// <summary>
-    /// Poll interval in milliseconds; with the 100-iteration cap a wait lasts at most about 100 ×
-    /// 25 ms = 2.5 s.
+    /// Poll interval in milliseconds; a wait lasts until the reply or the caller's timeout.
     /// </summary>
     private readonly int Value = 25;
 
@@ -40,7 +39,7 @@ public abstract class BaseCommandSequence
 
     /// <summary>
     /// Returns the data from OnSuccess, or null when the command fails or no reply comes within the
-    /// poll limit.
+    /// timeout.
     /// </summary>
     protected virtual async Task<object?> ExecuteCommandWithResult(CancellationTokenSource cts,
         IEsfmCommand operation)
@@ -60,7 +59,7 @@ public abstract class BaseCommandSequence
             Connection.PushMessage(operation);
             // Ends early once either event fires; on expiry the loop simply stops and the method
             // returns without raising an error.
-            for (; !nextStep && x < 100; x++) Task.Delay(TimeSpan.FromMilliseconds(Value)).Wait();
+            for (; !nextStep && !cts.IsCancellationRequested; x++) Task.Delay(TimeSpan.FromMilliseconds(Value)).Wait();
 
             return result;
         }, cts.Token);
@@ -80,7 +79,7 @@ public abstract class BaseCommandSequence
             operation.OnSuccess += (s, e) => { nextStep = true; };
             operation.OnFailure += (s, e) => { nextStep = true; };
             Connection.PushMessage(operation);
-            for (; !nextStep && x < 100; x++) Task.Delay(TimeSpan.FromMilliseconds(Value)).Wait();
+            for (; !nextStep && !cts.IsCancellationRequested; x++) Task.Delay(TimeSpan.FromMilliseconds(Value)).Wait();
         }, cts.Token);
     }
 }
