@@ -54,13 +54,17 @@ public class ReadCurrentStepData : IEsfmCommand
         }
 
         var result = GetResultValueFromDataBytes(receivedBytes);
+        if (result == null)
+        {
+            return;
+        }
 
         OnSuccess?.Invoke(this, new SuccessEventArgs(result));
     }
 
     /// <summary>
-    /// A parse ArgumentException is reported through DoError, but OnSuccess is still raised
-    /// afterwards with null.
+    /// A parse ArgumentException is reported through DoError, and null is returned so that
+    /// OnSuccess is not raised.
     /// </summary>
     private StepData GetResultValueFromDataBytes(IReadOnlyList<byte> dataBytes)
     {
