@@ -36,6 +36,11 @@ public class ReadStatusDataEsfmCommand : IEsfmCommand
     public void DoReceived(byte[] receivedBytes)
     {
         var result = GetResultValueFromDataBytes(receivedBytes);
+        if (result == null)
+        {
+            return;
+        }
+
         OnSuccess?.Invoke(this, new SuccessEventArgs(result));
     }
 
@@ -66,7 +71,7 @@ public class ReadStatusDataEsfmCommand : IEsfmCommand
         }
         catch (ArgumentException e)
         {
-            // After reporting the error, OnSuccess is still raised with null.
+            // After reporting the error, null is returned and OnSuccess is not raised.
             DoError(ErrorCode.InvalidReceiveLength, e);
             return null;
         }
