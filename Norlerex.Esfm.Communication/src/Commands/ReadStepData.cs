@@ -57,12 +57,14 @@ public class ReadStepData : IEsfmCommand
     public void DoReceived(byte[] receivedBytes)
     {
         var result = GetResultValueFromDataBytes(receivedBytes);
+        if (result == null)
+            return;
 
         OnSuccess?.Invoke(this, new SuccessEventArgs(result));
     }
 
     /// <summary>
-    /// A parse failure raises OnFailure and then OnSuccess with null.
+    /// A parse failure raises OnFailure and returns null.
     /// </summary>
     private StepData GetResultValueFromDataBytes(IReadOnlyList<byte> dataBytes)
     {
