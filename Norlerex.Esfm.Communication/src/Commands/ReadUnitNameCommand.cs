@@ -47,7 +47,7 @@ namespace Norlerex.Esfm.Communication.Commands
 
         public void DoError(ErrorCode errorCode, Exception exception)
         {
-            OnFailure?.Invoke(this, new ErrorEventArgs(new ErrorResult("EchoBack Error", ErrorCode.IllegalFunction, exception)));
+            OnFailure?.Invoke(this, new ErrorEventArgs(new ErrorResult(exception?.Message ?? errorCode.ToString(), errorCode, exception)));
         }
 
         private string GetResultValueFromDataBytes(byte[] dataBytes)
