@@ -249,10 +249,10 @@ public class Connection : IConnection
     /// <returns>byte array, which was received through serial port</returns>
     protected virtual byte[] Receive()
     {
-        // BytesToRead is read twice; the buffer size and the count read can differ if bytes arrive
-        // between the two reads.
+        // BytesToRead is read once; bytes that arrive after the buffer is sized stay in the port
+        // buffer.
         var buffer = new byte[SerialPort.BytesToRead];
-        SerialPort.Read(buffer, 0, SerialPort.BytesToRead);
+        SerialPort.Read(buffer, 0, buffer.Length);
         return buffer;
     }
 
