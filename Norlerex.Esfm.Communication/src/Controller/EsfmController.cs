@@ -645,18 +645,26 @@ namespace Norlerex.Esfm.Communication.Controller
         }
 
         /// <summary>
-        /// Unlike the reads above, this one, ReadBasicParameter and ReadDefaultParameter have no
-        /// CommandTimeout check; they keep polling every 25 ms until a reply arrives.
+        /// Like the reads above, this one, ReadBasicParameter and ReadDefaultParameter poll every
+        /// 25 ms and throw TimeoutException after CommandTimeout ms without a reply.
         /// </summary>
         public async Task<string?> ReadUnitName()
         {
             string? result = null;
             var cmd = new ReadUnitNameCommand(Connection);
             cmd.OnSuccess += (s, e) => { result = e.Data.ToString()!; };
+            var stopWatch = new Stopwatch();
+            stopWatch.Start();
             cmd.Execute();
 
             while (result == null)
             {
+                if (CommandTimeout < stopWatch.ElapsedMilliseconds)
+                {
+                    stopWatch.Stop();
+                    throw new TimeoutException("Operation was cancelled due to an command timeout exception.");
+                }
+
                 await Task.Delay(25);
             }
 
@@ -668,10 +676,18 @@ namespace Norlerex.Esfm.Communication.Controller
             ControlerParameterLimits? result = null;
             var cmd = new ReadBasicParameterCommand(Connection);
             cmd.OnSuccess += (s, e) => { result = (ControlerParameterLimits)e.Data; };
+            var stopWatch = new Stopwatch();
+            stopWatch.Start();
             cmd.Execute();
 
             while (result == null)
             {
+                if (CommandTimeout < stopWatch.ElapsedMilliseconds)
+                {
+                    stopWatch.Stop();
+                    throw new TimeoutException("Operation was cancelled due to an command timeout exception.");
+                }
+
                 await Task.Delay(25);
             }
 
@@ -683,10 +699,18 @@ namespace Norlerex.Esfm.Communication.Controller
             ControlerDefaultParameterValues? result = null;
             var cmd = new ReadDefaultParameterCommand(Connection);
             cmd.OnSuccess += (s, e) => { result = (ControlerDefaultParameterValues)e.Data; };
+            var stopWatch = new Stopwatch();
+            stopWatch.Start();
             cmd.Execute();
 
             while (result == null)
             {
+                if (CommandTimeout < stopWatch.ElapsedMilliseconds)
+                {
+                    stopWatch.Stop();
+                    throw new TimeoutException("Operation was cancelled due to an command timeout exception.");
+                }
+
                 await Task.Delay(25);
             }
 
