@@ -151,6 +151,7 @@ namespace Norlerex.Esfm.Communication.Monitor
                 Disposed = true;
                 if (disposing)
                 {
+                    CancellationTokenSource?.Cancel();
                     CancellationTokenSource?.Dispose();
                 }
             }
