@@ -66,7 +66,7 @@ namespace Norlerex.Esfm.Communication.TestDrive
 
                         var step = Steps[CurrentPosition];
                         await step.Execute();
-                        CurrentPosition++;
+                        CurrentPositionInternal++;
                     }
                 }
                 catch (OperationCanceledException)
