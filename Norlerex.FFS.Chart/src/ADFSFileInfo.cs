@@ -209,7 +209,7 @@ namespace Norlerex.FFS.Chart
 			{
 				FieldInfo fieldInfo = fields[i];
 				FieldInfo field = other.GetType().GetField(fieldInfo.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy);
-				if (!(field == null))
+				if (!(field == null) && !typeof(Delegate).IsAssignableFrom(fieldInfo.FieldType))
 				{
 					object value = field.GetValue(other);
 					// Null or empty strings and null values never overwrite, so existing values
