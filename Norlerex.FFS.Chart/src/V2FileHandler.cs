@@ -30,6 +30,8 @@ namespace Norlerex.FFS.Chart
         {
             this.Curves = null;
             this.FileInfo = null;
+            this.SoftwareVersionInfo = null;
+            this.ProcessState = default(Chart.ProcessState);
             this.ProcessStepdefinitions = null;
             this.ProcessStepStates = null;
             this.DataSet_JsonString = null;
@@ -176,8 +178,8 @@ namespace Norlerex.FFS.Chart
                     else if(o is iProcessStepStates s)
                     {
                         this.ProcessStepStates = s.States;
-                        // Only this method sets ProcessState; ReadSpecificType leaves it
-                        // unchanged.
+                        // Only this method sets ProcessState; ReadSpecificType only clears
+                        // it.
                         this.ProcessState = new Chart.ProcessState(s);
                         rv = true;
                     }
