@@ -36,7 +36,9 @@ namespace Norlerex.FileFormats.Core.Adfs
         /// </summary>
         public AdfsFormat(string containerName, byte[] fileData)
         {
-            FilePath = Path.GetTempFileName() + ".dfe";
+            string placeholderFile = Path.GetTempFileName();
+            FilePath = placeholderFile + ".dfe";
+            File.Delete(placeholderFile);
             File.WriteAllBytes(FilePath, fileData);
             WasLoadedByTemp = true;
 
