@@ -47,7 +47,7 @@ namespace Norlerex.FileFormats.Core.Adfs.Header
 
             // More than one child produces a nested list. The children get an empty key and take
             // their names in the branches below.
-            if ((content.Children()).Count() > 1)
+            if ((content.Children()).Count() > 1 || (content is JObject && content.HasValues))
             {
                 dataSet.TextIdentifier = key;
 
@@ -74,8 +74,8 @@ namespace Norlerex.FileFormats.Core.Adfs.Header
             }
             else if (content is JValue jValue)
             {
-                dataSet.TextIdentifier = ((JProperty)jValue.Parent).Name;
-                dataSet.Value = jValue.Value.ToString();
+                dataSet.TextIdentifier = (jValue.Parent as JProperty)?.Name ?? key;
+                dataSet.Value = jValue.Value?.ToString();
             }
             else
             {
