@@ -196,6 +196,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.DeviceLink.AST12
             {
                 if (disposing)
                 {
+                    CancelToken?.Cancel();
                     CancelToken?.Dispose();
                 }
             }
