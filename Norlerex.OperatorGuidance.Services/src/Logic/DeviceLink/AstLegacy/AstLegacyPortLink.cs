@@ -222,6 +222,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.DeviceLink.AstLegacy
             {
                 if (disposing)
                 {
+                    CancelToken?.Cancel();
                     CancelToken?.Dispose();
                 }
             }
