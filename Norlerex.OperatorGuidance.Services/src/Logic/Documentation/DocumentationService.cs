@@ -91,7 +91,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Documentation
                 AppendPowerPointFileName(component.FileToUse);
 
                 // If no path was ever chosen, LastUsedFilePath is empty and the writer fails; the
-                // catch below swallows it, as it does every other save error.
+                // catch below logs it, as it does every other save error.
                 using (var writer = new ExcelWriter(LastUsedFilePath))
                 {
                     writer.ShouldOptimizeLayout = true;
@@ -99,8 +99,9 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Documentation
                     writer.Save();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                ErrorLogging.Log(ex);
             }
         }
 
