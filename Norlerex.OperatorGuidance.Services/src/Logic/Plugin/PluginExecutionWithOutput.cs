@@ -26,14 +26,14 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Plugin
         return string.Empty;
       }
 
-      // The parameter is passed as the raw argument string, unquoted, so spaces split it into
-      // several arguments.
+      // The parameter is quoted with inner quotes removed, as PluginExecution does, so it reaches
+      // the plugin as a single argument.
       var process = new Process
       {
         StartInfo = new ProcessStartInfo
         {
           FileName = firstFileToExecute,
-          Arguments = parameter,
+          Arguments = string.IsNullOrEmpty(parameter) ? parameter : "\"" + parameter.Replace("\"", string.Empty) + "\"",
           UseShellExecute = false,
           RedirectStandardOutput = true,
           CreateNoWindow = true,
