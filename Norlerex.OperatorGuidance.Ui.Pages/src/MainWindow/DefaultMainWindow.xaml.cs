@@ -260,12 +260,13 @@ namespace Norlerex.OperatorGuidance.Ui.Pages.MainWindow
                 try
                 {
                     window.ShowDialog();
-                    Opacity = 1;
                 }
-                catch
+                catch (Exception ex)
                 {
-                    
+                    Log(ex);
                 }
+
+                Opacity = 1;
             }
             else
             {
@@ -340,7 +341,16 @@ namespace Norlerex.OperatorGuidance.Ui.Pages.MainWindow
             
             var errorMessage = exception.ToString();
             // WriteAllText replaces the file, so only the latest error is kept.
-            File.WriteAllText("C:\\dog-error.txt", errorMessage);
+            try
+            {
+                File.WriteAllText("C:\\dog-error.txt", errorMessage);
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
+            catch (IOException)
+            {
+            }
 
             if (exception.Message.Contains("reference"))
             {
