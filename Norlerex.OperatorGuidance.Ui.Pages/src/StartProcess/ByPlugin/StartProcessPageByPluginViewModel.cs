@@ -109,6 +109,8 @@ namespace Norlerex.OperatorGuidance.Ui.Pages.StartProcess.ByPlugin
             }
             catch (Exception ex)
             {
+                ErrorMessage = ex.Message;
+                BuildableComponentsId = null;
                 var caption = TranslationService.Translate("Error");
                 MessageBox.Show(ex.Message, caption, MessageBoxButton.OK, MessageBoxImage.Error);
             }
