@@ -23,8 +23,9 @@ namespace Norlerex.Pks.Infrastructure.OperatingSystem.Shell
                 }
             };
             process.Start();
-            // Output is redirected but not read until after exit, so a command that writes more
-            // than the pipe buffer can block here.
+            // Output is redirected and drained before waiting, so the pipe cannot fill and block
+            // the command.
+            process.StandardOutput.ReadToEnd();
             process.WaitForExit();
             return process.ExitCode;
         }
@@ -44,10 +45,10 @@ namespace Norlerex.Pks.Infrastructure.OperatingSystem.Shell
                 }
             };
             process.Start();
+            // Read fully before WaitForExit, so the pipe is drained while the process runs.
+            var output = await process.StandardOutput.ReadToEndAsync();
             process.WaitForExit();
-            // Read only after WaitForExit, so the returned text is whatever the pipe held once the
-            // process ended.
-            return await process.StandardOutput.ReadToEndAsync();
+            return output;
         }
 
         /// <summary>
@@ -68,6 +69,8 @@ namespace Norlerex.Pks.Infrastructure.OperatingSystem.Shell
                 }
             };
             process.Start();
+            // The output is drained in the background, so the pipe cannot fill and block the command.
+            _ = process.StandardOutput.ReadToEndAsync();
             return 0;
         }
     }
