@@ -74,10 +74,10 @@ namespace Norlerex.Pks.Services.Hardware.Sequences.Model
             clone.EnableToolBoxSupport = this.EnableToolBoxSupport;
             clone.PositionMode = this.PositionMode;
             // Any existing ProductImages are dropped; only imageCount generated URLs are added,
-            // for indexes 0 to imageCount minus 1.
+            // for indexes 0 to imageCount minus 1, and none without a network setting.
             clone.ProductImages = new List<string>();
 
-            for (var i = 0; i < imageCount; ++i)
+            for (var i = 0; network != null && i < imageCount; ++i)
             {
                 var imageData =
                     $"http://{network.IpAddress}:8081/api/v1.0/sequences/GetImage/{this.SequenceIdentifier}/{i}";
