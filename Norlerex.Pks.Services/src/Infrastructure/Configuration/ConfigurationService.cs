@@ -16,21 +16,36 @@ namespace Norlerex.Pks.Services.Infrastructure.Configuration
         public Uri UsersSettingsUri => new Uri(this.ApiBaseUri, "settings/users");
 
         /// <summary>
-        /// The user id is inserted into the path as given, with no escaping. "admin" gives
+        /// The user id is inserted into the path as one escaped segment. "admin" gives
         /// ".../settings/users/admin/CreateApiToken".
         /// </summary>
-        public Uri CreateApiTokenForUserNameUri(string userName) => new Uri(this.ApiBaseUri, string.Format(CultureInfo.InvariantCulture, "settings/users/{0}/CreateApiToken", userName));
+        public Uri CreateApiTokenForUserNameUri(string userName) => new Uri(this.ApiBaseUri, string.Format(CultureInfo.InvariantCulture, "settings/users/{0}/CreateApiToken", EscapeUserName(userName)));
 
         /// <summary>
         /// This builds the same per-user path as the token address, ending in "ChangePassword". The
-        /// user id is inserted unescaped.
+        /// user id is inserted as one escaped segment.
         /// </summary>
-        public Uri ChangePasswordUri(string userName) => new Uri(this.ApiBaseUri, string.Format(CultureInfo.InvariantCulture, "settings/users/{0}/ChangePassword", userName));
+        public Uri ChangePasswordUri(string userName) => new Uri(this.ApiBaseUri, string.Format(CultureInfo.InvariantCulture, "settings/users/{0}/ChangePassword", EscapeUserName(userName)));
         /// <summary>
         /// This is the same address as a single-user read, and the caller picks the HTTP verb. It
         /// is used with DELETE in UserService.
         /// </summary>
-        public Uri DeleteUserWithUserNameUri(string userName) => new Uri(this.ApiBaseUri, string.Format(CultureInfo.InvariantCulture, "settings/users/{0}", userName));
+        public Uri DeleteUserWithUserNameUri(string userName) => new Uri(this.ApiBaseUri, string.Format(CultureInfo.InvariantCulture, "settings/users/{0}", EscapeUserName(userName)));
+
+        private static string EscapeUserName(string userName)
+        {
+            if (userName == null)
+            {
+                return userName;
+            }
+
+            if (userName == "." || userName == "..")
+            {
+                throw new ArgumentException("The user name is not a valid path segment.", nameof(userName));
+            }
+
+            return Uri.EscapeDataString(userName);
+        }
         public Uri UserAuthenticationUri => new Uri(this.ApiBaseUri, "Internal/userauthentification");
         public Uri AuditBarcodes => new Uri(this.ApiBaseUri, "audits/barcode");
         public Uri AuditGeneralSettingsUri => new Uri(ApiBaseUri, "audits/generalsettings");
