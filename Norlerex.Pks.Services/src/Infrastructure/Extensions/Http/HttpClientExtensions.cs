@@ -76,10 +76,10 @@ namespace Norlerex.Pks.Services.Infrastructure.Extensions.Http
             AuthenticationHeaderValue authentificationHeader
 )
         {
-            // This sets the default header on the shared HttpClient, so it also applies to later
-            // requests that do not set their own.
-            httpClient.DefaultRequestHeaders.Authorization = authentificationHeader;
-            return httpClient.DeleteAsync(uri);
+            // The header is set on this request only, not on the shared client.
+            var requestMesage = new HttpRequestMessage(HttpMethod.Delete, uri);
+            requestMesage.Headers.Authorization = authentificationHeader;
+            return httpClient.SendAsync(requestMesage);
         }
     }
 }
