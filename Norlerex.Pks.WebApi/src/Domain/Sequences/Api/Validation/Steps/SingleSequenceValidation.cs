@@ -17,17 +17,18 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Api.Validation.Steps
             When(x => x.ShouldOverWriteDefaultTemplate,
                 () => RuleFor(x => x.OverwriteDefaultTemplate).NotNull());
 
-            // Applies only when the step overwrites the default template, so a null template is
-            // never dereferenced here.
-            When(x => x.ShouldOverWriteDefaultTemplate,
+            // Applies only when the step overwrites the default template and one is present, so a
+            // null template is never dereferenced here.
+            When(x => x.ShouldOverWriteDefaultTemplate && x.OverwriteDefaultTemplate != null,
                 () => RuleFor(x => x.OverwriteDefaultTemplate.RetryOnNio).NotNull());
 
             // if Nio should be retried, count can't be less than 0 --> otherwise endless loop
-            When(m => m.OverwriteDefaultTemplate != null && m.OverwriteDefaultTemplate.RetryOnNio.IsEnabled,
+            When(m => m.OverwriteDefaultTemplate != null && m.OverwriteDefaultTemplate.RetryOnNio != null &&
+                      m.OverwriteDefaultTemplate.RetryOnNio.IsEnabled,
                 () => RuleFor(m => m.OverwriteDefaultTemplate.RetryOnNio.RetryCountOnNioUntilPartFailure)
                     .GreaterThanOrEqualTo(0));
 
-            When(m => m.ShouldOverWriteDefaultTemplate,
+            When(m => m.ShouldOverWriteDefaultTemplate && m.OverwriteDefaultTemplate != null,
                 () => RuleFor(m => m.OverwriteDefaultTemplate.PositionTolerance).NotNull());
         }
 
