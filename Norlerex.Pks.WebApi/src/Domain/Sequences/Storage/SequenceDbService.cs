@@ -71,10 +71,9 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Storage
             sequence.ProductImages = new List<string>();
             var sequenceDb = SequenceDb.ToDatabase(sequence);
 
-            // Updating needs an identifier other than zero and a sequence number; anything else,
-            // including a known id without a number, ends up in the insert branch and creates a
-            // new row.
-            if (sequence.SequenceIdentifier != null && sequence.SequenceIdentifier != 0 && sequence.SequenceNumber != null)
+            // Updating needs an identifier other than zero; anything else ends up in the insert
+            // branch and creates a new row.
+            if (sequence.SequenceIdentifier != null && sequence.SequenceIdentifier != 0)
             {
                 DataAccess.Execute(@"UPDATE Sequences SET SequenceNumber =@SequenceNumber, ProductName = @ProductName, SequenceIsValidForOperationMode = @SequenceIsValidForOperationMode, SequenceObjectAsJon = @SequenceObjectAsJon where SequenceIdentifier =@SequenceIdentifier", new
                 {
@@ -88,7 +87,7 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Storage
                 if (!doNotUpdateImages)
                     SequenceImagesService.Update(sequence.SequenceIdentifier.Value, temporaryImages);
 
-                EventHub.HandleEvent(new SequenceChangedEventHub.ChangedItem(SequenceChangedEventHub.ChangedItem.ActionType.Edit, sequence.SequenceIdentifier.Value, sequence.SequenceNumber.Value, sequence.ProductName));
+                EventHub.HandleEvent(new SequenceChangedEventHub.ChangedItem(SequenceChangedEventHub.ChangedItem.ActionType.Edit, sequence.SequenceIdentifier.Value, sequence.SequenceNumber ?? 0, sequence.ProductName));
             }
             else
             {
@@ -121,7 +120,7 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Storage
             // Images and barcodes are removed before the sequence row is deleted.
             SequenceImagesService.RemoveAllImages(sequenceId);
             BarCodeService.DeleteAllWithSequenceId(sequenceId);
-            int? sequenceNumber = DataAccess.FirstOrDefault<int?>("Select * from Sequences where SequenceIdentifier = @sequenceId", new
+            int? sequenceNumber = DataAccess.FirstOrDefault<int?>("Select SequenceNumber from Sequences where SequenceIdentifier = @sequenceId", new
             {
                 sequenceId
             });
@@ -131,9 +130,8 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Storage
                 sequenceId
             });
 
-            // If no row was found, sequenceNumber has no value, and .Value throws after images and
-            // barcodes are already gone.
-            EventHub.HandleEvent(new SequenceChangedEventHub.ChangedItem(SequenceChangedEventHub.ChangedItem.ActionType.Delete, sequenceId, sequenceNumber.Value, String.Empty));
+            // A sequence saved without a number is reported as number 0 in the Delete event.
+            EventHub.HandleEvent(new SequenceChangedEventHub.ChangedItem(SequenceChangedEventHub.ChangedItem.ActionType.Delete, sequenceId, sequenceNumber ?? 0, String.Empty));
         }
 
         public bool HasAnyDuplicateForSequenceNumber(int? sequenceId, int? sequenceNumber)
