@@ -28,8 +28,8 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Ast.Api
         [HttpPost]
         public IActionResult Post(AstSetting viewModel)
         {
-            // If no row has been stored yet, model is null and the calls below will fail.
-            var model = AstSettingsService.Get();
+            // If no row has been stored yet, a new setting is created from the request.
+            var model = AstSettingsService.Get() ?? new AstSettingDb();
             // Auditing compares the stored values with the request before MapProperties overwrites
             // them.
             AuditingService.AuditChanges<AstSetting>(model, viewModel);
