@@ -44,15 +44,24 @@ namespace Norlerex.Pks.WebApi.EventHub.WebSockets
                     WebSocketAbstraction.WebSocketAdapter webSocketAdapter = new WebSocketAbstraction.WebSocketAdapter(webSocket);
                     WebSocketHub.Register(webSocketAdapter);
 
-                    await ProcessWebSocket(webSocket);
+                    try
+                    {
+                        await ProcessWebSocket(webSocket);
+                    }
+                    catch
+                    {
+                        WebSocketHub.Remove(webSocketAdapter);
+                        throw;
+                    }
 
-                    while (webSocket.State != WebSocketState.Closed)
+                    do
                     {
                         await Task.Delay(1000);
 
                         if (webSocket.State == WebSocketState.Closed)
                             WebSocketHub.Remove(webSocketAdapter);
                     }
+                    while (webSocket.State != WebSocketState.Closed);
                 }
                 else
                 {
