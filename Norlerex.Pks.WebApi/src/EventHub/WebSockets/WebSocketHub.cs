@@ -39,7 +39,15 @@ namespace Norlerex.Pks.WebApi.EventHub.WebSockets
 
         public void Register(IWebSocket socket)
         {
-            Sockets.Add(socket);
+            Semaphore.Wait();
+            try
+            {
+                Sockets.Add(socket);
+            }
+            finally
+            {
+                Semaphore.Release();
+            }
 
             if (LastProcessObject != null)
                 Broadcast(LastProcessObject);
