@@ -37,7 +37,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Authentication.Handler
             else if (request.Path.ToString().Contains("GetImage", StringComparison.InvariantCultureIgnoreCase))
                 return AnonymousHandler;
             else if (request.Path.ToString().Contains("/internal/", StringComparison.InvariantCultureIgnoreCase))
-                return LocalAuthenticationHandler;
+                return request.Headers.ContainsKey("X-API-Key") ? ApiKeyAuthenticationHandler : BasicAuthenticationHandler;
             else if (request.Path.ToString().Contains("/backup/filedownload", StringComparison.InvariantCultureIgnoreCase))
                 return AnonymousHandler;
             else if (request.Headers.ContainsKey("X-API-Key"))
