@@ -5,11 +5,13 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Extensions
     public class HttpRequestFunctions
     {
         /// <summary>
-        /// Only the 127.x.x.x loopback range counts as local; IPv6 callers are first mapped to
-        /// IPv4.
+        /// Only loopback counts as local: the IPv6 loopback address, or the 127.x.x.x range after
+        /// IPv6 callers are mapped to IPv4.
         /// </summary>
         public virtual bool IsLocal(HttpRequest request)
         {
+            if (System.Net.IPAddress.IsLoopback(request.HttpContext.Connection.RemoteIpAddress))
+                return true;
             byte[] bytes = request.HttpContext.Connection.RemoteIpAddress.MapToIPv4().GetAddressBytes();
             if (bytes[0] == 127)
                 return true;
@@ -17,10 +19,15 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Extensions
         }
 
         /// <summary>
-        /// True for the private ranges 10/8, 172.16/12 and 192.168/16, and for loopback.
+        /// True for the private ranges 10/8, 172.16/12 and 192.168/16, and for loopback; an IPv6
+        /// caller that is not IPv4-mapped counts only as the IPv6 loopback address.
         /// </summary>
         public bool IsLocalNetwork(HttpRequest request)
         {
+            var address = request.HttpContext.Connection.RemoteIpAddress;
+            if (address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6 && !address.IsIPv4MappedToIPv6)
+                return System.Net.IPAddress.IsLoopback(address);
+
             byte[] bytes = request.HttpContext.Connection.RemoteIpAddress.MapToIPv4().GetAddressBytes();
 
             switch (bytes[0])
