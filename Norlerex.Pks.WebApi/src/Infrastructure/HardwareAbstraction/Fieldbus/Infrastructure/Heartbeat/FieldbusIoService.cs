@@ -37,6 +37,11 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
         {
             lock (lockObject)
             {
+                if (CancellationTokenSource != null && !CancellationTokenSource.IsCancellationRequested)
+                {
+                    CancellationTokenSource.Cancel();
+                    CancellationTokenSource.Dispose();
+                }
                 CancellationTokenSource = new CancellationTokenSource();
                 // The async lambda makes StartNew return Task<Task>. The stored outer task
                 // finishes at the first await, not when the loop ends.
