@@ -56,8 +56,8 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PositionDetecti
 
                 while (true) 
                 {
-                    // Any exception is swallowed, and the loop goes straight to the next read
-                    // without the delay.
+                    // Any exception is swallowed, and the loop waits the read interval before
+                    // the next read.
                     try
                     {
 
@@ -88,6 +88,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PositionDetecti
                     }
                     catch (Exception)
                     {
+                        await Task.Delay(AnalogReadIntervalInMilliseconds);
                     }
                 }
             });
