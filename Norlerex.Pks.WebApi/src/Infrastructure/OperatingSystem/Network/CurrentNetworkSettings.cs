@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using Norlerex.Pks.Services.Hardware.Settings.NetworkSettings.Model;
 
@@ -38,9 +39,9 @@ public sealed class CurrentNetworkSettings
         var networkInterface = GetNetworkInterface();
 
         var interfaceProps = networkInterface.GetIPProperties();
-        // The first unicast address is taken as is, with no filter on address family, so it may be
-        // IPv6; IPv4Mask then describes that address.
-        var ipv4Info = interfaceProps.UnicastAddresses.FirstOrDefault();
+        // The first IPv4 unicast address is taken; IPv4Mask then describes that address.
+        var ipv4Info = interfaceProps.UnicastAddresses.FirstOrDefault(a =>
+            a.Address.AddressFamily == AddressFamily.InterNetwork);
 
         if (ipv4Info == null) return DefaultEmptySettings();
 
