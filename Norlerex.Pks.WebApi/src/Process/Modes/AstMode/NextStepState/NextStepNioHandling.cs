@@ -28,6 +28,9 @@ namespace Norlerex.Pks.WebApi.Process.Modes.AstMode.NextStepState
             var retryOnSequencePosition = defaultTemplate.RetryOnNio.IsEnabled;
             if (!retryOnSequencePosition)
             {
+                if (ProcessModel.IsRepairingInProgress == false)
+                    ProcessModel.NumberOfNioSteps++;
+                ProcessModel.NumberOfNioParts++;
                 return CompletePartNio;
             }
 
