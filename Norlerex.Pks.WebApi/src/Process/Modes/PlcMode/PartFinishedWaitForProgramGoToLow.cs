@@ -62,7 +62,7 @@ namespace Norlerex.Pks.WebApi.Process.Modes.PlcMode
             if (!ProcessModel.IsInState(this)) { return; }            
             RemovedProgram.StopMonitor();
 
-            OutputPlc.SetPartDone(true);
+            OutputPlc.SetPartDone(false);
             // Program OK is cleared together with part done so the controller sees that the
             // station needs a new selection.
             OutputPlc.SetProgrammOk(false);
