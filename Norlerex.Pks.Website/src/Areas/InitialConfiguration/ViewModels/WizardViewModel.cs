@@ -57,7 +57,7 @@ namespace Norlerex.Pks.Website.Areas.InitialConfiguration.ViewModels
                 $"MaxLengthDeviceName: {MaxLengthDeviceName}; "+
                 "RedirectUrl: " + RedirectUrl + "; DeviceName: " + DeviceName + "; SelectedLanguage: " + SelectedLanguage + "; " +
                 $"OperatingMode: {OperatingMode}; "+
-                "Dns: " + Dns + "; IpAddress: " + IpAddress + "; Subnet: " + Subnet + "; Gateway: " + Gateway + "; Password: " + Password + "; ConfirmPassword: " + ConfirmPassword + "; " +
+                "Dns: " + Dns + "; IpAddress: " + IpAddress + "; Subnet: " + Subnet + "; Gateway: " + Gateway + "; Password: ***; ConfirmPassword: ***; " +
                 $"DateTime: {DateTime}; ";
         }
     }
