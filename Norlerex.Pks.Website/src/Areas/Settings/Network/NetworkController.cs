@@ -99,10 +99,10 @@ namespace Norlerex.Pks.Website.Areas.Settings.Network
                 var errorString = string.Join("<br />", errors);
                 return Content(errorString);
             }
-            catch
+            catch (Exception e)
             {
-                // Any other failure gives 204 with no body, so the client gets no error text.
-                return NoContent();
+                // Any other failure answers with the exception message, so the client gets error text.
+                return Content(e.Message);
             }
         }
 
