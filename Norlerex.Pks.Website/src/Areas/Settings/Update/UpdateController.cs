@@ -79,6 +79,10 @@ namespace Norlerex.Pks.Website.Areas.Settings.Update
 
                 var path = GetFilePathForClient();
                 var fileToUpdate = theFileList[0];
+                if (chunkData.ChunkIndex == 0)
+                {
+                    System.IO.File.Delete(path);
+                }
                 AppendToFile(path, fileToUpdate);
             }
 
