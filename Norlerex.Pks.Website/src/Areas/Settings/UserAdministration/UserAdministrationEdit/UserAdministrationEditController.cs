@@ -61,6 +61,11 @@ namespace Norlerex.Pks.Website.Areas.Settings.UserAdministration.UserAdministrat
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> Edit(UserEditViewModel userViewModel)
         {
+            if (userViewModel.UserId.IsTheSameIgnoreCase("norlerex"))
+            {
+                return NotFound();
+            }
+
             if (!ModelState.IsValid)
             {
                 return View("Index", userViewModel);
