@@ -109,31 +109,26 @@ namespace Norlerex.Pks.Website.Infrastructure.Authorization.PageAuthorization.Pe
 
         public IReadOnlyCollection<PermissionItem> GetItems(UserGroup userGroup, string area, string controllerName)
         {
-            // The key is a plain concatenation; for example "Expert" + "Set" + "tings" and
-            // "Expert" + "Se" + "ttings" give the same key.
-            var cacheKey = userGroup.ToString() + area + controllerName;
-            // Checked first without the lock, then again inside it, so the common cached case
-            // never waits on the lock.
-            if (!CachedByGroups.ContainsKey(cacheKey))
+            // The key joins the parts with a separator so different splits give different keys.
+            var cacheKey = userGroup.ToString() + "\u001F" + area + "\u001F" + controllerName;
+            // All access to the cache happens under the lock.
+            lock (SyncRoot)
             {
-                lock (SyncRoot)
+                // The check stops two threads that both missed the cache from adding the
+                // same key twice.
+                if (!CachedByGroups.ContainsKey(cacheKey))
                 {
-                    // Second check stops two threads that both missed the cache from adding the
-                    // same key twice.
-                    if (!CachedByGroups.ContainsKey(cacheKey))
-                    {
-                        var permissions = GetItems(userGroup);
-                        // Area and controller matching ignore case; ControllerFullname is base
-                        // name plus extension.
-                        var permissionsCache = permissions
-                           .Where(x => x.Area.IsTheSameIgnoreCase(area) && x.ControllerFullname.IsTheSameIgnoreCase(controllerName)).ToList();
-                        CachedByGroups.Add(cacheKey, permissionsCache);
-                    }
+                    var permissions = GetItems(userGroup);
+                    // Area and controller matching ignore case; ControllerFullname is base
+                    // name plus extension.
+                    var permissionsCache = permissions
+                       .Where(x => x.Area.IsTheSameIgnoreCase(area) && x.ControllerFullname.IsTheSameIgnoreCase(controllerName)).ToList();
+                    CachedByGroups.Add(cacheKey, permissionsCache);
                 }
-            }
 
-            // Read outside the lock, relying on the entry having been added above.
-            return CachedByGroups[cacheKey];
+                // Read inside the lock, relying on the entry having been added above.
+                return CachedByGroups[cacheKey];
+            }
         }
 
         public IList<PermissionItem> GetItems(UserGroup userGroup)
