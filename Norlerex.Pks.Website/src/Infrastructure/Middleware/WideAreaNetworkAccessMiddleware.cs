@@ -5,6 +5,7 @@ using Microsoft.AspNetCore.Http;
 using System;
 using System.Diagnostics;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 
 /// <summary>
@@ -58,6 +59,8 @@ public class WideAreaNetworkAccessMiddleware
                 return WasLastCheckedIpLocal;
 
             var splittedIp = remoteIp.MapToIPv4().GetAddressBytes();
+            if(remoteIp.AddressFamily == AddressFamily.InterNetworkV6 && !remoteIp.IsIPv4MappedToIPv6)
+                splittedIp = (IPAddress.IsLoopback(remoteIp) ? IPAddress.Loopback : IPAddress.None).GetAddressBytes();
             bool isLocal;
 
             switch(splittedIp[0])
