@@ -190,10 +190,15 @@ namespace Norlerex.Domain.Mqtt.Client
         /// </summary>
         public async Task ChangeSettings(MqttClientSettings settings)
         {
-            DefaultUrlBuilder = new DefaultUrlBuilder(settings);
-            if (IsConnected)
+            var urlBuilder = new DefaultUrlBuilder(settings);
+            if (!IsConnected)
+            {
+                DefaultUrlBuilder = urlBuilder;
+            }
+            else
             {
                 await Disconnect();
+                DefaultUrlBuilder = urlBuilder;
                 // Reuses stored credentials and resets the pending limit to int.MaxValue, dropping
                 // any earlier value.
                 await Connect(Credentials, int.MaxValue);
