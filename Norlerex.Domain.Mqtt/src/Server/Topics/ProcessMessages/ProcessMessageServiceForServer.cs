@@ -24,7 +24,7 @@ namespace Norlerex.Domain.Mqtt.Server.Topics.ProcessMessages
         {
             Server = server;
             // The builder is created only to reuse its topic layout; area and device are
-            // overwritten before each use, so calls share mutable state.
+            // overwritten before each use, under a lock, as calls share this state.
             DefaultUrlBuilder = new Client.DefaultUrlBuilder(new Client.Settings.MqttClientSettings(new Uri("127.0.0.1", UriKind.RelativeOrAbsolute), string.Empty, string.Empty));
         }
 
@@ -64,10 +64,15 @@ namespace Norlerex.Domain.Mqtt.Server.Topics.ProcessMessages
         {
             // These settings must be set before GenerateTopicWithArea, which rebuilds the prefix
             // from them on every call.
-            DefaultUrlBuilder.ClientSettings.CustomArea = customerArea;
-            DefaultUrlBuilder.ClientSettings.DeviceId = deviceId;
+            string topicWithArea;
+            lock (DefaultUrlBuilder)
+            {
+                DefaultUrlBuilder.ClientSettings.CustomArea = customerArea;
+                DefaultUrlBuilder.ClientSettings.DeviceId = deviceId;
+                topicWithArea = DefaultUrlBuilder.GenerateTopicWithArea(topic);
+            }
             return new MqttApplicationMessageBuilder()
-                .WithTopic(DefaultUrlBuilder.GenerateTopicWithArea(topic))
+                .WithTopic(topicWithArea)
                 .WithPayload(JsonConvert.SerializeObject(finalResultWithId))
                 .WithQualityOfServiceLevel(MqttQualityOfServiceLevel.ExactlyOnce)
                 .Build();
