@@ -98,8 +98,8 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP
 
         /// <summary>
         /// Returns DEVICE_NOTFOUND if the curve file is missing and DEVICE_INVALIDSTATE if the
-        /// viewer does not acknowledge. An exception here is only logged, and the error code is
-        /// left at its earlier value.
+        /// viewer does not acknowledge. An exception here is logged and reported as
+        /// DEVICE_INVALIDOBJID.
         /// </summary>
         private AdsErrorCode HandleLoadAndShow(byte[] data)
         {
@@ -118,6 +118,7 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP
             }
             catch (Exception e)
             {
+                adsError = AdsErrorCode.DEVICE_INVALIDOBJID;
                 Logger.LogError("[HandleLoadAndShow]: " + e.Message);
             }
 
@@ -236,6 +237,7 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP
                         }
                         catch (Exception e)
                         {
+                            adsError = AdsErrorCode.DEVICE_INVALIDOBJID;
                             Logger.LogError( "[HandleLegacyGraphViewer] Show Exception:" + e.Message );
                         }
 
