@@ -36,8 +36,8 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP.Infrastructure
         }
 
         /// <summary>
-        /// Returns true whenever the entry exists, even if InstallLocation is missing;
-        /// installLocation is then null, and Path.Combine throws for it.
+        /// Returns true only when the entry exists and has an InstallLocation value;
+        /// otherwise false, so the caller tries the next location.
         /// </summary>
         private static bool GetInstallLocation( RegistryKey uninstallFolder, out string installLocation )
         {
@@ -47,7 +47,7 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP.Infrastructure
                 return false;
 
             installLocation = entry.GetValue("InstallLocation") as string;
-            return true;
+            return installLocation != null;
         }
     }
 }
