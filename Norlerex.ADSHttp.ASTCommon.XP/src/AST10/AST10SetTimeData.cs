@@ -59,9 +59,9 @@ namespace Norlerex.ADSHttp.ASTCommon.XP.AST10 {
                 WThread.Request(Url, timeData, ref Client);
                 WaitForLoaded(10000);
 
-                // Compared exactly, ticks included. Html here is the "date time" string that
+                // Compared to whole seconds, as the reply carries no fractions. Html here is the "date time" string that
                 // Convert built from the response.
-                if (DateTime.Parse(Html, cultureInfo) == readDateTime) {
+                if (DateTime.Parse(Html, cultureInfo) == readDateTime.AddTicks(-(readDateTime.Ticks % TimeSpan.TicksPerSecond))) {
                     result = true;
                 }
 
