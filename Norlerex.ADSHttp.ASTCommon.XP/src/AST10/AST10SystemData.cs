@@ -89,8 +89,10 @@ namespace Norlerex.ADSHttp.ASTCommon.XP.AST10 {
             val = GetKeyValue(Pre + key + Post2, str, EndDel);
           }
           if (key.Length > 0 && val.Length > 0) {
-            ParamNames.Add(key);
-            Params.Add(key, val);
+            if (!ParamNames.Contains(key)) {
+              ParamNames.Add(key);
+            }
+            Params[key] = val;
           }
           if (key.Length > 0) {
             str = str.Substring(str.IndexOf(Pre + key + @"'", StringComparison.InvariantCultureIgnoreCase));
