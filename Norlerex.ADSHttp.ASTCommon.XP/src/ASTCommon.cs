@@ -90,13 +90,13 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
                 {
                     try
                     {
-                        // If Write throws, adsError keeps its earlier value, and that value is
-                        // still sent as the result.
+                        // If Write throws, the catch sets an error code, which is sent as the result.
                         adsError = AST.Write(msg.rAddr, msg.invokeId, msg.indexGroup, msg.indexOffset, msg.data);
                     }
                     catch (Exception ex)
                     {
                         Logger.LogError(string.Format(@"Error @Group:{0:X}Offset:{1:X}:{2}", msg.indexGroup, msg.indexOffset, ex.Message));
+                        adsError = AdsErrorCode.DeviceInvalidAccess;
                     }
                 }
                 else
@@ -224,7 +224,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
                         break;
                     case 0x902:
                         // No null check here: a null program info makes ToByteArray throw, and the
-                        // read result is then never emitted.
+                        // catch then emits an error result.
                         object aProgNfo = AST.ReadProgramInfo(msg.indexOffset);
                         data = aProgNfo.ToByteArray();
                         break;
@@ -246,6 +246,15 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
             catch (Exception ex)
             {
                 Logger.LogError(@"ASTxx.ThreadFuncAdsRead->" + ex.Message);
+                try
+                {
+                    msg.data = new byte[0];
+                    EmitReadResult(msg, AdsErrorCode.DeviceInvalidAccess);
+                }
+                catch (Exception ex2)
+                {
+                    Logger.LogError(@"ASTxx.ThreadFuncAdsRead->" + ex2.Message);
+                }
             }
         }
 
