@@ -97,11 +97,18 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
             {
                 // Connects on a separate thread so the caller is not blocked; Client is replaced
                 // before the connection is made, so requests made in between use an unconnected
-                // client. Connect errors happen on that thread and are not caught here.
+                // client. Connect errors happen on that thread and are logged there.
                 var thread = new Thread(() =>
                 {
-                    Client = new TcpClient();
-                    Client.Connect(ip);
+                    try
+                    {
+                        Client = new TcpClient();
+                        Client.Connect(ip);
+                    }
+                    catch (Exception threadEx)
+                    {
+                        Norlerex.DCON.Server.Logger.LogError("ASTData.OpenSocket->" + threadEx.Message);
+                    }
                 });
 
                 thread.Start();
