@@ -492,7 +492,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 				case 0x50:			// General settings
 				case 0x55:
 					string res = string.Empty;
-					if (readtimeData != null)
+					if (GeneralSettings != null)
 					{
 						res = GeneralSettings.Read(parameterName, aGroup.EqualsSlotIndependent(0x55));
 					}
