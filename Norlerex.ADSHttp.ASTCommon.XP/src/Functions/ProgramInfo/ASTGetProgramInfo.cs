@@ -40,6 +40,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP.Functions.ProgramInfo {
                 WaitForLoaded(10000);
                 return ProgramInfo;
             } catch {
+                ReadPostData = requestPostData;
                 // Every failure in the try block, including parse errors in Convert, is reported
                 // with this one busy message.
                 throw new System.Exception("ASTCurveData: HTTP-handler is busy!");
