@@ -58,6 +58,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP.Functions.ProgramInfo {
 
                 return ProgramInfoEx;
             } catch {
+                ReadPostData = requestPostData;
                 throw new InvalidOperationException("ASTGetProgramInfoEx: HTTP-handler is busy!");
             }
         }
