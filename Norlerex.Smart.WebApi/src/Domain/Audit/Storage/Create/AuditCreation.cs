@@ -34,8 +34,7 @@ public sealed class AuditCreation : IAuditCreation
 
     private static List<PropertyInfo> EnsureAuditForType(string typeToAudit)
     {
-        var auditForType = new List<PropertyInfo>();
-        Audits.TryAdd(typeToAudit, auditForType);
+        var auditForType = Audits.GetOrAdd(typeToAudit, _ => new List<PropertyInfo>());
 
         return auditForType;
     }
