@@ -41,7 +41,7 @@ public class DatabaseBackupHandler
         {
             // The temp folder is removed even when a step throws, so a half-extracted database is
             // never left behind for the next restore.
-            if (Directory.Exists(tempBackupUnzipPath)) FileSystem.Directory.Delete(tempBackupUnzipPath);
+            if (Directory.Exists(tempBackupUnzipPath)) FileSystem.Directory.Delete(tempBackupUnzipPath, true);
         }
     }
 
