@@ -40,7 +40,15 @@ namespace Norlerex.Smart.WebApi.EventHub.WebSockets
                     var webSocketAdapter = new WebSocketAbstraction.WebSocketAdapter(webSocket);
                     WebSocketHub.Register(webSocketAdapter);
 
-                    await ProcessWebSocket(webSocket);
+                    try
+                    {
+                        await ProcessWebSocket(webSocket);
+                    }
+                    catch
+                    {
+                        WebSocketHub.Remove(webSocketAdapter);
+                        throw;
+                    }
 
                     await WaitTillWebsocketIsClosed(webSocket, webSocketAdapter);
                 }
