@@ -35,9 +35,9 @@ namespace Norlerex.Smart.WebApi.Infrastructure.Authentication.Handler
             else if (request.HttpContext.WebSockets.IsWebSocketRequest)
                 return WebSocketAuthHandler;
             else if (request.Path.ToString().Contains("/systemstatus/", StringComparison.InvariantCultureIgnoreCase))
-                return LocalAuthenticationHandler;
+                return request.Headers.ContainsKey("X-API-Key") ? ApiKeyAuthenticationHandler : BasicAuthenticationHandler;
             else if (request.Path.ToString().Contains("/internal/", StringComparison.InvariantCultureIgnoreCase))
-                return LocalAuthenticationHandler;
+                return request.Headers.ContainsKey("X-API-Key") ? ApiKeyAuthenticationHandler : BasicAuthenticationHandler;
             else if (request.Path.ToString().Contains("/backup/filedownload", StringComparison.InvariantCultureIgnoreCase))
                 return AnonymousHandler;
             else if (request.Headers.ContainsKey("X-API-Key"))
