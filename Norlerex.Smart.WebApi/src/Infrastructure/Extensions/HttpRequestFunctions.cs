@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using Microsoft.AspNetCore.Http;
 
 namespace Norlerex.Smart.WebApi.Infrastructure.Extensions;
@@ -6,6 +8,12 @@ public class HttpRequestFunctions
 {
     public virtual bool IsLocal(HttpRequest request)
     {
+        var address = request.HttpContext.Connection.RemoteIpAddress;
+        if (IPAddress.IsLoopback(address))
+            return true;
+        if (address.AddressFamily == AddressFamily.InterNetworkV6 && !address.IsIPv4MappedToIPv6)
+            return false;
+
         var bytes = request.HttpContext.Connection.RemoteIpAddress.MapToIPv4().GetAddressBytes();
 
         // localhost
@@ -17,6 +25,10 @@ public class HttpRequestFunctions
 
     public bool IsLocalNetwork(HttpRequest request)
     {
+        var address = request.HttpContext.Connection.RemoteIpAddress;
+        if (address.AddressFamily == AddressFamily.InterNetworkV6 && !address.IsIPv4MappedToIPv6)
+            return IPAddress.IsLoopback(address);
+
         var bytes = request.HttpContext.Connection.RemoteIpAddress.MapToIPv4().GetAddressBytes();
 
         switch (bytes[0])
