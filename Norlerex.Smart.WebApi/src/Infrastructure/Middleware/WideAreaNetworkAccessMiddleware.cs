@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using Norlerex.Smart.WebApi.Domain.Settings.Security.Storage;
 using Microsoft.AspNetCore.Http;
@@ -50,7 +51,9 @@ public class WideAreaNetworkAccessMiddleware
                 LastCheckedIp.Equals(remoteIpAddress))
                 return WasLastCheckedIpLocal;
 
-            var ipParts = remoteIpAddress.MapToIPv4().GetAddressBytes();
+            var ipParts = remoteIpAddress.AddressFamily == AddressFamily.InterNetwork || remoteIpAddress.IsIPv4MappedToIPv6
+                ? remoteIpAddress.MapToIPv4().GetAddressBytes()
+                : new byte[4];
 
             LastCheckedIp = remoteIpAddress;
 
