@@ -27,15 +27,14 @@ public sealed class DatabaseRecovery : IAsyncStartupStep {
     }
 
     /// <summary>
-    /// The live file is deleted before the move because File.Move fails when the target exists.
-    /// Errors are ignored, so a failed move can leave neither file in place.
+    /// The move overwrites the live file in one step, so no separate delete is needed.
+    /// Errors are ignored; a failed move leaves the live file in place.
     /// </summary>
     private void SaveRestoreDatbhase(string recoveryDatabasePath) {
         try {
             var databasePath = FileAccessWrapper.GetDatabasePath();
 
-            FileSystem.File.Delete(databasePath);
-            FileSystem.File.Move(recoveryDatabasePath, databasePath);
+            FileSystem.File.Move(recoveryDatabasePath, databasePath, true);
 
         } catch {
             //If something happened here, it doesn't really matter
