@@ -56,8 +56,8 @@ public sealed class StartOpcUa : IAsyncStartupStep {
 
     /// <summary>
     /// The interval is read once, so later configuration changes need a restart. The loop never
-    /// ends and is not cancellable; exceptions from UpdateAllNodes end the loop silently, because
-    /// the Task is never awaited.
+    /// ends and is not cancellable; exceptions from UpdateAllNodes are published as OPC UA error
+    /// events and the loop continues, because the Task is never awaited.
     /// </summary>
     private void UpdateNodesTask() {
         var updateTimeFrame = AppSettingsConfiguration.RefreshNodesIntervallInMilliseconds;
@@ -66,7 +66,11 @@ public sealed class StartOpcUa : IAsyncStartupStep {
                 // Nodes are refreshed only while the server is running, but the delay still runs
                 // each pass, so polling continues while the server is stopped.
                 if (OpcServer.IsStarted) {
-                    NodeManager.UpdateAllNodes();
+                    try {
+                        NodeManager.UpdateAllNodes();
+                    } catch (Exception e) {
+                        EventPublisher.Publish(new OpcUaErrorChangedEvent(new OpcUaServerError { ErrorMessage = e.ToString() }));
+                    }
                 }
                 await Task.Delay(updateTimeFrame);
             }
