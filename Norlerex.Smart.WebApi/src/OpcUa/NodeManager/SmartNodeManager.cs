@@ -245,19 +245,22 @@ public class SmartNodeManager : OpcNodeManager
 
     /// <summary>
     /// Walks method signatures, properties and event arguments. The HashSet keeps each type once,
-    /// and category types themselves are never added. The recursion does not skip types already in
-    /// the set, so a property cycle between types would recurse without end.
+    /// and category types themselves are never added. The recursion skips types already in the
+    /// set, so a property cycle between types ends.
     /// </summary>
     private void TypesRecursive(Type type, HashSet<Type> hashSet)
     {
         var correctType = TypeHelpers.GetCorrectTypeWithoutArrayInformation(type);
 
+        if (!hashSet.Add(correctType))
+            return;
+
         HandleMethodParameters(hashSet, correctType);
         HandleProperties(type, hashSet);
         HandleEvents(hashSet, correctType);
 
-        if (correctType.GetInterfaces().All(x => x != typeof(IOpcCategory)))
-            hashSet.Add(correctType);
+        if (correctType.GetInterfaces().Any(x => x == typeof(IOpcCategory)))
+            hashSet.Remove(correctType);
     }
 
     private void HandleEvents(HashSet<Type> hashSet, Type correctType)
