@@ -14,7 +14,8 @@ namespace Norlerex.Smart.WebApi.OpcUa.Nodes.Event
             {
                 // Expects a generic handler such as EventHandler<T>; T becomes the event node's
                 // payload type.
-                Type typeOfArg = eventInfo.EventHandlerType.GetGenericArguments().First();
+                Type typeOfArg = eventInfo.EventHandlerType.GetGenericArguments().FirstOrDefault();
+                if (typeOfArg is null) continue;
 
                 var genericType = typeof(SmartEventNode<>);
                 var constructed = genericType.MakeGenericType(typeOfArg);
