@@ -43,7 +43,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Nodes.Folder
         {
             if (!NodeInfo.NodeDataType.IsArray) return;
             var nodeDataTypeWithoutArray = NodeInfo.NodeDataType.GetCorrectTypeWithoutArrayInformation();
-            IEnumerable arr = NodeInfo.Instance as IEnumerable;
+            IEnumerable arr = NodeInfo.Instance as IEnumerable ?? Array.Empty<object>();
 
             int index = 0;
             foreach (object item in arr)
