@@ -41,10 +41,10 @@ public class SmartVariableNode : OpcVariableNode, ISmartVariableNode
         {
             // Properties that share a name with an IOpcCategory property are skipped, so category
             // metadata never becomes a child variable.
-            var properties = NodeInfo.NodeDataType.GetProperties().Where(x => !typeof(IOpcCategory).GetProperties().Any(y => y.Name == x.Name));
+            var properties = NodeInfo.NodeDataType.GetProperties().Where(x => x.GetIndexParameters().Length == 0 && !typeof(IOpcCategory).GetProperties().Any(y => y.Name == x.Name));
             foreach (var property in properties)
             {
-                var instance = property.GetValue(NodeInfo.Instance);
+                var instance = NodeInfo.Instance == null ? null : property.GetValue(NodeInfo.Instance);
                 var correctType = property.PropertyType.GetCorrectType();
                 var nodeInfo = new SmartNodeInfo(this, property.Name, correctType, instance, NodeInfo.Instance, NodeInfo.NodeManagerContext, property);
                 // The child is not stored here; the base constructor attaches it to this node as
