@@ -86,7 +86,10 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Local.FileAndDirectoryAccess.Excel
             using FileStream fileStream = File.Open(fileFullPath, FileMode.Open, System.IO.FileAccess.Read);
             XLWorkbook wb = new XLWorkbook(fileStream);
             var ws = wb.Worksheet(workSheetName);
-            int startColumnNumber = ws.Row(rowNumber).FirstCellUsed().Address.ColumnNumber;
+            var firstCellUsed = ws.Row(rowNumber).FirstCellUsed();
+            if (firstCellUsed == null)
+                return string.Empty;
+            int startColumnNumber = firstCellUsed.Address.ColumnNumber;
             int endColumnNumber = ws.Row(rowNumber).LastCellUsed().Address.ColumnNumber;
 
             return BuildStringFromCells(rowNumber, separator, startColumnNumber, endColumnNumber, ws);
@@ -98,7 +101,10 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Local.FileAndDirectoryAccess.Excel
             XLWorkbook wb = new XLWorkbook(fileStream);
             var ws = wb.Worksheet(workSheetName);
             int startColumnNumber = ws.Row(rowNumber).FirstCell().Address.ColumnNumber;
-            int endColumnNumber = ws.Row(rowNumber).LastCellUsed().Address.ColumnNumber;
+            var lastCellUsed = ws.Row(rowNumber).LastCellUsed();
+            if (lastCellUsed == null)
+                return string.Empty;
+            int endColumnNumber = lastCellUsed.Address.ColumnNumber;
             return BuildStringFromCells(rowNumber, separator, startColumnNumber, endColumnNumber, ws);
         }
 
