@@ -41,7 +41,8 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Local.FileAndDirectoryAccess.FileA
             LastAccessTimeUtc = fileInfo.LastAccessTimeUtc;
             LastWriteTimeUtc = fileInfo.LastWriteTimeUtc;
             Name = fileInfo.Name;
-            Length = fileInfo.Length;
+            if (fileInfo.Exists)
+                Length = fileInfo.Length;
         }
         public FileAttributes Attributes { get; set; }
         public DateTime CreationTimeUtc { get; set; }
