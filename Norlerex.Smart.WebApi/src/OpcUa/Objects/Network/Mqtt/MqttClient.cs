@@ -187,7 +187,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Network.Mqtt
 
             MQTTnet.MqttApplicationMessage message = new MQTTnet.MqttApplicationMessageBuilder()
                .WithTopic(topic)
-               .WithPayload(JsonConvert.SerializeObject(messageData))
+               .WithPayload(messageData as byte[] ?? System.Text.Encoding.UTF8.GetBytes(messageData as string ?? string.Empty))
                .WithQualityOfServiceLevel(qualityOfServiceLevel)
                .WithRetainFlag(withRetainFlag).Build();
 
