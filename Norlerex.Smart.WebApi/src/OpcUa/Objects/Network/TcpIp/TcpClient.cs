@@ -136,9 +136,10 @@ public class TcpClient : IDisposable, IOpcArrayItem
         var stream = InternalTcpClient.GetStream();
         StringComparison comparison = GetComparison(shouldMatchCaseSensitive);
 
-        // Bytes are decoded one at a time, so a character made of several bytes is decoded in
-        // pieces and can come out wrong.
+        // Bytes are read one at a time; the decoder keeps partial characters between reads, so a
+        // character made of several bytes is decoded once all its bytes are there.
         var receivedByte = new byte[1];
+        Decoder decoder = EncodingMapper.GetEncodingFromEncodingEnum(Encoding).GetDecoder();
         StringBuilder receivedString = new();
         ReceiveStopwatch.Reset();
         ReceiveStopwatch.Start();
@@ -167,12 +168,13 @@ public class TcpClient : IDisposable, IOpcArrayItem
             }
 
             int readBytes = stream.Read(receivedByte, 0, receivedByte.Length);
-            var encoding = EncodingMapper.GetEncodingFromEncodingEnum(Encoding);
-            string partialResult = encoding.GetString(receivedByte, 0, readBytes);
+            var decodedChars = new char[decoder.GetCharCount(receivedByte, 0, readBytes)];
+            decoder.GetChars(receivedByte, 0, readBytes, decodedChars, 0);
+            string partialResult = new string(decodedChars);
             receivedString.AppendFormat(CultureInfo.InvariantCulture, "{0}", partialResult);
-            // Each byte costs at least 10 ms, so 100 bytes take a second or more. A long reply can
-            // therefore run into the timeout before the marker arrives.
-            Thread.Sleep(10);
+            // Only wait when no further byte is buffered yet.
+            if (!stream.DataAvailable)
+                Thread.Sleep(10);
 
         } while (!receivedString.ToString().Contains(receiveUntilThisStringIsReceived, comparison) && ReceiveStopwatch.ElapsedMilliseconds < ReceiveTimeoutInMilliseconds);
 
