@@ -22,8 +22,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.Internal.Security
 
         /// <summary>
         /// Only a successful response is returned. Unlike the other services, the exception carries
-        /// just FailureContent.Description, so a failure with no body would fail here on a null
-        /// reference instead.
+        /// just FailureContent.Description, which is null for a failure with no body.
         /// </summary>
         public async Task<UserAuthenticationResult> Authenticate(UserCredentails userCredentails)
         {
@@ -34,7 +33,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.Internal.Security
                 return apiResult.SuccessContent;
             }
 
-            throw new GatewayFailedException(apiResult.StatusCode, apiResult.FailureContent.Description);
+            throw new GatewayFailedException(apiResult.StatusCode, apiResult.FailureContent?.Description);
         }
     }
 }
