@@ -175,12 +175,12 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.Configuration
         /// <summary>
         ///     Gets the URI to the audit trail for the offset gear settings.
         /// </summary>
-        public Uri AuditOffsetGearSettings => new Uri(this.ApiBaseUri, "/audits/offsetgearsettings");
+        public Uri AuditOffsetGearSettings => new Uri(this.ApiBaseUri, "audits/offsetgearsettings");
 
         /// <summary>
         ///     Gets the URI to the audit trail for the tool settings.
         /// </summary>
-        public Uri AuditToolSettingsUri => new Uri(this.ApiBaseUri, "/audits/toolsettings");
+        public Uri AuditToolSettingsUri => new Uri(this.ApiBaseUri, "audits/toolsettings");
 
         /// <summary>
         ///     Gets the URI to the dashboard overview.
