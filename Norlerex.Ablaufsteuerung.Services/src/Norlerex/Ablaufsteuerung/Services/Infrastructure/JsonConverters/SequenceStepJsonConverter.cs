@@ -22,6 +22,8 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.JsonConverters
 
         private static readonly object SyncRoot = new object();
 
+        private static volatile bool typeMapperFilled;
+
         private static void InitializeTypeMappers()
         {
             TypeMapper.Add(StepType.FastenTorque, typeof(FastenTorque));
@@ -60,13 +62,14 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.JsonConverters
 
             // Checked, locked, then checked again, so the table is filled once even when the first
             // reads run at the same time.
-            if (TypeMapper.Count == 0)
+            if (!typeMapperFilled)
             {
                 lock (SyncRoot)
                 {
-                    if (TypeMapper.Count == 0)
+                    if (!typeMapperFilled)
                     {
                         InitializeTypeMappers();
+                        typeMapperFilled = true;
                     }
                 }
             }
