@@ -94,17 +94,32 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.Update
                 return false;
             }
             
-            // Dots are removed and the digits compared as one number: "1.10.0" gives 1100 and
-            // "1.9.9" gives 199. Versions whose parts have different lengths can compare wrongly,
-            // and an empty version string makes the parse throw.
-            var newestSoftwareVersion = int.Parse(updateResult.NewestVersionNumber.Replace(".", ""));
-            var softwareVersion = int.Parse(currentSoftwareVersion.Replace(".", ""));
-            if (newestSoftwareVersion > softwareVersion)
+            // Versions are compared part by part as numbers, so "1.10.0" is newer than "1.9.9".
+            // Missing parts count as 0, and an empty version string makes the parse throw.
+            if (CompareVersions(updateResult.NewestVersionNumber, currentSoftwareVersion) > 0)
             {
                 return true;
             }
 
             return false;
+        }
+
+        private static int CompareVersions(string first, string second)
+        {
+            var firstParts = first.Split('.');
+            var secondParts = second.Split('.');
+            var length = Math.Max(firstParts.Length, secondParts.Length);
+            for (var i = 0; i < length; i++)
+            {
+                var firstPart = i < firstParts.Length ? int.Parse(firstParts[i]) : 0;
+                var secondPart = i < secondParts.Length ? int.Parse(secondParts[i]) : 0;
+                if (firstPart != secondPart)
+                {
+                    return firstPart.CompareTo(secondPart);
+                }
+            }
+
+            return 0;
         }
 
         public async Task SetUpdateResult(UpdateResult updateResult)
