@@ -38,15 +38,16 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.ScrewdrivingSequence
                         && typeof(IProgramStep).IsAssignableFrom(x.x))
                     .Select(x => x.x);
 
-            // The cache is assigned before it is filled, so a constructor that throws part way
-            // leaves a partial list that later calls will return.
-            AvailableModules = new List<IProgramStep>();
+            // The cache is assigned only after it is filled, so a constructor that throws part way
+            // leaves the cache unset.
+            var modules = new List<IProgramStep>();
 
             foreach (var module in availableModules)
             {
-                AvailableModules.Add((IProgramStep)Activator.CreateInstance(module));
+                modules.Add((IProgramStep)Activator.CreateInstance(module));
             }
-            return await Task.FromResult(AvailableModules.AsEnumerable());
+            AvailableModules = modules;
+            return await Task.FromResult(modules.AsEnumerable());
         }
 
         private static List<IProgramStep> AvailableModules;
