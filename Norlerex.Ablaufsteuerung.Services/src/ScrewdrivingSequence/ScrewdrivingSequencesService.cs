@@ -125,15 +125,14 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.ScrewdrivingSequence
             // result is shared by all instances for the process lifetime.
             if (AvailableModules == null)
             {
-                // Blocking Wait, not WaitAsync, so the calling thread is held until the running
-                // load releases the semaphore.
-                SyncRoot.Wait();
+                // WaitAsync, not a blocking Wait, so the calling thread is not held while the
+                // running load keeps the semaphore.
+                await SyncRoot.WaitAsync();
                 try
                 {
-                    // The second check is on AvailableStepTypes, not AvailableModules: it is set
-                    // first, so a waiter that gets in after a finished load skips the server and
-                    // assembly calls.
-                    if (AvailableStepTypes == null)
+                    // The second check is on AvailableModules: it is set last, so a waiter that
+                    // gets in after a finished load skips the server and assembly calls.
+                    if (AvailableModules == null)
                     {
                         // If this or the assembly load throws, AvailableModules stays null and the
                         // next call tries again.
