@@ -44,7 +44,7 @@ namespace Norlerex.ADSHttp
         {
             try
             {
-                // A failed Write is logged and adsError keeps whatever value it already held,
+                // A failed Write is logged and adsError is set to MACHINENOTRUNNING,
                 // which is then sent back as the result.
                 if (cc10 != null)
                 {
@@ -55,6 +55,7 @@ namespace Norlerex.ADSHttp
                     catch (Exception e)
                     {
                         DCON.Server.Logger.LogError(String.Format("[ComCenter10.ThreadFuncAdsWrite] Error @Group:{0:X}Offset:{1:X}:{2}", msg.indexGroup, msg.indexOffset, e.Message));
+                        adsError = DCON.Server.AdsErrorCode.MACHINENOTRUNNING;
                     }
                 }
                 else
