@@ -70,15 +70,17 @@ public static class IHttpClientExtensions
 
     public static Task<HttpResponseMessage> DeleteAsync(this IHttpClient httpClient, Uri uri, AuthenticationHeaderValue authenticationHeader)
     {
-        // Sets the client-wide default header, so it stays on every later request through this
-        // client until changed.
-        httpClient.DefaultRequestHeaders.Authorization = authenticationHeader;
-        return httpClient.DeleteAsync(uri);
+        // The header is put on this request only, so other requests sharing the client are not
+        // affected.
+        HttpRequestMessage req = new HttpRequestMessage(HttpMethod.Delete, uri);
+        req.Headers.Authorization = authenticationHeader;
+        return httpClient.SendAsync(req);
     }
 
     public static Task<HttpResponseMessage> DeleteAsync(this IHttpClient httpClient, Uri uri, AuthenticationHeaderValue authenticationHeader, CancellationToken cancellationToken)
     {
-        httpClient.DefaultRequestHeaders.Authorization = authenticationHeader;
-        return httpClient.DeleteAsync(uri, cancellationToken);
+        HttpRequestMessage req = new HttpRequestMessage(HttpMethod.Delete, uri);
+        req.Headers.Authorization = authenticationHeader;
+        return httpClient.SendAsync(req, cancellationToken);
     }
 }
