@@ -31,7 +31,7 @@ public class TwoWayDictionary<Key, Value> : ITwoWayDictionary<Key, Value>
         if (ByValue.ContainsValue(key))
         {
             var valueToKey = ByValue.FirstOrDefault(x => x.Value.Equals(key)).Key;
-            if (Equals(valueToKey, default(Value)))
+            if (valueToKey is null)
             {
                 return;
             }
