@@ -69,7 +69,7 @@ namespace Norlerex.Core.Base.Utilitites.Extensions
                 }
             }
 
-            return new object[0];
+            return null;
         }
     }
 }
