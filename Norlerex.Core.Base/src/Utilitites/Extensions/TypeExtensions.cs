@@ -34,8 +34,7 @@ namespace Norlerex.Core.Base.Utilitites.Extensions
 
             if (type == typeof(System.Dynamic.ExpandoObject))
             {
-                value = ((IDictionary<string, object>)obj).ContainsKey(name);
-                return true;
+                return ((IDictionary<string, object>)obj).TryGetValue(name, out value);
             }
 
             // Matches public properties by exact-case name and throws AmbiguousMatchException when
