@@ -56,8 +56,9 @@ namespace Norlerex.ADS.PFCI
         IsDisposed = true;
         ThreadStop = true;
         // Waits at most about one poll interval of 100 ms, because the loop checks ThreadStop
-        // after each sleep.
-        TimerThread.Join();
+        // after each sleep; a reconnect from the Connected handler runs on that thread itself.
+        if (Thread.CurrentThread != TimerThread)
+          TimerThread.Join();
 
         if (Client.Connected)
         {

@@ -83,6 +83,11 @@ namespace Norlerex.ADS.PFCI
 
         if (IP != null)
         {
+          if (Com != null)
+          {
+            Com.Connected -= ComConnected;
+            Com.Dispose();
+          }
           Com = new TCPIP(IP.ToString(), Port);
           Com.Connected += ComConnected;
           Com.Connect();
