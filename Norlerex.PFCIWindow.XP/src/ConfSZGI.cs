@@ -61,7 +61,8 @@ namespace Norlerex.ADS.PFCI
             }
             else
             {
-                throw new Exception("Password is too long (Max 4 characters)");
+                FormFunctions.LoggerItemAddEx("Password is too long (Max 4 characters)", LogMessageType.Error);
+                return;
             }
 
             IPAddress iP2 = IPAddress.Parse("0.0.0.0");
@@ -135,7 +136,7 @@ namespace Norlerex.ADS.PFCI
             // The menu route always logs in with "0000", replacing whatever setPW stored, and
             // targets the configured adapter address.
             Password = "0000";
-            IPAdresse = _PFCI.DCollection.Config_IPAdresse;
+            IPAdresse = _PFCI.DCollection.Config_IPAdresse.Replace(".", "\n");
             // This waits without a time limit until the socket reports it is connected; nothing is
             // read or written before then.
             while (!ConfCom.Client.Client.Connected)
@@ -312,9 +313,8 @@ namespace Norlerex.ADS.PFCI
             string resultS = "";
             int resultI = -1;
             // This loops until the prompt text turns up, with no time limit. If the link drops
-            // before the prompt arrives, the inner loops stop waiting, but this outer loop keeps
-            // spinning.
-            while (resultI == -1)
+            // before the prompt arrives, the loop ends and returns what was read so far.
+            while ((resultI == -1) && ConfCom.Client.Client.Connected)
             {
                 while ((ConfCom.Client.Client.Available == 0) && ConfCom.Client.Client.Connected)
                 {
@@ -340,7 +340,7 @@ namespace Norlerex.ADS.PFCI
 
         internal void SafeWrite(byte[] Data)
         {
-            while (ConfCom.Client.Client.Connected)
+            while (!ConfCom.Client.Client.Connected)
             {
                 Thread.Sleep(10);
             }
@@ -420,7 +420,7 @@ namespace Norlerex.ADS.PFCI
 
         ~ConfSZGI()
         {
-            Dispose(true);
+            Dispose(false);
         }
 
         public void Dispose()
