@@ -122,7 +122,7 @@ namespace Norlerex.ADS.PFCI
 
   enum Serial_ForceTrans
   {
-    NO_FORCE_TRANS = 0x11,
+    NO_FORCE_TRANS = 0x00,
     MARK_PARITY = 0x01,
     SPACE_PARITY = 0x10,
     FORCE_TRANSMIT_0 = 0x11
@@ -193,8 +193,10 @@ namespace Norlerex.ADS.PFCI
       b3 = (byte)this.MySFlow;
       b4 = 0;
 
-      // The b fields are not reset between calls, so bits set in an earlier call stay set in later
-      // ones.
+      // The flag bytes are cleared on every call, so only the current options are set.
+      b13 = 0;
+      b19 = 0;
+      b20 = 0;
       if (withHostList == true)
         b13 = 0x20;
 
@@ -212,7 +214,7 @@ namespace Norlerex.ADS.PFCI
       if (sendImediateAfterSendChars)
         b20 = (byte)(0x20 | b20);
 
-      // NO_FORCE_TRANS and FORCE_TRANSMIT_0 are both 0x11, so they give the same bits.
+      // NO_FORCE_TRANS adds no bits; FORCE_TRANSMIT_0 adds 0x11.
       b20 = (byte)(b20 | (byte)this.MySForceTrans | (byte)MySPackung);
       bWriter.Write(b1);
       bWriter.Write(b2);
