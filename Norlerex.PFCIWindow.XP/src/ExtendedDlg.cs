@@ -369,6 +369,8 @@ namespace Norlerex.ADS.PFCI
             }
             if (!this.checkDisposed())
             {
+                timer.Stop();
+                timer.Dispose();
                 _sequenz -= _PFCI.Conf.DoWork;
                 EventHanderRemover.ClearEventInvocations(this, "SetValues");
                 // The Disposed handler is detached because the same cleanup has just been done
