@@ -43,7 +43,9 @@ namespace Norlerex.PFCIWindow
         return -1;
       }
 
+#if DEBUG
       MessageBox.Show($"PFCi-Window: Attach debugger...");
+#endif
 
       FormFunctions.ShowDebugMessages = true;
       FormFunctions.ShowErrors = true;
@@ -102,8 +104,8 @@ namespace Norlerex.PFCIWindow
     }
 
     /// <summary>
-    /// Reads the PID recorded by an earlier run on the same port and kills that process; a stale
-    /// PID that no longer exists throws and is ignored.
+    /// Reads the PID recorded by an earlier run on the same port and kills that process when it runs
+    /// the same program file; the PID file is deleted in every case.
     /// </summary>
     private static void KillOldInstance()
     {
@@ -115,16 +117,18 @@ namespace Norlerex.PFCIWindow
         {
           // PIDs are reused, so the recorded id may belong to an unrelated process by now.
           var proc = Process.GetProcessById(id);
-          if (proc != null)
+          // (Mono names only its own process after the assembly, others "mono-sgen".)
+          if (proc != null && proc.MainModule.FileName == Process.GetCurrentProcess().MainModule.FileName)
           {
             proc.Kill();
-            DeletePidFile();
           }
+          DeletePidFile();
         }
         // ReSharper disable once EmptyGeneralCatchClause
         catch
         {
           // is already stopped
+          DeletePidFile();
         }
       }
     }
