@@ -34,6 +34,7 @@ namespace Norlerex.ADS.PFCI
         private volatile bool pfciIsOn;
         internal Parameter Param;
         private volatile bool softstart = false;
+        private volatile bool dialogFailed;
         private Thread ThreadExtendedWnd;
         private Thread ThreadStandardWnd;
         public bool Softstart
@@ -505,14 +506,18 @@ namespace Norlerex.ADS.PFCI
                     {
                         Application.Run(new StandardDlg(this, Param.Width, Param.Height, Param.x, Param.y));
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        FormFunctions.LoggerItemAddEx("PFCi100.StandardDlg-> Error:" + ex.Message, LogMessageType.Error);
+                        dialogFailed = true;
+                        AreShowStandard.Set();
                     }
                 });
                 AreShowStandard.Reset();
+                dialogFailed = false;
                 ThreadStandardWnd.Start();
                 // Blocks with no timeout until the dialog signals AreShowStandard.
-                return AreShowStandard.WaitOne();
+                return AreShowStandard.WaitOne() && !dialogFailed;
             }
             else if (Param.UsrLVL >= 6 && Param.UsrLVL < 11)//ExtendedDlg zum öffnen
             {
@@ -525,15 +530,18 @@ namespace Norlerex.ADS.PFCI
                         // call.
                         Application.Run(new ExtendedDlg(this, Param.Height, Param.Width, Param.x, Param.y));
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                        throw;
+                        FormFunctions.LoggerItemAddEx("PFCi100.ExtendedDlg-> Error:" + ex.Message, LogMessageType.Error);
+                        dialogFailed = true;
+                        AreShowExtended.Set();
                     }
                 });
 
                 AreShowExtended.Reset();
+                dialogFailed = false;
                 ThreadExtendedWnd.Start();
-                return AreShowExtended.WaitOne();
+                return AreShowExtended.WaitOne() && !dialogFailed;
             }
             else
             {
