@@ -237,6 +237,7 @@ namespace Norlerex.ADS.PFCI
         public void ThreadFuncAdsRead(object rAddr, uint invokeId, uint aGroup, uint aIndex, uint cbLength)
         {
             byte[] data = new byte[cbLength];
+            AdsErrorCode readError = AdsErrorCode.NoError;
             try
             {
                 string buff = "";
@@ -255,7 +256,7 @@ namespace Norlerex.ADS.PFCI
                         {
                             if (!Pfci.PFCiVersion(ref buff))
                             {
-                                AdsError = AdsErrorCode.ClientError;
+                                readError = AdsErrorCode.ClientError;
                                 FormFunctions.LoggerItemAddEx("PFCi100 ReadVersion: ERROR", LogMessageType.Error);
                                 break;
                             }
@@ -272,6 +273,7 @@ namespace Norlerex.ADS.PFCI
             catch (Exception ex)
             {
                 FormFunctions.LoggerItemAddEx("PFCi100->ThreadFuncAdsRead Error:" + ex.Message, LogMessageType.Error);
+                readError = AdsErrorCode.ClientError;
                 return;
             }
             finally
@@ -282,7 +284,7 @@ namespace Norlerex.ADS.PFCI
                     port = ((AmsAddress)rAddr).Port,
                     data = data,
                     invokeId = invokeId,
-                    adsError = (uint)AdsError
+                    adsError = (uint)readError
                 };
                 SendEmitReadResult?.Invoke(rrr);
             }
