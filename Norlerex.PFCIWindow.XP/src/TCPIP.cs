@@ -120,19 +120,24 @@ namespace Norlerex.ADS.PFCI
                 byte[] buff = new byte[count];
 
                 int cnt = 0;
-                // Waits for at least the six-byte send echo, giving up after about 100 polls of 10
-                // ms, roughly one second.
-                while (Client.Client.Available < 6) //6 = Sendeecho
-                {
-                    Thread.Sleep(10);
-                    cnt++;
-                    if (cnt > 100) break;
-                }
+                int received = 0;
+                // Collects count bytes (at least the six-byte send echo), giving up after about 100
+                // polls of 10 ms, roughly one second, without new data.
                 lock (LockObjectRead)
                 {
-                    // Receive blocks until data arrives and may fill fewer than count bytes, and
-                    // the return value is ignored, so trailing bytes can stay zero.
-                    Client.Client.Receive(buff);
+                    while (received < count)
+                    {
+                        int avail = Client.Client.Available;
+                        if (avail > 0)
+                        {
+                            received += Client.Client.Receive(buff, received, Math.Min(avail, count - received), SocketFlags.None);
+                            cnt = 0;
+                            continue;
+                        }
+                        Thread.Sleep(10);
+                        cnt++;
+                        if (cnt > 100) return new byte[0];
+                    }
                 }
                 return buff;
             }
