@@ -8,7 +8,7 @@ namespace Norlerex.Smart.Infrastructure.OperatingSystem.Shell
     {
         /// <summary>
         /// Runs the command through bash -c, blocks until it exits and returns the exit code;
-        /// stdout is redirected but never read.
+        /// stdout is redirected, read to the end and discarded.
         /// </summary>
         public virtual int BashCommand(string cmd)
         {
@@ -28,6 +28,7 @@ namespace Norlerex.Smart.Infrastructure.OperatingSystem.Shell
                 }
             };
             process.Start();
+            process.StandardOutput.ReadToEnd();
             process.WaitForExit();
 
             return process.ExitCode;
@@ -77,6 +78,8 @@ namespace Norlerex.Smart.Infrastructure.OperatingSystem.Shell
                 }
             };
             process.Start();
+            // The output is drained in the background, so the pipe cannot fill and block the command.
+            _ = process.StandardOutput.ReadToEndAsync();
 
             return 0;
         }
