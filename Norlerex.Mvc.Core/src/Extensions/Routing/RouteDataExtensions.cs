@@ -32,7 +32,7 @@ namespace Norlerex.Mvc.Core.Extensions.Routing
         /// True only for Account/Login/Index, each part compared without regard to case.
         /// </summary>
         public static bool IsInLoginContext(this RouteData routeData) =>
-            GetAreaFromRouteData(routeData).IsTheSameIgnoreCase(AccountArea) &&
+            (routeData.Values[Area]?.ToString() ?? string.Empty).IsTheSameIgnoreCase(AccountArea) &&
             GetControllerFromRouteData(routeData).IsTheSameIgnoreCase(LogingController) &&
             GetActionFromRouteData(routeData).IsTheSameIgnoreCase(LoginIndexAction);
     }
