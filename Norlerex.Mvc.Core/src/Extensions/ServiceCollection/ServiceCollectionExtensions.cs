@@ -39,7 +39,7 @@ namespace Norlerex.Mvc.Core.Extensions.ServiceCollection
             // Only types that implement the interface T are picked up; T as a base class is never
             // matched.
             var typesFromAssemblies = assemblies.SelectMany(a => a.DefinedTypes.Where(
-                x => x.GetInterfaces().Contains(typeof(T))));
+                x => !x.IsAbstract && !x.IsInterface && x.GetInterfaces().Contains(typeof(T))));
 
             foreach (var type in typesFromAssemblies)
             {
