@@ -102,6 +102,9 @@ public class InitialConfigurationController : Controller
             });
         }
 
+        string? presentKey = await KeyValueStorageService.GetValueFromKey("FirstStartupDate");
+        if (!string.IsNullOrEmpty(presentKey)) return Unauthorized();
+
         if (model.RedirectUrl == null || !Url.IsLocalUrl(model.RedirectUrl.ToString())) model.RedirectUrl = new Uri("/Home/Home", UriKind.Relative);
 
         try
