@@ -33,7 +33,7 @@ public class WizardViewModel
                                          $"RedirectUrl: {RedirectUrl}; " +
                                          $"DeviceName: {DeviceName}; " +
                                          $"SelectedLanguage: {SelectedLanguage}; " +
-                                         $"Password: {Password}; " +
-                                         $"ConfirmPassword: {ConfirmPassword}; " +
+                                         $"Password: {(Password == null ? "" : "***")}; " +
+                                         $"ConfirmPassword: {(ConfirmPassword == null ? "" : "***")}; " +
                                          $"DateTime: {DateTime}; ";
 }
