@@ -28,7 +28,7 @@ public static class AlertExtensions
         if (exceptionDecoration.Exception is GatewayFailedException gatewayFailedException)
             return gatewayFailedException.Error is not null &&
                    !string.IsNullOrEmpty(gatewayFailedException.Error.Description)
-                ? result.WithFailure(gatewayFailedException.Error.Description)
+                ? decorationAction(result, gatewayFailedException.Error.Description, null)
                 : decorationAction(result, exceptionDecoration.RunTimeErrorDeviceMessage,
                     "Status: " + gatewayFailedException.StatusCode + Environment.NewLine + gatewayFailedException.GetFlattedMessages());
         // Any other exception gets the general runtime error message, with flattened messages as
