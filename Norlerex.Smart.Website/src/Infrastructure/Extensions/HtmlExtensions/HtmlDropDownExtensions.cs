@@ -14,7 +14,7 @@ namespace Norlerex.Smart.Website.Infrastructure.Extensions.HtmlExtensions
         private const string DropdownReadonlyAttribute = @"disabled";
 
         /// <summary>
-        /// Read-only users still see the current value, but the select carries readOnly="disabled".
+        /// Read-only users still see the current value, but the select carries disabled="disabled".
         /// </summary>
         public static IHtmlContent AuthorizedDropwDownFor<TModel, TEnum>(this IHtmlHelper<TModel> html, Expression<System.Func<TModel, TEnum>> expression, IEnumerable<SelectListItem> selectableListItems)
         {
@@ -36,7 +36,7 @@ namespace Norlerex.Smart.Website.Infrastructure.Extensions.HtmlExtensions
                 htmlAttributes = new
                 {
                     @class = Class,
-                    @readOnly = DropdownReadonlyAttribute
+                    @disabled = DropdownReadonlyAttribute
                 };
             }
 
