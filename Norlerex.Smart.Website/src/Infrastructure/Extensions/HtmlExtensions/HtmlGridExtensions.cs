@@ -25,9 +25,8 @@ public static class HtmlGridExtensions
     public static GridBuilder<TValue> DefaultGrid<TModel, TValue>(this IHtmlHelper<TModel> helper, KendoGridOptions<TValue> kendoGridOptions) where TValue : class
     {
         GridScriptModel scriptModel = new GridScriptModel(kendoGridOptions.GridName, kendoGridOptions.HasSearchFilter, kendoGridOptions.HasDateFilter, kendoGridOptions.DateFilterFieldName, kendoGridOptions.HasLanguageFilter, kendoGridOptions.LanguageFilterFieldName, kendoGridOptions.LanguageFilterBoxName);
-        // The returned task is discarded and never awaited, so the order of this output relative
-        // to the grid depends on how the view writes it.
-        _ = helper.RenderPartialAsync("Infrastructure/_GridPartialScript", scriptModel);
+        // The partial is rendered to completion here, so its output is written before the grid.
+        helper.RenderPartial("Infrastructure/_GridPartialScript", scriptModel);
 
         return GetGridBuilder(helper, kendoGridOptions, scriptModel.ScriptName);
     }
