@@ -3,6 +3,7 @@ using Microsoft.AspNetCore.Http;
 using System;
 using System.Diagnostics;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 
 namespace Norlerex.Smart.Website.Infrastructure.Middleware
@@ -62,8 +63,19 @@ namespace Norlerex.Smart.Website.Infrastructure.Middleware
             lock (IpCheckLock)
             {
                 if (LastCheckedIp != null && LastCheckedIp.Equals(remoteIpAddress)) return WasLastCheckedIpLocal;
-                byte[] address = remoteIpAddress.MapToIPv4().GetAddressBytes();
-                CheckIpAddress(address);
+                if (IPAddress.IsLoopback(remoteIpAddress))
+                {
+                    WasLastCheckedIpLocal = true;
+                }
+                else if (remoteIpAddress.AddressFamily == AddressFamily.InterNetworkV6 && !remoteIpAddress.IsIPv4MappedToIPv6)
+                {
+                    WasLastCheckedIpLocal = false;
+                }
+                else
+                {
+                    byte[] address = remoteIpAddress.MapToIPv4().GetAddressBytes();
+                    CheckIpAddress(address);
+                }
                 LastCheckedIp = remoteIpAddress;
 
                 return WasLastCheckedIpLocal;
@@ -93,8 +105,8 @@ namespace Norlerex.Smart.Website.Infrastructure.Middleware
         /// </summary>
         private static void CheckIpAddress(byte[] ip)
         {
-            // IPv6 addresses that are not IPv4-mapped do not convert to an address in these
-            // ranges, so they fall through to non-local.
+            // IPv6 addresses that are not IPv4-mapped are decided by the caller and never reach
+            // this check.
             switch (ip[0])
             {
                 case 10:
