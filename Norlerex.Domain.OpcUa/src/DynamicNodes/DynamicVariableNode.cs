@@ -409,9 +409,9 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes
         {
             var resultObject = apiResult;
 
-            // The dynamic call materialises any IEnumerable<T> into an array before the dimensions
-            // are computed.
-            if (apiResult != null && ((object)apiResult).GetType().ImplementsGenericInterface(typeof(IEnumerable<>)))
+            // The dynamic call materialises any non-array IEnumerable<T> into an array before the
+            // dimensions are computed.
+            if (apiResult != null && !(apiResult is Array) && ((object)apiResult).GetType().ImplementsGenericInterface(typeof(IEnumerable<>)))
             {
                 resultObject = apiResult.ToArray();
             }
@@ -491,9 +491,10 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes
 
         private void SetNonArrayValue(OpcVariableValue<object> value, dynamic apiResult)
         {
-            // The property is found by this node's name, so node names must match the public
-            // property names of the parent's type.
-            PropertyInfo prop = apiResult.GetType().GetProperty(this.Name.Value, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
+            // The property is found by this node's name without its ".Array" suffix, so node
+            // names must match the public property names of the parent's type.
+            string propertyName = this.Name.Value.EndsWith(".Array", StringComparison.Ordinal) ? this.Name.Value.Substring(0, this.Name.Value.Length - ".Array".Length) : this.Name.Value;
+            PropertyInfo prop = apiResult.GetType().GetProperty(propertyName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
             var propertyTypeForValue = prop.PropertyType;
             if (propertyTypeForValue.IsEnum)
             {
@@ -513,9 +514,12 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes
 
         private OpcVariableValue<object> HandleWriteParentNode(object value)
         {
-            // The written value replaces Value before the children are synchronised. Each public
-            // property of the node type is then copied into the child node of the same name.
-            this.Value = value;
+            // The written value, deserialised from JSON text for non-standard types, replaces Value
+            // before the children are synchronised. Each public property of the node type is then
+            // copied into the child node of the same name.
+            this.Value = value is string json && !this.NodeDataType.IsStandardType() && !this.NodeDataType.IsEnum
+                ? JsonConvert.DeserializeObject(json, this.NodeDataType, this.JsonSerializerSettings)
+                : value;
             var childs = ((IOpcNodeInfo)this).Children().ToList();
             foreach (var childProperty in this.NodeDataType.GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
             {
@@ -534,7 +538,7 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes
 
         private static DynamicVariableNode GetChildForProperty(MemberInfo property, IEnumerable<IOpcNodeInfo> childNodes)
         {
-            return (DynamicVariableNode)childNodes.FirstOrDefault(childNode => childNode.Name == (OpcName)property.Name);
+            return (DynamicVariableNode)childNodes.FirstOrDefault(childNode => childNode.Name == (OpcName)property.Name || childNode.Name == (OpcName)$"{property.Name}.Array");
         }
 
         private async Task<object> CallWriteApiFunction(object newValue)
@@ -556,11 +560,10 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes
         {
             var valueOfParentNode = this.Value;
 
-            if (childNode.NodeDataType.IsStandardType() || childNode.NodeDataType.IsEnum)
+            if (valueOfParentNode is string)
             {
-                // When the child is a standard or enum type, the parent's value is expected to be
-                // a JSON string. It is deserialised into the node type before the property is
-                // read, and this happens again for each such property.
+                // When the parent's value is still a JSON string, it is deserialised into the
+                // node type before the property is read, and this happens again for each property.
                 valueOfParentNode = JsonConvert.DeserializeObject((string)valueOfParentNode, this.NodeDataType, this.JsonSerializerSettings);
             }
 
