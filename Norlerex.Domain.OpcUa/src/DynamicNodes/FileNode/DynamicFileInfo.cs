@@ -52,7 +52,15 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes.FileNode
                 {
                     // Every read of Exists sends a new GET request. Length, Open and GetMimeType
                     // therefore each replace Response before they use it.
-                    Refresh();
+                    try
+                    {
+                        Refresh();
+                    }
+                    catch (WebException ex)
+                    {
+                        ex.Response?.Dispose();
+                        return false;
+                    }
 
                     return Response != null;
                 }
@@ -105,9 +113,11 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes.FileNode
                     throw new System.IO.IOException();
                 }
 
-                // Response is still owned here, so the next Refresh or Dispose disposes it under
-                // the caller's open stream.
-                return Response?.GetResponseStream();
+                // Ownership of the response passes to the caller through the returned stream, so
+                // the next Refresh or Dispose does not dispose it.
+                var response = Response;
+                Response = null;
+                return response?.GetResponseStream();
             }
         }
 
@@ -147,8 +157,8 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes.FileNode
                 return DownloadUriProvider.GetUriFromInvokeResult(apiResult, FieldName);
             }
 
-            // Used when the selected item is null.
-            return new Uri("/");
+            // No address is available when the selected item is null.
+            return null;
         }
 
         private dynamic GetCorrectItemFromApiResult(object apiResult)
@@ -168,14 +178,14 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes.FileNode
             }
 
             // When the resolved node is a sequence, ArrayIndex selects the element, and an index
-            // out of range throws. Otherwise the whole invoke result is used instead of the
-            // resolved node.
+            // out of range throws. Otherwise the resolved node is used, or the whole invoke result
+            // when no node is resolved.
             if (fileNode != null && ((object)fileNode).GetType().ImplementsGenericInterface(typeof(IEnumerable<>)))
             {
-                return fileNode.ToArray()[ArrayIndex];
+                return ((System.Collections.IEnumerable)fileNode).Cast<object>().ToArray()[ArrayIndex];
             }
 
-            return apiResult;
+            return fileNode ?? apiResult;
         }
 
         public string GetMimeType()
