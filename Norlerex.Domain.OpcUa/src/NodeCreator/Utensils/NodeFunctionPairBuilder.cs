@@ -80,9 +80,9 @@ namespace Norlerex.Domain.OpcUa.NodeCreator.Utensils
 
                 foreach (var singleOne in allAlreadyHandledWriteFunctions)
                 {
-                    // A write function counts as handled when no parameter of the paired write
-                    // differs in type from any of this function's parameters.
-                    if (!singleOne.GetParameters().Any(x => singleFunction.FunctionInfo.GetParameters().Any(y => x.ParameterType != y.ParameterType)))
+                    // A write function counts as handled when it is itself the write of an
+                    // existing pair.
+                    if (singleOne.Equals(singleFunction.FunctionInfo))
                     {
                         isUnhandled = false;
                         break;
