@@ -191,8 +191,8 @@ namespace Norlerex.Domain.OpcUa.NodeManager
                 // A trailing slash keeps "Dev1" from also matching entries for "Dev10".
                 var webSocketNodesWithRootNodeInDeviceFolder = WebsocketNodes
                     .Where(x => x.Key.StartsWith("Devices/" + singleDeviceNodeName + "/",
-                        StringComparison.InvariantCultureIgnoreCase));
-                // Matches are collected lazily from the same dictionary they are removed from.
+                        StringComparison.InvariantCultureIgnoreCase)).ToList();
+                // Matches are collected into a list before they are removed from the dictionary.
                 foreach (var emAssembmlyNodes in webSocketNodesWithRootNodeInDeviceFolder)
                 {
                     WebsocketNodes.Remove(emAssembmlyNodes.Key);
