@@ -76,9 +76,11 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes.FileNode
                     throw new IOException();
                 }
 
-                // The returned stream belongs to the held response, so the next Refresh or Dispose
-                // disposes it under the caller.
-                return this.Response?.GetResponseStream();
+                // The response is handed over with its stream, so a later Refresh or Dispose does
+                // not close it under the caller; closing the stream releases the response.
+                var response = this.Response;
+                this.Response = null;
+                return response?.GetResponseStream();
             }
         }
 
