@@ -35,7 +35,7 @@ public sealed class RecursiveResolving : ITranslationStep
 			// "Save".
 			if (result.Translation.StartsWith("Text_", StringComparison.InvariantCulture))
 			{
-                name = match.Value.Remove(match.Value.IndexOf("@Text_", StringComparison.InvariantCulture), "@Text_".Length);
+                name = match.Value.Remove(match.Value.IndexOf("@Text_", StringComparison.InvariantCultureIgnoreCase), "@Text_".Length);
                 result = translationForSingleLanguage.Translate(name);
 			}
 
