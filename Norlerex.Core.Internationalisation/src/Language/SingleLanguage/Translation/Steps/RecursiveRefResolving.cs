@@ -33,7 +33,7 @@ public sealed class RecursiveRefResolving : ITranslationStep
 
 			if (result.Translation.StartsWith("#REF_", StringComparison.InvariantCulture))
 			{
-                name = match.Value.Remove(match.Value.IndexOf("#REF_", StringComparison.InvariantCulture), "#REF_".Length);
+                name = result.Translation.Remove(result.Translation.IndexOf("#REF_", StringComparison.InvariantCulture), "#REF_".Length);
                 result = translationForSingleLanguage.Translate(name);
 			}
 
