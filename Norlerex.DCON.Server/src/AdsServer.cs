@@ -69,6 +69,7 @@ namespace Norlerex.DCON.Server
 
         private readonly ConcurrentQueue<MessageBuffer> GepufferteAdsReadInd = new ConcurrentQueue<MessageBuffer>();
         private readonly ConcurrentQueue<MessageBuffer> GepufferteAdsWriteInd = new ConcurrentQueue<MessageBuffer>();
+        private bool _writeDraining;
         private readonly ConcurrentQueue<MessageBuffer> GepufferteAdsReadWriteInd = new ConcurrentQueue<MessageBuffer>();
         internal Dictionary<uint, DeviceInformation> DeviceInfos = new Dictionary<uint, DeviceInformation>(MAX_DEVICE_COUNT);
 
@@ -351,17 +352,26 @@ namespace Norlerex.DCON.Server
                     slot = (indexGroup & 0xF000) / 0x1000
                 };
                 GepufferteAdsWriteInd.Enqueue(msg);
-                // Only the caller that finds the queue empty before its enqueue goes on to drain
-                // it; later callers return at once and leave their message for that drainer, so
+                // Only the caller that finds no drainer active goes on to drain the queue; later
+                // callers return at once and leave their message for that drainer, so
                 // writes are handled one at a time in arrival order.
-                if (GepufferteAdsWriteInd.Count > 1) return;
+                if (_writeDraining) return;
+                _writeDraining = true;
             }
 
             // The drain loop runs outside the lock, so new requests can be enqueued while it
-            // works; the IsEmpty check at the bottom picks them up before this caller leaves.
+            // works; the drainer only leaves once it finds the queue empty under the lock.
             do
             {
-                if (!GepufferteAdsWriteInd.TryDequeue(out MessageBuffer msg)) return;
+                MessageBuffer msg;
+                lock (AdsServer.LockObjWrite)
+                {
+                    if (!GepufferteAdsWriteInd.TryDequeue(out msg))
+                    {
+                        _writeDraining = false;
+                        return;
+                    }
+                }
                 try
                 {
                     var adsError = AdsErrorCode.NoError;
@@ -411,7 +421,7 @@ namespace Norlerex.DCON.Server
                 {
                     Logger.LogError("[AdsServer.AdsWriteInd] " + e.Message);
                 }
-            } while (!GepufferteAdsWriteInd.IsEmpty);
+            } while (true);
         }
         /// <summary>
         /// Offset 1 creates a device, 3 creates a special device and 2 deletes one; any other
