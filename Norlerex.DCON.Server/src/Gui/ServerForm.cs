@@ -607,8 +607,8 @@ public static ushort ADSServerPort { get; private set; } = 27000;
                 {
                     return;
                 }
-                this.buttonConnect.Enabled = connected;
-                this.buttonDisconnect.Enabled = !Enabled;
+                this.buttonConnect.Enabled = !connected;
+                this.buttonDisconnect.Enabled = connected;
             });
         }
 
