@@ -80,7 +80,8 @@ namespace Norlerex.DCON.Server.Infrastructure
                         try
                         {
                             var json = reader.ReadToEnd();
-                            return JsonConvert.DeserializeObject<ApplicationSettings>(json);
+                            return JsonConvert.DeserializeObject<ApplicationSettings>(json)
+                                ?? (ApplicationSettings)Activator.CreateInstance(typeof(ApplicationSettings));
                         }
                         catch (Exception e)
                         {
