@@ -59,8 +59,8 @@ namespace Norlerex.DCON.Server.Infrastructure
         public static double GetScaleFactor()
         {
 
-            // This compares the OS major version with 8.
-            if (Environment.OSVersion.Version.Major < 8) return 1;
+            // This compares the OS version with Windows 8 (6.2); other systems (Mono) return 1.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT || Environment.OSVersion.Version < new Version(6, 2)) return 1;
             List<double> physicalScreenHeight = new List<double>();
             var searcher = new ManagementObjectSearcher("\\root\\wmi", "SELECT * FROM WmiMonitorBasicDisplayParams");
             foreach (var o in searcher.Get())
