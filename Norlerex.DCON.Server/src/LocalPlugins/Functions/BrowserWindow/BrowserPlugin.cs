@@ -240,7 +240,7 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.BrowserWindow
                 }
                 else
                 {
-                    processes = Process.GetProcessesByName(BrowserProcessName);
+                    processes = Process.GetProcessesByName(Path.GetFileNameWithoutExtension(BrowserProcessName));
                     if (processes.Any())
                     {
                         Logger.LogDebug("[BrowserPlugin.StopDialog] Killing instance with pid:" + processes.First().Id);
