@@ -44,7 +44,7 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.FileSearch
 
 			var result = new FileSearchResult
 				{
-					CountOfFoundFiles = Convert.ToInt16(fileList.Count()),
+					CountOfFoundFiles = Convert.ToInt16(Math.Min(fileList.Count(), ArrayLength)),
                     FoundFiles = new AdsBinaryStringArray(ArrayLength).GetByteArrayRepresentation(fileList.Take(ArrayLength))
 				};
 
