@@ -10,7 +10,6 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.Ping
     /// </summary>
     public static class PingHelper
     {
-        private static readonly System.Net.NetworkInformation.Ping PingSender = new System.Net.NetworkInformation.Ping();
         private static readonly byte[] Buffer = CreateIcmpBuffer();
         private static readonly PingOptions PingOptions = new PingOptions { DontFragment = true };
 
@@ -57,7 +56,11 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.Ping
         /// <param name="resultElapsedMilliseconds"></param>
         private static void FetchRoundTripTime(string remoteAddress, int timeout, ICollection<string> resultElapsedMilliseconds)
         {
-            var reply = PingSender.Send(remoteAddress, timeout, Buffer, PingOptions);
+            PingReply reply;
+            using (var pingSender = new System.Net.NetworkInformation.Ping())
+            {
+                reply = pingSender.Send(remoteAddress, timeout, Buffer, PingOptions);
+            }
             if (reply != null && reply.Status == IPStatus.Success)
             {
                 resultElapsedMilliseconds.Add(reply.RoundtripTime.ToString(CultureInfo.InvariantCulture));
