@@ -30,6 +30,7 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.Print
                 {
                     MyProcess.StartInfo.FileName = fileName;
                     MyProcess.StartInfo.Verb = "Print";
+                    MyProcess.StartInfo.UseShellExecute = true;
                     MyProcess.StartInfo.CreateNoWindow = true;
                     MyProcess.EnableRaisingEvents = true;
                     MyProcess.Exited += PrintProcess_Exited;
