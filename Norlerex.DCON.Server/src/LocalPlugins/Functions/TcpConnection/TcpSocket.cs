@@ -61,6 +61,7 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.TcpConnection
                                 throw new TimeoutException("TimeoutException: " + ex);
 							}
 						}
+						count = 0;
 
 
 					}
