@@ -59,7 +59,7 @@ namespace Norlerex.ADSHttp.AST12.XP
             }
 
             // Numeric keys select an entry by 1-based position, e.g. "1" returns the first entry.
-            if (int.TryParse(aPar, out int _keyAsIndex) &&
+            if (int.TryParse(aPar, out int _keyAsIndex) && _keyAsIndex > 0 &&
                 _keyAsIndex <= AllEntries.Count)
             {
                 return AllToolDataEntries.
