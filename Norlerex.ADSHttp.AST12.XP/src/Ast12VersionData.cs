@@ -62,7 +62,7 @@ namespace Norlerex.ADSHttp.AST12.XP
             // The position counts only the filtered version entries, e.g. "1" is the first key
             // containing "version".
             if (int.TryParse(aPar, out int _keyAsIndex) &&
-                _keyAsIndex <= AllVersionDataEntries.Count)
+                _keyAsIndex > 0 && _keyAsIndex <= AllVersionDataEntries.Count)
             {
                 return AllVersionDataEntries.
                     ElementAt(_keyAsIndex - 1).Value.Value;
