@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 
 namespace Norlerex.IPCLib
 {
@@ -69,8 +70,9 @@ namespace Norlerex.IPCLib
                     TcListen.Server.BeginAccept(AcceptConnection, null);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Console.WriteLine("IPC listener failed to start on port " + Port + ": " + ex.Message);
                 // Before any client exists TcClient is null, so a listener failure is reported as
                 // a closed connection, though subscribers cannot have attached yet inside the
                 // constructor.
@@ -115,7 +117,7 @@ namespace Norlerex.IPCLib
                 SendBufferSize = 1500
             };
 
-            // Up to 30 failed connect attempts are made back to back with no delay; after that
+            // Up to 30 failed connect attempts are made with a short pause between them; after that
             // StartRead runs anyway and reports closure if the socket never connected.
             var retry = 30;
 
@@ -128,6 +130,7 @@ namespace Norlerex.IPCLib
                 catch
                 {
                     retry--;
+                    Thread.Sleep(100);
                 }
             }
 
@@ -262,7 +265,7 @@ namespace Norlerex.IPCLib
                 byte[] bbuffer = ObjectSerializer.ToByteArray(msg);
 
                 // Messages above 1500 bytes would not fit the peer's receive buffer, so they are
-                // dropped silently without reaching either branch's send or log.
+                // not sent and are logged instead.
                 if (bbuffer != null && bbuffer.Length <= 1500)
                 {
                     TcClient.Client.Send(bbuffer, SocketFlags.None);
@@ -271,6 +274,10 @@ namespace Norlerex.IPCLib
                 {
                     // This branch is reached only when serialization returned null.
                     Console.WriteLine("IPC.Send data is NULL. Nothing sent...");
+                }
+                else
+                {
+                    Console.WriteLine("IPC.Send data exceeds 1500 bytes. Nothing sent...");
                 }
             }
             catch (Exception)
