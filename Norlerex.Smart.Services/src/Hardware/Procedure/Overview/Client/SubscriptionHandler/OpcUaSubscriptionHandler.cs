@@ -34,10 +34,18 @@ public class OpcUaSubscriptionHandler : ISubscriptionHandler
 
         var jsonContent = GenerateJsonContentFromDataStore((dataStore as OpcEventNodeView)!);
 
-        await OpcUaEventPublisherService.SendEventArgsToWebApiForWebsocketUpdate(new OpcEventArgs()
+        try
         {
-            Content = jsonContent
-        });
+            await OpcUaEventPublisherService.SendEventArgsToWebApiForWebsocketUpdate(new OpcEventArgs()
+            {
+                Content = jsonContent
+            });
+        }
+        catch (Exception ex)
+        {
+            // Exceptions must not escape this async void event handler.
+            System.Diagnostics.Trace.TraceError($"Forwarding OPC UA event failed: {ex}");
+        }
     }
 
     /// <summary>
