@@ -63,13 +63,14 @@ public static class HttpClientExtensions
     }
 
     /// <summary>
-    /// Sets the header on the shared client's defaults, so it also applies to every later request
-    /// sent through that client.
+    /// Sets the header on the request instead of on the client, so concurrent calls on a shared
+    /// client keep their own credentials.
     /// </summary>
     public static Task<System.Net.Http.HttpResponseMessage> DeleteAsync(
         this HttpClient httpClient, Uri uri, AuthenticationHeaderValue authentificationHeader)
     {
-        httpClient.DefaultRequestHeaders.Authorization = authentificationHeader;
-        return httpClient.DeleteAsync(uri);
+        var request = new HttpRequestMessage(System.Net.Http.HttpMethod.Delete, uri);
+        request.Headers.Authorization = authentificationHeader;
+        return httpClient.SendAsync(request);
     }
 }
