@@ -29,6 +29,9 @@ namespace Aspose.Cells
 
         public int MaxDataColumn => (Xl.LastColumnUsed(XLCellsUsedOptions.Contents)?.ColumnNumber() ?? 0) - 1;
 
+        /// <summary>True when no cell of the column holds a value or formula.</summary>
+        public bool IsBlankColumn(int columnIndex) => !Xl.Column(columnIndex + 1).CellsUsed(XLCellsUsedOptions.Contents).Any();
+
         public object[,] ExportArray(int firstRow, int firstColumn, int totalRows, int totalColumns)
         {
             var values = new object[totalRows, totalColumns];

@@ -55,9 +55,8 @@ namespace Norlerex.Core.Base.DataAccess.Excel.Abstraction.Implementation.Excel.C
         {
             get
             {
-                // Looks up Rows[Column] in the Aspose row collection, passing the column index as
-                // a row index.
-                return Sheet.Cells.Rows[Column].IsBlank;
+                // Asks Aspose whether the column at this column index holds no data.
+                return Sheet.Cells.IsBlankColumn(Column);
             }
         }
 
