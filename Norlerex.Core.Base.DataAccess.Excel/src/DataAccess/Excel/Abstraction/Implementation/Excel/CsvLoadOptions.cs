@@ -13,7 +13,12 @@ namespace Norlerex.Core.Base.DataAccess.Excel.Abstraction.Implementation.Excel
         /// </summary>
         public System.Text.Encoding Encoding { get; set; } = System.Text.Encoding.Default;
 
-        public Aspose.Cells.TxtLoadOptions AsAsposeTextLoadOptions() =>
-            new Aspose.Cells.TxtLoadOptions { SeparatorString = SeparatorString, Separator = Separator, Encoding = Encoding, HasFormula = HasFormula };
+        public Aspose.Cells.TxtLoadOptions AsAsposeTextLoadOptions()
+        {
+            var options = new Aspose.Cells.TxtLoadOptions { SeparatorString = SeparatorString, Encoding = Encoding, HasFormula = HasFormula };
+            if (Separator != '\0')
+                options.Separator = Separator;
+            return options;
+        }
     }
 }
