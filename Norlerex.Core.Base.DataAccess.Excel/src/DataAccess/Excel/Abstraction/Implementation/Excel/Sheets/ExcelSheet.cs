@@ -12,12 +12,14 @@ using Range = Norlerex.Core.Base.DataAccess.Excel.Abstraction.Contract.Sheets.Ra
 namespace Norlerex.Core.Base.DataAccess.Excel.Abstraction.Implementation.Excel.Sheets
 {
     /// <summary>
-    /// A thin view over an engine worksheet. The Rows, Columns, Cells and PrintOptions members
-    /// create a new wrapper on each access.
+    /// A thin view over an engine worksheet. The Rows, Columns and Cells members create a new
+    /// wrapper on each access; PrintOptions is created once per sheet view.
     /// </summary>
     internal sealed class ExcelSheet : IExcelSheet
     {
         private readonly Aspose.Cells.Worksheet Sheet;
+
+        private ISheetPrintOptions SheetPrintOptions;
 
         internal ExcelSheet(Aspose.Cells.Worksheet sheet)
         {
@@ -51,10 +53,10 @@ namespace Norlerex.Core.Base.DataAccess.Excel.Abstraction.Implementation.Excel.S
         public IExcelCellCollection Cells => new ExcelCellCollection(this.Sheet);
         
         /// <summary>
-        /// Each access runs the ExcelSheetPrintOptions constructor, which resets all page settings
-        /// to their defaults.
+        /// The first access runs the ExcelSheetPrintOptions constructor, which resets all page settings
+        /// to their defaults. Later accesses return the same instance.
         /// </summary>
-        public ISheetPrintOptions PrintOptions => new ExcelSheetPrintOptions(Sheet);
+        public ISheetPrintOptions PrintOptions => this.SheetPrintOptions ??= new ExcelSheetPrintOptions(Sheet);
 
         public void AutoFitColumns()
         {
