@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Reflection;
 
 namespace Norlerex.Common
@@ -6,7 +7,8 @@ namespace Norlerex.Common
     public static class EventHanderRemover
     {
         /// <summary>
-        /// Sets the event's backing field to null, which drops every subscribed handler. If no
+        /// Sets the event's backing field to null, or removes the handlers stored under a static
+        /// event key from the object's Events list, which drops every subscribed handler. If no
         /// field is found nothing happens, and errors are only logged.
         /// </summary>
         public static void ClearEventInvocations(this object obj, string eventName)
@@ -17,6 +19,18 @@ namespace Norlerex.Common
                 FieldInfo field = obj.GetType().GetEventField(eventName);
                 if (field == null)
                     return;
+
+                if (field.IsStatic && !typeof(Delegate).IsAssignableFrom(field.FieldType))
+                {
+                    PropertyInfo eventsProp = obj.GetType().GetProperty("Events", BindingFlags.Instance | BindingFlags.NonPublic);
+                    EventHandlerList events = eventsProp == null ? null : eventsProp.GetValue(obj, null) as EventHandlerList;
+                    if (events != null)
+                    {
+                        object key = field.GetValue(null);
+                        events.RemoveHandler(key, events[key]);
+                    }
+                    return;
+                }
 
                 field.SetValue(obj, null);
             }
