@@ -19,7 +19,7 @@ namespace Norlerex.Common
             // before the message goes out.
             but.FlatStyle = FlatStyle.System;
             // A nonzero lParam turns the shield on.
-            NativeMethods.SendMessage(but.Handle, BCM_SETSHIELD, IntPtr.Zero, new IntPtr(0xFFFFFFFF));
+            NativeMethods.SendMessage(but.Handle, BCM_SETSHIELD, IntPtr.Zero, new IntPtr(1));
         }
 
         public static void SetShieldIcon(this CheckBox cb,
