@@ -86,6 +86,10 @@ namespace Norlerex.Schraubkurve
 		#endregion
 		private Boolean IsFirstAngleValue = true;
 		private Boolean IsFirstAngleValueSensor1 = true;
+		private Boolean IsFirstAngleValueMotor = true;
+		private Boolean IsFirstAngleValueSensor2 = true;
+		private Int64 BaseAngleMotor;
+		private Int64 BaseAngleSensor2;
 		private Double AngleDivisor;
 		private Double TorqueConversionFactor;
 		private readonly HeaderInformations HeaderInformation = new HeaderInformations();
@@ -236,6 +240,8 @@ namespace Norlerex.Schraubkurve
 
             IsFirstAngleValue = true;
             IsFirstAngleValueSensor1 = true;
+            IsFirstAngleValueMotor = true;
+            IsFirstAngleValueSensor2 = true;
 		}
 
 		/// <summary>
@@ -507,6 +513,7 @@ namespace Norlerex.Schraubkurve
 					TorqueMeasUnit1.Add(xValue, yValue);
 					HasTorqueMeasUnit1Curve = true;
 					if (MinTorqueMeasUnit1 > yValue) MinTorqueMeasUnit1 = yValue;
+					if (MaxTorqueMeasUnit1 < yValue) MaxTorqueMeasUnit1 = yValue;
 					break;
 						
 				case ScrewingDataConvertItems.AngleMeasUnit1:
@@ -537,23 +544,23 @@ namespace Norlerex.Schraubkurve
 						TorqueMotor.Add(xValue, yValue);
 						HasTorqueMotorCurve = true;
 						if (MinTorqueMotor > yValue) MinTorqueMotor = yValue;
+						if (MaxTorqueMotor < yValue) MaxTorqueMotor = yValue;
 					break;
 				
 				case ScrewingDataConvertItems.CurrentAngleMotor:
 						rawAngle = r.ReadInt32();
 
-						// This flag is shared with the standard Angle item, so whichever of the
-						// two is read first sets the base for that item only, and the other item
-						// then uses no base.
-						if (IsFirstAngleValue)
+						// The motor angle keeps its own flag and base, separate from the
+						// standard Angle item.
+						if (IsFirstAngleValueMotor)
 						{
-							IsFirstAngleValue = false;
+							IsFirstAngleValueMotor = false;
 							// Here the base is stored in degrees rather than raw counts, unlike
 							// the standard Angle item.
-							baseAngle = Round((rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0);
+							BaseAngleMotor = Round((rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0);
 						}
 
-						angle = 1 * Round((rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0) - baseAngle;
+						angle = 1 * Round((rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0) - BaseAngleMotor;
 						angle *= -1;
 
 						if (MaxAngleMotor < angle)
@@ -575,18 +582,19 @@ namespace Norlerex.Schraubkurve
 						TorqueMeasUnit2.Add(xValue, yValue);
 						HasTorqueMeasUnit2Curve = true;					
 						if (MinTorqueMeasUnit2 > yValue) MinTorqueMeasUnit2 = yValue;
+						if (MaxTorqueMeasUnit2 < yValue) MaxTorqueMeasUnit2 = yValue;
 					break;
 				
 				case ScrewingDataConvertItems.AngleMeasUnit2:
 						rawAngle = r.ReadInt32();
 
-						if (IsFirstAngleValue)
+						if (IsFirstAngleValueSensor2)
 						{
-							IsFirstAngleValue = false;
-							baseAngle = Round((rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0);
+							IsFirstAngleValueSensor2 = false;
+							BaseAngleSensor2 = Round((rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0);
 						}
 
-						angle = 1 * Round((rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0) - baseAngle;
+						angle = 1 * Round((rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0) - BaseAngleSensor2;
 						angle *= -1;
 
 						if (MaxAngleMeasUnit2 < angle)
