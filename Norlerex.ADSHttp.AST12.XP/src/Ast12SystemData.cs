@@ -59,7 +59,7 @@ namespace Norlerex.ADSHttp.AST12.XP
 
             // A numeric key is a 1-based position in dictionary enumeration order, e.g. "2"
             // returns the second entry's value.
-            if (int.TryParse(aPar, out int _keyAsIndex) &&
+            if (int.TryParse(aPar, out int _keyAsIndex) && _keyAsIndex > 0 &&
                 _keyAsIndex <= AllEntries.Count)
             {
                 return AllSystemDataEntries.
