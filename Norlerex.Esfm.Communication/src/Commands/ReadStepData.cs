@@ -50,7 +50,7 @@ public class ReadStepData : IEsfmCommand
     public void DoError(ErrorCode errorCode, Exception exception)
     {
         OnFailure?.Invoke(this, new ErrorEventArgs(
-            new ErrorResult("EchoBack Error", ErrorCode.IllegalFunction,
+            new ErrorResult("EchoBack Error", errorCode,
                 exception)));
     }
 
