@@ -52,7 +52,7 @@ public class ReadStepName : IEsfmCommand
     public void DoError(ErrorCode errorCode, Exception exception)
     {
         OnFailure?.Invoke(this, new ErrorEventArgs(
-            new ErrorResult("EchoBack Error", ErrorCode.IllegalFunction,
+            new ErrorResult("EchoBack Error", errorCode,
                 exception)));
     }
 
