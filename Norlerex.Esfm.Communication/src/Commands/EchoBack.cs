@@ -47,7 +47,7 @@ public class EchoBack : IEsfmCommand
     public void DoError(ErrorCode errorCode, Exception exception)
     {
         OnFailure?.Invoke(this, new ErrorEventArgs(
-            new ErrorResult("EchoBack Error", ErrorCode.IllegalFunction,
+            new ErrorResult("EchoBack Error", errorCode,
                 exception)));
     }
 
