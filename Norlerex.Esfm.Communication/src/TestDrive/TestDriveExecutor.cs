@@ -115,6 +115,7 @@ namespace Norlerex.Esfm.Communication.TestDrive
                 Disposed = true;
                 if (disposing)
                 {
+                    CancellationTokenSource?.Cancel();
                     CancellationTokenSource?.Dispose();
                 }
             }
