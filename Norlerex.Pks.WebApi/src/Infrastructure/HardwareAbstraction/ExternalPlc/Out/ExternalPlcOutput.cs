@@ -36,8 +36,8 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.Out
 
         public void SetSystemOk(bool value)
         {
-            // Always writes high; the value argument has no effect.
-            GpioController.Write(ExternalPlcOutSignals.IsSystemOk, true);
+            // Writes the given level to the system-ok line.
+            GpioController.Write(ExternalPlcOutSignals.IsSystemOk, value);
         }
 
         public void SetProgrammOk(bool value)
