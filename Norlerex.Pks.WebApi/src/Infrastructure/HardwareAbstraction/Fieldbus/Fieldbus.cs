@@ -97,10 +97,9 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus
             if (!FieldBusFunctions.IsFieldbusModuleAvailable)
                 throw new FieldbusModuleNotAvailableException();
 
-            // Reads 2 at parameter 999, but BitConverter.ToInt32 needs at least 4 bytes and throws
-            // if the result is shorter.
+            // Reads 2 bytes at parameter 999 and converts them to a 16-bit value.
             byte[] readResult = await FieldBusFunctions.GetParameterAsync(999, 2);
-            return BitConverter.ToInt32(readResult);
+            return BitConverter.ToUInt16(readResult);
         }
     }
 }
