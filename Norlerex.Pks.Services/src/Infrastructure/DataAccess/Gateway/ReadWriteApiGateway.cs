@@ -2,8 +2,10 @@ using Alphacloud.MessagePack.HttpFormatter;
 using Norlerex.Pks.Services.Infrastructure.DataAccess.HttpElements;
 using Norlerex.Pks.Services.Infrastructure.Extensions.Http;
 using MessagePack;
+using MessagePack.Resolvers;
 using System;
 using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Text.Json;
 using System.Threading.Tasks;
 
@@ -36,11 +38,15 @@ namespace Norlerex.Pks.Services.Infrastructure.DataAccess.Gateway
         {
             var authenticationHeaderValue = AuthentificationProvider.GetAuthentification();
 
-            // The header is set on the shared client's defaults, so it stays there for its later
-            // requests.
-            HttpClient.DefaultRequestHeaders.Authorization = authenticationHeaderValue;
+            // The header is set on this request only, not on the shared client.
+            var requestMesage = new HttpRequestMessage(HttpMethod.Post, url)
+            {
+                Content = new ByteArrayContent(MessagePackSerializer.Serialize(content?.GetType() ?? typeof(object), content, ContractlessStandardResolver.Options))
+            };
+            requestMesage.Content.Headers.ContentType = new MediaTypeHeaderValue("application/x-msgpack");
+            requestMesage.Headers.Authorization = authenticationHeaderValue;
 
-            var response = await HttpClient.PostAsMsgPackAsync(url, content);
+            var response = await HttpClient.SendAsync(requestMesage);
             
             // Read once; the success and failure paths both deserialise from this same stream.
             var stream = await response.Content.ReadAsStreamAsync();
