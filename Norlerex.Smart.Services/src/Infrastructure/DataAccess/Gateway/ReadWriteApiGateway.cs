@@ -31,10 +31,14 @@ public sealed class ReadWriteApiGateway : IReadWriteApiGateway
         where TErrorResult : new()
     {
         var authenticationHeaderValue = AuthentificationProvider.GetAuthentification();
-        // Sets the header on the client's defaults, so it stays on that client for later requests
-        // as well.
-        HttpClient.DefaultRequestHeaders.Authorization = authenticationHeaderValue;
-        var response = await HttpClient.PostAsMsgPackAsync(url, content);
+        // Sets the header on this request only, not on the shared client's defaults.
+        var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Post, url)
+        {
+            Content = new System.Net.Http.ByteArrayContent(MessagePackSerializer.Serialize(content?.GetType() ?? typeof(object), content, MessagePack.Resolvers.ContractlessStandardResolver.Options))
+        };
+        request.Content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/x-msgpack");
+        request.Headers.Authorization = authenticationHeaderValue;
+        var response = await HttpClient.SendAsync(request);
 
         
         // The body stream is read once and handed to exactly one of the two branches below.
