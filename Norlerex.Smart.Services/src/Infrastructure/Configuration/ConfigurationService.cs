@@ -52,7 +52,7 @@ namespace Norlerex.Smart.Services.Infrastructure.Configuration
         /// <param name="userName">The user name.</param>
         /// <returns>The created Uri.</returns>
         public Uri CreateApiTokenForUserNameUri(string userName) => new Uri(ApiBaseUri,
-            string.Format(CultureInfo.InvariantCulture, "settings/users/{0}/CreateApiToken", userName));
+            string.Format(CultureInfo.InvariantCulture, "settings/users/{0}/CreateApiToken", EscapeUserName(userName)));
 
         /// <summary>
         /// Provides the uri to change the password to a specific user.
@@ -60,7 +60,7 @@ namespace Norlerex.Smart.Services.Infrastructure.Configuration
         /// <param name="userName">The user name.</param>
         /// <returns>The created Uri.</returns>
         public Uri ChangePasswordUri(string userName) => new Uri(ApiBaseUri,
-            string.Format(CultureInfo.InvariantCulture, "settings/users/{0}/ChangePassword", userName));
+            string.Format(CultureInfo.InvariantCulture, "settings/users/{0}/ChangePassword", EscapeUserName(userName)));
 
         /// <summary>
         /// Provides the uri to delete a specific user.
@@ -68,7 +68,22 @@ namespace Norlerex.Smart.Services.Infrastructure.Configuration
         /// <param name="userName">The user name.</param>
         /// <returns>The created Uri.</returns>
         public Uri DeleteUserWithUserNameUri(string userName) => new Uri(ApiBaseUri,
-            string.Format(CultureInfo.InvariantCulture, "settings/users/{0}", userName));
+            string.Format(CultureInfo.InvariantCulture, "settings/users/{0}", EscapeUserName(userName)));
+
+        private static string EscapeUserName(string userName)
+        {
+            if (userName == null)
+            {
+                return userName;
+            }
+
+            if (userName == "." || userName == "..")
+            {
+                throw new ArgumentException("The user name is not a valid path segment.", nameof(userName));
+            }
+
+            return Uri.EscapeDataString(userName);
+        }
 
         /// <summary>
         /// Returns the uri for the creation of a new login token.
