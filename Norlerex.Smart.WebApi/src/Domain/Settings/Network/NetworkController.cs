@@ -11,7 +11,7 @@ public sealed class NetworkController : ControllerBase
 	{
 		var networkInterface = GetNetworkInterface();
 		var ipProperties = networkInterface.GetIPProperties();
-		var address = ipProperties.UnicastAddresses.FirstOrDefault();
+		var address = ipProperties.UnicastAddresses.FirstOrDefault(a => a.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork);
 		var ipAddress = address?.Address.ToString();
 
 		return Ok(ipAddress);
