@@ -202,6 +202,7 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes
         /// <param name="result">Deserialized Object from Api Response</param>
         private static void SetEmptyArraysNull(dynamic result)
         {
+            if ((object)result == null) return;
             var dataSet = result.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance);
             foreach (PropertyInfo data in dataSet)
             {
@@ -282,14 +283,14 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes
                 // scalar node.
                 if (value is not string && value.GetType().ImplementsGenericInterface(typeof(IEnumerable<>)))
                 {
-                    // ToArray is resolved at run time through dynamic, so any generic sequence
-                    // becomes an array.
-                    value = ((dynamic)value).ToArray();
+                    // Enumerable.ToArray is bound at run time with the element type inferred, so any
+                    // generic sequence becomes an array.
+                    value = Enumerable.ToArray((dynamic)value);
                     
                     if (value is ICollection arr)
                     {
                         var arrayDimensions = new OpcArrayDimensions(new[] {(uint) arr.Count});
-                        // A non-empty array is replaced by a new array whose length comes from
+                        // A non-empty array is copied into a new array whose length comes from
                         // arrayDimensions, which holds the source count. An empty array is
                         // returned unchanged.
                         value = CreateArrayInstance(value, ref arrayDimensions);
@@ -317,7 +318,9 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes
                 return value;
             }
 
-            return CreateArrayInstanceInternal(value.GetType(), ref childArrayDimensions);
+            var arr = CreateArrayInstanceInternal(value.GetType(), ref childArrayDimensions);
+            Array.Copy(value, arr, value.Length);
+            return arr;
         }
 
 
