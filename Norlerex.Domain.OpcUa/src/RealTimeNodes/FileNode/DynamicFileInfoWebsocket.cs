@@ -30,7 +30,15 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes.FileNode
                 {
                     // Refresh takes the same lock again; this is allowed because C# monitors are
                     // reentrant.
-                    Refresh();
+                    try
+                    {
+                        Refresh();
+                    }
+                    catch (WebException ex)
+                    {
+                        ex.Response?.Dispose();
+                        return false;
+                    }
                     return this.Response != null;
                 }
             }
