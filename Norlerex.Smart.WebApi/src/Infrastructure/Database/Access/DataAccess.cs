@@ -48,8 +48,9 @@ public class DataAccess : IDataAccess
             var result = sqliteConnection.QueryFirstOrDefault(sqlCommand, param);
 
             var returnValue = new Dictionary<string, object>();
-            foreach (var keyValuePair in result)
-                returnValue.Add(keyValuePair.Key, keyValuePair.Value);
+            if (result != null)
+                foreach (var keyValuePair in result)
+                    returnValue.Add(keyValuePair.Key, keyValuePair.Value);
 
             return returnValue;
         }
@@ -89,6 +90,9 @@ public class DataAccess : IDataAccess
         if (!dictionary.TryGetValue(propertyName, out var value))
             return null; // could not find propertyname in sql result
 
+        if (value == null || value is DBNull)
+            return null;
+
         if (typeOfProperty.BaseType == typeof(Enum))
         {
             if (Enum.TryParse(typeOfProperty, value.ToString(), out var o))
@@ -99,7 +103,8 @@ public class DataAccess : IDataAccess
             throw new InvalidEnumArgumentException($"The value '{value}' cannot be converted to an value of '{propertyName}'");
         }
 
-        return Convert.ChangeType(value, typeOfProperty, System.Globalization.CultureInfo.InvariantCulture);
+        var targetType = Nullable.GetUnderlyingType(typeOfProperty) ?? typeOfProperty;
+        return Convert.ChangeType(value, targetType, System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public void Execute(string sql) => Execute(sql, null);
