@@ -14,6 +14,8 @@ public class DefaultTcpClient : IDefaultTcpClient, IDisposable
     private int Port;
     private int _ReceiveTimeoutInMilliseconds;
     private int _SendTimeoutInMilliseconds;
+    private readonly object ConnectionLock = new object();
+    private int _ReconnectPending;
 
     /// <summary>
     /// On by default, so any client whose connectivity check fails starts a reconnect in the
@@ -49,7 +51,7 @@ public class DefaultTcpClient : IDefaultTcpClient, IDisposable
     }
 
     /// <summary>
-    /// Not a plain flag: each read sends a 1-byte probe on the socket and may start a reconnect.
+    /// Not a plain flag: each read sends a zero-length probe on the socket and may start a reconnect.
     /// </summary>
     public bool Connected => CheckIfStillConnected();
 
@@ -219,10 +221,8 @@ public class DefaultTcpClient : IDefaultTcpClient, IDisposable
 
     public void EndConnect(IAsyncResult asyncResult)
     {
-        // ShouldBeConnected ends up false here, so later Connected checks report false for a
-        // client that connected through BeginConnect.
-        ShouldBeConnected = false;
         InternalClient.EndConnect(asyncResult);
+        ShouldBeConnected = true;
     }
 
     public IDefaultNetworkStream GetStream()
@@ -232,65 +232,82 @@ public class DefaultTcpClient : IDefaultTcpClient, IDisposable
     }
 
     /// <summary>
-    /// A non-blocking 1-byte send that succeeds, or fails with WOULDBLOCK, counts as connected. Any
-    /// other socket error counts as disconnected. Each check sends one real byte to the peer.
+    /// A non-blocking zero-length send that succeeds, or fails with WOULDBLOCK, counts as connected.
+    /// Any other socket error counts as disconnected. No data reaches the peer. While a reconnect
+    /// is pending, the check reports not connected.
     /// </summary>
     private bool CheckIfStillConnected()
     {
-        if (InternalClientIsDisposed || !ShouldBeConnected)
-        {
+        if (Volatile.Read(ref _ReconnectPending) != 0)
             return false;
-        }
 
-        bool previousClientSocketBlocking = InternalClient.Client.Blocking;
-
-        try
+        lock (ConnectionLock)
         {
-            var probe = new byte[1];
+            if (InternalClientIsDisposed || !ShouldBeConnected)
+            {
+                return false;
+            }
 
-            InternalClient.Client.Blocking = false;
-            InternalClient.Client.Send(probe, 1, SocketFlags.None);
-            return true; // is still connected
-        }
-        catch (SocketException ex)
-        {
-            // 10035 == WSAEWOULDBLOCK
-            if (ex.NativeErrorCode.Equals(10035))
-                return true; // says it is still connected
+            bool previousClientSocketBlocking = InternalClient.Client.Blocking;
+
+            try
+            {
+                var probe = new byte[1];
+
+                InternalClient.Client.Blocking = false;
+                InternalClient.Client.Send(probe, 0, SocketFlags.None);
+                return true; // is still connected
+            }
+            catch (SocketException ex)
+            {
+                // 10035 == WSAEWOULDBLOCK
+                if (ex.NativeErrorCode.Equals(10035))
+                    return true; // says it is still connected
 
 
-            // try to auto reconnect in background
-            Task.Run(Reconnect);
+                // try to auto reconnect in background, one at a time
+                if (Interlocked.CompareExchange(ref _ReconnectPending, 1, 0) == 0)
+                    Task.Run(Reconnect);
 
-            // say it is not connected
-            return false;
-        }
-        finally
-        {
-            // The blocking mode is put back only while the socket has not been closed, for example
-            // by a reconnect started in the background.
-            if (!InternalClientIsDisposed)
-                InternalClient.Client.Blocking = previousClientSocketBlocking;
+                // say it is not connected
+                return false;
+            }
+            finally
+            {
+                // The blocking mode is put back only while the socket has not been closed.
+                if (!InternalClientIsDisposed)
+                    InternalClient.Client.Blocking = previousClientSocketBlocking;
+            }
         }
     }
 
     /// <summary>
-    /// Runs on a pool thread. If the connect fails, ShouldBeConnected is set back to true, so the
-    /// next Connected check tries again.
+    /// Runs on a pool thread, under the connection lock. If the connect fails, ShouldBeConnected is
+    /// set back to true, so the next Connected check tries again.
     /// </summary>
     private void Reconnect()
     {
-        if (InternalClientIsDisposed || !ShouldBeConnected || !AutoReconnectActive)
-            return;
+        lock (ConnectionLock)
+        {
+            try
+            {
+                if (InternalClientIsDisposed || !ShouldBeConnected || !AutoReconnectActive)
+                    return;
 
-        try
-        {
-            Close();
-            Connect(Hostname, Port);
-        }
-        catch
-        {
-            ShouldBeConnected = true;
+                try
+                {
+                    Close();
+                    Connect(Hostname, Port);
+                }
+                catch
+                {
+                    ShouldBeConnected = true;
+                }
+            }
+            finally
+            {
+                Interlocked.Exchange(ref _ReconnectPending, 0);
+            }
         }
     }
 
