@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using Norlerex.Pks.WebApi.Domain.Settings.Security.Storage;
 using Microsoft.AspNetCore.Http;
@@ -54,7 +55,9 @@ public class WideAreaNetworkAccessMiddleware
                 return WasLastCheckedIpLocal;
         }
 
-        var bytes = remoteIpAddress.MapToIPv4().GetAddressBytes();
+        var bytes = remoteIpAddress.AddressFamily == AddressFamily.InterNetwork || remoteIpAddress.IsIPv4MappedToIPv6
+            ? remoteIpAddress.MapToIPv4().GetAddressBytes()
+            : new byte[4];
 
         bool isLocal;
 
