@@ -128,9 +128,12 @@ namespace Norlerex.Smart.Website.Areas.Service.Backup
         {
             if (HttpContext is null) return givenUrl;
 
-            string localIpAddress = HttpContext.Features.Get<Microsoft.AspNetCore.Http.Features.IHttpConnectionFeature>()?.LocalIpAddress?.ToString() ?? "127.0.0.1";
-            // Addresses shorter than 6 characters are replaced by the loopback address.
+            var localIp = HttpContext.Features.Get<Microsoft.AspNetCore.Http.Features.IHttpConnectionFeature>()?.LocalIpAddress;
+            string localIpAddress = (localIp != null && localIp.IsIPv4MappedToIPv6 ? localIp.MapToIPv4() : localIp)?.ToString() ?? "127.0.0.1";
+            // Addresses shorter than 6 characters are replaced by the loopback address; an IPv6
+            // address is put in brackets, as a URI host needs.
             if(localIpAddress.Length < 6) localIpAddress = "127.0.0.1";
+            if (localIpAddress.Contains(':')) localIpAddress = "[" + localIpAddress + "]";
 
             string url = givenUrl.ToString();
             url = url.Replace("127.0.0.1", localIpAddress);
