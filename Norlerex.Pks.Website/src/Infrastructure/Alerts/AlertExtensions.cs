@@ -30,7 +30,7 @@ namespace Norlerex.Pks.Website.Infrastructure.Alerts
             if (exceptionDecoration.Exception is GatewayFailedException gatewayException)
             {
                 if (gatewayException.Error != null && !string.IsNullOrEmpty(gatewayException.Error.Description))
-                    return result.WithFailure(gatewayException.Error.Description);
+                    return decorationAction(result, gatewayException.Error.Description, null);
 
                 string errorMessage = gatewayException.GetFlattedMessages();
                 // For example status 503 gives "Status: 503" followed by the flattened exception
