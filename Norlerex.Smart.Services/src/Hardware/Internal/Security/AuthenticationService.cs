@@ -46,6 +46,6 @@ public sealed class AuthenticationService : IAuthenticationService
 
         // On failure no result object is returned. The GatewayFailedException carries the status
         // code and only the description text of the error body.
-        throw new GatewayFailedException(result.StatusCode, result.FailureContent.Description);
+        throw new GatewayFailedException(result.StatusCode, result.FailureContent?.Description);
     }
 }
