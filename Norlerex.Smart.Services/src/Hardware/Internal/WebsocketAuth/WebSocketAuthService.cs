@@ -44,6 +44,6 @@ public sealed class WebSocketAuthService : IWebsocketAuthService
 
         // Only the Description text of the error body goes into the exception. Most other services
         // here pass the whole ErrorFailedDescription instead.
-        throw new GatewayFailedException(result.StatusCode, result.FailureContent.Description);
+        throw new GatewayFailedException(result.StatusCode, result.FailureContent?.Description);
     }
 }
