@@ -30,7 +30,7 @@ namespace Norlerex.Pks.Services.Hardware.Internal.Security
             if (result.Succeeded)
                 return result.SuccessContent;
             else
-                throw new GatewayFailedException(result.StatusCode, result.FailureContent.Description);
+                throw new GatewayFailedException(result.StatusCode, result.FailureContent?.Description);
         }
     }
 }
