@@ -24,9 +24,9 @@ namespace Norlerex.Pks.Services.Hardware.Internal.WebsocketAuth
             var result =
                 await Gateway.GetAsync<string, ErrorFailedDescription>(ConfigurationService.CreateNewWebSocketToken);
             if (result.Succeeded) return result.SuccessContent;
-            // Unlike the other services, only the description is passed on, and this throws if
+            // Unlike the other services, only the description is passed on; it is null when
             // FailureContent is null.
-            throw new GatewayFailedException(result.StatusCode, result.FailureContent.Description);
+            throw new GatewayFailedException(result.StatusCode, result.FailureContent?.Description);
         }
     }
 }
