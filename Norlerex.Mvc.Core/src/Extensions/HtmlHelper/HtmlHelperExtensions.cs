@@ -51,7 +51,7 @@ namespace Norlerex.Mvc.Core.Extensions.HtmlHelper
         /// </summary>
         public static bool IsInLoginContext(this IHtmlHelper helper)
         {
-            return (GetAreaFromRouteData(helper) == AccountArea) && (GetControllerFromRouteData(helper) == LoginController) &&
+            return (helper.ViewContext.RouteData.Values[Area]?.ToString() == AccountArea) && (GetControllerFromRouteData(helper) == LoginController) &&
                    (GetActionFromRouteData(helper) == LoginIndexAction);
         }
 
