@@ -51,9 +51,9 @@ namespace Norlerex.DCON.Server.Infrastructure
         /// </summary>
         private static Rectangle ScaleWindowBoundsForCurrentScale(Rectangle rect)
         {
-            // Below major version 8 the getter returns the stored value unchanged, while the
-            // setter still scales.
-            if (Environment.OSVersion.Version.Major < 8)
+            // Below Windows 8 (6.2), as in WindowsScreen.GetScaleFactor, the stored value is
+            // returned unchanged.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT || Environment.OSVersion.Version < new Version(6, 2))
             {
                 // This can break on Windows 8 but this was fixed for Windows 7 and lower.
                 // see also http://stackoverflow.com/questions/16400495/why-does-microsoft-mess-up-desktop-displayfactors-other-than-100-and-150
