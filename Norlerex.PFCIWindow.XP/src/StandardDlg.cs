@@ -366,11 +366,11 @@ namespace Norlerex.ADS.PFCI
 
             if (this.checkDisposed())
                 return;
-            // CoPFCI can be null here. The unsubscribe is skipped in that case.
+            // CoPFCI can be null here. The unsubscribe and the write-back are skipped in that case.
             if (Pfci.CoPFCI != null)
                 Pfci.CoPFCI.ConnectedEvent -= GetCurrentValues;
             // Write back original values on high userlevel
-            if (Userlevel > 0)
+            if (Userlevel > 0 && Pfci.CoPFCI != null)
             {
                 // Order matters: the stored values are written back first, then the drive is
                 // switched off, then status 21 is read. Reordering would check the status before
