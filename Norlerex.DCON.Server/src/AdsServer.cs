@@ -68,9 +68,11 @@ namespace Norlerex.DCON.Server
         public static readonly object LockObjReadWrite = new object();
 
         private readonly ConcurrentQueue<MessageBuffer> GepufferteAdsReadInd = new ConcurrentQueue<MessageBuffer>();
+        private bool _readDraining;
         private readonly ConcurrentQueue<MessageBuffer> GepufferteAdsWriteInd = new ConcurrentQueue<MessageBuffer>();
         private bool _writeDraining;
         private readonly ConcurrentQueue<MessageBuffer> GepufferteAdsReadWriteInd = new ConcurrentQueue<MessageBuffer>();
+        private bool _readWriteDraining;
         internal Dictionary<uint, DeviceInformation> DeviceInfos = new Dictionary<uint, DeviceInformation>(MAX_DEVICE_COUNT);
 
         #endregion
@@ -684,12 +686,21 @@ namespace Norlerex.DCON.Server
                     slot = (indexGroup & 0xF000) / 0x1000
                 };
                 GepufferteAdsReadInd.Enqueue(msg);
-                if (GepufferteAdsReadInd.Count > 1) return;
+                if (_readDraining) return;
+                _readDraining = true;
             }
 
             do
             {
-                if (!GepufferteAdsReadInd.TryDequeue(out MessageBuffer msg)) return;
+                MessageBuffer msg;
+                lock (LockObjRead)
+                {
+                    if (!GepufferteAdsReadInd.TryDequeue(out msg))
+                    {
+                        _readDraining = false;
+                        return;
+                    }
+                }
                 try
                 {
                     var skipDeviceReader = false;
@@ -730,7 +741,7 @@ namespace Norlerex.DCON.Server
                     Logger.LogError("[AdsReadInd] Exception:" + e.Message);
                     Logger.LogError("[AdsReadInd] Stacktrace:" + e.StackTrace);
                 }
-            } while (!GepufferteAdsReadInd.IsEmpty);
+            } while (true);
         }
 
         /// <summary>   
@@ -763,12 +774,21 @@ namespace Norlerex.DCON.Server
                     slot = (indexGroup & 0xF000) / 0x1000
                 };
                 GepufferteAdsReadWriteInd.Enqueue(msg);
-                if (GepufferteAdsReadWriteInd.Count > 1) return;
+                if (_readWriteDraining) return;
+                _readWriteDraining = true;
             }
 
             do
             {
-                if (!GepufferteAdsReadWriteInd.TryDequeue(out MessageBuffer msg)) return;
+                MessageBuffer msg;
+                lock (LockObjReadWrite)
+                {
+                    if (!GepufferteAdsReadWriteInd.TryDequeue(out msg))
+                    {
+                        _readWriteDraining = false;
+                        return;
+                    }
+                }
                 try
                 {
                     var infoStr =
@@ -791,7 +811,7 @@ namespace Norlerex.DCON.Server
                     Logger.LogError("[AdsReadWriteInd] Exception:" + e.Message);
                     Logger.LogError("[AdsReadWriteInd] Stacktrace:" + e.StackTrace);
                 }
-            } while (!GepufferteAdsReadWriteInd.IsEmpty);
+            } while (true);
         }
 
         /// <summary>
