@@ -83,6 +83,19 @@ public class AdfsFormatTests
     }
 
     [Fact]
+    public void ProcessDataKeepsListsNullsAndOnePropertyObjects()
+    {
+        var sets = new JsonToProcessDataConverter("{\"Steps\":[1,2],\"Note\":null,\"Feed\":{\"Speed\":3}}").GetDataSet();
+
+        Assert.Equal(new[] { "Steps", "Note", "Feed" }, sets.Select(s => s.TextIdentifier));
+        Assert.Equal(new object[] { "1", "2" }, Assert.IsType<List<Norlerex.FileFormats.Core.Standard.Model.Parameters.ProcessDataSet>>(sets[0].Value).Select(s => s.Value));
+        Assert.Null(sets[1].Value);
+        var feed = Assert.IsType<List<Norlerex.FileFormats.Core.Standard.Model.Parameters.ProcessDataSet>>(sets[2].Value).Single();
+        Assert.Equal("Speed", feed.TextIdentifier);
+        Assert.Equal("3", feed.Value);
+    }
+
+    [Fact]
     public void ConverterRecalculatesCurvesToTheConversionUnits()
     {
         string path = Path.GetTempFileName() + ".dfe";
