@@ -164,6 +164,18 @@ namespace Norlerex.Ast.Communication.Tests
         }
 
         [Fact]
+        public async Task A_system_message_without_text_is_read_with_the_others()
+        {
+            using var ast = new AstController("AST40");
+            ast.Messages.Add(new StoredMessage { Time = new DateTime(2024, 1, 2, 10, 0, 0), Text = "", Code = 5 });
+            ast.Messages.Add(new StoredMessage { Time = new DateTime(2024, 1, 3, 11, 30, 5), Text = "Tool changed", Code = 204 });
+
+            var messages = await new DefaultSystemMessageService(Detection, Download).GetAsync("http://" + ast.Address, None);
+
+            Assert.Equal(new[] { 5, 204 }, messages.Select(m => m.MessageCode));
+        }
+
+        [Fact]
         public async Task Files_come_from_the_controller_or_from_a_local_path()
         {
             using var ast = new AstController("AST40");
