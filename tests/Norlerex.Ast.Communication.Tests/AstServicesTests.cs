@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -7,6 +8,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using AstControllerStandIn;
 using Norlerex.Ast.Communication.FinalResults;
+using Norlerex.Ast.Communication.FinalResults.DownloadPathProvider;
+using Norlerex.Ast.Communication.FinalResults.DownloadPathProvider.Implementations;
 using Norlerex.Ast.Communication.HardwareDetection;
 using Norlerex.Ast.Communication.HardwareDetection.Default;
 using Norlerex.Ast.Communication.Infrastructure.DownloadService;
@@ -173,6 +176,25 @@ namespace Norlerex.Ast.Communication.Tests
             var messages = await new DefaultSystemMessageService(Detection, Download).GetAsync("http://" + ast.Address, None);
 
             Assert.Equal(new[] { 5, 204 }, messages.Select(m => m.MessageCode));
+        }
+
+        [Theory]
+        [InlineData(typeof(DownloadPathProviderAst11), "<a class=\"download\" href=\"../cgi-bin/cgiread?site=13&dlfile=/mnt/mmc/finaldata/1.csv\">1.csv (05-10-2012)</a>")]
+        [InlineData(typeof(DownloadPathProviderAst40), "<a class=\"download\" href=\"../cgi-bin/cgiread?site=fvalues&dlfile=/norlerex/finaldata/1.csv\">1.csv (05-10-2012)</a>")]
+        public void Final_result_files_are_dated_day_first_under_a_month_first_culture(Type providerType, string listing)
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                var provider = (IDownloadPathProvider)Activator.CreateInstance(providerType);
+
+                Assert.Equal(new DateTime(2012, 10, 5), provider.GetPathsWithDates("http://127.0.0.1/", listing).Values.Single());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
