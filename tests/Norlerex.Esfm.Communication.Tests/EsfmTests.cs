@@ -13,6 +13,8 @@ using Norlerex.Esfm.Communication.Controller;
 using Norlerex.Esfm.Communication.Infrastructure.CrcCalculation;
 using Norlerex.Esfm.Communication.Infrastructure.PhysicalConnection;
 using Norlerex.Esfm.Communication.Monitor;
+using Norlerex.Esfm.Communication.TestDrive;
+using Norlerex.Esfm.Communication.TestDrive.Steps;
 using Xunit;
 
 namespace Norlerex.Esfm.Communication.Tests
@@ -98,6 +100,15 @@ namespace Norlerex.Esfm.Communication.Tests
             monitor.Start(o => o.IntervalMilliseconds = 50);
 
             Assert.True(SpinWait.SpinUntil(() => publisher.Published.Exists(p => p is XSignals x && x.ServoReady), 5000));
+        }
+
+        [Fact]
+        public void TestDrive_EndsAfterItsLastStep()
+        {
+            using var executor = new TestDriveExecutor();
+            executor.Start(new List<ITestDriveStep> { new TestDriveWaitStep(10), new TestDriveWaitStep(10) }).Wait();
+
+            Assert.True(SpinWait.SpinUntil(() => executor.CurrentPosition == 2, 5000));
         }
 
         public void Dispose()
