@@ -103,6 +103,17 @@ namespace Norlerex.Esfm.Communication.Tests
         }
 
         [Fact]
+        public async Task ReadUnitName_WithoutAnswer_EndsWithTimeout()
+        {
+            Actuator.Dispose();
+
+            var read = Controller.ReadUnitName();
+
+            Assert.Same(read, await Task.WhenAny(read, Task.Delay(Limit)));
+            await Assert.ThrowsAsync<TimeoutException>(() => read);
+        }
+
+        [Fact]
         public void TestDrive_EndsAfterItsLastStep()
         {
             using var executor = new TestDriveExecutor();
