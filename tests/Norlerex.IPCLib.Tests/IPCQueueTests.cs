@@ -54,6 +54,27 @@ namespace Norlerex.IPCLib.Tests
         }
 
         [Fact]
+        public void ClientStartedBeforeTheServer_ConnectsOnceTheServerListens()
+        {
+            const ushort slot = 733;
+            using (var client = new IPCQueue(slot, false))
+            {
+                var connecting = System.Threading.Tasks.Task.Run(() => client.StartClient());
+                Thread.Sleep(500);
+                using (var server = new IPCQueue(slot, true))
+                {
+                    var done = new ManualResetEventSlim();
+                    server.Recieved += obj => done.Set();
+
+                    Assert.True(connecting.Wait(TimeSpan.FromSeconds(10)));
+                    client.Send(new MessageDataWriteResult { netID = "127.0.0.1.1.1", port = 851, invokeId = 9 }, IPCQueue.SendTimeout);
+
+                    Assert.True(done.Wait(TimeSpan.FromSeconds(10)));
+                }
+            }
+        }
+
+        [Fact]
         public void ObjectSerializer_RefusesTypesOfOtherAssemblies()
         {
             Assert.Equal(IPCCommands.Cmd_EndApplication, ObjectSerializer.ToObject(ObjectSerializer.ToByteArray(IPCCommands.Cmd_EndApplication)));
