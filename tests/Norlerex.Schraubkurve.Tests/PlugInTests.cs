@@ -21,7 +21,7 @@ namespace Norlerex.Schraubkurve.Tests
     /// </summary>
     public class PlugInTests
     {
-        private const uint NoError = 0, DeviceInvalidOffset = 0x703, DeviceNotFound = 0x70C;
+        private const uint NoError = 0, DeviceInvalidOffset = 0x703, DeviceNotFound = 0x70C, DeviceInvalidObjectId = 0x71D;
 
         private static readonly FieldInfo Viewer = typeof(AdsScrewDrivingGraph).Assembly
             .GetType("Norlerex.ADS.ScrewDrivingGraphXP.LegacyScrewDrivingGraph").GetField("ProcessGraphViewer", BindingFlags.NonPublic | BindingFlags.Static);
@@ -69,6 +69,16 @@ namespace Norlerex.Schraubkurve.Tests
 
                 Assert.Equal(DeviceNotFound, client.Write(0x910, 1, Payload(first + ".missing")));
                 Assert.Empty(Viewers());
+            });
+        }
+
+        [Fact]
+        public void LoadAndShow_WithoutTheShowWindowData_ReportsAnError()
+        {
+            WithServer(client =>
+            {
+                Assert.Equal(DeviceInvalidObjectId, client.Write(0x910, 1, new byte[0]));
+                Assert.Null(TrackedViewer);
             });
         }
 
