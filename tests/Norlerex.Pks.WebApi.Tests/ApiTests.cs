@@ -122,6 +122,26 @@ public sealed class ApiTests(PksWebApiHost api)
     }
 
     [Fact]
+    public async Task ASequenceWithoutNumberIsEditedInPlaceAndDeleted()
+    {
+        var sequence = NewSequence("Frame " + Guid.NewGuid().ToString("N")[..6], 0);
+        sequence.SequenceNumber = null;
+        var created = await PostSequence(sequence);
+        Assert.True(created.StatusCode == HttpStatusCode.OK, await created.Content.ReadAsStringAsync());
+        var id = int.Parse(await created.Content.ReadAsStringAsync());
+
+        sequence.SequenceIdentifier = id;
+        sequence.ProductName += " edited";
+        var edited = await PostSequence(sequence);
+        Assert.True(edited.StatusCode == HttpStatusCode.OK, await edited.Content.ReadAsStringAsync());
+        Assert.Equal(id, int.Parse(await edited.Content.ReadAsStringAsync()));
+        Assert.Single((await GetJson("sequences")).EnumerateArray(), s => s.GetProperty("ProductName").GetString()!.StartsWith(sequence.ProductName[..12]));
+
+        var deleted = await Client.DeleteAsync($"sequences/{id}");
+        Assert.True(deleted.StatusCode == HttpStatusCode.OK, await deleted.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
     public async Task GeneralSettingsAreSavedAndAudited_AndAnUnsupportedLanguageIsRefused()
     {
         var name = "PKS " + Random.Shared.Next(1000, 9999);
