@@ -142,6 +142,17 @@ public sealed class ApiTests(PksWebApiHost api)
     }
 
     [Fact]
+    public async Task AStepSetToOverwriteTheTemplateWithoutOneIsRefused()
+    {
+        var sequence = NewSequence("Plate " + Guid.NewGuid().ToString("N")[..6], 0);
+        sequence.SequenceNumber = null;
+        sequence.SequenceSteps[0].ShouldOverWriteDefaultTemplate = true;
+        var refused = await PostSequence(sequence);
+        Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
+        Assert.Contains("Errors", await refused.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
     public async Task GeneralSettingsAreSavedAndAudited_AndAnUnsupportedLanguageIsRefused()
     {
         var name = "PKS " + Random.Shared.Next(1000, 9999);
