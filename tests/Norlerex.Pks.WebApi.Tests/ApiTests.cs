@@ -248,6 +248,18 @@ public sealed class ApiTests(PksWebApiHost api)
     }
 
     [Fact]
+    public void ARemoteCallToAnInternalPathIsNotTakenForALocalOne()
+    {
+        using var scope = api.Host.Services.CreateScope();
+        var context = new DefaultHttpContext { RequestServices = scope.ServiceProvider };
+        context.Connection.RemoteIpAddress = IPAddress.Parse("192.168.1.20");
+        context.Request.Path = "/api/v1.0/internal/softwareupdate";
+
+        var handler = scope.ServiceProvider.GetRequiredService<AuthenticationHandlerDetermination>().FindAuthenticationHandlerForRequest(context.Request);
+        Assert.IsType<BasicAuthenticationHandler>(handler);
+    }
+
+    [Fact]
     public void DateAndTimeAreSetOnTheSystemAndTheHardwareClock_WhereTheDeviceHasOne()
     {
         var root = Directory.CreateTempSubdirectory("pks-rtc-").FullName;
