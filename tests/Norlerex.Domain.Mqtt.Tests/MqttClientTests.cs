@@ -107,6 +107,7 @@ namespace Norlerex.Domain.Mqtt.Tests
             await client.ChangeSettings(Settings(broker.Port, string.Empty));
             await client.PublishMessageAsync("isalive", "yes");
 
+            Assert.NotNull(await broker.PayloadOf("area1/devices/dev7/disconnect"));
             Assert.NotNull(await broker.PayloadOf("devices/dev7/connect"));
             Assert.Equal("\"yes\"", await broker.PayloadOf("devices/dev7/isalive"));
             await client.Disconnect();
