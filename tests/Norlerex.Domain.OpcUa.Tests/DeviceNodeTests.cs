@@ -42,6 +42,26 @@ namespace Norlerex.Domain.OpcUa.Tests.Services
         public Task SetCounter(Counter counter) { Stored = counter; return Task.CompletedTask; }
         public Task<int> Add(int first, int second) => Task.FromResult(first + second);
     }
+
+    public class Reading
+    {
+        public string Name { get; set; }
+        public int[] Values { get; set; }
+    }
+
+    [ApiPath("settings/reading")]
+    public interface IReadingService
+    {
+        [ApiMethod(ApiMethod.Get)] Task<Reading> GetReading();
+        [ApiMethod(ApiMethod.Post)] Task SetReading(Reading reading);
+    }
+
+    public class ReadingService : IReadingService
+    {
+        public static Reading Stored = new Reading { Name = "first", Values = new[] { 1, 2 } };
+        public Task<Reading> GetReading() => Task.FromResult(new Reading { Name = Stored.Name, Values = Stored.Values });
+        public Task SetReading(Reading reading) { Stored = reading; return Task.CompletedTask; }
+    }
 }
 
 namespace Norlerex.Domain.OpcUa.Tests
@@ -99,6 +119,34 @@ namespace Norlerex.Domain.OpcUa.Tests
                 Assert.Equal("one", CounterService.Stored.Label);
 
                 Assert.Equal(5L, client.CallMethod(Folder, Folder + "Add", new object[] { 2, 3 })[0]);
+            }
+            finally
+            {
+                client.StopClient();
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void Array_property_is_read_and_a_json_root_write_is_stored()
+        {
+            const string readingFolder = "ns=2;s=Devices/Dev1/settings/reading/";
+            var port = FreePort();
+            var server = StartServer(port);
+            var client = new DefaultOpcUaClient();
+            try
+            {
+                client.StartClient($"opc.tcp://127.0.0.1:{port}", new OpcUaServerSecuritySettings());
+                client.CallMethod("ns=2;s=Devices", "ns=2;s=Devices/CreateDevice", new object[] { "Dev1", new object[0] });
+
+                var values = client.ReadNodeValue(readingFolder + "Reading/Values.Array");
+                Assert.Equal(OpcStatusCode.Good, values.Status.Code);
+                Assert.Equal(new[] { 1, 2 }, ((JArray)values.Value).ToObject<int[]>());
+
+                var written = client.WriteNodeValue(readingFolder + "Reading", "{\"Name\":\"second\",\"Values\":[3,4,5]}");
+                Assert.Equal(OpcStatusCode.Good, written.Code);
+                Assert.Equal("second", ReadingService.Stored.Name);
+                Assert.Equal(new[] { 3, 4, 5 }, ReadingService.Stored.Values);
             }
             finally
             {
