@@ -54,6 +54,7 @@ namespace Norlerex.Domain.OpcUa.Tests.Services
     {
         [ApiMethod(ApiMethod.Get)] Task<Reading> GetReading();
         [ApiMethod(ApiMethod.Post)] Task SetReading(Reading reading);
+        [ApiMethod(ApiMethod.Post)] Task Clear();
     }
 
     public class ReadingService : IReadingService
@@ -61,6 +62,7 @@ namespace Norlerex.Domain.OpcUa.Tests.Services
         public static Reading Stored = new Reading { Name = "first", Values = new[] { 1, 2 } };
         public Task<Reading> GetReading() => Task.FromResult(new Reading { Name = Stored.Name, Values = Stored.Values });
         public Task SetReading(Reading reading) { Stored = reading; return Task.CompletedTask; }
+        public Task Clear() { Stored = new Reading { Name = "cleared", Values = new int[0] }; return Task.CompletedTask; }
     }
 }
 
@@ -128,7 +130,7 @@ namespace Norlerex.Domain.OpcUa.Tests
         }
 
         [Fact]
-        public void Array_property_is_read_and_a_json_root_write_is_stored()
+        public void Array_property_is_read_a_json_root_write_is_stored_and_a_call_without_arguments_is_a_method()
         {
             const string readingFolder = "ns=2;s=Devices/Dev1/settings/reading/";
             var port = FreePort();
@@ -147,6 +149,9 @@ namespace Norlerex.Domain.OpcUa.Tests
                 Assert.Equal(OpcStatusCode.Good, written.Code);
                 Assert.Equal("second", ReadingService.Stored.Name);
                 Assert.Equal(new[] { 3, 4, 5 }, ReadingService.Stored.Values);
+
+                client.CallMethod(readingFolder, readingFolder + "Clear", new object[0]);
+                Assert.Equal("cleared", ReadingService.Stored.Name);
             }
             finally
             {
