@@ -92,7 +92,7 @@ public sealed class OpcMethodNodeTests : IDisposable
         try
         {
             Result(Call(client, "PublishString", "smart/test", "hello", 1, false));
-            Assert.Equal("smart/test=\"hello\"", await published.Task.WaitAsync(TimeSpan.FromSeconds(10)));
+            Assert.Equal("smart/test=hello", await published.Task.WaitAsync(TimeSpan.FromSeconds(10)));
         }
         finally
         {
