@@ -1,9 +1,11 @@
 using System.Net;
 using System.Net.Http.Json;
 using System.Text.Json;
+using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
 using Norlerex.Domain.OpcUa.Server;
 using Norlerex.Smart.WebApi.Domain.Internal.Demo.Storage;
+using Norlerex.Smart.WebApi.Infrastructure.Authentication.Handler;
 using Norlerex.Smart.WebApi.Infrastructure.Cronologic.Cronjobs;
 
 namespace Norlerex.Smart.WebApi.Tests;
@@ -269,5 +271,17 @@ public sealed class ApiTests(SmartWebApiHost api)
             storage.SaveNewLicence(licence);
             await Client.PostAsync("procedure/opcuaserver/start", null);
         }
+    }
+
+    [Fact]
+    public void AnInternalRequestFromAnotherHostWithoutCredentialsGoesToBasicAuthentication()
+    {
+        using var scope = api.Host.Services.CreateScope();
+        var determination = scope.ServiceProvider.GetRequiredService<AuthenticationHandlerDetermination>();
+        var context = new DefaultHttpContext();
+        context.Connection.RemoteIpAddress = IPAddress.Parse("192.168.1.20");
+        context.Request.Path = "/api/v1.0/internal/keyvaluestorage";
+
+        Assert.IsType<BasicAuthenticationHandler>(determination.FindAuthenticationHandlerForRequest(context.Request));
     }
 }
