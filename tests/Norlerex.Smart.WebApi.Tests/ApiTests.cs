@@ -7,6 +7,7 @@ using Norlerex.Domain.OpcUa.Server;
 using Norlerex.Smart.WebApi.Domain.Internal.Demo.Storage;
 using Norlerex.Smart.WebApi.Infrastructure.Authentication.Handler;
 using Norlerex.Smart.WebApi.Infrastructure.Cronologic.Cronjobs;
+using Norlerex.Smart.WebApi.Infrastructure.Extensions;
 
 namespace Norlerex.Smart.WebApi.Tests;
 
@@ -283,5 +284,14 @@ public sealed class ApiTests(SmartWebApiHost api)
         context.Request.Path = "/api/v1.0/internal/keyvaluestorage";
 
         Assert.IsType<BasicAuthenticationHandler>(determination.FindAuthenticationHandlerForRequest(context.Request));
+    }
+
+    [Fact]
+    public void APublicIpv6AddressEndingIn127001IsNotLocal()
+    {
+        var context = new DefaultHttpContext();
+        context.Connection.RemoteIpAddress = IPAddress.Parse("2001:db8::7f00:1");
+
+        Assert.False(api.Host.Services.GetRequiredService<HttpRequestFunctions>().IsLocal(context.Request));
     }
 }
