@@ -102,6 +102,34 @@ public sealed class OpcMethodNodeTests : IDisposable
     }
 
     [Fact]
+    public void TcpClientNodeSendsOnlyTheGivenText()
+    {
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        var client = "Network/TCP/IP/ActiveClients/3";
+        try
+        {
+            Result(Call(client, "Configure", "127.0.0.1", ((System.Net.IPEndPoint)listener.LocalEndpoint).Port, 2000));
+            Result(Call(client, "Connect"));
+            using var peer = listener.AcceptTcpClient();
+            peer.ReceiveTimeout = 5000;
+            Assert.True((bool)Opc.ReadNode("ns=2;s=NORLEREX Smart/" + client + "/IsConnected").Value);
+            Result(Call(client, "SendString", "hello"));
+
+            var received = new List<byte>();
+            var buffer = new byte[64];
+            while (!System.Text.Encoding.ASCII.GetString(received.ToArray()).EndsWith("hello"))
+                received.AddRange(buffer.Take(peer.GetStream().Read(buffer, 0, buffer.Length)));
+            Assert.Equal("hello", System.Text.Encoding.ASCII.GetString(received.ToArray()));
+        }
+        finally
+        {
+            Call(client, "Disconnect");
+            listener.Stop();
+        }
+    }
+
+    [Fact]
     public void LocalNodesCreateDirectoriesAndReadAndWriteExcelFiles()
     {
         var folder = Path.Combine(Path.GetTempPath(), "smart-opc-" + Guid.NewGuid().ToString("N"));
