@@ -48,6 +48,16 @@ public sealed partial class SiteTests(SmartSiteHost host)
     }
 
     [Fact]
+    public async Task TheWizardChangesNoPasswordOnceTheInitialConfigurationIsDone()
+    {
+        await Configure();
+        await host.NewBrowser().Client.PostAsJsonAsync("/InitialConfiguration/InitialConfiguration/Save",
+            new { RedirectUrl = "/Home/Home", SelectedLanguage = "en", DeviceName = "Test device", Password = "other12", ConfirmPassword = "other12" });
+
+        await LoggedIn();
+    }
+
+    [Fact]
     public async Task LoginRefusesAWrongPassword_AcceptsTheRightOne_AndLogoutEndsTheSession()
     {
         await Configure();
