@@ -58,6 +58,16 @@ public sealed partial class SiteTests(SmartSiteHost host)
     }
 
     [Fact]
+    public void AnIpv6ClientCountsAsLocalOnlyOnTheLoopback()
+    {
+        static bool Local(string address) => Infrastructure.Middleware.WideAreaNetworkAccessMiddleware.IsLocalNetwork(
+            new Microsoft.AspNetCore.Http.DefaultHttpContext { Connection = { RemoteIpAddress = IPAddress.Parse(address) } });
+
+        Assert.True(Local("::1"));
+        Assert.False(Local("2001:db8::c0a8:101"));
+    }
+
+    [Fact]
     public async Task LoginRefusesAWrongPassword_AcceptsTheRightOne_AndLogoutEndsTheSession()
     {
         await Configure();
