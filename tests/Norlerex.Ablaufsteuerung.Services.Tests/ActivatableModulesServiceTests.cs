@@ -7,6 +7,9 @@ using System.Text;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Configuration;
 using Norlerex.Ablaufsteuerung.Services.Hardware.Internal.ActivatableModules;
+using Norlerex.Ablaufsteuerung.Services.Hardware.ScrewdrivingSequence;
+using Norlerex.Ablaufsteuerung.Services.Hardware.ScrewdrivingSequence.Model;
+using Norlerex.Ablaufsteuerung.Services.Hardware.ScrewdrivingSequence.Model.Enums;
 using Norlerex.Ablaufsteuerung.Services.Infrastructure.Configuration;
 using Norlerex.Ablaufsteuerung.Services.Infrastructure.DataAccess.Gateway;
 using Norlerex.Ablaufsteuerung.Services.Infrastructure.DataAccess.HttpElements;
@@ -46,15 +49,23 @@ namespace Norlerex.Ablaufsteuerung.Services.Tests
 
         public string BaseUrl { get; }
 
+        private ConfigurationService Configuration() => new ConfigurationService(new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
+        {
+            ["Data:ApiBaseUrl"] = BaseUrl,
+            ["Data:ServerBasePath"] = BaseUrl
+        }).Build());
+
         public ActivatableModulesService Service()
         {
-            var configuration = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
-            {
-                ["Data:ApiBaseUrl"] = BaseUrl,
-                ["Data:ServerBasePath"] = BaseUrl
-            }).Build();
             var gateway = new ReadableApiGateway(new DefaultHttpClient(new HttpClient()), new EmtptyAuthentificationProvider());
-            return new ActivatableModulesService(gateway, new ConfigurationService(configuration));
+            return new ActivatableModulesService(gateway, Configuration());
+        }
+
+        public ScrewdrivingSequencesService SequencesService(IAvailableModulesProvider modulesProvider)
+        {
+            var client = new DefaultHttpClient(new HttpClient());
+            return new ScrewdrivingSequencesService(new ReadableApiGateway(client, new EmtptyAuthentificationProvider()),
+                new ReadWriteApiGateway(client, new EmtptyAuthentificationProvider()), Configuration(), modulesProvider);
         }
 
         public void Dispose() => Listener.Stop();
@@ -84,6 +95,29 @@ namespace Norlerex.Ablaufsteuerung.Services.Tests
 
             var failure = await Assert.ThrowsAsync<GatewayFailedException>(() => controller.Service().GetActivatableModule("M9"));
             Assert.Equal(HttpStatusCode.NotFound, failure.StatusCode);
+        }
+
+        /// <summary>The steps' own loader, failing on its first call as a step constructor can.</summary>
+        private sealed class ModulesLoadedOnSecondTry : IAvailableModulesProvider
+        {
+            private int Calls;
+
+            public Task<IEnumerable<IProgramStep>> LoadAvailableModulesFromAssembly() => ++Calls == 1
+                ? throw new InvalidOperationException("step constructor failed")
+                : new AvailableModulesProvider().LoadAvailableModulesFromAssembly();
+        }
+
+        [Fact]
+        public async Task Available_steps_are_loaded_again_after_a_failed_load()
+        {
+            using var controller = new ControllerEndpoint(new Dictionary<string, string>
+            {
+                ["AvailableStepTypes"] = $"[{{\"ScrewdrivingStepType\":{(int)StepType.FastenTorque}}}]"
+            });
+            var service = controller.SequencesService(new ModulesLoadedOnSecondTry());
+
+            await Assert.ThrowsAsync<InvalidOperationException>(() => service.GetAvailableModules());
+            Assert.Equal(StepType.FastenTorque, Assert.Single(await service.GetAvailableModules()).StepType);
         }
     }
 }
