@@ -63,5 +63,23 @@ namespace Norlerex.DCON.Server.Tests
                 }
             }
         }
+
+        [Fact]
+        public void Settings_FromAnEmptySettingsFile_AreTheDefaults()
+        {
+            // An empty file is what a save cut short leaves.
+            var file = Path.Combine(Path.GetTempPath(), "dcon-" + Guid.NewGuid().ToString("N") + ".json");
+            File.WriteAllText(file, "");
+            try
+            {
+                Assert.Equal("en", Infrastructure.ApplicationSettings.Load(file).Language);
+            }
+            finally
+            {
+                // Saving goes to the program's settings file again.
+                Infrastructure.ApplicationSettings.Load(Program.ApplicationSettingsFile);
+                File.Delete(file);
+            }
+        }
     }
 }
