@@ -81,6 +81,30 @@ namespace Norlerex.ADS.PFCI.Tests
         }
 
         [Fact]
+        public void CreateSpecial_WithThePidFileOfAnEndedRun_WhosePidAnotherProgramGot_LeavesThatProgramRunning()
+        {
+            var pidFile = Path.Combine(Tools.ApplicationPath, "Plugins", "running-3.pid");
+            using (var other = Process.Start(new ProcessStartInfo("sleep", "60") { UseShellExecute = false }))
+            using (var client = new AdsClient(Fixture.RouterPort, 27000))
+            {
+                File.WriteAllText(pidFile, other.Id.ToString());
+                try
+                {
+                    Assert.Equal(NoError, Create(client, 3));
+                    var helper = Assert.Single(Helpers(3));
+                    for (var i = 0; i < 50 && !(File.Exists(pidFile) && File.ReadAllText(pidFile) == helper.Id.ToString()); i++) Thread.Sleep(100);
+                    Assert.False(other.WaitForExit(500));
+                    Assert.Equal(helper.Id.ToString(), File.ReadAllText(pidFile));
+                }
+                finally
+                {
+                    Assert.Equal(NoError, Delete(client, 3));
+                    if (!other.HasExited) other.Kill();
+                }
+            }
+        }
+
+        [Fact]
         public void OutputPresets_SwitchTheModuleOffOnAndSoftOn()
         {
             using (var client = new AdsClient(Fixture.RouterPort, 27000))
