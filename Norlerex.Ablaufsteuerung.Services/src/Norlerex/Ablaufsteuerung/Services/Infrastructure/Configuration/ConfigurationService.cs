@@ -62,13 +62,12 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.Configuration
         /// <returns>A <see cref="Uri" /> to create an API token for a given user.</returns>
         public Uri CreateApiTokenForUserNameUri(string userName)
         {
-            // The user name goes into the path as given, without escaping. A "/" in it would add a
-            // path segment, and "?" or "#" would start a query or fragment. An empty name yields
+            // The user name goes into the path as one escaped segment. An empty name yields
             // "settings/users//CreateApiToken". A null name formats as an empty string, because
             // string.Format writes nothing for null arguments.
             return new Uri(
                 this.ApiBaseUri,
-                string.Format(CultureInfo.InvariantCulture, "settings/users/{0}/CreateApiToken", userName));
+                string.Format(CultureInfo.InvariantCulture, "settings/users/{0}/CreateApiToken", EscapeUserName(userName)));
         }
 
         /// <summary>
@@ -78,11 +77,11 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.Configuration
         /// <returns>A <see cref="Uri" /> to change a password for a given user.</returns>
         public Uri ChangePasswordUri(string userName)
         {
-            // Built the same way as the token address, with the same unescaped insertion. For
+            // Built the same way as the token address, with the same escaped insertion. For
             // example, user "op1" gives "settings/users/op1/ChangePassword" under the base path.
             return new Uri(
                 this.ApiBaseUri,
-                string.Format(CultureInfo.InvariantCulture, "settings/users/{0}/ChangePassword", userName));
+                string.Format(CultureInfo.InvariantCulture, "settings/users/{0}/ChangePassword", EscapeUserName(userName)));
         }
 
         /// <summary>
@@ -94,7 +93,22 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.Configuration
         {
             // The result is the single-user address, "settings/users/{name}". An empty name gives
             // "settings/users/", which addresses the users collection itself rather than one user.
-            return new Uri(this.ApiBaseUri, string.Format(CultureInfo.InvariantCulture, "settings/users/{0}", userName));
+            return new Uri(this.ApiBaseUri, string.Format(CultureInfo.InvariantCulture, "settings/users/{0}", EscapeUserName(userName)));
+        }
+
+        private static string EscapeUserName(string userName)
+        {
+            if (userName == null)
+            {
+                return userName;
+            }
+
+            if (userName == "." || userName == "..")
+            {
+                throw new ArgumentException("The user name is not a valid path segment.", nameof(userName));
+            }
+
+            return Uri.EscapeDataString(userName);
         }
 
         /// <summary>
