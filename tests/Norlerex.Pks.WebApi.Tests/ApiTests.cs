@@ -122,6 +122,37 @@ public sealed class ApiTests(PksWebApiHost api)
     }
 
     [Fact]
+    public async Task ASequenceWithoutNumberIsEditedInPlaceAndDeleted()
+    {
+        var sequence = NewSequence("Frame " + Guid.NewGuid().ToString("N")[..6], 0);
+        sequence.SequenceNumber = null;
+        var created = await PostSequence(sequence);
+        Assert.True(created.StatusCode == HttpStatusCode.OK, await created.Content.ReadAsStringAsync());
+        var id = int.Parse(await created.Content.ReadAsStringAsync());
+
+        sequence.SequenceIdentifier = id;
+        sequence.ProductName += " edited";
+        var edited = await PostSequence(sequence);
+        Assert.True(edited.StatusCode == HttpStatusCode.OK, await edited.Content.ReadAsStringAsync());
+        Assert.Equal(id, int.Parse(await edited.Content.ReadAsStringAsync()));
+        Assert.Single((await GetJson("sequences")).EnumerateArray(), s => s.GetProperty("ProductName").GetString()!.StartsWith(sequence.ProductName[..12]));
+
+        var deleted = await Client.DeleteAsync($"sequences/{id}");
+        Assert.True(deleted.StatusCode == HttpStatusCode.OK, await deleted.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
+    public async Task AStepSetToOverwriteTheTemplateWithoutOneIsRefused()
+    {
+        var sequence = NewSequence("Plate " + Guid.NewGuid().ToString("N")[..6], 0);
+        sequence.SequenceNumber = null;
+        sequence.SequenceSteps[0].ShouldOverWriteDefaultTemplate = true;
+        var refused = await PostSequence(sequence);
+        Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
+        Assert.Contains("Errors", await refused.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
     public async Task GeneralSettingsAreSavedAndAudited_AndAnUnsupportedLanguageIsRefused()
     {
         var name = "PKS " + Random.Shared.Next(1000, 9999);
@@ -214,6 +245,18 @@ public sealed class ApiTests(PksWebApiHost api)
         Assert.IsType<BasicAuthenticationHandler>(handler);
         var refused = await Assert.ThrowsAsync<Exception>(() => handler.GetUserFromHandlerOrNull(context.Request));
         Assert.Contains("No licence found", refused.Message);
+    }
+
+    [Fact]
+    public void ARemoteCallToAnInternalPathIsNotTakenForALocalOne()
+    {
+        using var scope = api.Host.Services.CreateScope();
+        var context = new DefaultHttpContext { RequestServices = scope.ServiceProvider };
+        context.Connection.RemoteIpAddress = IPAddress.Parse("192.168.1.20");
+        context.Request.Path = "/api/v1.0/internal/softwareupdate";
+
+        var handler = scope.ServiceProvider.GetRequiredService<AuthenticationHandlerDetermination>().FindAuthenticationHandlerForRequest(context.Request);
+        Assert.IsType<BasicAuthenticationHandler>(handler);
     }
 
     [Fact]

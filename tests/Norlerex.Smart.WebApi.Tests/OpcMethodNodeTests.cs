@@ -92,12 +92,40 @@ public sealed class OpcMethodNodeTests : IDisposable
         try
         {
             Result(Call(client, "PublishString", "smart/test", "hello", 1, false));
-            Assert.Equal("smart/test=\"hello\"", await published.Task.WaitAsync(TimeSpan.FromSeconds(10)));
+            Assert.Equal("smart/test=hello", await published.Task.WaitAsync(TimeSpan.FromSeconds(10)));
         }
         finally
         {
             Result(Call(client, "Stop"));
             await broker.StopAsync(new MQTTnet5::MQTTnet.Server.MqttServerStopOptions());
+        }
+    }
+
+    [Fact]
+    public void TcpClientNodeSendsOnlyTheGivenText()
+    {
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        var client = "Network/TCP/IP/ActiveClients/3";
+        try
+        {
+            Result(Call(client, "Configure", "127.0.0.1", ((System.Net.IPEndPoint)listener.LocalEndpoint).Port, 2000));
+            Result(Call(client, "Connect"));
+            using var peer = listener.AcceptTcpClient();
+            peer.ReceiveTimeout = 5000;
+            Assert.True((bool)Opc.ReadNode("ns=2;s=NORLEREX Smart/" + client + "/IsConnected").Value);
+            Result(Call(client, "SendString", "hello"));
+
+            var received = new List<byte>();
+            var buffer = new byte[64];
+            while (!System.Text.Encoding.ASCII.GetString(received.ToArray()).EndsWith("hello"))
+                received.AddRange(buffer.Take(peer.GetStream().Read(buffer, 0, buffer.Length)));
+            Assert.Equal("hello", System.Text.Encoding.ASCII.GetString(received.ToArray()));
+        }
+        finally
+        {
+            Call(client, "Disconnect");
+            listener.Stop();
         }
     }
 

@@ -50,19 +50,21 @@ public class ReadStepData : IEsfmCommand
     public void DoError(ErrorCode errorCode, Exception exception)
     {
         OnFailure?.Invoke(this, new ErrorEventArgs(
-            new ErrorResult("EchoBack Error", ErrorCode.IllegalFunction,
+            new ErrorResult("EchoBack Error", errorCode,
                 exception)));
     }
 
     public void DoReceived(byte[] receivedBytes)
     {
         var result = GetResultValueFromDataBytes(receivedBytes);
+        if (result == null)
+            return;
 
         OnSuccess?.Invoke(this, new SuccessEventArgs(result));
     }
 
     /// <summary>
-    /// A parse failure raises OnFailure and then OnSuccess with null.
+    /// A parse failure raises OnFailure and returns null.
     /// </summary>
     private StepData GetResultValueFromDataBytes(IReadOnlyList<byte> dataBytes)
     {

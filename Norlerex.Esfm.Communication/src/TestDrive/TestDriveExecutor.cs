@@ -66,7 +66,7 @@ namespace Norlerex.Esfm.Communication.TestDrive
 
                         var step = Steps[CurrentPosition];
                         await step.Execute();
-                        CurrentPosition++;
+                        CurrentPositionInternal++;
                     }
                 }
                 catch (OperationCanceledException)
@@ -115,6 +115,7 @@ namespace Norlerex.Esfm.Communication.TestDrive
                 Disposed = true;
                 if (disposing)
                 {
+                    CancellationTokenSource?.Cancel();
                     CancellationTokenSource?.Dispose();
                 }
             }

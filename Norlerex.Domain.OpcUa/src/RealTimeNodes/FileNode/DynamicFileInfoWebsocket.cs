@@ -30,7 +30,15 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes.FileNode
                 {
                     // Refresh takes the same lock again; this is allowed because C# monitors are
                     // reentrant.
-                    Refresh();
+                    try
+                    {
+                        Refresh();
+                    }
+                    catch (WebException ex)
+                    {
+                        ex.Response?.Dispose();
+                        return false;
+                    }
                     return this.Response != null;
                 }
             }
@@ -76,9 +84,11 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes.FileNode
                     throw new IOException();
                 }
 
-                // The returned stream belongs to the held response, so the next Refresh or Dispose
-                // disposes it under the caller.
-                return this.Response?.GetResponseStream();
+                // The response is handed over with its stream, so a later Refresh or Dispose does
+                // not close it under the caller; closing the stream releases the response.
+                var response = this.Response;
+                this.Response = null;
+                return response?.GetResponseStream();
             }
         }
 
