@@ -247,12 +247,14 @@ public sealed class ApiTests(PksWebApiHost api)
         Assert.Contains("No licence found", refused.Message);
     }
 
-    [Fact]
-    public void ARemoteCallToAnInternalPathIsNotTakenForALocalOne()
+    [Theory]
+    [InlineData("192.168.1.20")]
+    [InlineData("2001:db8::7f00:1")]
+    public void ARemoteCallToAnInternalPathIsNotTakenForALocalOne(string remoteAddress)
     {
         using var scope = api.Host.Services.CreateScope();
         var context = new DefaultHttpContext { RequestServices = scope.ServiceProvider };
-        context.Connection.RemoteIpAddress = IPAddress.Parse("192.168.1.20");
+        context.Connection.RemoteIpAddress = IPAddress.Parse(remoteAddress);
         context.Request.Path = "/api/v1.0/internal/softwareupdate";
 
         var handler = scope.ServiceProvider.GetRequiredService<AuthenticationHandlerDetermination>().FindAuthenticationHandlerForRequest(context.Request);

@@ -5,13 +5,15 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Extensions
     public class HttpRequestFunctions
     {
         /// <summary>
-        /// Only loopback counts as local: the IPv6 loopback address, or the 127.x.x.x range after
-        /// IPv6 callers are mapped to IPv4.
+        /// Only loopback counts as local: the 127.x.x.x range, also IPv4-mapped, or the IPv6
+        /// loopback address; any other IPv6 caller is not local.
         /// </summary>
         public virtual bool IsLocal(HttpRequest request)
         {
-            if (System.Net.IPAddress.IsLoopback(request.HttpContext.Connection.RemoteIpAddress))
-                return true;
+            var address = request.HttpContext.Connection.RemoteIpAddress;
+            if (address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6 && !address.IsIPv4MappedToIPv6)
+                return System.Net.IPAddress.IsLoopback(address);
+
             byte[] bytes = request.HttpContext.Connection.RemoteIpAddress.MapToIPv4().GetAddressBytes();
             if (bytes[0] == 127)
                 return true;
