@@ -31,7 +31,7 @@ namespace Norlerex.Pks.Website.Infrastructure.Extensions.HtmlExtensions
             kendoGridOptions.LanguageFilterFieldName, kendoGridOptions.LanguageFilterBoxName);
             // The partial defines the toolbar template named by scriptModel.ScriptName, which the
             // grid below refers to by id.
-            helper.RenderPartialAsync("Infrastructure/_GridPartialScript", scriptModel).GetAwaiter().GetResult();
+            helper.RenderPartial("Infrastructure/_GridPartialScript", scriptModel);
             return GetGridBuilder(helper, kendoGridOptions, scriptModel.ScriptName);
         }
 
