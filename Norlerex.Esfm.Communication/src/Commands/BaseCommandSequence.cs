@@ -46,7 +46,6 @@ public abstract class BaseCommandSequence
     {
         var result = await Task.Run(() =>
         {
-            var x = 0;
             object? result = null;
             var nextStep = false;
             // Handlers are attached before the push so a fast reply is not missed.
@@ -59,7 +58,7 @@ public abstract class BaseCommandSequence
             Connection.PushMessage(operation);
             // Ends early once either event fires; on expiry the loop simply stops and the method
             // returns without raising an error.
-            for (; !nextStep && !cts.IsCancellationRequested; x++) Task.Delay(TimeSpan.FromMilliseconds(Value)).Wait();
+            while (!nextStep && !cts.IsCancellationRequested) Task.Delay(TimeSpan.FromMilliseconds(Value)).Wait();
 
             return result;
         }, cts.Token);
@@ -74,12 +73,11 @@ public abstract class BaseCommandSequence
     {
         await Task.Run(() =>
         {
-            var x = 0;
             var nextStep = false;
             operation.OnSuccess += (s, e) => { nextStep = true; };
             operation.OnFailure += (s, e) => { nextStep = true; };
             Connection.PushMessage(operation);
-            for (; !nextStep && !cts.IsCancellationRequested; x++) Task.Delay(TimeSpan.FromMilliseconds(Value)).Wait();
+            while (!nextStep && !cts.IsCancellationRequested) Task.Delay(TimeSpan.FromMilliseconds(Value)).Wait();
         }, cts.Token);
     }
 }
