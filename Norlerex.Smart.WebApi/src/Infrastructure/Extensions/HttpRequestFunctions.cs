@@ -9,10 +9,8 @@ public class HttpRequestFunctions
     public virtual bool IsLocal(HttpRequest request)
     {
         var address = request.HttpContext.Connection.RemoteIpAddress;
-        if (IPAddress.IsLoopback(address))
-            return true;
         if (address.AddressFamily == AddressFamily.InterNetworkV6 && !address.IsIPv4MappedToIPv6)
-            return false;
+            return IPAddress.IsLoopback(address);
 
         var bytes = request.HttpContext.Connection.RemoteIpAddress.MapToIPv4().GetAddressBytes();
 
