@@ -8,7 +8,6 @@ using Norlerex.Smart.WebApi.OpcUa.Objects.Network.Mqtt.Model;
 using MQTTnet.Extensions.ManagedClient;
 using MQTTnet.Protocol;
 using MQTTnet.Server;
-using Newtonsoft.Json;
 using System.Security.Authentication;
 using Norlerex.Smart.WebApi.OpcUa.Nodes.Folder;
 
