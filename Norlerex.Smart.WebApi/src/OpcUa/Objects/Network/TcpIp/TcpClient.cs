@@ -172,9 +172,6 @@ public class TcpClient : IDisposable, IOpcArrayItem
             decoder.GetChars(receivedByte, 0, readBytes, decodedChars, 0);
             string partialResult = new string(decodedChars);
             receivedString.AppendFormat(CultureInfo.InvariantCulture, "{0}", partialResult);
-            // Only wait when no further byte is buffered yet.
-            if (!stream.DataAvailable)
-                Thread.Sleep(10);
 
         } while (!receivedString.ToString().Contains(receiveUntilThisStringIsReceived, comparison) && ReceiveStopwatch.ElapsedMilliseconds < ReceiveTimeoutInMilliseconds);
 
