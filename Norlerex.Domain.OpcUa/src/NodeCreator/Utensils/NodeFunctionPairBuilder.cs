@@ -76,20 +76,9 @@ namespace Norlerex.Domain.OpcUa.NodeCreator.Utensils
 
             foreach (var singleFunction in this.AllPostFunctionsList)
             {
-                var isUnhandled = true;
-
-                foreach (var singleOne in allAlreadyHandledWriteFunctions)
-                {
-                    // A write function counts as handled when it is itself the write of an
-                    // existing pair.
-                    if (singleOne.Equals(singleFunction.FunctionInfo))
-                    {
-                        isUnhandled = false;
-                        break;
-                    }
-                }
-
-                if (isUnhandled)
+                // A write function counts as handled when it is itself the write of an existing
+                // pair.
+                if (!allAlreadyHandledWriteFunctions.Contains(singleFunction.FunctionInfo))
                 {
                     yield return singleFunction;
                 }
