@@ -558,14 +558,8 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes
 
         private void SetPropertyValueFromChildNode(PropertyInfo property, DynamicVariableNode childNode)
         {
+            // HandleWriteParentNode has already deserialised JSON text into the node type.
             var valueOfParentNode = this.Value;
-
-            if (valueOfParentNode is string)
-            {
-                // When the parent's value is still a JSON string, it is deserialised into the
-                // node type before the property is read, and this happens again for each property.
-                valueOfParentNode = JsonConvert.DeserializeObject((string)valueOfParentNode, this.NodeDataType, this.JsonSerializerSettings);
-            }
 
             var propertyTypeForValue = property.PropertyType;
 
