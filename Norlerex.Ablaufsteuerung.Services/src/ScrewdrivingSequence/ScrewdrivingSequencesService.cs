@@ -26,8 +26,6 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.ScrewdrivingSequence
         private readonly IConfigurationService ConfigurationService;
         private readonly IAvailableModulesProvider AvailableModulesProvider;
 
-        private static IEnumerable<ScrewdrivingStep> AvailableStepTypes = null;
-
         private static IEnumerable<IProgramStep> AvailableModules = null;
 
         public ScrewdrivingSequencesService(IReadableApiGateway readableGateway, IReadWriteApiGateway writeApiGateway, IConfigurationService configurationService, IAvailableModulesProvider availableModulesProvider)
@@ -136,12 +134,12 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.ScrewdrivingSequence
                     {
                         // If this or the assembly load throws, AvailableModules stays null and the
                         // next call tries again.
-                        AvailableStepTypes = await this.GetAvailableSteps();
+                        var availableStepTypes = await this.GetAvailableSteps();
                         var dlls = await AvailableModulesProvider.LoadAvailableModulesFromAssembly();
                         // Lazy Where: the filter runs again on each enumeration. Modules are kept
                         // only if the server lists their StepType, so a module the controller does
                         // not support is dropped.
-                        AvailableModules = dlls.Where(x => AvailableStepTypes.Any(y => y.ScrewdrivingStepType == x.StepType));
+                        AvailableModules = dlls.Where(x => availableStepTypes.Any(y => y.ScrewdrivingStepType == x.StepType));
                     }
                 }
                 finally
