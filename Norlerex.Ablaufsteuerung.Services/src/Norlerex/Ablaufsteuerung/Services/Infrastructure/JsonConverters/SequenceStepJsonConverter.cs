@@ -15,14 +15,17 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.JsonConverters
     public sealed class SequenceStepJsonConverter : CustomCreationConverter<IProgramStep>
     {
         /// <summary>
-        /// Filled lazily on first use. A StepType without an entry here throws KeyNotFoundException
-        /// when it is read.
+        /// Filled once by the type initialiser. A StepType without an entry here throws
+        /// KeyNotFoundException when it is read.
         /// </summary>
         private static readonly IDictionary<StepType, Type> TypeMapper = new Dictionary<StepType, Type>();
 
-        private static readonly object SyncRoot = new object();
-
-        private static volatile bool typeMapperFilled;
+        static SequenceStepJsonConverter()
+        {
+            // The runtime runs this once, before first use, even when the first reads run at the
+            // same time.
+            InitializeTypeMappers();
+        }
 
         private static void InitializeTypeMappers()
         {
@@ -59,20 +62,6 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.JsonConverters
         {
             var stepTypeToken = jObject.GetValue(nameof(IProgramStep.StepType), StringComparison.OrdinalIgnoreCase);
             var stepTypeString = stepTypeToken?.Value<string>();
-
-            // Checked, locked, then checked again, so the table is filled once even when the first
-            // reads run at the same time.
-            if (!typeMapperFilled)
-            {
-                lock (SyncRoot)
-                {
-                    if (!typeMapperFilled)
-                    {
-                        InitializeTypeMappers();
-                        typeMapperFilled = true;
-                    }
-                }
-            }
 
             // A missing StepType gives a null string, which makes Enum.Parse throw, so every step
             // must carry a StepType.
