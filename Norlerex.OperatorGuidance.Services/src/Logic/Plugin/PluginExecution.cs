@@ -59,9 +59,8 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Plugin
     {
       try
       {
-        // Each parameter is quoted with inner quotes removed and null sent as "", so a value
-        // cannot split into extra arguments.
-        var argument = string.Join(" ", parameters.Select(l => "\"" + (l ?? string.Empty).Replace("\"", string.Empty) + "\""));
+        // Each parameter is quoted on its own, so a value cannot split into extra arguments.
+        var argument = string.Join(" ", parameters.Select(QuoteArgument));
 
         var proc = new Process { StartInfo = new ProcessStartInfo(currentMatch, argument) { UseShellExecute = true } };
         proc.Start();

@@ -20,5 +20,14 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Plugin
         return Path.Combine(otherInfo.Parent.FullName, PluginPath);
       }
     }
+
+    /// <summary>
+    /// Quotes one argument with inner quotes removed, and null sent as "", so a value cannot
+    /// split into extra arguments.
+    /// </summary>
+    protected static string QuoteArgument(string value)
+    {
+      return "\"" + (value ?? string.Empty).Replace("\"", string.Empty) + "\"";
+    }
   }
 }

@@ -33,7 +33,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Plugin
         StartInfo = new ProcessStartInfo
         {
           FileName = firstFileToExecute,
-          Arguments = string.IsNullOrEmpty(parameter) ? parameter : "\"" + parameter.Replace("\"", string.Empty) + "\"",
+          Arguments = string.IsNullOrEmpty(parameter) ? parameter : QuoteArgument(parameter),
           UseShellExecute = false,
           RedirectStandardOutput = true,
           CreateNoWindow = true,
