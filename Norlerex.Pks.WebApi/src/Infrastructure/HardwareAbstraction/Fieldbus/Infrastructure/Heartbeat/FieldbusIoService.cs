@@ -37,11 +37,8 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
         {
             lock (lockObject)
             {
-                if (CancellationTokenSource != null && !CancellationTokenSource.IsCancellationRequested)
-                {
-                    CancellationTokenSource.Cancel();
-                    CancellationTokenSource.Dispose();
-                }
+                // A heartbeat that is still running is stopped first, so only one loop runs.
+                Stop();
                 CancellationTokenSource = new CancellationTokenSource();
                 // The async lambda makes StartNew return Task<Task>. The stored outer task
                 // finishes at the first await, not when the loop ends.
