@@ -68,11 +68,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PositionDetecti
                         
                         // Compares against the last published position, not the last read. Slow
                         // drift therefore triggers a publish once it adds up past the threshold.
-                        if (newPosition.EqualsWorldCoordinate(oldPosition, isVerysensitive.DigitsDifferenceBetweenNotification))
-
-                            await Task.Delay(AnalogReadIntervalInMilliseconds);
-                        
-                        else
+                        if (!newPosition.EqualsWorldCoordinate(oldPosition, isVerysensitive.DigitsDifferenceBetweenNotification))
                         {
                             await AsyncEventPublisher.Publish(new NewPosition
                             {
@@ -82,14 +78,13 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PositionDetecti
                             PositionChangedEventHub.HandleEvent(newPosition);
                             
                             oldPosition = newPosition;
-
-                            await Task.Delay(AnalogReadIntervalInMilliseconds);
                         }
                     }
                     catch (Exception)
                     {
-                        await Task.Delay(AnalogReadIntervalInMilliseconds);
                     }
+
+                    await Task.Delay(AnalogReadIntervalInMilliseconds);
                 }
             });
         }
