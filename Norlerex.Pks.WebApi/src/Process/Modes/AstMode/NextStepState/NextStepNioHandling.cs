@@ -26,27 +26,24 @@ namespace Norlerex.Pks.WebApi.Process.Modes.AstMode.NextStepState
             if (defaultTemplate == null) return false; //No Template found, so stay here and display error
 
             var retryOnSequencePosition = defaultTemplate.RetryOnNio.IsEnabled;
-            if (!retryOnSequencePosition)
-            {
-                if (ProcessModel.IsRepairingInProgress == false)
-                    ProcessModel.NumberOfNioSteps++;
-                ProcessModel.NumberOfNioParts++;
-                return CompletePartNio;
-            }
-
-            // The remaining count is read before being reduced, so with a retry count of 2 a
-            // position allows two more tries and the third failure fails the part.
-            var numbersOfRetryTimes = ProcessModel.NioCounterForSteps.Remaining(ProcessModel.IndexOfCurrentStep,
-                defaultTemplate.RetryOnNio.RetryCountOnNioUntilPartFailure);
-            ProcessModel.NioCounterForSteps.Reduce(ProcessModel.IndexOfCurrentStep);
-            numbersOfRetryTimes -= 1;
 
             // Failures during repairs are not counted again as failed steps.
             if (ProcessModel.IsRepairingInProgress == false)
                 ProcessModel.NumberOfNioSteps++;
-            if (numbersOfRetryTimes >= 0)
+
+            if (retryOnSequencePosition)
             {
-                return TryAgainThisPosition;
+                // The remaining count is read before being reduced, so with a retry count of 2 a
+                // position allows two more tries and the third failure fails the part.
+                var numbersOfRetryTimes = ProcessModel.NioCounterForSteps.Remaining(ProcessModel.IndexOfCurrentStep,
+                    defaultTemplate.RetryOnNio.RetryCountOnNioUntilPartFailure);
+                ProcessModel.NioCounterForSteps.Reduce(ProcessModel.IndexOfCurrentStep);
+                numbersOfRetryTimes -= 1;
+
+                if (numbersOfRetryTimes >= 0)
+                {
+                    return TryAgainThisPosition;
+                }
             }
 
             ProcessModel.NumberOfNioParts++;
