@@ -47,21 +47,17 @@ namespace Norlerex.Pks.WebApi.EventHub.WebSockets
                     try
                     {
                         await ProcessWebSocket(webSocket);
+
+                        do
+                        {
+                            await Task.Delay(1000);
+                        }
+                        while (webSocket.State != WebSocketState.Closed);
                     }
-                    catch
+                    finally
                     {
                         WebSocketHub.Remove(webSocketAdapter);
-                        throw;
                     }
-
-                    do
-                    {
-                        await Task.Delay(1000);
-
-                        if (webSocket.State == WebSocketState.Closed)
-                            WebSocketHub.Remove(webSocketAdapter);
-                    }
-                    while (webSocket.State != WebSocketState.Closed);
                 }
                 else
                 {
