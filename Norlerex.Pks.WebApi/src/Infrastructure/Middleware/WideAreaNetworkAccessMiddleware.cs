@@ -1,9 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using Norlerex.Pks.WebApi.Domain.Settings.Security.Storage;
+using Norlerex.Pks.WebApi.Infrastructure.Extensions;
 using Microsoft.AspNetCore.Http;
 
 
@@ -12,6 +12,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Middleware;
 public class WideAreaNetworkAccessMiddleware
 {
     private readonly RequestDelegate Next;
+    private readonly HttpRequestFunctions HttpRequestFunctions;
     private readonly object LastCheckedIpLock = new object();
     /// <summary>
     /// A one-entry cache of the last remote address and its result, shared across requests because
@@ -21,9 +22,10 @@ public class WideAreaNetworkAccessMiddleware
     private bool WasLastCheckedIpLocal = false;
 
 
-    public WideAreaNetworkAccessMiddleware(RequestDelegate next)
+    public WideAreaNetworkAccessMiddleware(RequestDelegate next, HttpRequestFunctions httpRequestFunctions)
     {
         this.Next = next;
+        this.HttpRequestFunctions = httpRequestFunctions;
     }
 
     public async Task Invoke(HttpContext context)
@@ -55,42 +57,7 @@ public class WideAreaNetworkAccessMiddleware
                 return WasLastCheckedIpLocal;
         }
 
-        var bytes = remoteIpAddress.AddressFamily == AddressFamily.InterNetwork || remoteIpAddress.IsIPv4MappedToIPv6
-            ? remoteIpAddress.MapToIPv4().GetAddressBytes()
-            : new byte[4];
-
-        bool isLocal;
-
-        if (IPAddress.IsLoopback(remoteIpAddress))
-        {
-            isLocal = true;
-        }
-        else
-        {
-            switch (bytes[0])
-            {
-                case 10:
-                    isLocal = true;
-                    break;
-
-                case 127:
-                    isLocal = true;
-                    break;
-
-                case 172:
-                    isLocal = bytes[1] >= 16 && bytes[1] < 32;
-                    break;
-
-                // Only 192.168.x.x counts as local here; other 192.x addresses do not.
-                case 192:
-                    isLocal = bytes[1] == 168;
-                    break;
-
-                default:
-                    isLocal = false;
-                    break;
-            }
-        }
+        bool isLocal = HttpRequestFunctions.IsLocalNetwork(context.Request);
 
         // The cache is written under a lock separate from the read, so two requests racing can
         // each compute the result; the last one to finish is what is stored.
