@@ -1,8 +1,8 @@
 using System.Diagnostics;
 using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using Norlerex.Smart.WebApi.Domain.Settings.Security.Storage;
+using Norlerex.Smart.WebApi.Infrastructure.Extensions;
 using Microsoft.AspNetCore.Http;
 
 namespace Norlerex.Smart.WebApi.Infrastructure.Middleware;
@@ -17,10 +17,12 @@ public class WideAreaNetworkAccessMiddleware
     private bool WasLastCheckedIpLocal;
     private readonly object LastCheckedIpLock = new();
     private readonly RequestDelegate Next;
+    private readonly HttpRequestFunctions HttpRequestFunctions;
 
-    public WideAreaNetworkAccessMiddleware(RequestDelegate next)
+    public WideAreaNetworkAccessMiddleware(RequestDelegate next, HttpRequestFunctions httpRequestFunctions)
     {
         Next = next;
+        HttpRequestFunctions = httpRequestFunctions;
     }
 
     public async Task Invoke(HttpContext context)
@@ -51,30 +53,8 @@ public class WideAreaNetworkAccessMiddleware
                 LastCheckedIp.Equals(remoteIpAddress))
                 return WasLastCheckedIpLocal;
 
-            var ipParts = remoteIpAddress.AddressFamily == AddressFamily.InterNetwork || remoteIpAddress.IsIPv4MappedToIPv6
-                ? remoteIpAddress.MapToIPv4().GetAddressBytes()
-                : new byte[4];
-
             LastCheckedIp = remoteIpAddress;
-
-            // Also covers IPv6 ::1, which the byte checks below would not treat as local.
-            if (IPAddress.IsLoopback(LastCheckedIp))
-            {
-                WasLastCheckedIpLocal = true;
-                return WasLastCheckedIpLocal;
-            }
-
-            switch (ipParts[0])
-            {
-                case 10: WasLastCheckedIpLocal = true; break;
-                case 127: WasLastCheckedIpLocal = true; break;
-                case 172:
-                    WasLastCheckedIpLocal = (ipParts[1] >= 16) && (ipParts[1] < 32);
-                    break;
-                case 192: WasLastCheckedIpLocal = (ipParts[1] == 168); break;
-                default: WasLastCheckedIpLocal = false; break;
-            }
-
+            WasLastCheckedIpLocal = HttpRequestFunctions.IsLocalNetwork(context.Request);
             return WasLastCheckedIpLocal;
         }
     }
