@@ -43,14 +43,12 @@ namespace Norlerex.Smart.WebApi.EventHub.WebSockets
                     try
                     {
                         await ProcessWebSocket(webSocket);
+                        await WaitTillWebsocketIsClosed(webSocket);
                     }
-                    catch
+                    finally
                     {
                         WebSocketHub.Remove(webSocketAdapter);
-                        throw;
                     }
-
-                    await WaitTillWebsocketIsClosed(webSocket, webSocketAdapter);
                 }
                 else
                 {
@@ -63,14 +61,11 @@ namespace Norlerex.Smart.WebApi.EventHub.WebSockets
             }
         }
 
-        private async Task WaitTillWebsocketIsClosed(System.Net.WebSockets.WebSocket webSocket, WebSocketAbstraction.WebSocketAdapter webSocketAdapter)
+        private async Task WaitTillWebsocketIsClosed(System.Net.WebSockets.WebSocket webSocket)
         {
             while (!(webSocket.State == System.Net.WebSockets.WebSocketState.Closed))
             {
                 await Task.Delay(1000);
-
-                if (webSocket.State == System.Net.WebSockets.WebSocketState.Closed)
-                    WebSocketHub.Remove(webSocketAdapter);
             }
         }
 
