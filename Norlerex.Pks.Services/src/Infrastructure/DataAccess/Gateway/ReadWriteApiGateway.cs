@@ -1,4 +1,3 @@
-using Alphacloud.MessagePack.HttpFormatter;
 using Norlerex.Pks.Services.Infrastructure.DataAccess.HttpElements;
 using Norlerex.Pks.Services.Infrastructure.Extensions.Http;
 using MessagePack;

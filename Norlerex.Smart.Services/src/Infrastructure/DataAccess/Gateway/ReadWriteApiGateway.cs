@@ -3,7 +3,6 @@ using Norlerex.Smart.Services.Infrastructure.DataAccess.HttpElements;
 using Norlerex.Smart.Services.Infrastructure.Extensions.Http;
 using System;
 using System.Threading.Tasks;
-using Alphacloud.MessagePack.HttpFormatter;
 using MessagePack;
 
 namespace Norlerex.Smart.Services.Infrastructure.DataAccess.Gateway;
