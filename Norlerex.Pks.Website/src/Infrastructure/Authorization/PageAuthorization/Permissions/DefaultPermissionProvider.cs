@@ -114,20 +114,17 @@ namespace Norlerex.Pks.Website.Infrastructure.Authorization.PageAuthorization.Pe
             // All access to the cache happens under the lock.
             lock (SyncRoot)
             {
-                // The check stops two threads that both missed the cache from adding the
-                // same key twice.
-                if (!CachedByGroups.ContainsKey(cacheKey))
+                if (!CachedByGroups.TryGetValue(cacheKey, out var permissionsCache))
                 {
                     var permissions = GetItems(userGroup);
                     // Area and controller matching ignore case; ControllerFullname is base
                     // name plus extension.
-                    var permissionsCache = permissions
+                    permissionsCache = permissions
                        .Where(x => x.Area.IsTheSameIgnoreCase(area) && x.ControllerFullname.IsTheSameIgnoreCase(controllerName)).ToList();
                     CachedByGroups.Add(cacheKey, permissionsCache);
                 }
 
-                // Read inside the lock, relying on the entry having been added above.
-                return CachedByGroups[cacheKey];
+                return permissionsCache;
             }
         }
 
