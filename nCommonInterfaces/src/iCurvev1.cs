@@ -134,11 +134,7 @@ namespace nCommonInterfaces
             foreach (FieldInfo f in ret.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy))
             {
                 // Values are read from this instance's iCurvev1 fields, whatever its runtime type.
-                FieldInfo tmp = typeof(iCurvev1).GetField(f.Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy);
-                if (tmp != null)
-                {
-                    f.SetValue(ret, tmp.GetValue(this));
-                }
+                f.SetValue(ret, f.GetValue(this));
             }
             return ret;
         }
@@ -152,11 +148,7 @@ namespace nCommonInterfaces
             for (Type t = this.GetType(); t != null; t = t.BaseType)
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
             {
-                FieldInfo tmp = t.GetField(f.Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (tmp != null)
-                {
-                    f.SetValue(target, tmp.GetValue(this));
-                }
+                f.SetValue(target, f.GetValue(this));
             }
         }
 
