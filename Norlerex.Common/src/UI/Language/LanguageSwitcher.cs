@@ -391,13 +391,10 @@ namespace Norlerex.UI.Language
                 var m = rg.Match(text);
                 string tra = texts.GetLangText(m.Groups[1].Value);
                 if (string.IsNullOrEmpty(tra)) tra = m.Groups[1].Value;
-                if (!string.IsNullOrEmpty(tra))
-                {
-                    // Replace swaps every copy of the matched key plus its following character,
-                    // and puts that character back after the translation. Text "@TEXT_A." becomes
-                    // "Hello." when TEXT_A maps to "Hello".
-                    text = text.Replace(m.Groups[0].Value, tra + m.Groups[2].Value);
-                }
+                // Replace swaps every copy of the matched key plus its following character,
+                // and puts that character back after the translation. Text "@TEXT_A." becomes
+                // "Hello." when TEXT_A maps to "Hello".
+                text = text.Replace(m.Groups[0].Value, tra + m.Groups[2].Value);
             }
             // This is true whenever a key was present, even if the translated text is unchanged,
             // so callers then write the text back.
