@@ -246,15 +246,8 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
             catch (Exception ex)
             {
                 Logger.LogError(@"ASTxx.ThreadFuncAdsRead->" + ex.Message);
-                try
-                {
-                    msg.data = new byte[0];
-                    EmitReadResult(msg, AdsErrorCode.DeviceInvalidAccess);
-                }
-                catch (Exception ex2)
-                {
-                    Logger.LogError(@"ASTxx.ThreadFuncAdsRead->" + ex2.Message);
-                }
+                msg.data = new byte[0];
+                EmitReadResult(msg, AdsErrorCode.DeviceInvalidAccess);
             }
         }
 
