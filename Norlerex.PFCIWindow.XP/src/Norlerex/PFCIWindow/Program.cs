@@ -122,14 +122,13 @@ namespace Norlerex.PFCIWindow
           {
             proc.Kill();
           }
-          DeletePidFile();
         }
         // ReSharper disable once EmptyGeneralCatchClause
         catch
         {
           // is already stopped
-          DeletePidFile();
         }
+        DeletePidFile();
       }
     }
 
