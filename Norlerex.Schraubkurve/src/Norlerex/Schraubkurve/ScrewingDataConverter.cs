@@ -557,10 +557,10 @@ namespace Norlerex.Schraubkurve
 							IsFirstAngleValueMotor = false;
 							// Here the base is stored in degrees rather than raw counts, unlike
 							// the standard Angle item.
-							BaseAngleMotor = Round((rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0);
+							BaseAngleMotor = Round((rawAngle / AngleDivisor) * 360.0);
 						}
 
-						angle = 1 * Round((rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0) - BaseAngleMotor;
+						angle = 1 * Round((rawAngle / AngleDivisor) * 360.0) - BaseAngleMotor;
 						angle *= -1;
 
 						if (MaxAngleMotor < angle)
@@ -591,10 +591,10 @@ namespace Norlerex.Schraubkurve
 						if (IsFirstAngleValueSensor2)
 						{
 							IsFirstAngleValueSensor2 = false;
-							BaseAngleSensor2 = Round((rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0);
+							BaseAngleSensor2 = Round((rawAngle / AngleDivisor) * 360.0);
 						}
 
-						angle = 1 * Round((rawAngle / (HeaderInformation.Increments * (HeaderInformation.Transmission / 100.0) * 4.0)) * 360.0) - BaseAngleSensor2;
+						angle = 1 * Round((rawAngle / AngleDivisor) * 360.0) - BaseAngleSensor2;
 						angle *= -1;
 
 						if (MaxAngleMeasUnit2 < angle)
