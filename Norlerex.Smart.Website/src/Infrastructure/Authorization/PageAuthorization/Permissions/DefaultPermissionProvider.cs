@@ -109,29 +109,27 @@ namespace Norlerex.Smart.Website.Infrastructure.Authorization.PageAuthorization.
         public IReadOnlyCollection<PermissionItem> GetItems(Services.Hardware.Settings.Users.Model.UserGroup userGroup, string area, string controllerName)
         {
             // Matching is case-insensitive, but the key is built case-sensitively, so different
-            // casing gives separate cache entries with the same content.
-            var key = userGroup.ToString() + area + controllerName;
+            // casing gives separate cache entries with the same content. The parts are joined
+            // with a separator so different splits give different keys.
+            var key = userGroup.ToString() + "\u001F" + area + "\u001F" + controllerName;
 
-            // Double-checked locking: the first check is done without the lock, the second inside
-            // it, so each key is filtered and added only once.
-            if (!this.CachedByGroups.ContainsKey(key))
+            // All access to the cache happens under the lock, so each key is filtered and added
+            // only once.
+            lock (this.SyncRoot)
             {
-                lock (this.SyncRoot)
+                if (!this.CachedByGroups.TryGetValue(key, out var filter))
                 {
-                    if (!this.CachedByGroups.ContainsKey(key))
-                    {
-                        // Only items for this group are filtered, by area and full controller
-                        // name.
-                        var allChecked = this.GetItems(userGroup);
+                    // Only items for this group are filtered, by area and full controller
+                    // name.
+                    var allChecked = this.GetItems(userGroup);
 
-                        var filter = allChecked.Where(x => x.Area.IsTheSameIgnoreCase(area) && x.ControllerFullname.IsTheSameIgnoreCase(controllerName)).ToList();
+                    filter = allChecked.Where(x => x.Area.IsTheSameIgnoreCase(area) && x.ControllerFullname.IsTheSameIgnoreCase(controllerName)).ToList();
 
-                        this.CachedByGroups.Add(key, filter);
-                    }
+                    this.CachedByGroups.Add(key, filter);
                 }
-            }
 
-            return this.CachedByGroups[key];
+                return filter;
+            }
         }
 
         /// <summary>
