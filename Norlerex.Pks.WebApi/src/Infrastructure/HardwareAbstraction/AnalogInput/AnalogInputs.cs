@@ -65,13 +65,13 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.AnalogInput
             // reaches the caller instead of becoming 0.
             return input switch
             {
-                AnalogInputChannels.AnalogIn0_XValue => "/sys/bus/iio/devices/iio:device0/in_voltage0_raw",
-                AnalogInputChannels.AnalogIn1_YValue => "/sys/bus/iio/devices/iio:device0/in_voltage1_raw",
-                AnalogInputChannels.AnalogIn2_ZValue => "/sys/bus/iio/devices/iio:device0/in_voltage2_raw",
-                AnalogInputChannels.AnalogIn3_Temperature => "/sys/bus/iio/devices/iio:device0/in_voltage3_raw",
-                AnalogInputChannels.AnalogIn4 => "/sys/bus/iio/devices/iio:device0/in_voltage4_raw",
-                AnalogInputChannels.AnalogIn5 => "/sys/bus/iio/devices/iio:device0/in_voltage5_raw",
-                AnalogInputChannels.AnalogIn6 => "/sys/bus/iio/devices/iio:device0/in_voltage6_raw",
+                AnalogInputChannels.AnalogIn0_XValue => AnalogInputInterface.AnalogInputIn0,
+                AnalogInputChannels.AnalogIn1_YValue => AnalogInputInterface.AnalogInputIn1,
+                AnalogInputChannels.AnalogIn2_ZValue => AnalogInputInterface.AnalogInputIn2,
+                AnalogInputChannels.AnalogIn3_Temperature => AnalogInputInterface.AnalogInputIn3,
+                AnalogInputChannels.AnalogIn4 => AnalogInputInterface.AnalogInputIn4,
+                AnalogInputChannels.AnalogIn5 => AnalogInputInterface.AnalogInputIn5,
+                AnalogInputChannels.AnalogIn6 => AnalogInputInterface.AnalogInputIn6,
                 _ => throw new NotSupportedException()
             };
         }

@@ -24,8 +24,8 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.AnalogInput
             {
                 // The existence check uses System.IO.File directly and not the injected file
                 // system, so a fake file system does not affect it.
-                if (File.Exists("/sys/devices/bone_capemgr.9/slots"))
-                    await FileSystem.File.WriteAllTextAsync("/sys/devices/bone_capemgr.9/slots", "BB-ADC");
+                if (File.Exists(AnalogInputInterface.AnalogActivationPathFile))
+                    await FileSystem.File.WriteAllTextAsync(AnalogInputInterface.AnalogActivationPathFile, AnalogInputInterface.AnalogActivationValue);
             }
             catch (Exception)
             {
