@@ -76,8 +76,8 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
         {
             var address = direction switch
             {
-                FieldBusReadDirections.Inputs => 1000,
-                FieldBusReadDirections.Outputs => 2002,
+                FieldBusReadDirections.Inputs => InputAddressFix,
+                FieldBusReadDirections.Outputs => OutputAddressFix,
                 _ => 0
             };
 
@@ -117,7 +117,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
         {
             // The four bytes are put together least significant first, so bytes
             // 0x78,0x56,0x34,0x12 give 0x12345678.
-            var readResult = await GetParameterAsync(2, 4);
+            var readResult = await GetParameterAsync(FieldbusConstants.SerialNumberAddress, FieldbusConstants.SerialnumberReadLength);
             long revertedResult = readResult[3];
             revertedResult <<= 8;
             revertedResult += readResult[2];
@@ -132,7 +132,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
         {
             // Eight bytes are four registers, and each byte becomes one element of the version
             // array.
-            var readResult = await GetParameterAsync(20, 8);
+            var readResult = await GetParameterAsync(FieldbusConstants.FirmwareVersionAddress, FieldbusConstants.FirmwareVersionReadLength);
             return readResult.Select(x => (int)x).ToArray();
         }
 
@@ -140,14 +140,14 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
         {
             // Only the first byte of the register is used, which is its low byte on a
             // little-endian host.
-            var readResult = await GetParameterAsync(5, 2);
+            var readResult = await GetParameterAsync(FieldbusConstants.HardwareVersionAddress, FieldbusConstants.HardwareVersionReadLength);
             return readResult[0];
         }
 
 
         public async Task<IPAddress> ReadIpAddressFromFieldbusModule(ushort readAddress)
         {
-            byte[] ipBytes = await GetParameterAsync(readAddress, 4);
+            byte[] ipBytes = await GetParameterAsync(readAddress, FieldbusConstants.IpAddressReadLength);
             // The register bytes come back in reverse order of the dotted form, so they are
             // flipped before building the address: 4,3,2,1 gives 1.2.3.4.
             Array.Reverse(ipBytes);
@@ -222,8 +222,8 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
         {
             var port = new SerialPort(FieldBusHardwareSettings.SerialPort)
             {
-                BaudRate = 115200,
-                DataBits = 8,
+                BaudRate = FieldBusHardwareSettings.BaudRate,
+                DataBits = FieldBusHardwareSettings.DataBits,
                 StopBits = StopBits.One,
                 Parity = Parity.Even
             };
@@ -240,11 +240,11 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
             var modbusTransport = modbusFactory.CreateRtuTransport(new SerialPortAdapter(port));
             // With three retries after a 500 ms read timeout and a 200 ms pause each time, a
             // module that does not answer can block a call for about 2.6 s.
-            modbusTransport.Retries = 3;
-            modbusTransport.WaitToRetryMilliseconds = 200;
+            modbusTransport.Retries = FieldBusHardwareSettings.Retries;
+            modbusTransport.WaitToRetryMilliseconds = FieldBusHardwareSettings.WaitToRetryMilliseconds;
 
-            modbusTransport.WriteTimeout = 1000;
-            modbusTransport.ReadTimeout = 500;
+            modbusTransport.WriteTimeout = FieldBusHardwareSettings.WriteTimeout;
+            modbusTransport.ReadTimeout = FieldBusHardwareSettings.ReadTimeout;
             ModbusSerialMaster = modbusFactory.CreateMaster(modbusTransport);
 
             return true;
