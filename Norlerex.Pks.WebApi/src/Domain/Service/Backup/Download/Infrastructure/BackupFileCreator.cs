@@ -11,7 +11,7 @@ namespace Norlerex.Pks.WebApi.Domain.Service.Backup.Download.Infrastructure
         public virtual string CreateBackupFromDatabaseFile()
         {
             string outputZipFilePath = OutputZipFilePath();
-            string databaseFilePath = Path.Combine(FileAccessWrapper.GetExistingDirectoryPathFor(), "Pks.db");
+            string databaseFilePath = Path.Combine(FileAccessWrapper.GetExistingDirectoryPathFor(), FileAccessWrapper.DatabaseFileName);
 
             using (ZipOutputStream outputStream = new ZipOutputStream(File.Create(outputZipFilePath)))
             {

@@ -61,7 +61,7 @@ namespace Norlerex.Pks.WebApi.Domain.Service.Backup.Upload.Infrastructure
                     using (var zip = new ZipFile(ms))
                     {
                         zip.Password = "<backup-zip-password>";
-                        var entry = zip.GetEntry("Pks.db");
+                        var entry = zip.GetEntry(FileAccessWrapper.DatabaseFileName);
                         var data = new byte[entry.Size];
 
                         using (var stream = zip.GetInputStream(entry))
@@ -69,7 +69,7 @@ namespace Norlerex.Pks.WebApi.Domain.Service.Backup.Upload.Infrastructure
                             using (var memoryStream = new MemoryStream(data))
                             {
                                 StreamUtils.Copy(stream, memoryStream, data);
-                                FileSystem.File.WriteAllBytes(Path.Combine(tempBackupUnzipPath, "Pks.db"), memoryStream.ToArray());
+                                FileSystem.File.WriteAllBytes(Path.Combine(tempBackupUnzipPath, FileAccessWrapper.DatabaseFileName), memoryStream.ToArray());
                             }
                         }
                     }
@@ -93,7 +93,7 @@ namespace Norlerex.Pks.WebApi.Domain.Service.Backup.Upload.Infrastructure
             // Pooled connections would keep writing to the deleted file.
             SqliteConnection.ClearAllPools();
             FileSystem.File.Delete(databasePath);
-            FileSystem.File.Move(Path.Combine(tempBackupUnzipPath, "Pks.db"), databasePath);
+            FileSystem.File.Move(Path.Combine(tempBackupUnzipPath, FileAccessWrapper.DatabaseFileName), databasePath);
         }
     }
 }
