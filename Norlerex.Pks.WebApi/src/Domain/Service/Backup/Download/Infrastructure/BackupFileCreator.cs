@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using Norlerex.Pks.Infrastructure.OperatingSystem.FileAccessWrapper;
+using Norlerex.Pks.WebApi.Resources;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace Norlerex.Pks.WebApi.Domain.Service.Backup.Download.Infrastructure
@@ -48,7 +49,7 @@ namespace Norlerex.Pks.WebApi.Domain.Service.Backup.Download.Infrastructure
             // Level 0 stores the entry without compression, so the archive is about the size of
             // the database; the password still encrypts it.
             outputStream.SetLevel(0);
-            outputStream.Password = "<backup-zip-password>";
+            outputStream.Password = ApiResources.BackupFileZipPassword;
         }
 
         private static void CreateEntryFromDatabaseFile(string databaseFilePath, ZipOutputStream outputStream)

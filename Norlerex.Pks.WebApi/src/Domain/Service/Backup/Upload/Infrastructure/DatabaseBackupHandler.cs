@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net.Http;
 using Norlerex.Pks.Infrastructure.OperatingSystem.FileAccessWrapper;
+using Norlerex.Pks.WebApi.Resources;
 using Norlerex.Pks.Services.Hardware.Internal.Backup.Model;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
@@ -60,7 +61,7 @@ namespace Norlerex.Pks.WebApi.Domain.Service.Backup.Upload.Infrastructure
                 {
                     using (var zip = new ZipFile(ms))
                     {
-                        zip.Password = "<backup-zip-password>";
+                        zip.Password = ApiResources.BackupFileZipPassword;
                         var entry = zip.GetEntry(FileAccessWrapper.DatabaseFileName);
                         var data = new byte[entry.Size];
 
