@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO.Abstractions;
 using Norlerex.Pks.Infrastructure.OperatingSystem.FileAccessWrapper;
 using Norlerex.Pks.Services.Hardware.Service.Backup.Model;
+using Norlerex.Pks.WebApi.Domain.Service.Backup.FileDownload.Api;
 using Norlerex.Pks.WebApi.Infrastructure.OperatingSystem.Network;
 using Microsoft.AspNetCore.Mvc;
 
@@ -39,7 +40,7 @@ namespace Norlerex.Pks.WebApi.Domain.Service.Backup.Backups.Api
             var currentNetworkSettings = new CurrentNetworkSettings().GetCurrentSettings();
             // Every listed file gets a download link with the same base URL; each link only
             // resolves while the machine keeps this IP address and port 8081.
-            var url = $"http://{currentNetworkSettings.IpAddress}:8081/api/v1.0/service/backup/filedownload/";
+            var url = $"http://{currentNetworkSettings.IpAddress}:8081{FileDownloadController.FileDownloadUrl}";
             foreach (var file in files)
             {
                 IFileInfo fileInfo = FileSystem.FileInfo.FromFileName(file);

@@ -5,6 +5,7 @@ using System.Linq;
 using Norlerex.Core.Base.Utilitites.DateAndTime.DateTimeProvider;
 using Norlerex.Pks.Infrastructure.OperatingSystem.FileAccessWrapper;
 using Norlerex.Pks.Services.Hardware.Service.Backup.Model;
+using Norlerex.Pks.WebApi.Domain.Service.Backup.FileDownload.Api;
 using Norlerex.Pks.WebApi.Domain.Service.Backup.Download.Infrastructure;
 using Norlerex.Pks.WebApi.Infrastructure.OperatingSystem.Network;
 using Microsoft.AspNetCore.Mvc;
@@ -90,7 +91,7 @@ namespace Norlerex.Pks.WebApi.Domain.Service.Backup.Download.Api
             {
                 DateTime = DateTimeProvider.CurrentDateTime,
                 Name = outputZipFileName,
-                Url = $"http://{currentNetworkSettings.IpAddress}:8081/api/v1.0/service/backup/filedownload/{outputZipFileName}"
+                Url = $"http://{currentNetworkSettings.IpAddress}:8081{FileDownloadController.FileDownloadUrl}{outputZipFileName}"
             };
         }
     }
