@@ -48,7 +48,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PositionDetecti
             {
                 // Waits 10 s before the first read. The diagnostic setting is read once here, so
                 // later changes are not seen by this loop.
-                Thread.Sleep(10*1000);
+                Thread.Sleep(PoolingTimes.WaitForPoolingAfterStart);
                 var isVerysensitive = DiagnosticSettingsService.GetDiagnosticSetting();
                 // Starts from a default WorldPosition, so the first reading is published unless it
                 // compares equal to that default.

@@ -50,7 +50,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.TemperatureMeas
             return Convert.ToInt32(Math.Round(digits/(result+exceedTemperatureMalus)));
         }
 
-        public void StartAquireTemperature() => StartAquireTemperature(10*1000);
+        public void StartAquireTemperature() => StartAquireTemperature(PoolingTimes.WaitForPoolingAfterStart);
 
         /// <summary>
         /// Waits sleepTime ms, then reads the temperature every

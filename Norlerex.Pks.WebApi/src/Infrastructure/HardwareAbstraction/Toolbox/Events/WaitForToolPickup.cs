@@ -45,7 +45,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Toolbox.Events
                 selectedToolNumber = ToolboxService.GetSelectedToolNumber();
                 // Cancellation is checked only after each sleep, so the loop can take up to 100 ms
                 // to end after Stop.
-                Thread.Sleep(100);
+                Thread.Sleep(PoolingTimes.ToolboxWaitForPart);
                 token.ThrowIfCancellationRequested();
             }
 

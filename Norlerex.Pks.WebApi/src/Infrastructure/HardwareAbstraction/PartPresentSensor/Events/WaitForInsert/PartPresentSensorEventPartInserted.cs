@@ -36,7 +36,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PartPresentSens
             // If a part is already present at Start, the event is published at once.
             while (PartPresentSensor.IsPartPresent() == false)
             {
-                Thread.Sleep(600);
+                Thread.Sleep(PoolingTimes.WaitForPartSensor);
                 token.ThrowIfCancellationRequested();
             }
 

@@ -39,7 +39,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PartPresentSens
             {
                 // Thread.Sleep blocks a thread-pool thread for the whole wait; the poll interval
                 // is 600 ms.
-                Thread.Sleep(600);
+                Thread.Sleep(PoolingTimes.WaitForPartSensor);
                 token.ThrowIfCancellationRequested();
             }
 

@@ -32,7 +32,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.ExternalPlc.In.
         {
             // Waits 200 ms before restarting so the restart does not pick up the same line state
             // again at once.
-            Thread.Sleep(200);
+            Thread.Sleep(PoolingTimes.PlcRestart);
             StartMonitor();
         }
 
