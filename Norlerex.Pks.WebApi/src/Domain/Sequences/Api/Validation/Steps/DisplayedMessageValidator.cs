@@ -16,7 +16,7 @@ namespace Norlerex.Pks.WebApi.Domain.Sequences.Api.Validation.Steps
             RuleFor(m => m.ConfirmButtonText).NotNull().NotEmpty().MaximumLength(50);
             RuleFor(m => m.CancelButtonText).MaximumLength(50);
             // The image is limited by string length, at most two million characters.
-            RuleFor(m => m.Image).MaximumLength(2000000);
+            RuleFor(m => m.Image).MaximumLength(SequenceValidation.MaximumImageLength);
             RuleFor(m => m.ScreenPosition).NotNull();
         }
     }
