@@ -42,8 +42,7 @@ namespace Norlerex.Pks.WebApi.EventHub.Industry40
                 }
                 catch(Exception e)
                 {
-                    PossibleSystemMessageDb message = PossibleSystemMessageDbCreater.ForDebug(e);
-                    SystemMessageServiceDb.Insert(message);
+                    SystemMessageServiceDb.Insert(PossibleSystemMessageDbCreater.ForDebug(e));
                 }
             }
         }
@@ -62,8 +61,7 @@ namespace Norlerex.Pks.WebApi.EventHub.Industry40
                 }
                 catch(Exception e)
                 {
-                    PossibleSystemMessageDb message = PossibleSystemMessageDbCreater.ForDebug(e);
-                    SystemMessageServiceDb.Insert(message);
+                    SystemMessageServiceDb.Insert(PossibleSystemMessageDbCreater.ForDebug(e));
                 }
             }
         }
@@ -83,8 +81,7 @@ namespace Norlerex.Pks.WebApi.EventHub.Industry40
                 }
                 catch(Exception e)
                 {
-                    PossibleSystemMessageDb message = PossibleSystemMessageDbCreater.ForDebug(e);
-                    SystemMessageServiceDb.Insert(message);
+                    SystemMessageServiceDb.Insert(PossibleSystemMessageDbCreater.ForDebug(e));
                 }
             }
         }
@@ -100,8 +97,7 @@ namespace Norlerex.Pks.WebApi.EventHub.Industry40
                 }
                 catch(Exception e)
                 {
-                    PossibleSystemMessageDb message = PossibleSystemMessageDbCreater.ForDebug(e);
-                    SystemMessageServiceDb.Insert(message);
+                    SystemMessageServiceDb.Insert(PossibleSystemMessageDbCreater.ForDebug(e));
                 }
             }
         }

@@ -56,8 +56,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Startup.Steps
             // so errors here are swallowed.
             try
             {
-                var systemMessage = PossibleSystemMessageDbCreater.ForDbUpgradeFailure(result.Error);
-                MessageServiceDb.Insert(systemMessage);
+                MessageServiceDb.Insert(PossibleSystemMessageDbCreater.ForDbUpgradeFailure(result.Error));
             }
             catch
             {

@@ -44,8 +44,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Ast.Storage
             // The cache is refreshed before the event goes out, so listeners that read
             // GetCurrentSettings see the new values.
             AstSettingDb = model;
-            var eventPayload = new AstSettingChangedEvent(model);
-            EventPublisher.Publish(eventPayload);
+            EventPublisher.Publish(new AstSettingChangedEvent(model));
         }
 
         private static AstSettingDb AstSettingDb { get; set; }

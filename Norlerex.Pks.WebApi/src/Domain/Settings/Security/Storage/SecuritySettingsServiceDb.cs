@@ -39,8 +39,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Security.Storage
 
             SecuritySettingsDb = model;
 
-            var securitySettingsChanged = new SecuritySettingsChangedEvent(model);
-            EventPublisher.Publish(securitySettingsChanged);
+            EventPublisher.Publish(new SecuritySettingsChangedEvent(model));
         }
 
         public static SecuritySettingsDb GetCurrentSettings()

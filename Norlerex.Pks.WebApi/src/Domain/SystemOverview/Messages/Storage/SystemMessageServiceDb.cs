@@ -72,8 +72,7 @@ namespace Norlerex.Pks.WebApi.Domain.SystemOverview.Messages.Storage
             }
 
             DataAccess.Execute("INSERT INTO PossibleSystemmessages (OccuredOn, Category, ErrorCode, MessageTitle, PossibleSolution, MessageVersion) VALUES (@OccuredOn, @Category, @ErrorCode, @MessageTitle, @PossibleSolution, @MessageVersion)", new { newMessage.OccuredOn, newMessage.Category, newMessage.ErrorCode, newMessage.MessageTitle, newMessage.PossibleSolution, newMessage.MessageVersion });
-            var eventData = new SystemMessagesChangedEvent(newMessage);
-            EventPublisher.Publish(eventData);
+            EventPublisher.Publish(new SystemMessagesChangedEvent(newMessage));
         }
 
         public int MessageCountSince(DateTime sinceThisDay)

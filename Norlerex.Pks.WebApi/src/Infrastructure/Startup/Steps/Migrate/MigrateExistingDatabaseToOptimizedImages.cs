@@ -76,8 +76,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Startup.Steps.Migrate
 
         private void SetMigrated()
         {
-            var newEntry = new KeyValue("MigrateExistingDatabaseToOptimizedImages", "done");
-            KeyValueDbService.Update(newEntry);
+            KeyValueDbService.Update(new KeyValue("MigrateExistingDatabaseToOptimizedImages", "done"));
         }
 
         private void MigrateSingleEntry(Sequence currentSequence)
@@ -101,8 +100,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Startup.Steps.Migrate
         {
             try
             {
-                var messageDb = PossibleSystemMessageDbCreater.ForDbUpgradeFailure(exception);
-                MessageServiceDb.Insert(messageDb);
+                MessageServiceDb.Insert(PossibleSystemMessageDbCreater.ForDbUpgradeFailure(exception));
             }
             catch { }
         }

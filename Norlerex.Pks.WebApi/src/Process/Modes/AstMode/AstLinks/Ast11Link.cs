@@ -78,8 +78,7 @@ namespace Norlerex.Pks.WebApi.Process.Modes.AstMode.AstLinks
                     // Resetting forces the next fetched file to count as new, even if it equals
                     // the one before the failure.
                     LastFile = null;
-                    var message = PossibleSystemMessageDbCreater.ForAstLink(e);
-                    SystemMessageServiceDb.Insert(message);
+                    SystemMessageServiceDb.Insert(PossibleSystemMessageDbCreater.ForAstLink(e));
                 }
             }
         }

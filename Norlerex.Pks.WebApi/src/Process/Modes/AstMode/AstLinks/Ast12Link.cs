@@ -72,8 +72,7 @@ namespace Norlerex.Pks.WebApi.Process.Modes.AstMode.AstLinks
                 catch (Exception e)
                 {
                     LastFile = null;
-                    var message = PossibleSystemMessageDbCreater.ForAstLink(e);
-                    SystemMessageServiceDb.Insert(message);
+                    SystemMessageServiceDb.Insert(PossibleSystemMessageDbCreater.ForAstLink(e));
                 }
             }
         }

@@ -84,8 +84,7 @@ namespace Norlerex.Pks.WebApi.Domain.Service.Backup.Upload.Api
         private void PublishGeneralSettingsChangedEvent()
         {
             var generalSettings = GeneralSettingsService.GetGeneralSetting();
-            var generalSettingChangedEvent = new GeneralSettingsChangedEvent(generalSettings);
-            EventPublisher.Publish(generalSettingChangedEvent);
+            EventPublisher.Publish(new GeneralSettingsChangedEvent(generalSettings));
         }
 
         private System.Collections.Generic.List<ActivationStatusDb> GetActivationStatusDbInMemory()
@@ -96,8 +95,7 @@ namespace Norlerex.Pks.WebApi.Domain.Service.Backup.Upload.Api
             
             foreach (ActivatableModule storageActivationStatusDb in activationStatusDb)
             {
-                var activationStatus = ActivationStatusDb.FromViewModel(storageActivationStatusDb);
-                result.Add(activationStatus);
+                result.Add(ActivationStatusDb.FromViewModel(storageActivationStatusDb));
             }
 
             return result;

@@ -44,8 +44,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.GeneralSettings.Storage.Services
             // The cache is updated only after the UPDATE has run, so a failing Execute leaves the
             // previous cached row in place and publishes no event.
             _inDatabaseItem = generalSettingDb; 
-            var generalSettingsChangedEvent = new GeneralSettingsChangedEvent(generalSettingDb);
-            _eventPublisher.Publish(generalSettingsChangedEvent);
+            _eventPublisher.Publish(new GeneralSettingsChangedEvent(generalSettingDb));
         }
     }
 }
