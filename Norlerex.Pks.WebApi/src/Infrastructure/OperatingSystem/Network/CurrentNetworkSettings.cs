@@ -46,12 +46,12 @@ public sealed class CurrentNetworkSettings
         if (ipv4Info == null) return DefaultEmptySettings();
 
         var settings = new NetworkSettingStatic();
-        ((NetworkSetting)settings).AssignNetworkConfigBy = AssignNetworkConfig.Manual;
+        settings.AssignNetworkConfigBy = AssignNetworkConfig.Manual;
         // Gateway and DNS stay null when the interface reports none.
         settings.Gateway = interfaceProps.GatewayAddresses.FirstOrDefault()?.Address.ToString();
         settings.Subnet = ipv4Info.IPv4Mask.ToString();
         settings.IpAddress = ipv4Info.Address.ToString();
-        ((NetworkSetting)settings).Dns = interfaceProps.DnsAddresses.FirstOrDefault()?.MapToIPv4().ToString();
+        settings.Dns = interfaceProps.DnsAddresses.FirstOrDefault()?.MapToIPv4().ToString();
         return settings;
     }
 
