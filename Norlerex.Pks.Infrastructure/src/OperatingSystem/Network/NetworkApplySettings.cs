@@ -23,8 +23,7 @@ namespace Norlerex.Pks.Infrastructure.OperatingSystem.Network
         {
             // A null or empty name server leaves the resolver settings unchanged.
             if (string.IsNullOrEmpty(dns)) return;
-            var cmd = "(echo 'nameserver "+EscapeSingleQuotes(dns)+"' ; ) | sudo resolvconf -a eth0.manual";
-            ShellHelper.BashCommand(cmd);
+            ShellHelper.BashCommand("(echo 'nameserver "+EscapeSingleQuotes(dns)+"' ; ) | sudo resolvconf -a eth0.manual");
         }
 
         private static string EscapeSingleQuotes(string value)
