@@ -68,8 +68,7 @@ namespace Norlerex.Smart.WebApi.OpcUa.Nodes.Method
                 ParameterInfo param = parameters[i];
                 // Parameter names are exposed with an upper-case first letter, e.g. "speed"
                 // becomes "Speed".
-                FunctionArgument inputArgument = new(param.Name.ToUpperFirstChar(), param.ParameterType);
-                function.InputArguments[i] = inputArgument;
+                function.InputArguments[i] = new FunctionArgument(param.Name.ToUpperFirstChar(), param.ParameterType);
             }
         }
 

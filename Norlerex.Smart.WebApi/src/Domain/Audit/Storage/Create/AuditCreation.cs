@@ -34,9 +34,7 @@ public sealed class AuditCreation : IAuditCreation
 
     private static List<PropertyInfo> EnsureAuditForType(string typeToAudit)
     {
-        var auditForType = Audits.GetOrAdd(typeToAudit, _ => new List<PropertyInfo>());
-
-        return auditForType;
+        return Audits.GetOrAdd(typeToAudit, _ => new List<PropertyInfo>());
     }
 
     public List<PropertyInfo> GetPropertyInfoForTable<TTable>()
