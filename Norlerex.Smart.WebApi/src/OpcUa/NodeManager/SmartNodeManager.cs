@@ -216,7 +216,6 @@ public class SmartNodeManager : OpcNodeManager
     /// </summary>
     private void AddNeededSystemTypes(List<Type> allUsedTypes)
     {
-        var typesInserter = allUsedTypes;
         int position = 0;
         List<Type> typesToAdd = new List<Type>
         {
@@ -231,7 +230,7 @@ public class SmartNodeManager : OpcNodeManager
             typeof(Smart.WebApi.OpcUa.Objects.Network.Rest.HttpResult.HttpResult)
         };
 
-        typesInserter.InsertRange(position, typesToAdd);
+        allUsedTypes.InsertRange(position, typesToAdd);
     }
 
     private void CreateTypeNodes(List<Type> allUsedTypes, List<Type> typesToExclude)
