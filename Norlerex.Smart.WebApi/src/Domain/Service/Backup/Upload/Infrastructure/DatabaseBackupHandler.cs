@@ -79,14 +79,13 @@ public class DatabaseBackupHandler
             using var zipStream = new ZipFile(outputMemStream);
             zipStream.Password = EncryptionProvider.Decrypt(
                 "ENCRYPTED_BACKUP_PASSWORD_PLACEHOLDER");
-            const string databaseFileName = "Smart.db";
-            var zipEntry = zipStream.GetEntry(databaseFileName);
+            var zipEntry = zipStream.GetEntry(FileAccessWrapper.DatabaseFileName);
             if (zipEntry == null)
-                throw new FileNotFoundException($"{databaseFileName} not found in backup file.");
+                throw new FileNotFoundException($"{FileAccessWrapper.DatabaseFileName} not found in backup file.");
 
             using var stream = zipStream.GetInputStream(zipEntry);
             using var databaseFileStream =
-                FileSystem.File.Create(Path.Combine(tempBackupUnzipPath, databaseFileName));
+                FileSystem.File.Create(Path.Combine(tempBackupUnzipPath, FileAccessWrapper.DatabaseFileName));
             StreamUtils.Copy(stream, databaseFileStream, new byte[4096]);
         }
         catch (Exception exception)
