@@ -12,11 +12,11 @@ public class SmartEventNode<T> : OpcEventNode
     private const string EventTypeText = "EventType";
     private readonly OpcDataVariableNode<T> ResultNode;
     private readonly OpcContext Context;
-    private readonly IOpcNode Parent1;
+    private readonly IOpcNode ParentNode;
 
     public SmartEventNode(IOpcNode parent, string eventName, OpcContext context) : base(parent, eventName)
     {
-        Parent1 = parent;
+        ParentNode = parent;
         Context = context;
 
         // Event type and type definition share the id "<eventName>EventType" in namespace 2, e.g.
@@ -58,7 +58,7 @@ public class SmartEventNode<T> : OpcEventNode
 
         if (Context is not null)
         {
-            ReportEventFrom(Context, Parent1);
+            ReportEventFrom(Context, ParentNode);
         }
     }
 }
