@@ -50,13 +50,13 @@ namespace Norlerex.Smart.WebApi
 
             // "--console" is only meaningful here and is stripped so the host's command-line
             // configuration never sees it.
-            var builds = CreateHostBuilder(args.Where(arg => arg != "--console").ToArray());
+            var hostBuilder = CreateHostBuilder(args.Where(arg => arg != "--console").ToArray());
             if (runAsService)
             {
-                builds.UseWindowsService();
+                hostBuilder.UseWindowsService();
             }
 
-            var webHost = builds.Build();
+            var webHost = hostBuilder.Build();
             webHost.Run();
         }
 

@@ -77,9 +77,9 @@ public class CronJobServiceExecution
 
     public virtual async Task Execute(DateTime currentDateTime)
     {
-        var typesTo = DependencyResolver.LoadAndResolve<IChronologicStep>();
+        var steps = DependencyResolver.LoadAndResolve<IChronologicStep>();
 
-        foreach (var currentStep in typesTo)
+        foreach (var currentStep in steps)
         {
             await SafeExecute(currentStep, LastExecution, currentDateTime);
         }

@@ -36,13 +36,13 @@ public sealed class UserAuthentificationController : ControllerBase
         if (string.IsNullOrEmpty(credentials.UserName) || string.IsNullOrEmpty(credentials.Password))
             return Unauthorized();
 
-        var jsonAndYamlUser = UserService.GetByCredentials(credentials.UserName, credentials.Password);
-        if (jsonAndYamlUser is null)
+        var userInDb = UserService.GetByCredentials(credentials.UserName, credentials.Password);
+        if (userInDb is null)
             return Unauthorized(InvalidRequest.IsInvalid(TranslationService.Translate("InvalidCredentials")));
-        if (!jsonAndYamlUser.IsUserActive)
+        if (!userInDb.IsUserActive)
             return Unauthorized(InvalidRequest.IsInvalid(TranslationService.Translate("AccountDeactivated")));
 
-        if (jsonAndYamlUser.UserGroup == UserGroup.NorlerexService)
+        if (userInDb.UserGroup == UserGroup.NorlerexService)
         {
             if (!HttpRequestFunctions.IsLocalNetwork(HttpContext.Request))
             {
@@ -52,9 +52,9 @@ public sealed class UserAuthentificationController : ControllerBase
 
         var userResult = new UserAuthenticationResult
         {
-            UserGroup = jsonAndYamlUser.UserGroup,
-            ApiToken = jsonAndYamlUser.ApiToken,
-            UserId = jsonAndYamlUser.UserId
+            UserGroup = userInDb.UserGroup,
+            ApiToken = userInDb.ApiToken,
+            UserId = userInDb.UserId
         };
         return Ok(userResult);
     }
