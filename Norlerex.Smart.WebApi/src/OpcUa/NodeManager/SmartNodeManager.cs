@@ -76,12 +76,12 @@ public class SmartNodeManager : OpcNodeManager
     private void CategoriesRecursive(List<IOpcCategory> allCategories, string parentIdentifier, OpcFolderNode parentNode)
     {
         var childrens = allCategories.Where(x => x.ParentIdentifier == parentIdentifier);
-        foreach (var file in childrens)
+        foreach (var category in childrens)
         {
-            var info = new SmartNodeInfo(parentNode, file.NameLanguageIdentifier, file.GetType(), file, null, SystemContext);
+            var info = new SmartNodeInfo(parentNode, category.NameLanguageIdentifier, category.GetType(), category, null, SystemContext);
             var folderNode = new SmartFolderNode(info, MethodHandler, EventHandler);
 
-            CategoriesRecursive(allCategories, file.Identifier, folderNode);
+            CategoriesRecursive(allCategories, category.Identifier, folderNode);
         }
     }
 

@@ -17,8 +17,8 @@ public sealed class SetDefaultLanguage : IAsyncStartupStep {
     }
 
     public Task Execute() {
-        var generalSettings = ServiceProvider.GetService<IGeneralSettingsServiceDb>();
-        var defaultSetting = generalSettings.GetGeneralSetting();
+        var generalSettingsService = ServiceProvider.GetService<IGeneralSettingsServiceDb>();
+        var defaultSetting = generalSettingsService.GetGeneralSetting();
 
         // A null settings object or an unset language would throw here and abort this step.
         Infrastructures.TranslationService.ChangeLanguage(defaultSetting.SystemLanguage);

@@ -33,7 +33,7 @@ public class NodeFunctionLogger
             // A new scope per call gives fresh scoped database services, as this logger outlives
             // any single request.
             using var scope = Provider.CreateScope();
-            var processOrderService = scope.ServiceProvider.GetRequiredService<ISystemMessageServiceDb>();
+            var systemMessageServiceDb = scope.ServiceProvider.GetRequiredService<ISystemMessageServiceDb>();
             var generalSettingsService = scope.ServiceProvider.GetRequiredService<IGeneralSettingsServiceDb>();
             var generalSettings = generalSettingsService.GetGeneralSetting();
 
@@ -46,7 +46,7 @@ public class NodeFunctionLogger
             }
 
             var message = CreateOpcUaErrorMessage(nodeId, inputArguments, returnValue);
-            processOrderService.Insert(message);
+            systemMessageServiceDb.Insert(message);
         }
         catch
         {

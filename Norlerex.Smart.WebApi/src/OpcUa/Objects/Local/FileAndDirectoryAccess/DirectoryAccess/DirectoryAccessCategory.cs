@@ -68,9 +68,9 @@ namespace Norlerex.Smart.WebApi.OpcUa.Objects.Local.FileAndDirectoryAccess.Direc
             IDirectoryInfo directoryInfo = FileSystem.DirectoryInfo.FromDirectoryName(fullPath);
             var files = new List<FileAccess.DatatypeWrappers.FileInfo>();
 
-            foreach (var subDirectory in directoryInfo.GetFiles())
+            foreach (var file in directoryInfo.GetFiles())
             {
-                files.Add(new FileAccess.DatatypeWrappers.FileInfo(FileSystem, subDirectory.FullName));
+                files.Add(new FileAccess.DatatypeWrappers.FileInfo(FileSystem, file.FullName));
             }
             return files.ToArray();
         }

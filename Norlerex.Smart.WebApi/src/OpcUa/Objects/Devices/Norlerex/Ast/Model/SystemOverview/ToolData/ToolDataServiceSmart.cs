@@ -47,13 +47,13 @@ public class ToolDataServiceSmart
     /// </summary>
     public async Task<string> ToolDataItemByKey(string key)
     {
-        var systemDataList = await LoadToolDataList();
+        var toolDataList = await LoadToolDataList();
 
-        var systemDataItem = systemDataList.FirstOrDefault(x => x.Key == key);
+        var toolDataItem = toolDataList.FirstOrDefault(x => x.Key == key);
 
-        if (systemDataItem == null) throw new KeyNotFoundException($"ToolDataItem with key '{key}' could not be found.");
+        if (toolDataItem == null) throw new KeyNotFoundException($"ToolDataItem with key '{key}' could not be found.");
 
-        return systemDataItem.Value;
+        return toolDataItem.Value;
     }
 
     /// <summary>
@@ -62,23 +62,23 @@ public class ToolDataServiceSmart
     /// </summary>
     public async Task<int> ToolDataItemsCount()
     {
-        var systemDataList = await LoadToolDataList();
+        var toolDataList = await LoadToolDataList();
 
-        return systemDataList.Length;
+        return toolDataList.Length;
     }
 
     public async Task<string> ToolDataItemKeyByIndex(int index)
     {
-        var systemDataList = await LoadToolDataList();
+        var toolDataList = await LoadToolDataList();
 
         // An index outside the list throws, as array access does.
-        return systemDataList[index].Key;
+        return toolDataList[index].Key;
     }
 
     public async Task<string[]> ToolDataItemKeys()
     {
-        var systemDataList = await LoadToolDataList();
-        var result = systemDataList.Select(x => x.Key);
+        var toolDataList = await LoadToolDataList();
+        var result = toolDataList.Select(x => x.Key);
 
         return result.ToArray();
     }
