@@ -14,11 +14,11 @@ public static class NetworkHelper
     /// </summary>
     public static string GetIpAddress()
     {
-        var interfaceProperties = GetNetworkInterface();
-        if (interfaceProperties == default) return LocalIP;
+        var networkInterface = GetNetworkInterface();
+        if (networkInterface == default) return LocalIP;
 
-        var item = interfaceProperties.GetIPProperties();
-        var ipMacConfig = item.UnicastAddresses.FirstOrDefault(x => x.Address.AddressFamily == AddressFamily.InterNetwork);
+        var ipProperties = networkInterface.GetIPProperties();
+        var ipMacConfig = ipProperties.UnicastAddresses.FirstOrDefault(x => x.Address.AddressFamily == AddressFamily.InterNetwork);
         return ipMacConfig?.Address.ToString();
     }
 
