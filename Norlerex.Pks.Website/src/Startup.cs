@@ -46,9 +46,8 @@ namespace Norlerex.Pks.Website
 
 		public void ConfigureServices(IServiceCollection services)
 		{
-			MessagePackSerializerOptions contractlessStandardOption = MessagePackSerializerOptions.Standard
+			MessagePackSerializer.DefaultOptions = MessagePackSerializerOptions.Standard
 			   .WithResolver(ContractlessStandardResolver.Instance);
-			MessagePackSerializer.DefaultOptions = contractlessStandardOption;
 
 			Stopwatch.Reset();
 			Stopwatch.Start();

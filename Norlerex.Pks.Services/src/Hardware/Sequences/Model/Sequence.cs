@@ -109,9 +109,8 @@ namespace Norlerex.Pks.Services.Hardware.Sequences.Model
                 {
                     // The step's index within the whole step list is used, not a count of message
                     // steps; with steps Fasten, Message the message URL ends in 1.
-                    var imageUrl =
+                    adjustedMessage.DisplayedMessage.Image =
                         $"http://{network.IpAddress}:8081/api/v1.0/sequences/GetImageForDisplayText/{this.SequenceIdentifier}/{i}";
-                    adjustedMessage.DisplayedMessage.Image = imageUrl;
                 }
 
                 clone.SequenceSteps.Add(adjustedMessage);

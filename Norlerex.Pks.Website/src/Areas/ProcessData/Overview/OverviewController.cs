@@ -338,8 +338,7 @@ namespace Norlerex.Pks.Website.Areas.ProcessData.Overview
         {
             if (sequenceSettings.ActiveSequenceIdentifier is > 0)
             {
-                var sequence = await SequenceService.Get(sequenceSettings.ActiveSequenceIdentifier.Value);
-                viewModel.ActiveSequence = sequence;
+                viewModel.ActiveSequence = await SequenceService.Get(sequenceSettings.ActiveSequenceIdentifier.Value);
                 // Steps are dropped for the page model; the client fetches them as bytes
                 // separately.
                 viewModel.ActiveSequence.SequenceSteps = new List<ISequenceStep>();

@@ -27,8 +27,7 @@ namespace Norlerex.Pks.Website.Areas.Service.Help
             // encoding it.
             helptext = helptext.Replace("\n", "<br/>", System.StringComparison.InvariantCultureIgnoreCase);
             model.TranslatedHelpText = helptext;
-            var breadcrumb_translated = TranslationService.Translate(breadcrumb);
-            model.TranslatedBreadCrumb = breadcrumb_translated;
+            model.TranslatedBreadCrumb = TranslationService.Translate(breadcrumb);
             return View("Index", model); 
         }
     }
