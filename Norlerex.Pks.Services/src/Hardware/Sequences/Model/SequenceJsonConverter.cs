@@ -22,15 +22,15 @@ namespace Norlerex.Pks.Services.Hardware.Sequences.Model
 
             // Options are built fresh so this converter is not applied again to the concrete type,
             // and enums read as strings.
-            var s = new JsonSerializerOptions();
-            s.PropertyNameCaseInsensitive = true;
-            s.Converters.Add(new JsonStringEnumConverter());
+            var serializerOptions = new JsonSerializerOptions();
+            serializerOptions.PropertyNameCaseInsensitive = true;
+            serializerOptions.Converters.Add(new JsonStringEnumConverter());
 
             if (stepType.IsTheSameIgnoreCase(StepType.ShowMessage.ToString()))
-                return JsonSerializer.Deserialize<SequenceShowMessage>(document.RootElement.ToString(), s);
+                return JsonSerializer.Deserialize<SequenceShowMessage>(document.RootElement.ToString(), serializerOptions);
 
             // Any step type other than ShowMessage becomes a fasten step.
-            return JsonSerializer.Deserialize<SequenceFastenPosition>(document.RootElement.ToString(), s);
+            return JsonSerializer.Deserialize<SequenceFastenPosition>(document.RootElement.ToString(), serializerOptions);
         }
 
         public override void Write(Utf8JsonWriter writer, ISequenceStep value, JsonSerializerOptions options)
@@ -44,11 +44,11 @@ namespace Norlerex.Pks.Services.Hardware.Sequences.Model
                 objectToWrite = (SequenceShowMessage) value;
 
             // Camel-case names produce "stepType", the name Read looks for.
-            var s = new JsonSerializerOptions();
-            s.PropertyNameCaseInsensitive = true;
-            s.PropertyNamingPolicy = JsonNamingPolicy.CamelCase;
-            s.Converters.Add(new JsonStringEnumConverter());
-            JsonSerializer.Serialize(writer, objectToWrite, s);
+            var serializerOptions = new JsonSerializerOptions();
+            serializerOptions.PropertyNameCaseInsensitive = true;
+            serializerOptions.PropertyNamingPolicy = JsonNamingPolicy.CamelCase;
+            serializerOptions.Converters.Add(new JsonStringEnumConverter());
+            JsonSerializer.Serialize(writer, objectToWrite, serializerOptions);
         }
     }
 }
