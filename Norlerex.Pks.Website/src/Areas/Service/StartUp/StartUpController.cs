@@ -134,11 +134,11 @@ namespace Norlerex.Pks.Website.Areas.Service.StartUp
             if (networkSettings is NetworkSettingStatic settingStatic)
                 viewModel.IpAddress = settingStatic.IpAddress;
 
-            var typePlateDate = await TypePlateService.Get();
+            var typePlateData = await TypePlateService.Get();
 
-            viewModel.IsXAxisAvailable = typePlateDate.UseX;
-            viewModel.IsYAxisAvailable = typePlateDate.UseY;
-            viewModel.IsZAxisAvailable = typePlateDate.UseZ;
+            viewModel.IsXAxisAvailable = typePlateData.UseX;
+            viewModel.IsYAxisAvailable = typePlateData.UseY;
+            viewModel.IsZAxisAvailable = typePlateData.UseZ;
         }
 
         /// <summary>
