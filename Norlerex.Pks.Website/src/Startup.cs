@@ -224,7 +224,7 @@ namespace Norlerex.Pks.Website
 			messageProvider.SetMissingBindRequiredValueAccessor(fieldName => string.Format(culture, LocalizedValidation.MissingBindRequiredValue(), fieldName));
 			messageProvider.SetMissingKeyOrValueAccessor(LocalizedValidation.MissingKeyOrValue);
 			messageProvider.SetValueMustNotBeNullAccessor(fieldName => string.Format(culture, LocalizedValidation.ValueMustNotBeNull(), fieldName));
-			messageProvider.SetAttemptedValueIsInvalidAccessor((param1, param2) => string.Format(culture, LocalizedValidation.AttemptedValueIsInvalid(), param1, param2));
+			messageProvider.SetAttemptedValueIsInvalidAccessor((attemptedValue, fieldName) => string.Format(culture, LocalizedValidation.AttemptedValueIsInvalid(), attemptedValue, fieldName));
 			messageProvider.SetUnknownValueIsInvalidAccessor(fieldName => string.Format(culture, LocalizedValidation.UnknownValueIsInvalid(), fieldName));
 			messageProvider.SetValueIsInvalidAccessor(fieldName => string.Format(culture, LocalizedValidation.ValueIsInvalid(), fieldName));
 			messageProvider.SetValueMustBeANumberAccessor(fieldName => string.Format(culture, LocalizedValidation.ValueMustBeANumber(), fieldName));
