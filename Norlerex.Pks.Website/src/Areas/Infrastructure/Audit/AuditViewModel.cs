@@ -44,21 +44,21 @@ namespace Norlerex.Pks.Website.Areas.Infrastructure.Audit
                 var currentDateTime = DateTimeProvider.CurrentDateTime.Date;
                 var lastSevenDays = currentDateTime.AddDays(-7);
 
-                foreach (var v in value)
+                foreach (var changeSet in value)
                 {
                     // Today is tested first, so today's entries never land in the seven-day group
                     // even though they also satisfy the >= check.
-                    if (v.Timestamp.Date == currentDateTime)
+                    if (changeSet.Timestamp.Date == currentDateTime)
                     {
-                        ChangeSetsOfToday.Add(v);
+                        ChangeSetsOfToday.Add(changeSet);
                     }
-                    else if (v.Timestamp.Date >= lastSevenDays)
+                    else if (changeSet.Timestamp.Date >= lastSevenDays)
                     {
-                        ChangeSetsOfLastSevenDays.Add(v);
+                        ChangeSetsOfLastSevenDays.Add(changeSet);
                     }
                     else
                     {
-                        OlderChangeSets.Add(v);
+                        OlderChangeSets.Add(changeSet);
                     }
                 }
             }
