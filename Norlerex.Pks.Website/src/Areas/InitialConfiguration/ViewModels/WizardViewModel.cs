@@ -1,6 +1,7 @@
 using Norlerex.Core.Internationalisation.Language;
 
 using Norlerex.Pks.Services.Hardware.Settings.SequenceSettings.Model;
+using Norlerex.Pks.Services.Hardware.Settings.Users.Model;
 using Norlerex.Pks.Website.Infrastructure.Internationalisation;
 using FluentValidation;
 using Microsoft.AspNetCore.Mvc.Rendering;
@@ -75,8 +76,8 @@ namespace Norlerex.Pks.Website.Areas.InitialConfiguration.ViewModels
             InvalidIp4Address = "InvalidIpAddress";
 
             RuleFor(x => x.DeviceName).NotEmpty().MaximumLength(WizardViewModel.MaxLengthDeviceName);
-            RuleFor(x => x.Password).NotEmpty().Length(4, 20);
-            RuleFor(x => x.ConfirmPassword).NotEmpty().Length(4, 20);
+            RuleFor(x => x.Password).NotEmpty().Length(User.MinPasswdLength, User.MaxPasswdLength);
+            RuleFor(x => x.ConfirmPassword).NotEmpty().Length(User.MinPasswdLength, User.MaxPasswdLength);
 
             RuleFor(x => x.Dns).NotEmpty().MaximumLength(46).Matches(RegExValidIp4Address).WithMessage(translationService.Translate(InvalidIp4Address));
 

@@ -54,7 +54,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.General.General
             // The device name must not be empty and may be at most 32 characters.
             RuleFor(x => x.DeviceName)
                 .NotEmpty()
-                .MaximumLength(32);
+                .MaximumLength(GeneralSetting.MaxLengthDeviceName);
         }
     }
 }

@@ -59,10 +59,10 @@ namespace Norlerex.Pks.Website.Areas.Settings.UserAdministration.UserAdministrat
     {
         public UserCreateViewModelValidator(ITranslationService translationService) : base(translationService)
         {
-            RuleFor(x => x.NewPassword).NotEmpty().Length(4,20);
-            RuleFor(x => x.ConfirmNewPassword).NotEmpty().Length(4,20);
+            RuleFor(x => x.NewPassword).NotEmpty().Length(User.MinPasswdLength, User.MaxPasswdLength);
+            RuleFor(x => x.ConfirmNewPassword).NotEmpty().Length(User.MinPasswdLength, User.MaxPasswdLength);
             RuleFor(x => x.SelectedUserGroup).NotNull();
-            RuleFor(x => x.UserName).NotEmpty().Length(2,20);
+            RuleFor(x => x.UserName).NotEmpty().Length(User.MinLengthUserName, User.MaxLengthUserName);
         }
     }
 }

@@ -78,9 +78,9 @@ namespace Norlerex.Pks.Website.Areas.Settings.UserAdministration.UserAdministrat
     {
         public UserEditViewModelValidator(ITranslationService translationService) : base(translationService)
         {
-            RuleFor(x => x.NewPassword).Length(4,20);
-            RuleFor(x => x.ConfirmNewPassword).Length(4,20);
-            RuleFor(x => x.UserName).NotEmpty().Length(2,20);
+            RuleFor(x => x.NewPassword).Length(User.MinPasswdLength, User.MaxPasswdLength);
+            RuleFor(x => x.ConfirmNewPassword).Length(User.MinPasswdLength, User.MaxPasswdLength);
+            RuleFor(x => x.UserName).NotEmpty().Length(User.MinLengthUserName, User.MaxLengthUserName);
         }
     }
 }
