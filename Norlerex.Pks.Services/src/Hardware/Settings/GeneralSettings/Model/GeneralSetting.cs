@@ -3,14 +3,13 @@ using System.ComponentModel.DataAnnotations;
 namespace Norlerex.Pks.Services.Hardware.Settings.GeneralSettings.Model
 {
     /// <summary>
-    /// General device settings. The literal 32 in MaxLength matches MaxLengthDeviceName; keep the
-    /// two in step.
+    /// General device settings.
     /// </summary>
     public class GeneralSetting
     {
         public const int MaxLengthDeviceName = 32;
 
-        [Required] [MaxLength(32)]
+        [Required] [MaxLength(MaxLengthDeviceName)]
         public string DeviceName { get; set; }
 
         [Required]
