@@ -206,9 +206,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Documentation
         public string FileName()
         {
 
-            string filePath = $"{ComponentIndividualNumber}_0.xlsx";
-
-            return filePath;
+            return $"{ComponentIndividualNumber}_0.xlsx";
         }
     }
 }

@@ -86,9 +86,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Plugin
     /// </summary>
     public string GetProductCodeToSerialNumberIfPossible(string serialNumber)
     {
-      var productCodeFromPlugin = PluginExecutionWithOutput.Execute("SelectProduct", serialNumber);
-
-      return productCodeFromPlugin;
+      return PluginExecutionWithOutput.Execute("SelectProduct", serialNumber);
     }
   }
 }

@@ -18,9 +18,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.DeviceLink.AstLegacy
             // Trailing whitespace and line breaks are removed, but only spaces are removed from
             // the start.
             string trimmedCharacters = value.TrimEnd(' ', '\t','\n','\r');
-            string newPath = trimmedCharacters.TrimStart(' ');
-
-            return newPath;
+            return trimmedCharacters.TrimStart(' ');
         }
     }
 }

@@ -23,18 +23,14 @@ namespace Norlerex.OperatorGuidance.Services.Logic.ToolEnable.ComCenter.Infrastr
         {
             var regex = string.Format(CultureInfo.InvariantCulture, InputTemplate, paramName);
             
-            var value = new Regex(regex).Match(page).Groups["value"].Value;
-
-            return value;
+            return new Regex(regex).Match(page).Groups["value"].Value;
         }
 
         public string ExtractSelectValue(string page, string paramName)
         {
             var regex = string.Format(CultureInfo.InvariantCulture, SelectTemplate, paramName);
             
-            var value = new Regex(regex).Match(page).Groups["value"].Value;
-
-            return value;
+            return new Regex(regex).Match(page).Groups["value"].Value;
         }
     }
 }
