@@ -32,8 +32,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.WindowAutomation.PowerPoint
             var powerpointApp = new Microsoft.Office.Interop.PowerPoint.ApplicationClass();
             var presentations = powerpointApp.Presentations;
             var currentpresentation = presentations.Open(component.FileToUse, Microsoft.Office.Core.MsoTriState.msoFalse, Microsoft.Office.Core.MsoTriState.msoTrue, Microsoft.Office.Core.MsoTriState.msoTrue);
-            var data = ExtractData(currentpresentation);
-            component.PageCommands = data;
+            component.PageCommands = ExtractData(currentpresentation);
 
             currentpresentation.Close();
             Marshal.FinalReleaseComObject(currentpresentation);
