@@ -135,21 +135,18 @@ namespace Norlerex.OperatorGuidance.Services.Logic.WindowAutomation.PowerPoint
                 // apply are validated.
                 if (pageCommand.NextPageOnIo > currentPresentation.Slides.Count)
                 {
-                    var builder = string.Format("On Page {0}: the slide with number {1} on IO does not exist", pageCommand.ActivePage, pageCommand.NextPageOnIo);
-                    exceptions.AppendLine(builder);
+                    exceptions.AppendLine(string.Format("On Page {0}: the slide with number {1} on IO does not exist", pageCommand.ActivePage, pageCommand.NextPageOnIo));
                 }
 
                 if (pageCommand.NextPageOnNio > currentPresentation.Slides.Count)
                 {
-                    var builder = string.Format("On Page {0}: the slide with number {1} on NIO does not exist", pageCommand.ActivePage, pageCommand.NextPageOnNio);
-                    exceptions.AppendLine(builder);
+                    exceptions.AppendLine(string.Format("On Page {0}: the slide with number {1} on NIO does not exist", pageCommand.ActivePage, pageCommand.NextPageOnNio));
                 }
 
                 // Programs above 16 are rejected only for the Comcenter ED connection.
                 if (UserConfiguration.ConnectionTypeToUse == ConnectionType.NetworkComcenterEd && pageCommand.ActivePageProgramNumber > 16)
                 {
-                    var builder = string.Format("On Page {0}: the programm number {1} is larger then 16 (maximum for Comcenter ED)", pageCommand.ActivePage, pageCommand.ActivePageProgramNumber);
-                    exceptions.AppendLine(builder);
+                    exceptions.AppendLine(string.Format("On Page {0}: the programm number {1} is larger then 16 (maximum for Comcenter ED)", pageCommand.ActivePage, pageCommand.ActivePageProgramNumber));
                 }
 
                 // Makes sure every command has an address, even slides without any guidance text.
