@@ -126,36 +126,36 @@ namespace Norlerex.OperatorGuidance.Services.Logic.DeviceLink.AstLegacy
             var newData = Encoding.UTF8.GetString(content);
             // The text is split on commas only, so the indices count fields across the whole file.
             // The positions below apply to Ast11 and Ast5.
-            var lines = newData.Split(',');
-            var sequence = SafeToString.SafeGet(lines, 2);
-            var status = SafeToString.SafeGet(lines, 3);
-            var duration = SafeToString.SafeGet(lines, 4);
-            var torqueMain = SafeToString.SafeGet(lines, 6);
-            var angleMain = SafeToString.SafeGet(lines, 7);
-            var torque2 = SafeToString.SafeGet(lines, 9);
-            var angle2 = SafeToString.SafeGet(lines, 10);
-            var torque3 = SafeToString.SafeGet(lines, 12);
-            var angle3 = SafeToString.SafeGet(lines, 13);
+            var fields = newData.Split(',');
+            var sequence = SafeToString.SafeGet(fields, 2);
+            var status = SafeToString.SafeGet(fields, 3);
+            var duration = SafeToString.SafeGet(fields, 4);
+            var torqueMain = SafeToString.SafeGet(fields, 6);
+            var angleMain = SafeToString.SafeGet(fields, 7);
+            var torque2 = SafeToString.SafeGet(fields, 9);
+            var angle2 = SafeToString.SafeGet(fields, 10);
+            var torque3 = SafeToString.SafeGet(fields, 12);
+            var angle3 = SafeToString.SafeGet(fields, 13);
 
             // ComcenterEd and Ast40 place the torque and angle values at other positions.
             // Sequence, status and duration stay at fields 2, 3 and 4.
             if (UserConfiguration.ConnectionTypeToUse == ConnectionType.NetworkComcenterEd)
             {
-                torqueMain = SafeToString.SafeGet(lines, 9);
-                angleMain = SafeToString.SafeGet(lines, 13);
-                torque2 = SafeToString.SafeGet(lines, 18);
-                angle2 = SafeToString.SafeGet(lines, 22);
-                torque3 = SafeToString.SafeGet(lines, 27);
-                angle3 = SafeToString.SafeGet(lines, 31);
+                torqueMain = SafeToString.SafeGet(fields, 9);
+                angleMain = SafeToString.SafeGet(fields, 13);
+                torque2 = SafeToString.SafeGet(fields, 18);
+                angle2 = SafeToString.SafeGet(fields, 22);
+                torque3 = SafeToString.SafeGet(fields, 27);
+                angle3 = SafeToString.SafeGet(fields, 31);
             }
             else if (UserConfiguration.ConnectionTypeToUse == ConnectionType.NetworkAst40)
             {
-                torqueMain = SafeToString.SafeGet(lines, 9);
-                angleMain = SafeToString.SafeGet(lines, 13);
-                torque2 = SafeToString.SafeGet(lines, 18);
-                angle2 = SafeToString.SafeGet(lines, 22);
-                torque3 = SafeToString.SafeGet(lines, 27);
-                angle3 = SafeToString.SafeGet(lines, 31);
+                torqueMain = SafeToString.SafeGet(fields, 9);
+                angleMain = SafeToString.SafeGet(fields, 13);
+                torque2 = SafeToString.SafeGet(fields, 18);
+                angle2 = SafeToString.SafeGet(fields, 22);
+                torque3 = SafeToString.SafeGet(fields, 27);
+                angle3 = SafeToString.SafeGet(fields, 31);
             }
 
             // Runs of the release program are skipped and publish nothing.
