@@ -71,10 +71,10 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Documentation
 
                 // Only events with WasFromPreviousAttempt false are written, although numbering
                 // and file names run over the full history.
-                var wasFromPreviousAttemp = CommandHistory.Where(x => x.WasFromPreviousAttempt == false).ToList();
+                var currentAttemptCommands = CommandHistory.Where(x => x.WasFromPreviousAttempt == false).ToList();
                 // A new file path is chosen only when at most one current-attempt event exists, so
                 // each attempt starts a file and later events overwrite that same file.
-                if (wasFromPreviousAttemp.Count <= 1)
+                if (currentAttemptCommands.Count <= 1)
                 {
                     // An empty template falls back to "<serial>_0.xlsx"; both paths end in
                     // "_<n>.xlsx" so the collision check can bump the counter.
@@ -95,7 +95,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Documentation
                 using (var writer = new ExcelWriter(LastUsedFilePath))
                 {
                     writer.ShouldOptimizeLayout = true;
-                    writer.AddWorkSheet("Results", wasFromPreviousAttemp);
+                    writer.AddWorkSheet("Results", currentAttemptCommands);
                     writer.Save();
                 }
             }
@@ -138,13 +138,13 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Documentation
 
             // Events share a position until an IO event not listed in RepairProgrammNumbers
             // advances it, e.g. IO, text, IO gives positions 1, 2, 2.
-            int pointer = 1;
+            int position = 1;
             foreach (var pastCommand in CommandHistory)
             {
-                pastCommand.Position = pointer;
+                pastCommand.Position = position;
                 if (pastCommand.WasIo && !positionNumbers.Contains(pastCommand.SequenceNumber))
                 {
-                    pointer += 1;
+                    position += 1;
                 }
             }
 
@@ -159,18 +159,18 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Documentation
                 //Might have something like: .../4790047038581_0764_64743548_44075_12822_0
                 string noExtension = Path.ChangeExtension(path, null);
                 //Might have something like: 4790047038581_0764_64743548_44075_12822_0
-                string[] lines = noExtension.Split('_');
+                string[] nameParts = noExtension.Split('_');
 
                 //Might have something like: 0
-                string last = lines.Last();
+                string last = nameParts.Last();
                 // Throws FormatException if the part after the last underscore is not a number,
                 // which the "_0.xlsx" suffix normally prevents.
                 int number = int.Parse(last);
                 int next = number + 1;
 
                 //Might have something like: 4790047038581_0764_64743548_44075_12822_1
-                string joinString = string.Join("_", lines.Take(lines.Count() - 1).ToArray()) + $"_{next}" + ".xlsx";
-                return CheckIfExcelFileAlreadyExistsAndModifyPathIfNecessaryRecursive(joinString);
+                string nextPath = string.Join("_", nameParts.Take(nameParts.Count() - 1).ToArray()) + $"_{next}" + ".xlsx";
+                return CheckIfExcelFileAlreadyExistsAndModifyPathIfNecessaryRecursive(nextPath);
             }
             return path;
         }
