@@ -87,7 +87,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.ToolEnable.AST12
 
         try
         {
-          await EnableTry(ipAdresse);
+          await DisableTry(ipAdresse);
         }
         catch
         {
@@ -103,7 +103,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.ToolEnable.AST12
     /// <summary>
     /// Only start enable and its mode are changed; program settings keep their current values.
     /// </summary>
-    private async Task EnableTry(string ipAdresse)
+    private async Task DisableTry(string ipAdresse)
     {
       var port = SshTunnel.GetOnePortFor(ipAdresse);
       ConfigurationService.SetIp(ipAdresse, port);
