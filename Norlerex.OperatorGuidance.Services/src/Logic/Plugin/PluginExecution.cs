@@ -45,8 +45,8 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Plugin
           {
             // Directory.GetFiles returns full paths, so combining with the relative folder name
             // keeps the full path.
-            var relativPath = Path.Combine(PluginPath, file);
-            matchingFiles.Add(relativPath);
+            var pluginFilePath = Path.Combine(PluginPath, file);
+            matchingFiles.Add(pluginFilePath);
           }
         }
       }

@@ -69,8 +69,8 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Plugin
         {
           if (fileInfo.Name.EndsWith("exe", System.StringComparison.InvariantCultureIgnoreCase) || fileInfo.Name.EndsWith("bat", System.StringComparison.InvariantCultureIgnoreCase))
           {
-            var relativPath = Path.Combine(PluginPath, file);
-            matchingFiles.Add(relativPath);
+            var pluginFilePath = Path.Combine(PluginPath, file);
+            matchingFiles.Add(pluginFilePath);
           }
         }
       }
