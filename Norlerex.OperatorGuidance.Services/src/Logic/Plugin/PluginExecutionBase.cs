@@ -15,9 +15,9 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Plugin
       {
         // DirectoryInfo of the assembly file path makes Parent the folder holding the assembly.
         var location = typeof(PluginExecutionBase).Assembly.Location;
-        var otherInfo = new DirectoryInfo(location);
+        var assemblyLocationInfo = new DirectoryInfo(location);
 
-        return Path.Combine(otherInfo.Parent.FullName, PluginPath);
+        return Path.Combine(assemblyLocationInfo.Parent.FullName, PluginPath);
       }
     }
 
