@@ -26,25 +26,25 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Documentation
             // written.
             var fileNameUnparsed = UserConfiguration.FileSaveTemplate;
 
-            string tempFile = ReplaceTokens(component, componentIndividualNumber, fileNameUnparsed);
+            string fileName = ReplaceTokens(component, componentIndividualNumber, fileNameUnparsed);
 
 
             // Slashes are kept, so the template can name subfolders below the save folder.
-            tempFile = tempFile.ReplaceInvalidFileNameChars();
+            fileName = fileName.ReplaceInvalidFileNameChars();
 
-            if (!tempFile.EndsWith(".xlsx", StringComparison.InvariantCulture))
+            if (!fileName.EndsWith(".xlsx", StringComparison.InvariantCulture))
             {
                 // Adds the counter suffix: "ABC" becomes "ABC_0.xlsx" and "ABC.xlsx" becomes
                 // "ABC_0.xlsx".
-                tempFile += "_0.xlsx";
+                fileName += "_0.xlsx";
             }
             else
             {
                 // Replaces every ".xlsx" in the name, not just the one at the end.
-                tempFile = tempFile.Replace(".xlsx", "_0.xlsx");
+                fileName = fileName.Replace(".xlsx", "_0.xlsx");
             }
 
-            return tempFile;
+            return fileName;
         }
 
         private string ReplaceTokens(BuildableComponent component, string componentSerialNumber, string fileName)
