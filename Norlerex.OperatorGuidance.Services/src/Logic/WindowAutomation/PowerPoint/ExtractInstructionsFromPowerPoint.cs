@@ -181,9 +181,9 @@ namespace Norlerex.OperatorGuidance.Services.Logic.WindowAutomation.PowerPoint
         /// </summary>
         private static int? SafeGetInteger(string value, int? otherWise)
         {
-            if (int.TryParse(value, out var temp))
+            if (int.TryParse(value, out var number))
             {
-                return temp;
+                return number;
             }
 
             return otherWise;
