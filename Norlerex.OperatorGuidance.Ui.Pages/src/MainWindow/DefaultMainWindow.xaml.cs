@@ -307,15 +307,15 @@ namespace Norlerex.OperatorGuidance.Ui.Pages.MainWindow
                 // EnsureHandle creates the window handle even though the window is not shown yet.
                 IntPtr handle = new WindowInteropHelper(window).EnsureHandle();
 
-                uint foreProcess = GetWindowThreadProcessId(GetForegroundWindow(), IntPtr.Zero);
-                uint appProcess = GetWindowThreadProcessId(handle, IntPtr.Zero);
+                uint foregroundThreadId = GetWindowThreadProcessId(GetForegroundWindow(), IntPtr.Zero);
+                uint windowThreadId = GetWindowThreadProcessId(handle, IntPtr.Zero);
 
-                if (foreProcess != appProcess)
+                if (foregroundThreadId != windowThreadId)
                 {
-                    AttachThreadInput(foreProcess, appProcess, true);
+                    AttachThreadInput(foregroundThreadId, windowThreadId, true);
                     SetForegroundWindow(handle);
                     // Detached right away so the two threads do not keep sharing input state.
-                    AttachThreadInput(foreProcess, appProcess, false);
+                    AttachThreadInput(foregroundThreadId, windowThreadId, false);
                 }
                 else
                     SetForegroundWindow(handle);
