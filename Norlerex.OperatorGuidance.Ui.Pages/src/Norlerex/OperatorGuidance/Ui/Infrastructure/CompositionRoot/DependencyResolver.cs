@@ -153,11 +153,11 @@ namespace Norlerex.OperatorGuidance.Ui.Infrastructure.CompositionRoot
         {
             return Task.Run(() =>
             {
-                var e = LanguageLoadOptions.FromAllAssemblies;
+                var languageLoadOptions = LanguageLoadOptions.FromAllAssemblies;
                 Func<byte[]> translationBytesResource =
                     () => AppResources.LanguageFile;
                 var translationService = new DefaultTranslationService(
-                    e,
+                    languageLoadOptions,
                     translationBytesResource,
                     () => new AssemblyDefinitions().Translations,
                     () => LicenseWpfResources.LicenseWpfLanguage);
