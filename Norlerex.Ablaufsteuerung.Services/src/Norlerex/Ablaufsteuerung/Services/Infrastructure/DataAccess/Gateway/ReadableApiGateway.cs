@@ -73,8 +73,8 @@ namespace Norlerex.Ablaufsteuerung.Services.Infrastructure.DataAccess.Gateway
 
 		private async Task<HttpResponseMessage> GetResponse(Uri url)
 		{
-			var provider = this.Provider.GetAuthentification();
-			return await HttpClient.GetAsync(url, provider);
+			var authentification = this.Provider.GetAuthentification();
+			return await HttpClient.GetAsync(url, authentification);
 		}
 	}
 }
