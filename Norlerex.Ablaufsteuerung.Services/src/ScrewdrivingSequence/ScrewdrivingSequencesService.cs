@@ -135,11 +135,11 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.ScrewdrivingSequence
                         // If this or the assembly load throws, AvailableModules stays null and the
                         // next call tries again.
                         var availableStepTypes = await this.GetAvailableSteps();
-                        var dlls = await AvailableModulesProvider.LoadAvailableModulesFromAssembly();
+                        var modules = await AvailableModulesProvider.LoadAvailableModulesFromAssembly();
                         // Lazy Where: the filter runs again on each enumeration. Modules are kept
                         // only if the server lists their StepType, so a module the controller does
                         // not support is dropped.
-                        AvailableModules = dlls.Where(x => availableStepTypes.Any(y => y.ScrewdrivingStepType == x.StepType));
+                        AvailableModules = modules.Where(x => availableStepTypes.Any(y => y.ScrewdrivingStepType == x.StepType));
                     }
                 }
                 finally
