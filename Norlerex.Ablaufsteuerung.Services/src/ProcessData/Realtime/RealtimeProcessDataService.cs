@@ -26,7 +26,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.ProcessData.Realtime
         private static bool DoesMessageTypeMatch(DataHubPayload payload)
         {
             // Matches the message type against the route with case ignored.
-            return payload.MessageType.IsTheSameIgnoreCase("/processdata/realtime");
+            return payload.MessageType.IsTheSameIgnoreCase(HubDiscriminators.RealtimeProcess);
         }
     }
 }
