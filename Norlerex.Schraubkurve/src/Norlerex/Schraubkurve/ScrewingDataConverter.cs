@@ -255,9 +255,9 @@ namespace Norlerex.Schraubkurve
 			{
 				// The first Int16 is the format tag: 1 and 3 carry an extended header block, and 2
 				// and 3 carry the torque shift block further down.
-				Int16 screwdriverId = reader.ReadInt16();
+				Int16 headerTag = reader.ReadInt16();
 
-				if (!ScrewingDataConstants.ValidHeaderTags.Contains(screwdriverId))
+				if (!ScrewingDataConstants.ValidHeaderTags.Contains(headerTag))
 				{
 					MessageBox.Show(string.Format("Wrong file Version. Only Version '{0}' files are supported."
 						, ScrewingDataConstants.V1GraphHeaderTag)
@@ -268,13 +268,13 @@ namespace Norlerex.Schraubkurve
 				}
 
 				// read extended header info from file.
-				if (ScrewingDataConstants.V0ViewGraphHeaderTag == screwdriverId
-					|| ScrewingDataConstants.V1ViewGraphHeaderTag == screwdriverId)
+				if (ScrewingDataConstants.V0ViewGraphHeaderTag == headerTag
+					|| ScrewingDataConstants.V1ViewGraphHeaderTag == headerTag)
 				{
 					ExtendedHeaderInfo.ReadExtendedHeader(reader);
 				}
 
-				HeaderInformation.Tag = screwdriverId;
+				HeaderInformation.Tag = headerTag;
 
 				HeaderInformation.ScrewdriverName = new string(reader.ReadChars(ScrewingDataConstants.ScrewdriverNameLength));
 
@@ -286,8 +286,8 @@ namespace Norlerex.Schraubkurve
 					HeaderInformation.ScrewdriverName = HeaderInformation.ScrewdriverName.Trim0();
 
 					int begin = HeaderInformation.ScrewdriverName.IndexOf("-", StringComparison.InvariantCultureIgnoreCase);
-					string xenpower = HeaderInformation.ScrewdriverName.Substring(begin + 1);
-					MaxTorque = System.Convert.ToDouble(xenpower, CultureInfo.InvariantCulture);
+					string typeNumberText = HeaderInformation.ScrewdriverName.Substring(begin + 1);
+					MaxTorque = System.Convert.ToDouble(typeNumberText, CultureInfo.InvariantCulture);
 					MaxTorque = MaxTorque / 10;
 				}
 				
