@@ -419,7 +419,7 @@ namespace Norlerex.Schraubkurve
             switch ((ScrewingDataConvertItems)HeaderInformation.Items[i].itemID)
 			{
 				case ScrewingDataConvertItems.Speed:
-						yValue = CalculateSpeedConversionFactor(r.ReadInt16());
+						yValue = ConvertSpeed(r.ReadInt16());
 						Speed.Add(xValue, yValue);
 						HasSpeedCurve = true;
 						// MaxSpeed and MinSpeed start at 0, so the range always includes 0.
@@ -665,11 +665,11 @@ namespace Norlerex.Schraubkurve
 		}
 		
 		/// <summary>
-		/// Despite the name, this returns the converted speed value: raw * 2.5 /
+		/// Returns the converted speed value: raw * 2.5 /
 		/// (Transmission/100), negated and rounded. For example, raw 100 with Transmission 250
 		/// gives -100.
 		/// </summary>
-		private Int64 CalculateSpeedConversionFactor(Int16 value)
+		private Int64 ConvertSpeed(Int16 value)
 		{
 			return Round(value * 2.5 / (HeaderInformation.Transmission / (double)100) ) * -1;
 		}
