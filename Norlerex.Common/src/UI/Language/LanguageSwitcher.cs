@@ -237,8 +237,8 @@ namespace Norlerex.UI.Language
             // are walked separately.
             if (control is StatusStrip || control is MenuStrip || control is ToolStrip)
             {
-                ToolStrip help = (ToolStrip)control;
-                foreach (object s in help.Items)
+                ToolStrip toolStrip = (ToolStrip)control;
+                foreach (object s in toolStrip.Items)
                 {
                     InternalTranslateText(resources, s);
                 }
@@ -709,10 +709,10 @@ namespace Norlerex.UI.Language
 
                                 try
                                 {
-                                    uint olnew = Convert.ToUInt32(fields[0]);
+                                    uint appendedId = Convert.ToUInt32(fields[0]);
                                     // Numbers that clash are shifted above the current maximum.
                                     // With max 500, incoming id 3 becomes 503.
-                                    if (olnew <= maxId) fields[0] = Convert.ToString(maxId + olnew);
+                                    if (appendedId <= maxId) fields[0] = Convert.ToString(maxId + appendedId);
 
                                     // A key already present is skipped, so the loaded text always
                                     // wins over an appended one.
@@ -873,12 +873,12 @@ namespace Norlerex.UI.Language
 
                 try
                 {
-                    var maxRow = m_LanguageIDTexts.Rows.Find(identifier);
-                    if (maxRow != null)
+                    var row = m_LanguageIDTexts.Rows.Find(identifier);
+                    if (row != null)
                     {
                         // If CultureName is not a column of the table, this throws and the method
                         // returns null.
-                        string res = (string) maxRow[CultureName];
+                        string res = (string) row[CultureName];
 
                         if (res != string.Empty)
                         {
@@ -888,7 +888,7 @@ namespace Norlerex.UI.Language
                         }
 
 
-                        string txt = (string)maxRow["English"];
+                        string txt = (string)row["English"];
                         if (txt != string.Empty)
                         {
                             return txt.Replace(@"\r\n", "\r\n");
@@ -921,13 +921,13 @@ namespace Norlerex.UI.Language
 
                 try
                 {
-                    var maxRow = m_LanguageIDTexts.Rows.Find(identifier);
-                    if (maxRow != null)
+                    var row = m_LanguageIDTexts.Rows.Find(identifier);
+                    if (row != null)
                     {
                         try
                         {
                             //check if text is available in selected language
-                            string langtext = (string) maxRow[CultureName];
+                            string langtext = (string) row[CultureName];
                             // An empty cell in the chosen language falls back to the English
                             // column, then to the key itself.
                             if (langtext != string.Empty)
@@ -940,7 +940,7 @@ namespace Norlerex.UI.Language
 
 
                             //use text from default language
-                            string txt = (string) maxRow["English"];
+                            string txt = (string) row["English"];
                             if (txt != string.Empty)
                             {
                                 string formattedText = txt.Replace(@"\r\n", "\r\n");
@@ -963,7 +963,7 @@ namespace Norlerex.UI.Language
                         catch (Exception)
                         {
                             //use text from default language
-                            string txt = (string) maxRow["English"];
+                            string txt = (string) row["English"];
                             if (txt == string.Empty) return identifier;
 
                             //there can possibly be unicode signs (e.g. \u26A1)
@@ -1039,10 +1039,10 @@ namespace Norlerex.UI.Language
                         {
                             // The key is converted to the uint type of column 0. A non-numeric key
                             // throws and ends with the asterisk result.
-                            var maxRow = m_LanguageTexts.Rows.Find(nmbrToGet);
-                            if (maxRow != null)
+                            var row = m_LanguageTexts.Rows.Find(nmbrToGet);
+                            if (row != null)
                             {
-                                string txt = (string) maxRow[CultureName];
+                                string txt = (string) row[CultureName];
                                 if (txt != "") return txt;
                                 return nmbrToGet;
                             }
