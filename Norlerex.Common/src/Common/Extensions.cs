@@ -11,7 +11,7 @@ namespace Norlerex.Common
         /// <summary>
         /// BCM_FIRST plus 0xC, the button message that shows or hides the elevation shield.
         /// </summary>
-        internal const int BCM_SETSHIELD = 0x1600 + 0xC;
+        internal const int BCM_SETSHIELD = BCM_FIRST + 0xC;
         #endregion
         public static void SetShieldIcon(this Button but)
         {
