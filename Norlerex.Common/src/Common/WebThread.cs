@@ -56,11 +56,11 @@ namespace Norlerex.Common
 
             if (site != null)
             {
-                Completed(new ASTHttpEventArgs("", 0, false, site));
+                Completed(new ASTHttpEventArgs("", (int)GetWebPage.ErrorCode.eOk, false, site));
             }
             else
             {
-                Completed(new ASTHttpEventArgs("", 4, false, site));
+                Completed(new ASTHttpEventArgs("", (int)GetWebPage.ErrorCode.eNoData, false, site));
             }
         }
         catch (Exception err)
@@ -127,7 +127,7 @@ namespace Norlerex.Common
         }
                 // This is raised even when SendFile failed, because SendFile logs errors and
                 // returns an empty stream.
-                Completed(new ASTHttpEventArgs("", 0, false, new byte[0]));
+                Completed(new ASTHttpEventArgs("", (int)GetWebPage.ErrorCode.eOk, false, new byte[0]));
             }
             catch (Exception err)
       {
