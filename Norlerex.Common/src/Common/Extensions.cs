@@ -35,8 +35,7 @@ namespace Norlerex.Common
             else
             {
                 System.Drawing.Image bitmap = SystemIcons.Shield.ToBitmap();
-                System.Drawing.Image newImage = new System.Drawing.Bitmap(bitmap, size);
-                cb.Image = newImage;
+                cb.Image = new System.Drawing.Bitmap(bitmap, size);
             }
         }
     }

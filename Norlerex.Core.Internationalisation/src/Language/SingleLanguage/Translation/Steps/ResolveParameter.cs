@@ -34,8 +34,6 @@ public sealed class ResolveParameter : ITranslationStep
 		// Two-letter codes such as "de" give a neutral culture that still sets number and date
 		// formats.
 		var culture = new CultureInfo(twoLetterIsoCode);
-		var result = string.Format(culture, translation.Translation, parameter);
-
-		translation.Translation = result;
+		translation.Translation = string.Format(culture, translation.Translation, parameter);
 	}
 }

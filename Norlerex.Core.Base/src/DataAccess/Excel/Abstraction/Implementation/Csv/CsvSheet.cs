@@ -18,14 +18,12 @@ public class CsvSheet : IExcelSheet
 {
     public CsvSheet(Stream stream)
     {
-        IExcelRowCollection rows = new ReadCsvFile(stream).GetAllRows();
-        Rows = rows;
+        Rows = new ReadCsvFile(stream).GetAllRows();
     }
 
     public CsvSheet(Stream stream, string separator)
     {
-        IExcelRowCollection rows = new ReadCsvFile(stream, separator).GetAllRows();
-        Rows = rows;
+        Rows = new ReadCsvFile(stream, separator).GetAllRows();
     }
 
     /// <summary>
