@@ -45,7 +45,7 @@ namespace Norlerex.Common.WPF
             try
             {
                 // Get the Window instance from the parent control
-                ParentWnd = (Window) Window.GetWindow(parent);
+                ParentWnd = Window.GetWindow(parent);
 
                 // Create the Mask label :
                 if (ParentWnd.Content is Grid)
@@ -142,7 +142,7 @@ namespace Norlerex.Common.WPF
 
             try
             {
-                Window parentWnd = (Window) Window.GetWindow(parent);
+                Window parentWnd = Window.GetWindow(parent);
 
                 // Create the Mask label :
                 if (parentWnd.Content is Grid)
@@ -206,7 +206,7 @@ namespace Norlerex.Common.WPF
 
             try
             {
-                Window parentWnd = (Window)Window.GetWindow(parent);
+                Window parentWnd = Window.GetWindow(parent);
 
                 // Create the Mask label :
                 if (parentWnd.Content is Grid)

@@ -319,7 +319,7 @@ namespace nNorlerexGrid.CommonMethods
                     // Dynamic dispatch picks the UnitCommon.Recalculate overload from the runtime
                     // types of both units and the value. An unsupported combination therefore
                     // fails at run time, not at compile time.
-                    return UnitCommon.Recalculate((dynamic)UE.getUnit(), (dynamic)lv_Return.First().getUnit(), (dynamic)value);
+                    return UnitCommon.Recalculate(UE.getUnit(), lv_Return.First().getUnit(), (dynamic)value);
                 }
                 else
                     return value;

@@ -32,7 +32,7 @@ namespace Norlerex.Core.Base.Utilitites.Security.Password
                     r.GetBytes(uintBuffer);
                     // Each character takes four fresh random bytes as an unsigned 32-bit value
                     // reduced into the map, e.g. value 10 with a 4-character map picks index 2.
-                    var num = (long)(BitConverter.ToUInt32(uintBuffer, 0) % characterMap.Length);
+                    var num = BitConverter.ToUInt32(uintBuffer, 0) % characterMap.Length;
                     returnValue.Append(characterMap.Substring((int)num, 1));
                 }
             }
