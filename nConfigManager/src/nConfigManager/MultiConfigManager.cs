@@ -94,9 +94,9 @@ namespace nConfigManager {
                 }
                 usedFilename = Path.Combine(DirectoryPath, usedFilename);
                 FileStream ss = new FileStream(usedFilename, FileMode.OpenOrCreate);
-                StreamReader sw = new StreamReader(ss);
-                string output = sw.ReadToEnd();
-                sw.Close();
+                StreamReader sr = new StreamReader(ss);
+                string output = sr.ReadToEnd();
+                sr.Close();
                 ss.Close();
                 MultiConfigManager t = JsonConvert.DeserializeObject<MultiConfigManager>(output, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, SerializationBinder = new NoAssemblySerializationBinder() });
                 if (t != null) {

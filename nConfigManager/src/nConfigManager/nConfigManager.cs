@@ -109,8 +109,8 @@ namespace nConfigManager {
 						usedname = "StandardConfig.JSON";
 					}
 					using (FileStream FS = new FileStream(usedname, FileMode.OpenOrCreate)) {
-						using (StreamReader SW = new StreamReader(FS)) {
-							var temp = SW.ReadToEnd();
+						using (StreamReader SR = new StreamReader(FS)) {
+							var temp = SR.ReadToEnd();
 
 							var cfgmng = JsonConvert.DeserializeObject<ConfigManager>(temp, new JsonSerializerSettings() {
 								TypeNameHandling = TypeNameHandling.All,
