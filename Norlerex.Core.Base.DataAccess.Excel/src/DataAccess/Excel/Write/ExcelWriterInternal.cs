@@ -108,8 +108,8 @@ namespace Norlerex.Core.Base.DataAccess.Excel.Write
 
             foreach (var annotation in annotations)
             {
-                var names = IndexOfCell(annotation);
-                var excelCell = excelRow[names];
+                var index = IndexOfCell(annotation);
+                var excelCell = excelRow[index];
                 excelCell.Value = annotation.Attribute.Name;
 
                 //sets the header formatting
