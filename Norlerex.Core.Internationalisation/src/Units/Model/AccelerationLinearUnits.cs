@@ -15,8 +15,8 @@ namespace Norlerex.Core.Internationalisation.Units.Model
             {
                 // Listed inch first but order index 2; consumers should sort by order index, where
                 // millimetres come first with 1.
-                var outf = new List<UnitDescription>();
-                outf.Add(new UnitDescription(
+                var formats = new List<UnitDescription>();
+                formats.Add(new UnitDescription(
                       identifier: "accLinearInchProSqareSec"
                     , description: "Text_InchProSquareSec"
                     , orderIndex: 2
@@ -34,7 +34,7 @@ namespace Norlerex.Core.Internationalisation.Units.Model
                     , localizations: new List<UnitLocalization> { new UnitLocalization("in/s²", "en") }));
 
 
-                outf.Add(new UnitDescription(
+                formats.Add(new UnitDescription(
                     identifier: "accLinearMillimeterProSquareSec"
                   , description: "Text_MillimeterProSquareSec"
                   , orderIndex: 1
@@ -49,7 +49,7 @@ namespace Norlerex.Core.Internationalisation.Units.Model
                   , localizations: new List<UnitLocalization> { new UnitLocalization("mm/s²", "en") }));
 
                
-                return outf;
+                return formats;
             }
         }
 

@@ -12,8 +12,8 @@ namespace Norlerex.Core.Internationalisation.Units.Model
         {
             get
             {
-                var outf = new List<UnitDescription>();
-                outf.Add(new UnitDescription(
+                var formats = new List<UnitDescription>();
+                formats.Add(new UnitDescription(
                       identifier: "accrotativeRadiant"
                     , description: "Text_RadiantPerSecond"
                     , orderIndex: 2
@@ -27,7 +27,7 @@ namespace Norlerex.Core.Internationalisation.Units.Model
                     })
                     , localizations: new List<UnitLocalization> { new UnitLocalization("rad/s²", "en") }));
 
-                return outf;
+                return formats;
             }
         }
 
