@@ -51,10 +51,10 @@ namespace Norlerex.Core.Base.Crosscutting.Dependency
         {
             // Builds an instance of the concrete type, filling constructor arguments from the
             // provider.
-            var singleOrDefault = ActivatorUtilities.CreateInstance(ServiceProvider, concreteType);
-            if (singleOrDefault == null)
+            var instance = ActivatorUtilities.CreateInstance(ServiceProvider, concreteType);
+            if (instance == null)
                 throw new ResolvingException("Error resolving Type " + concreteType.Name + ".");
-            return singleOrDefault;
+            return instance;
         }
 
         /// <summary>
