@@ -12,7 +12,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.GeneralSettings.Api
         public GeneralSettingsValidation(ITranslationService translationService)
         {
             // The maximum length of 32 is counted in characters, not bytes.
-            RuleFor(x => x.DeviceName).NotNull().NotEmpty().MaximumLength(32);
+            RuleFor(x => x.DeviceName).NotNull().NotEmpty().MaximumLength(GeneralSetting.MaxLengthDeviceName);
             // The language list is taken once when this validator is built, so languages added
             // later are not seen by this instance.
             var languages = AllAvailableLanguages.Languages(translationService);

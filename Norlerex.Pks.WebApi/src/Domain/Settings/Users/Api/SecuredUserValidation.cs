@@ -10,8 +10,8 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Users.Api
             RuleFor(x => x.Keyphrase)
                 .NotNull()
                 .NotEmpty()
-                .MinimumLength(4)
-                .MaximumLength(20);
+                .MinimumLength(User.MinPasswdLength)
+                .MaximumLength(User.MaxPasswdLength);
         }
     }
 }

@@ -21,8 +21,8 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Users.Api
             RuleFor(x => x.UserName)
            .NotNull()
             .NotEmpty()
-            .MinimumLength(2)
-            .MaximumLength(20);
+            .MinimumLength(User.MinLengthUserName)
+            .MaximumLength(User.MaxLengthUserName);
 
             RuleFor(x => x.UserName)
             .Custom((userName, context) =>
