@@ -32,7 +32,7 @@ namespace Norlerex.Mvc.Core.Extensions.ActionResults
 
             // Alerts may be nested, so when the inner result is not a ViewResult the lookup
             // recurses into it until a ViewResult is reached.
-            return (decoratorResult!.InnerResult as ViewResult)?.Model as T ?? GetViewModel<T>(decoratorResult.InnerResult as ActionResult);
+            return (decoratorResult!.InnerResult as ViewResult)?.Model as T ?? GetViewModel<T>(decoratorResult.InnerResult);
         }
 
         #endregion Static methods
