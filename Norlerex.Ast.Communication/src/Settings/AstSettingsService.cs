@@ -40,9 +40,8 @@ namespace Norlerex.Ast.Communication.Settings
         public async Task<bool> CanChangeScrewdrivingProgram(string address, CancellationToken cancelToken)
         {
             var downloader = await GetSender(address, cancelToken);
-            var result = downloader.GetType() !=
+            return downloader.GetType() !=
                          typeof(Algorithms.Implementations.Default.DefaultSettingsAlgorithm);
-            return result;
         }
 
         private async Task<IConcreteSenderForSettings> GetSender(string address, CancellationToken cancelToken)

@@ -28,9 +28,7 @@ namespace Norlerex.Ast.Communication.HardwareDetection.Default
 
             var titleFromSite = ExtractTitleFromSite(siteContent);
 
-            var hardwareType = HardwareTypeMapping.GetHardwareType(titleFromSite);
-
-            return hardwareType;
+            return HardwareTypeMapping.GetHardwareType(titleFromSite);
         }
 
         private static string ExtractTitleFromSite(string siteContent)

@@ -72,11 +72,10 @@ namespace Norlerex.Ast.Communication.FinalResults.ValueProcessor.Implementations
         public static DateTime GetDateTimeFromFinalValues(string dateString, string timeString)
         {
             var dateStringComposed = $"{dateString} {timeString}";
-            var finalResultDateTime = DateTime.ParseExact(
+            return DateTime.ParseExact(
                 dateStringComposed,
                 "dd.MM.yyyy HH:mm:ss",
                 CultureInfo.InvariantCulture);
-            return finalResultDateTime;
         }
     }
 }

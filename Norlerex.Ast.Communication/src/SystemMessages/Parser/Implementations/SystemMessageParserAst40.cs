@@ -93,13 +93,12 @@ namespace Norlerex.Ast.Communication.SystemMessages.Parser.Implementations
             // The row pattern requires at least one digit, so the code part is not empty.
             var errorCode = int.Parse(errorCodeString, CultureInfo.InvariantCulture);
 
-            var systemMessage = new SystemMessage()
+            return new SystemMessage()
             {
                 MessageId = errorCode,
                 OccuredOn = datetime,
                 MessageCode = errorCode
             };
-            return systemMessage;
         }
 
         /// <summary>

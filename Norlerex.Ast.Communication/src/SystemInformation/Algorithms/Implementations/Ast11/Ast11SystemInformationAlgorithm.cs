@@ -50,7 +50,7 @@ namespace Norlerex.Ast.Communication.SystemInformation.Algorithms.Implementation
             var ipAdress = uri.Host;
             // Despite the variable name, this value is the software version.
             var deviceType = await SoftwareVersionAsync(address, cancelToken);
-            var systemDataForAst11 = new SystemData()
+            return new SystemData()
             {
                 DeviceName = serialNumber,
                 DeviceType = KnownDeviceType.Ast11,
@@ -58,7 +58,6 @@ namespace Norlerex.Ast.Communication.SystemInformation.Algorithms.Implementation
                 SerialNumber = serialNumber,
                 SoftwareVersion = deviceType
             };
-            return systemDataForAst11;
         }
         
 

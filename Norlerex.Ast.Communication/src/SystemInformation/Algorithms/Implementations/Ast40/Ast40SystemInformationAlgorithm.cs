@@ -51,7 +51,7 @@ namespace Norlerex.Ast.Communication.SystemInformation.Algorithms.Implementation
             var ipAdress = uri.Host;
             // Despite the variable name, this value is the software version.
             var deviceType = await SoftwareVersionAsync(address, cancelToken);
-            var systemDataForAst40 = new SystemData()
+            return new SystemData()
             {
                 DeviceName = serialNumber,
                 DeviceType = KnownDeviceType.Ast40,
@@ -59,7 +59,6 @@ namespace Norlerex.Ast.Communication.SystemInformation.Algorithms.Implementation
                 SerialNumber = serialNumber,
                 SoftwareVersion = deviceType
             };
-            return systemDataForAst40;
         }
 
         private async Task<string> GetSiteContent(string address, CancellationToken cancelToken)
