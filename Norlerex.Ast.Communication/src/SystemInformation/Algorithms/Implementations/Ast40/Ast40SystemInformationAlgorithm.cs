@@ -49,15 +49,14 @@ namespace Norlerex.Ast.Communication.SystemInformation.Algorithms.Implementation
             var serialNumber = await SerialNumberAsync(address, cancelToken);
             var uri = new Uri(address);
             var ipAdress = uri.Host;
-            // Despite the variable name, this value is the software version.
-            var deviceType = await SoftwareVersionAsync(address, cancelToken);
+            var softwareVersion = await SoftwareVersionAsync(address, cancelToken);
             return new SystemData()
             {
                 DeviceName = serialNumber,
                 DeviceType = KnownDeviceType.Ast40,
                 IpAdress = ipAdress,
                 SerialNumber = serialNumber,
-                SoftwareVersion = deviceType
+                SoftwareVersion = softwareVersion
             };
         }
 
