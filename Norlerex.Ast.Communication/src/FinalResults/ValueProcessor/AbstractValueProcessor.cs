@@ -19,10 +19,10 @@ namespace Norlerex.Ast.Communication.FinalResults.ValueProcessor
         public abstract HardwareType GetHardwareType();
         public abstract UnitDescription GetUnitDescriptionForUnitString(string momentUnit);
         /// <summary>
-        /// Despite the name, subclasses return true for a file that is empty or holds an HTML page,
+        /// Subclasses return true for a file that is empty or holds an HTML page,
         /// and Convert then returns no results.
         /// </summary>
-        public virtual bool IsValidFinalResultFiles(IList<string> lines) => true;
+        public virtual bool IsInvalidFinalResultFiles(IList<string> lines) => true;
 
         /// <summary>
         /// Every result row gets its own step objects carrying only the sequence numbers, so values

@@ -23,7 +23,7 @@ namespace Norlerex.Ast.Communication.FinalResults.ValueProcessor.Implementations
 
         /// <summary>
         /// Returns an empty list when the file has a header but no data rows, or when
-        /// IsValidFinalResultFiles reports an HTML page.
+        /// IsInvalidFinalResultFiles reports an HTML page.
         /// </summary>
         public override List<FinalResult> Convert(List<string> lines)
         {
@@ -34,7 +34,7 @@ namespace Norlerex.Ast.Communication.FinalResults.ValueProcessor.Implementations
             }
 
             var headersLine = lines[0];
-            if (IsValidFinalResultFiles(lines))
+            if (IsInvalidFinalResultFiles(lines))
             {
                 return finalResults;
             }

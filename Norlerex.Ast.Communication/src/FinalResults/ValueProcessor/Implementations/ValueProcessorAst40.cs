@@ -13,7 +13,7 @@ namespace Norlerex.Ast.Communication.FinalResults.ValueProcessor.Implementations
         /// True means the content is empty or contains "&lt;!DOCTYPE html&gt;", which is an error
         /// page and not a CSV file.
         /// </summary>
-        public override bool IsValidFinalResultFiles(IList<string> lines) =>
+        public override bool IsInvalidFinalResultFiles(IList<string> lines) =>
             lines.Count <= 0 || string.Join(string.Empty, lines).IndexOf("<!DOCTYPE html>", StringComparison.CurrentCultureIgnoreCase) != -1;
 
         public override HardwareType GetHardwareType()
