@@ -42,11 +42,11 @@ namespace Norlerex.Ast.Communication.SystemMessages
             }
             var pathProvider = finalResultFactory.CreatePathProvider();
             var path = pathProvider.GetPath(address);
-            var systemMessages = await DownloadService.DownloadSiteAsync(path, cancellationToken);
+            var siteContent = await DownloadService.DownloadSiteAsync(path, cancellationToken);
             var parser = finalResultFactory.CreateParser();
             // The parser receives the whole downloaded page and finds the message block in it by
             // itself.
-            return parser.GetSystemMessageFromStringList(systemMessages);
+            return parser.GetSystemMessageFromHtmlPage(siteContent);
         }
     }
 }

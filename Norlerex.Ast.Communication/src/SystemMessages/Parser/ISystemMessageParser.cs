@@ -9,8 +9,8 @@ namespace Norlerex.Ast.Communication.SystemMessages.Parser
     public interface ISystemMessageParser
     {
         /// <summary>
-        /// Despite the name, the input is the HTML page text.
+        /// The input is the HTML page text.
         /// </summary>
-        public List<SystemMessage> GetSystemMessageFromStringList(string htmlPage);
+        public List<SystemMessage> GetSystemMessageFromHtmlPage(string htmlPage);
     }
 }

@@ -34,7 +34,7 @@ namespace Norlerex.Ast.Communication.SystemMessages.Parser.Implementations
         /// marker length. If the end marker is missing, the length goes negative and Substring
         /// throws.
         /// </summary>
-        public List<SystemMessage> GetSystemMessageFromStringList(string htmlPage)
+        public List<SystemMessage> GetSystemMessageFromHtmlPage(string htmlPage)
         {
             var startIndexMessages = htmlPage.IndexOf(StartElement, StringComparison.Ordinal) + StartElement.Length;
             var endIndexMessages = htmlPage.IndexOf(EndElement, StringComparison.Ordinal);
