@@ -54,9 +54,9 @@ namespace Norlerex.Ast.Communication.Measurement.Algorithms.Implementations.Ast1
 
         private static byte[] ReturnFileIfNoDownloadError(byte[] data)
         {
-            var siteContentSlab = Encoding.UTF8.GetString(data);
+            var fileContent = Encoding.UTF8.GetString(data);
 
-            if (RegexIsHtmlSite.IsMatch(siteContentSlab))
+            if (RegexIsHtmlSite.IsMatch(fileContent))
             {
                 throw new FileNotFoundException();
             }
