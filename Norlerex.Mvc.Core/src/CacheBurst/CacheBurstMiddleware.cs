@@ -34,8 +34,7 @@ namespace Norlerex.Mvc.Core.CacheBurst
             {
                 // Example with the default settings:
                 // "/__0a1b2c3d-0000-1111-2222-333344445555__/site.css" becomes "/site.css".
-                var replacePath = Regex.Replace(matchPath, options.Pattern, options.Replace);
-                context.Request.Path = replacePath;
+                context.Request.Path = Regex.Replace(matchPath, options.Pattern, options.Replace);
             }
             // Must be registered ahead of static file handling, or the unrewritten path is looked
             // up.

@@ -90,8 +90,7 @@ namespace Norlerex.Ast.Communication.FinalResults.ValueProcessor.Implementations
 
         private void SetFinalResultHeader(string[] values, FinalResult finalResult)
         {
-            var executionDate = ValueProcessorUtilities.GetDateTimeFromFinalValues(values[this.ExecutedAtDateColumnIndex], values[this.ExecutedAtTimeColumnIndex]);
-            finalResult.CreatedAt = executionDate;
+            finalResult.CreatedAt = ValueProcessorUtilities.GetDateTimeFromFinalValues(values[this.ExecutedAtDateColumnIndex], values[this.ExecutedAtTimeColumnIndex]);
 
             var processStatus = values[this.ProcessStatusColumnIndex];
             // Only status "0" counts as Ok; any other value, including an empty string, counts as

@@ -46,9 +46,7 @@ namespace Norlerex.Smart.Website.Areas.Account.ApiToken
       try
       {
         var user = await UserService.GetUser(HttpContext.User.GetUserId());
-        string newApiToken = await UserService.CreateApiToken(user);
-
-        apiTokenViewModel.ApiToken = newApiToken; 
+        apiTokenViewModel.ApiToken = await UserService.CreateApiToken(user);
 
         return View("Index", apiTokenViewModel)
           .WithSuccess($"{TranslationService.Translate("ApiTokenSuccessfullyCreated")}");

@@ -24,8 +24,7 @@ namespace Norlerex.Smart.Website.Areas.Service.Help
             helpText = helpText.Replace("\n", "<br/>", StringComparison.InvariantCultureIgnoreCase);
             viewModel.TranslatedHelpText = helpText;
 
-            string translatedBreadCrumb = TranslationService.Translate(breadcrumb);
-            viewModel.TranslatedBreadCrumb = translatedBreadCrumb;
+            viewModel.TranslatedBreadCrumb = TranslationService.Translate(breadcrumb);
 
             return View("Index", viewModel);
         }

@@ -102,12 +102,9 @@ namespace Norlerex.Smart.Website.Areas.Settings.General.General
 
         private async Task FillSelectableItemLists(GeneralViewModel model)
         {
-            var loggingSettings = new LoggingSettingsProvider().All();
-            model.SelectableLoggingSettingsValues = loggingSettings;
+            model.SelectableLoggingSettingsValues = new LoggingSettingsProvider().All();
 
-            var languages = GetSelectableLanguages();
-
-            model.SelectableLanguages = await languages;
+            model.SelectableLanguages = await GetSelectableLanguages();
         }
 
         /// <summary>
