@@ -1,5 +1,6 @@
 using Norlerex.Core.Internationalisation.Language;
 using FluentValidation;
+using Norlerex.Smart.Services.Hardware.Settings.Users.Model;
 
 namespace Norlerex.Smart.Website.Areas.Account.Login
 {
@@ -8,8 +9,8 @@ namespace Norlerex.Smart.Website.Areas.Account.Login
 		public LoginModelValidator(ITranslationService translationService)
 		{
 			string invalidCharacterWarningMessage = translationService.Translate("ValidationIrregularChars");
-			RuleFor(x => x.Name).NotEmpty().Length(2, 20).WithMessage(invalidCharacterWarningMessage);
-			RuleFor(x => x.Password).NotEmpty().Length(4, 20);
+			RuleFor(x => x.Name).NotEmpty().Length(User.MinLengthUserName, User.MaxLengthUserName).WithMessage(invalidCharacterWarningMessage);
+			RuleFor(x => x.Password).NotEmpty().Length(User.MinPasswdLength, User.MaxPasswdLength);
 		}
 	}
 }

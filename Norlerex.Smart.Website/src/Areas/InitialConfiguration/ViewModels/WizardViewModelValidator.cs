@@ -1,5 +1,6 @@
 using Norlerex.Core.Internationalisation.Language;
 using FluentValidation;
+using Norlerex.Smart.Services.Hardware.Settings.Users.Model;
 
 namespace Norlerex.Smart.Website.Areas.InitialConfiguration.ViewModels;
 
@@ -13,11 +14,11 @@ public class WizardViewModelValidator : AbstractValidator<WizardViewModel>
 
         RuleFor(x => x.Password)
             .NotEmpty()
-            .Length(4, 20);
+            .Length(User.MinPasswdLength, User.MaxPasswdLength);
 
         RuleFor(x => x.ConfirmPassword)
             .NotEmpty()
-            .Length(4, 20);
+            .Length(User.MinPasswdLength, User.MaxPasswdLength);
 
         RuleFor(x => x.ConfirmPassword)
             .MaximumLength(100)

@@ -11,12 +11,12 @@ namespace Norlerex.Smart.Website.Areas.Settings.UserAdministration.UserAdministr
         {
             // Unlike edit, a password is required: both fields must be filled in and be 4 to 20
             // characters.
-            RuleFor(x => x.NewPassword).NotEmpty().Length(4, 20);
-            RuleFor(x => x.ConfirmNewPassword).NotEmpty().Length(4, 20);
+            RuleFor(x => x.NewPassword).NotEmpty().Length(User.MinPasswdLength, User.MaxPasswdLength);
+            RuleFor(x => x.ConfirmNewPassword).NotEmpty().Length(User.MinPasswdLength, User.MaxPasswdLength);
             // For a non-nullable enum, NotNull always passes, so it is not a check against unset
             // values.
             RuleFor(x => x.SelectedUserGroup).NotNull();
-            RuleFor(x => x.UserName).NotEmpty().Length(2, 20);
+            RuleFor(x => x.UserName).NotEmpty().Length(User.MinLengthUserName, User.MaxLengthUserName);
         }
     }
 }

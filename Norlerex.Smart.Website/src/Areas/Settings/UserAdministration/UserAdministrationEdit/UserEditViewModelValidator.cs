@@ -11,11 +11,11 @@ namespace Norlerex.Smart.Website.Areas.Settings.UserAdministration.UserAdministr
         {
             // Length only fails on a non-empty value, so a blank password passes. Any password
             // that is entered must be 4 to 20 characters.
-            RuleFor(x => x.NewPassword).Length(4, 20);
-            RuleFor(x => x.ConfirmNewPassword).Length(4, 20);
+            RuleFor(x => x.NewPassword).Length(User.MinPasswdLength, User.MaxPasswdLength);
+            RuleFor(x => x.ConfirmNewPassword).Length(User.MinPasswdLength, User.MaxPasswdLength);
             // NotEmpty gives its own message for a blank name. Length then holds a non-blank name
             // to 2 to 20 characters.
-            RuleFor(x => x.UserName).NotEmpty().Length(2, 20);
+            RuleFor(x => x.UserName).NotEmpty().Length(User.MinLengthUserName, User.MaxLengthUserName);
         }
     }
 }
