@@ -18,8 +18,7 @@ namespace Norlerex.Smart.Website.Infrastructure.Authorization.PageAuthorization.
         private IList<PermissionItem> PermissonItems;
         private readonly Dictionary<Services.Hardware.Settings.Users.Model.UserGroup, IList<PermissionItem>> LookupItems = new Dictionary<Services.Hardware.Settings.Users.Model.UserGroup, IList<PermissionItem>>();
         /// <summary>
-        /// The cache key is the group name, area and controller joined with no separator; for
-        /// example "Expert" + "Settings" + "Users" gives "ExpertSettingsUsers".
+        /// Per group, area and controller filter results; filled lazily and guarded by SyncRoot.
         /// </summary>
         private readonly Dictionary<string, IReadOnlyCollection<PermissionItem>> CachedByGroups = new Dictionary<string, IReadOnlyCollection<PermissionItem>>();
         private readonly object SyncRoot = new object();
