@@ -337,8 +337,7 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes
                     return;
                 }
 
-                var arrayItem = valueAsCollectionList.ElementAt(indexFromChildName);
-                ((DynamicVariableNode)child).Value = arrayItem;
+                ((DynamicVariableNode)child).Value = valueAsCollectionList.ElementAt(indexFromChildName);
             }
         }
 

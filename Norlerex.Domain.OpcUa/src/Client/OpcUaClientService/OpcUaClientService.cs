@@ -175,11 +175,10 @@ namespace Norlerex.Domain.OpcUa.Client.OpcUaClientService
                     }
                     else
                     {
-                        var changedType = Convert.ChangeType(
+                        arguments[i] = Convert.ChangeType(
                             inputArgument.Value,
                             dataType,
                             CultureInfo.InvariantCulture);
-                        arguments[i] = changedType;
                     }
                 }
             }

@@ -84,9 +84,7 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes.OperationExecution
                 return;
             }
 
-            var parameter = Convert.ChangeType(argument, parameters[index].ParameterType, CultureInfo.InvariantCulture);
-
-            arg[index] = parameter;
+            arg[index] = Convert.ChangeType(argument, parameters[index].ParameterType, CultureInfo.InvariantCulture);
         }
 
         private object GetServiceInstance()

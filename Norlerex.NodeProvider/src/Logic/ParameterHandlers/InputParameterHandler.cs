@@ -20,8 +20,7 @@ namespace Norlerex.NodeProvider.Logic.ParameterHandlers
             for (var index = 0; index < parametersOfMethods.Length; index++)
             {
                 var parameterInfo = parametersOfMethods[index];
-                var parameterObject = new FunctionArgument(parameterInfo.Name, parameterInfo.ParameterType);
-                operation.InputArguments[index] = parameterObject;
+                operation.InputArguments[index] = new FunctionArgument(parameterInfo.Name, parameterInfo.ParameterType);
                 UpdateAllUsedTypes(parameterInfo.ParameterType, allUsedTypes);
             }
         }
