@@ -82,6 +82,6 @@ public class ForcedYSignalOutput : IEsfmCommand
                 $"Current State was not set: returned State {receivedBytes[2]}. Forced state {ContactState}");
         }
 
-        return receivedBytes[2] == (byte)255;
+        return receivedBytes[2] == 255;
     }
 }

@@ -116,7 +116,7 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes.OperationExecution
                 }
                 else
                 {
-                    result = (dynamic)OperationModel.FunctionInfo.Invoke(serviceInstance, arg);
+                    result = OperationModel.FunctionInfo.Invoke(serviceInstance, arg);
                 }
             }
             else
