@@ -26,7 +26,7 @@ public class ForcedYSignalOutput : IEsfmCommand
         Payload = new byte[]
         {
             ConnectionOptions.ControllerId, KnownFunctionCodes.ForcedYSignalOutput,
-            0x00, (byte)stateChangeFlag, (byte)(ContactState ? 255 : 0), 0x00
+            ContactNumberHigh, (byte)stateChangeFlag, (byte)(ContactState ? 255 : 0), ContactStateLow
         };
     }
 
