@@ -575,15 +575,15 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes
 
         private void SetComplexValue(object value, object objectToSetValue, Type propertyTypeForValue, PropertyInfo propertyToSetValue)
         {
-            var deserializedEnum = JsonConvert.DeserializeObject((string)value, propertyTypeForValue, this.JsonSerializerSettings);
-            var convertedEnum = Convert.ChangeType(deserializedEnum, propertyTypeForValue, System.Globalization.CultureInfo.InvariantCulture);
-            propertyToSetValue.SetValue(objectToSetValue, convertedEnum);
+            var deserializedValue = JsonConvert.DeserializeObject((string)value, propertyTypeForValue, this.JsonSerializerSettings);
+            var convertedValue = Convert.ChangeType(deserializedValue, propertyTypeForValue, System.Globalization.CultureInfo.InvariantCulture);
+            propertyToSetValue.SetValue(objectToSetValue, convertedValue);
         }
 
         private static void SetEnumValue(string value, object objectToSetValue, Type propertyTypeForValue, PropertyInfo propertyToSetValue)
         {
-            var enumCharacters = Enum.Parse(propertyTypeForValue, value);
-            propertyToSetValue.SetValue(objectToSetValue, enumCharacters);
+            var enumValue = Enum.Parse(propertyTypeForValue, value);
+            propertyToSetValue.SetValue(objectToSetValue, enumValue);
         }
 
         private static void SetStandardTypeValue(object value, object objectToSetValue, Type propertyTypeForValue, PropertyInfo propertyToSetValue)

@@ -193,9 +193,9 @@ namespace Norlerex.Domain.OpcUa.NodeManager
                     .Where(x => x.Key.StartsWith("Devices/" + singleDeviceNodeName + "/",
                         StringComparison.InvariantCultureIgnoreCase)).ToList();
                 // Matches are collected into a list before they are removed from the dictionary.
-                foreach (var emAssembmlyNodes in webSocketNodesWithRootNodeInDeviceFolder)
+                foreach (var webSocketNode in webSocketNodesWithRootNodeInDeviceFolder)
                 {
-                    WebsocketNodes.Remove(emAssembmlyNodes.Key);
+                    WebsocketNodes.Remove(webSocketNode.Key);
                 }
 
                 if (shouldInvokeExternalDeleteDeviceMethod)

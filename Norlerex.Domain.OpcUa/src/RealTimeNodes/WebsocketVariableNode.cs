@@ -230,11 +230,11 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes
         {
             // Child nodes have no executor. They are filled by their parent in UpdateChildValues.
             if (IsChild) return false;
-            var result = FunctionModel.InputArguments.FirstOrDefault();
-            if (result is null) return false;
+            var firstInputArgument = FunctionModel.InputArguments.FirstOrDefault();
+            if (firstInputArgument is null) return false;
             if (OperationExecutorRead is null) return false;
             var payloadType = payload.GetType();
-            return payloadType == result.DataType;
+            return payloadType == firstInputArgument.DataType;
         }
 
         private void UpdateChildValues(WebsocketVariableNode node, object result, OpcContext context,

@@ -38,15 +38,15 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes.OperationExecution
 
         public async Task Execute(IList<object> inputArguments, IList<object> outputArguments)
         {
-            var arg = PrepareInputArguments(inputArguments);
+            var arguments = PrepareInputArguments(inputArguments);
 
             var serviceInstance = GetServiceInstance();
-            InvokeResult = await CallServiceFunction(serviceInstance, arg);
+            InvokeResult = await CallServiceFunction(serviceInstance, arguments);
         }
 
         private object[] PrepareInputArguments(IList<object> inputArguments)
         {
-            var arg = new object[inputArguments.Count];
+            var arguments = new object[inputArguments.Count];
 
             var parameters = OperationModel.FunctionInfo.GetParameters();
 
@@ -58,33 +58,33 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes.OperationExecution
                 {
                     if (parameters[i].ParameterType.Namespace.StartsWith("System", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        arg[i] = argument;
+                        arguments[i] = argument;
                     }
                     else
                     {
-                        HandleNonSystemTypeParameter(parameters, i, argument, arg);
+                        HandleNonSystemTypeParameter(parameters, i, argument, arguments);
                     }
                 }
             }
 
-            return arg;
+            return arguments;
         }
 
-        private void HandleNonSystemTypeParameter(IReadOnlyList<ParameterInfo> parameters, int index, object argument, IList<object> arg)
+        private void HandleNonSystemTypeParameter(IReadOnlyList<ParameterInfo> parameters, int index, object argument, IList<object> arguments)
         {
             if (parameters[index].ParameterType.IsStandardType() && !(argument is string))
             {
-                arg[index] = JsonConvert.DeserializeObject(argument.ToString(), parameters[index].ParameterType, JsonSerializerSettings);
+                arguments[index] = JsonConvert.DeserializeObject(argument.ToString(), parameters[index].ParameterType, JsonSerializerSettings);
                 return;
             }
 
             if (argument.TryParseJson() && argument is string json)
             {
-                arg[index] = JsonConvert.DeserializeObject(json, parameters[index].ParameterType, JsonSerializerSettings);
+                arguments[index] = JsonConvert.DeserializeObject(json, parameters[index].ParameterType, JsonSerializerSettings);
                 return;
             }
 
-            arg[index] = Convert.ChangeType(argument, parameters[index].ParameterType, CultureInfo.InvariantCulture);
+            arguments[index] = Convert.ChangeType(argument, parameters[index].ParameterType, CultureInfo.InvariantCulture);
         }
 
         private object GetServiceInstance()
@@ -99,7 +99,7 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes.OperationExecution
             return serviceInstance;
         }
 
-        private async Task<object> CallServiceFunction(object serviceInstance, object[] arg)
+        private async Task<object> CallServiceFunction(object serviceInstance, object[] arguments)
         {
             object result;
 
@@ -107,28 +107,28 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes.OperationExecution
             {
                 if (OperationModel.FunctionInfo.ReturnParameter?.ParameterType == typeof(Task))
                 {
-                    await (dynamic)OperationModel.FunctionInfo.Invoke(serviceInstance, arg);
+                    await (dynamic)OperationModel.FunctionInfo.Invoke(serviceInstance, arguments);
                     result = null;
                 }
                 else if (OperationModel.FunctionInfo.ReturnParameter?.ParameterType.GetGenericTypeDefinition() == typeof(Task<>))
                 {
-                    result = await (dynamic)OperationModel.FunctionInfo.Invoke(serviceInstance, arg);
+                    result = await (dynamic)OperationModel.FunctionInfo.Invoke(serviceInstance, arguments);
                 }
                 else
                 {
-                    result = OperationModel.FunctionInfo.Invoke(serviceInstance, arg);
+                    result = OperationModel.FunctionInfo.Invoke(serviceInstance, arguments);
                 }
             }
             else
             {
                 if (OperationModel.FunctionInfo.ReturnType == typeof(void))
                 {
-                    OperationModel.FunctionInfo.Invoke(serviceInstance, arg);
+                    OperationModel.FunctionInfo.Invoke(serviceInstance, arguments);
                     result = null;
                 }
                 else
                 {
-                    result = OperationModel.FunctionInfo.Invoke(serviceInstance, arg);
+                    result = OperationModel.FunctionInfo.Invoke(serviceInstance, arguments);
                 }
             }
             return result;

@@ -108,11 +108,11 @@ namespace Norlerex.Domain.OpcUa.NodeCreator.Utensils
                 return (OpcFolderNode)parentNode.Children(nodeManager.SystemContext).FirstOrDefault(x => x.Name == apiPathFolder);
             }
 
-            var andAddedFolderNode = new OpcFolderNode(parentNode, apiPathFolder);
+            var folderNode = new OpcFolderNode(parentNode, apiPathFolder);
 
-            nodeManager.AddOpcNode(andAddedFolderNode);
+            nodeManager.AddOpcNode(folderNode);
 
-            return andAddedFolderNode;
+            return folderNode;
         }
 
         private static bool ReadHasInputParameters(INodeFunctionPair functionPair)

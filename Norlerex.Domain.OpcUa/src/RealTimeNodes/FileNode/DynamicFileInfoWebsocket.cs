@@ -103,8 +103,8 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes.FileNode
                 // is held at a time.
                 Response?.Dispose();
                 Response = null;
-                var wr = WebRequestWrapper.Create(ApiUri, "GET");
-                Response = wr.GetResponse();
+                var webRequest = WebRequestWrapper.Create(ApiUri, "GET");
+                Response = webRequest.GetResponse();
             }
         }
 
