@@ -60,7 +60,7 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes
         /// <returns>Returns the value from a related dynamic node with same sub property hierarchy structure.</returns>
         public static object GetValueForThisFromParentNode(IDynamicVariableNode parentNode, IDynamicVariableNode currentNode)
         {
-            var nameValue = currentNode.Name.Value.RemoveArrayPrefix();
+            var nameValue = currentNode.Name.Value.RemoveArraySuffix();
             var parentNodeValue = parentNode.Value;
             return GetValueFromParentProperty(parentNode, parentNodeValue, nameValue);
         }

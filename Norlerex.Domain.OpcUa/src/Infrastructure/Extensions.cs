@@ -71,7 +71,7 @@ namespace Norlerex.Domain.OpcUa.Infrastructure
                 }
 
                 // A ".Array" suffix is stripped so the segment names the property itself.
-                var childPath = pathElement.RemoveArrayPrefix();
+                var childPath = pathElement.RemoveArraySuffix();
 
                 // An unknown property name gives null here and throws on the next line; a null
                 // intermediate value also throws.
@@ -83,7 +83,7 @@ namespace Norlerex.Domain.OpcUa.Infrastructure
             return lastParentProperty;
         }
 
-        public static string RemoveArrayPrefix(this string data)
+        public static string RemoveArraySuffix(this string data)
         {
             return data.Replace(".Array", "", StringComparison.InvariantCultureIgnoreCase);
         }

@@ -253,7 +253,7 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes
             foreach (var child in children.Where(x => x.GetType() == typeof(OpcFileNode)).Select(x => (OpcFileNode) x))
             {
                 var apiUri =
-                    ValueProviderFromParentNode.GetValueFromParentProperty(node, result, child.Name.Value.RemoveArrayPrefix());
+                    ValueProviderFromParentNode.GetValueFromParentProperty(node, result, child.Name.Value.RemoveArraySuffix());
                 ((DynamicFileInfoWebsocket)child.File).ApiUri = (Uri)apiUri;
                 child.ApplyChanges(context);
             }
@@ -267,7 +267,7 @@ namespace Norlerex.Domain.OpcUa.RealTimeNodes
                 .Select(x => (WebsocketVariableNode) x))
             {
                 object value = ValueProviderFromParentNode
-                    .GetValueFromParentProperty(node, result, child.Name.Value.RemoveArrayPrefix());
+                    .GetValueFromParentProperty(node, result, child.Name.Value.RemoveArraySuffix());
                 // A child whose source property is null keeps its previous value, status and
                 // timestamp.
                 if (value is null) continue;

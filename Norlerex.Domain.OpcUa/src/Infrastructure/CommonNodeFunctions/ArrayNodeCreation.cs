@@ -9,7 +9,7 @@ namespace Norlerex.Domain.OpcUa.Infrastructure.CommonNodeFunctions
     {
         private const string ArrayDimensionsAttributeString = "ArrayDimensionsAttribute";
         private const string DimensionPropertyName = "Dimension";
-        private const string ArrayPrefix = ".Array";
+        private const string ArraySuffix = ".Array";
         
         /// <summary>
         /// Falls back to 10 when no ArrayDimensions attribute or Dimension property is found.
@@ -39,7 +39,7 @@ namespace Norlerex.Domain.OpcUa.Infrastructure.CommonNodeFunctions
             {
                 // Removes the ".Array" suffix from the node name so it matches the property name,
                 // e.g. "Values.Array" matches "Values".
-                var prop = ((IDynamicVariableNode)thisNode.Parent).NodeDataType.GetProperties().FirstOrDefault(x => x.Name == thisNode.Name.Value.Replace(ArrayPrefix, string.Empty));
+                var prop = ((IDynamicVariableNode)thisNode.Parent).NodeDataType.GetProperties().FirstOrDefault(x => x.Name == thisNode.Name.Value.Replace(ArraySuffix, string.Empty));
                 // Attributes are matched by simple type name, so any attribute class named
                 // ArrayDimensionsAttribute qualifies, whatever its namespace.
                 attrInstance = prop?.GetCustomAttributes(true).FirstOrDefault(x => x.GetType().Name.Equals(ArrayDimensionsAttributeString, StringComparison.InvariantCultureIgnoreCase));
