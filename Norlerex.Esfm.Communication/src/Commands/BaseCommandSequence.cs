@@ -13,7 +13,7 @@ public abstract class BaseCommandSequence
     /// <summary>
     /// Poll interval in milliseconds; a wait lasts until the reply or the caller's timeout.
     /// </summary>
-    private readonly int Value = 25;
+    private readonly int PollIntervalInMilliseconds = 25;
 
     protected BaseCommandSequence()
     {
@@ -58,7 +58,7 @@ public abstract class BaseCommandSequence
             Connection.PushMessage(operation);
             // Ends early once either event fires; on expiry the loop simply stops and the method
             // returns without raising an error.
-            while (!nextStep && !cts.IsCancellationRequested) Task.Delay(TimeSpan.FromMilliseconds(Value)).Wait();
+            while (!nextStep && !cts.IsCancellationRequested) Task.Delay(TimeSpan.FromMilliseconds(PollIntervalInMilliseconds)).Wait();
 
             return result;
         }, cts.Token);
@@ -77,7 +77,7 @@ public abstract class BaseCommandSequence
             operation.OnSuccess += (s, e) => { nextStep = true; };
             operation.OnFailure += (s, e) => { nextStep = true; };
             Connection.PushMessage(operation);
-            while (!nextStep && !cts.IsCancellationRequested) Task.Delay(TimeSpan.FromMilliseconds(Value)).Wait();
+            while (!nextStep && !cts.IsCancellationRequested) Task.Delay(TimeSpan.FromMilliseconds(PollIntervalInMilliseconds)).Wait();
         }, cts.Token);
     }
 }

@@ -14,10 +14,10 @@ public class MoveCommandSequence : BaseCommandSequence
     private readonly short Speed;
     protected int TimeoutInSeconds = 60;
 
-    public MoveCommandSequence(IConnection connection, MovementMode moeMovementMode, double destination, short speed,
+    public MoveCommandSequence(IConnection connection, MovementMode movementMode, double destination, short speed,
         short movingForce)
     {
-        MovementMode = moeMovementMode;
+        MovementMode = movementMode;
         // Destination is sent in hundredths; 12.34 becomes 1234. A negative value goes as its
         // signed 32-bit pattern, as StepData.ToPayloadByteArray sends it.
         Destination = (uint)Convert.ToInt32(destination * 100);
@@ -33,7 +33,7 @@ public class MoveCommandSequence : BaseCommandSequence
         await StartOperation();
     }
 
-    private async Task WriteTeaching(MovementMode moeMovementMode, uint destination, short speed, short movingForce)
+    private async Task WriteTeaching(MovementMode movementMode, uint destination, short speed, short movingForce)
     {
         await ExecuteCommandTimeout(TimeoutInSeconds,
             new WriteTeachingCommand(Connection, MovementMode, Destination, Speed, MovingForce));

@@ -81,7 +81,7 @@ namespace Norlerex.Esfm.Communication.Commands
             if (receivedBytes.Count != 3)
                 throw new InvalidDataException($"Invalid data length:{receivedBytes.Count} ");
 
-            var yParameters = new YSignals();
+            var ySignals = new YSignals();
 
             // The first data byte carries In0 to In5 in bits 0 to 5.
             var ySignalToEvaluate = receivedBytes[1];
@@ -89,23 +89,23 @@ namespace Norlerex.Esfm.Communication.Commands
             // InputInvalidFlag in bit 7.
             var ySignalToEvaluate2 = receivedBytes[2];
 
-            yParameters.In0 = ySignalToEvaluate.GetBit(0);
-            yParameters.In1 = ySignalToEvaluate.GetBit(1);
-            yParameters.In2 = ySignalToEvaluate.GetBit(2);
-            yParameters.In3 = ySignalToEvaluate.GetBit(3);
-            yParameters.In4 = ySignalToEvaluate.GetBit(4);
-            yParameters.In5 = ySignalToEvaluate.GetBit(5);
+            ySignals.In0 = ySignalToEvaluate.GetBit(0);
+            ySignals.In1 = ySignalToEvaluate.GetBit(1);
+            ySignals.In2 = ySignalToEvaluate.GetBit(2);
+            ySignals.In3 = ySignalToEvaluate.GetBit(3);
+            ySignals.In4 = ySignalToEvaluate.GetBit(4);
+            ySignals.In5 = ySignalToEvaluate.GetBit(5);
 
-            yParameters.Hold = ySignalToEvaluate2.GetBit(0);
-            yParameters.Svon = ySignalToEvaluate2.GetBit(1);
-            yParameters.Drive = ySignalToEvaluate2.GetBit(2);
-            yParameters.Reset = ySignalToEvaluate2.GetBit(3);
-            yParameters.Setup = ySignalToEvaluate2.GetBit(4);
-            yParameters.JogMinus = ySignalToEvaluate2.GetBit(5);
-            yParameters.JogPlus = ySignalToEvaluate2.GetBit(6);
-            yParameters.InputInvalidFlag = ySignalToEvaluate2.GetBit(7);
+            ySignals.Hold = ySignalToEvaluate2.GetBit(0);
+            ySignals.Svon = ySignalToEvaluate2.GetBit(1);
+            ySignals.Drive = ySignalToEvaluate2.GetBit(2);
+            ySignals.Reset = ySignalToEvaluate2.GetBit(3);
+            ySignals.Setup = ySignalToEvaluate2.GetBit(4);
+            ySignals.JogMinus = ySignalToEvaluate2.GetBit(5);
+            ySignals.JogPlus = ySignalToEvaluate2.GetBit(6);
+            ySignals.InputInvalidFlag = ySignalToEvaluate2.GetBit(7);
 
-            return yParameters;
+            return ySignals;
         }
     }
 }
