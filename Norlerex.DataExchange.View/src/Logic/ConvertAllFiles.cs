@@ -22,11 +22,11 @@ namespace Norlerex.DataExchange.View.Logic
             AllFileConverters = allFileConverters;
         }
 
-        public void Convert(CancellationTokenSource cancellationToken)
+        public void Convert(CancellationTokenSource cancellationTokenSource)
         {
             foreach (FileToConvert file in GlobalInputParameters.FilesToConvert.Where(f => f.ConversionResult == ConversionResult.Pending))
             {
-                if (cancellationToken.IsCancellationRequested)
+                if (cancellationTokenSource.IsCancellationRequested)
                     break;
 
                 IConvertAFile converter = AllFileConverters.Converters.FirstOrDefault(c => c.SupportedExtensions.Contains(Path.GetExtension(file.FilePath), StringComparer.OrdinalIgnoreCase));

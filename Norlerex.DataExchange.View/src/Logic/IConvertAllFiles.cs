@@ -7,6 +7,6 @@ namespace Norlerex.DataExchange.View.Logic
         /// <summary>
         /// Takes the token source itself, so a running conversion can be cancelled between files.
         /// </summary>
-        void Convert(CancellationTokenSource cancellationToken);
+        void Convert(CancellationTokenSource cancellationTokenSource);
     }
 }
