@@ -95,10 +95,10 @@ namespace Norlerex.ADS.PFCI {
 		public override string Type {
 			get {
 				// get the name of this type
-				string x = GetType().ToString();
+				string typeName = GetType().ToString();
 				// Returns the text after the last dot of the full type name, for example
 				// "PFCi100".
-				return x.Substring(x.LastIndexOf(".", StringComparison.Ordinal) + 1);
+				return typeName.Substring(typeName.LastIndexOf(".", StringComparison.Ordinal) + 1);
 			}
 		}
 
