@@ -354,7 +354,7 @@ namespace Norlerex.ADS.PFCI {
 			};
 			// Read and readwrite requests are forwarded only; the answer is emitted when the
 			// matching result message arrives.
-			_ipc.Send(middata, new TimeSpan(0,0,5));
+			_ipc.Send(middata, IPCQueue.SendTimeout);
 		}
 
 		/// <summary>
@@ -375,7 +375,7 @@ namespace Norlerex.ADS.PFCI {
 				cbLengthWrite = msg.cbWriteLength,
 				data = msg.data
 			};
-			_ipc.Send(middata, new TimeSpan(0, 0, 5));
+			_ipc.Send(middata, IPCQueue.SendTimeout);
 		}
 		#endregion
 	}
