@@ -116,14 +116,14 @@ namespace Norlerex.ADS.PFCI
                                 // The success result is sent before teardown, so the caller is not
                                 // kept waiting on joined dialog threads. The finally block still
                                 // sends a second result.
-                                var wrr = new MessageDataWriteResult
+                                var writeResult = new MessageDataWriteResult
                                 {
                                     netID = ((AmsAddress)rAddr).NetId.ToString(),
                                     port = ((AmsAddress)rAddr).Port,
                                     invokeId = invokeId,
                                     adsError = 0
                                 };
-                                SendEmitWriteResult?.Invoke(wrr);
+                                SendEmitWriteResult?.Invoke(writeResult);
 
                                 Pfci.HideWindows();
                                 Pfci.Dispose();
@@ -216,14 +216,14 @@ namespace Norlerex.ADS.PFCI
             }
             finally
             {
-                var wrr = new MessageDataWriteResult
+                var writeResult = new MessageDataWriteResult
                 {
                     netID = ((AmsAddress)rAddr).NetId.ToString(),
                     port = ((AmsAddress)rAddr).Port,
                     invokeId = invokeId,
                     adsError = (uint)AdsError
                 };
-                SendEmitWriteResult?.Invoke(wrr);
+                SendEmitWriteResult?.Invoke(writeResult);
             }
         }
         /// <summary>
@@ -278,7 +278,7 @@ namespace Norlerex.ADS.PFCI
             }
             finally
             {
-                MessageDataReadResult rrr = new MessageDataReadResult
+                MessageDataReadResult readResult = new MessageDataReadResult
                 {
                     netID = ((AmsAddress)rAddr).NetId.ToString(),
                     port = ((AmsAddress)rAddr).Port,
@@ -286,7 +286,7 @@ namespace Norlerex.ADS.PFCI
                     invokeId = invokeId,
                     adsError = (uint)readError
                 };
-                SendEmitReadResult?.Invoke(rrr);
+                SendEmitReadResult?.Invoke(readResult);
             }
         }
         /// <summary>
@@ -302,14 +302,14 @@ namespace Norlerex.ADS.PFCI
         public void ThreadFuncAdsReadWrite(object rAddr, uint invokeId, uint aGroup, uint aIndex, uint cbReadLength, uint cbWriteLength, byte[] data)
         {
             // The request data is echoed back, and no error code is set.
-            MessageDataReadWriteResult rwr = new MessageDataReadWriteResult
+            MessageDataReadWriteResult readWriteResult = new MessageDataReadWriteResult
             {
                 data = data,
                 invokeId = invokeId,
                 netID = ((AmsAddress)rAddr).NetId.ToString(),
                 port = ((AmsAddress)rAddr).Port
             };
-            SendEmitReadWriteResult?.Invoke(rwr);
+            SendEmitReadWriteResult?.Invoke(readWriteResult);
         }
 
         #endregion
