@@ -80,10 +80,10 @@ namespace Norlerex.IPCLib
 
                 using (var ms = new MemoryStream(data))
                 {
-                    using (var bw = new BinaryReader(ms, Encoding.UTF8))
+                    using (var reader = new BinaryReader(ms, Encoding.UTF8))
                     {
-                        pro.FullName = bw.ReadString();
-                        pro.Data = bw.ReadString();
+                        pro.FullName = reader.ReadString();
+                        pro.Data = reader.ReadString();
                     }
                 }
 
