@@ -221,10 +221,10 @@ namespace Norlerex.IPCLib
                         {
                             try { reader.ReadString(); reader.ReadString(); }
                             catch (System.IO.EndOfStreamException) { break; }
-                            var one = new byte[reader.BaseStream.Position - done];
-                            Array.Copy(received, done, one, 0, one.Length);
+                            var messageBytes = new byte[reader.BaseStream.Position - done];
+                            Array.Copy(received, done, messageBytes, 0, messageBytes.Length);
                             done = (int)reader.BaseStream.Position;
-                            Recieved?.Invoke(ObjectSerializer.ToObject(one));
+                            Recieved?.Invoke(ObjectSerializer.ToObject(messageBytes));
                         }
                     }
 
