@@ -31,8 +31,8 @@ namespace Norlerex.ADSHttp.AST12.XP
         /// </summary>
         public override FieldBusSettings ReadFieldBusSetting()
         {
-            var settingsCHttp = FieldbusSettingsService.GetFieldbusSettings().Result;
-            var retCSd = new FieldBusSettings
+            var controllerSettings = FieldbusSettingsService.GetFieldbusSettings().Result;
+            var hostSettings = new FieldBusSettings
             {
                 IpAddress = new string('\0', 17),
                 Subnet = new string('\0', 17),
@@ -40,52 +40,52 @@ namespace Norlerex.ADSHttp.AST12.XP
                 StationName = new string('\0', 17)
             };
             // In None mode every type is None and the address fields stay NUL-filled.
-            if (settingsCHttp.FieldbusMode == FieldbusMode.FbNone)
+            if (controllerSettings.FieldbusMode == FieldbusMode.FbNone)
             {
-                retCSd.FieldBusMode = FieldBusMode.FbNone;
-                retCSd.FieldBusFieldBusType = FieldBusFieldBusType.FbNoFieldbusModule;
-                retCSd.FieldBusEthernetType = FieldBusEthernetType.FbNoNetworkModule;
-                return retCSd;
+                hostSettings.FieldBusMode = FieldBusMode.FbNone;
+                hostSettings.FieldBusFieldBusType = FieldBusFieldBusType.FbNoFieldbusModule;
+                hostSettings.FieldBusEthernetType = FieldBusEthernetType.FbNoNetworkModule;
+                return hostSettings;
             }
-            if (settingsCHttp is FieldbusSettingsProfibus profibusSettings)
+            if (controllerSettings is FieldbusSettingsProfibus profibusSettings)
             {
-                retCSd.ProfibusAddress = profibusSettings.ProfibusAddress;
-                retCSd.FieldBusMode = FieldBusMode.FbFieldBus;
-                retCSd.FieldBusFieldBusType = FieldBusFieldBusType.FbTypeProfibus;
-                retCSd.FieldBusEthernetType = FieldBusEthernetType.FbNoNetworkModule;
-                return retCSd;
+                hostSettings.ProfibusAddress = profibusSettings.ProfibusAddress;
+                hostSettings.FieldBusMode = FieldBusMode.FbFieldBus;
+                hostSettings.FieldBusFieldBusType = FieldBusFieldBusType.FbTypeProfibus;
+                hostSettings.FieldBusEthernetType = FieldBusEthernetType.FbNoNetworkModule;
+                return hostSettings;
             }
-            if (settingsCHttp is FieldbusSettingsProfinet profinetSettings)
+            if (controllerSettings is FieldbusSettingsProfinet profinetSettings)
             {
                 // PadRight only pads and never truncates. A value longer than 17 characters is
                 // passed on at full length, and a null value throws.
-                retCSd.IpAddress = profinetSettings.IpAddress.PadRight(17, '\0');
-                retCSd.Subnet = profinetSettings.Subnet.PadRight(17, '\0');
-                retCSd.Gateway = profinetSettings.Gateway.PadRight(17, '\0');
-                retCSd.StationName = profinetSettings.StationName.PadRight(17, '\0');
-                retCSd.FieldBusMode = FieldBusMode.FbNetwork;
-                retCSd.FieldBusFieldBusType = FieldBusFieldBusType.FbNoFieldbusModule;
-                retCSd.FieldBusEthernetType = FieldBusEthernetType.FbTypeProfinet;
-                return retCSd;
+                hostSettings.IpAddress = profinetSettings.IpAddress.PadRight(17, '\0');
+                hostSettings.Subnet = profinetSettings.Subnet.PadRight(17, '\0');
+                hostSettings.Gateway = profinetSettings.Gateway.PadRight(17, '\0');
+                hostSettings.StationName = profinetSettings.StationName.PadRight(17, '\0');
+                hostSettings.FieldBusMode = FieldBusMode.FbNetwork;
+                hostSettings.FieldBusFieldBusType = FieldBusFieldBusType.FbNoFieldbusModule;
+                hostSettings.FieldBusEthernetType = FieldBusEthernetType.FbTypeProfinet;
+                return hostSettings;
             }
-            if (settingsCHttp is FieldbusSettingsEthernetIp ethernetSettings)
+            if (controllerSettings is FieldbusSettingsEthernetIp ethernetSettings)
             {
-                retCSd.IpAddress = ethernetSettings.IpAddress.PadRight(17, '\0');
-                retCSd.Subnet = ethernetSettings.Subnet.PadRight(17, '\0');
-                retCSd.Gateway = ethernetSettings.Gateway.PadRight(17, '\0');
-                retCSd.DHCP = ethernetSettings.Dhcp == FbDhcp.Active;
-                retCSd.BOOTP = ethernetSettings.Bootp == FbBootp.Active;
-                retCSd.FieldBusMode = FieldBusMode.FbNetwork;
-                retCSd.FieldBusFieldBusType = FieldBusFieldBusType.FbNoFieldbusModule;
-                retCSd.FieldBusEthernetType = FieldBusEthernetType.FbTypeEthernetIp;
-                return retCSd;
+                hostSettings.IpAddress = ethernetSettings.IpAddress.PadRight(17, '\0');
+                hostSettings.Subnet = ethernetSettings.Subnet.PadRight(17, '\0');
+                hostSettings.Gateway = ethernetSettings.Gateway.PadRight(17, '\0');
+                hostSettings.DHCP = ethernetSettings.Dhcp == FbDhcp.Active;
+                hostSettings.BOOTP = ethernetSettings.Bootp == FbBootp.Active;
+                hostSettings.FieldBusMode = FieldBusMode.FbNetwork;
+                hostSettings.FieldBusFieldBusType = FieldBusFieldBusType.FbNoFieldbusModule;
+                hostSettings.FieldBusEthernetType = FieldBusEthernetType.FbTypeEthernetIp;
+                return hostSettings;
             }
             // Any settings type not matched above is reported as the network module no branch above
             // names (the enums hold no Modbus).
-            retCSd.FieldBusMode = FieldBusMode.FbNetwork;
-            retCSd.FieldBusFieldBusType = FieldBusFieldBusType.FbNoFieldbusModule;
-            retCSd.FieldBusEthernetType = FieldBusEthernetType.FbTypeEthercat;
-            return retCSd;
+            hostSettings.FieldBusMode = FieldBusMode.FbNetwork;
+            hostSettings.FieldBusFieldBusType = FieldBusFieldBusType.FbNoFieldbusModule;
+            hostSettings.FieldBusEthernetType = FieldBusEthernetType.FbTypeEthercat;
+            return hostSettings;
         }
 
         /// <summary>
