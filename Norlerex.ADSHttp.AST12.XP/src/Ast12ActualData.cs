@@ -54,9 +54,9 @@ namespace Norlerex.ADSHttp.AST12.XP
             {
                 // Blocks on the async service call, so the host thread waits until the controller
                 // answers.
-                var service = LatestFinalValueObjectService.GetLatestFinalValueObject().GetAwaiter().GetResult();
-                var structAsPar = LatestFinalValuesMapper.CreateFromRestApi(service);
-                return JsonConvert.SerializeObject(structAsPar);
+                var restValue = LatestFinalValueObjectService.GetLatestFinalValueObject().GetAwaiter().GetResult();
+                var latestFinalValue = LatestFinalValuesMapper.CreateFromRestApi(restValue);
+                return JsonConvert.SerializeObject(latestFinalValue);
             }
             catch (Exception e)
             {
