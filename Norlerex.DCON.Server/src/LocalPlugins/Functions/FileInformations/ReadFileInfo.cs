@@ -19,9 +19,7 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.FileInformations
             int iModificationDateTime = ToUnixTime(FileSystem.File.GetLastWriteTime(file));
             long lSizeInBytes = FileSystem.FileInfo.New(file).Length;
 
-            var st_GetFileInfo = new ST_GetFileInfo {CreationDateTime = iCrationDateTime, ModificationDateTime = iModificationDateTime, FileSize = lSizeInBytes.ToString()};
-
-            return st_GetFileInfo;
+            return new ST_GetFileInfo {CreationDateTime = iCrationDateTime, ModificationDateTime = iModificationDateTime, FileSize = lSizeInBytes.ToString()};
         }
 
         public static int ToUnixTime(DateTime date)

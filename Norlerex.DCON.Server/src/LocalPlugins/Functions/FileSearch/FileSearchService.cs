@@ -73,9 +73,7 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.FileSearch
 			Logger.LogDebug("[SearchFiles] Look for '" + input.SearchString + "' in directory '" + input.SearchPath + "' older than " + input.FindFilesOlderThan.ToShortDateString() + " " + input.FindFilesOlderThan.ToShortTimeString());
 			var searchOption = input.RecursiveSearch ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
 
-			var results = FileSystem.Directory.GetFiles(input.SearchPath, input.SearchString, searchOption).Where(x => FileSystem.FileInfo.New(x).CreationTime <= input.FindFilesOlderThan);
-          
-			return results;
+			return FileSystem.Directory.GetFiles(input.SearchPath, input.SearchString, searchOption).Where(x => FileSystem.FileInfo.New(x).CreationTime <= input.FindFilesOlderThan);
 		}
 
 		private static FileSearchInput GetFileSearchInputFromPlc(byte[] data)

@@ -54,8 +54,7 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.PdfSignature
                         
                         if (!string.IsNullOrWhiteSpace(timestampServerUrl))
                         {
-                            var tsas = new TimestampSettings(timestampServerUrl, null, DigestHashAlgorithm.Sha1);
-                            pkcs.TimestampSettings = tsas;
+                            pkcs.TimestampSettings = new TimestampSettings(timestampServerUrl, null, DigestHashAlgorithm.Sha1);
                         }
 
                         var signature1 = new DocMDPSignature(pkcs, DocMDPAccessPermissions.NoChanges);

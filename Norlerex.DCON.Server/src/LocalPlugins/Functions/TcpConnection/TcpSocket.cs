@@ -77,9 +77,7 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.TcpConnection
 				} while (!(response.Contains(delimiter) || count <= 0));
 
 
-				var result = CommonToolsExtensions.Trim0(Encoding.UTF8.GetString(memoryStream.ToArray()));
-
-				return result;
+				return CommonToolsExtensions.Trim0(Encoding.UTF8.GetString(memoryStream.ToArray()));
 			}
 		}
 
