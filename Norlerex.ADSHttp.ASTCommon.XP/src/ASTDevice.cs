@@ -665,8 +665,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
     				case 0x205:		// Controller Tool Write
 					    try
 					    {
-						    ST_StringKeyValuePair t = ByteFunctions.ToStructure<ST_StringKeyValuePair>(data);
-						    rc = toolData.WriteValue(t);
+						    rc = toolData.WriteValue(ByteFunctions.ToStructure<ST_StringKeyValuePair>(data));
 					    }
 					    catch (NotImplementedException)
 					    {
@@ -681,8 +680,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 				    case 0x305:		               // System Parameter Write
 					    try
 					    {
-						    ST_StringKeyValuePair t = ByteFunctions.ToStructure<ST_StringKeyValuePair>(data);
-						    rc = systemData.WriteValue(t);
+						    rc = systemData.WriteValue(ByteFunctions.ToStructure<ST_StringKeyValuePair>(data));
 					    }
 					    catch (NotImplementedException)
 					    {

@@ -77,9 +77,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP.AST10 {
         int strAnfang = str.IndexOf(Pre, StringComparison.InvariantCultureIgnoreCase);
         int strLastPreIndex = str.LastIndexOf(Pre, StringComparison.InvariantCultureIgnoreCase);
         int strEnde = str.IndexOf(";", strLastPreIndex, StringComparison.Ordinal);
-        string strInput = str.Substring(strAnfang, strEnde - strAnfang);
-
-        str = strInput;
+        str = str.Substring(strAnfang, strEnde - strAnfang);
         var key = @"-";
         while (key.Length > 0) {
           key = GetKeyValue(Pre, str, EndDel);
