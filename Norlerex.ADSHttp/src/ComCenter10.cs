@@ -26,8 +26,7 @@ namespace Norlerex.ADSHttp
         {
             try
             {
-                String mc = IP.ToString();
-                cc10 = new CC10Device(mc);
+                cc10 = new CC10Device(IP.ToString());
 
             }
             catch (Exception e)
