@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Norlerex.ADSHttp.AST;
 using Norlerex.ADSHttp.AST12.XP;
+using Norlerex.ADSHttp.ASTCommon.XP;
 using Norlerex.DCON.Server;
 using Norlerex.DCON.Server.Infrastructure;
 using Norlerex.UI.Language;
@@ -90,7 +91,7 @@ namespace Norlerex.ASTUPLD
                         rAddr = null,
                         invokeId = 0,
                         MustSendAnswerToPLC = false, //nicht senden
-                        indexGroup = 1840,
+                        indexGroup = AST_WriteOffsets.RestoreScrewPrograms,
                         indexOffset = 1, //0 fuer AST30 & 1-Write fuer AST40
                         data = Encoding.UTF8.GetBytes(fileToUpload)
                     };
