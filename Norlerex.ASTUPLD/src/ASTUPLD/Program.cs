@@ -118,7 +118,7 @@ namespace Norlerex.ASTUPLD
             {
                 // Also reached when the controller at the address cannot be detected, not only for
                 // a wrong type name.
-                Console.WriteLine("Error: unsupported device type: '"+ typeOfController + "'. Supported are 'AST10','AST11', 'AST12','AST40' or 'ASTi40'");
+                Console.WriteLine("Error: unsupported device type: '"+ typeOfController + "'. Supported are " + SupportedDevices);
                 return -2;
             }
 
@@ -204,7 +204,7 @@ namespace Norlerex.ASTUPLD
             Console.WriteLine("----------------------------------------------------------------");
             Console.WriteLine("usage:  astupld.exe IP TYPE FILE\n");
             Console.WriteLine("   IP   =   IP-Address of device");
-            Console.WriteLine("   TYPE =   'AST10','AST11', 'AST12','AST40' or 'ASTi40'");
+            Console.WriteLine("   TYPE =   " + SupportedDevices);
             Console.WriteLine("   FILE =   full path to file which should be uploaded");
             Console.WriteLine("           (if path contains spaces please surround it with quotation marks)");
             Console.WriteLine("\nPossible Return values:");
