@@ -86,7 +86,7 @@ namespace Norlerex.ASTUPLD
 
                     // Index group 1840 is the upload request; the data is the file path, not the
                     // file content, so it must be readable by this process.
-                    MessageBuffer val = new MessageBuffer
+                    MessageBuffer uploadRequest = new MessageBuffer
                     {
                         rAddr = null,
                         invokeId = 0,
@@ -97,7 +97,7 @@ namespace Norlerex.ASTUPLD
                     };
 
                     // Synchronous, so adsError is final when the call returns.
-                    device.Write_Synchronous(val);
+                    device.Write_Synchronous(uploadRequest);
 
                     if (device.adsError != 0)
                     {
