@@ -178,8 +178,7 @@ namespace Norlerex.DCON.Server.Infrastructure
         {
             try
             {
-                Type[] types = assembly.GetExportedTypes();
-                return types;
+                return assembly.GetExportedTypes();
             }
             catch (ReflectionTypeLoadException e)
             {
