@@ -116,7 +116,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Ethern
         {
             var readResult = await FieldBusFunctions.GetParameterAsync(FlagsAddress, FlagsReadLength);
             // Two bytes joined low byte first, the reverse of the write in WriteSettings.
-            return readResult[0] | ((int)readResult[1] << 8);
+            return readResult[0] | (readResult[1] << 8);
         }
 
     }
