@@ -148,7 +148,7 @@ namespace Norlerex.Pks.WebApi.EventHub.Industry40.Protocols.Webhook
         /// <returns> the http client handler.</returns>
         private HttpClientHandler GetHttpClientHandler()
         {
-            var handler = new HttpClientHandler()
+            return new HttpClientHandler()
             {
                 ServerCertificateCustomValidationCallback =
                 (httpRequestMessage, cert, cetChain, policyErrors) =>
@@ -161,7 +161,6 @@ namespace Norlerex.Pks.WebApi.EventHub.Industry40.Protocols.Webhook
                         return false;
                 }
             };
-            return handler;
         }
 
         /// <inheritdoc />
