@@ -38,8 +38,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Validation
         private static ErrorFailedEntry ToErrorMessage(ValidationFailure entry)
         {
             var returnObject = new ErrorFailedEntry();
-            var errorMessage = entry.ErrorMessage;
-            returnObject.Description = errorMessage;
+            returnObject.Description = entry.ErrorMessage;
             return returnObject;
         }
     }

@@ -106,8 +106,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Barcode.Storage
             if (barCode == null)
                 return null;
 
-            var recipes = GetRecipes(barCodeId);
-            barCode.Recipes = recipes;
+            barCode.Recipes = GetRecipes(barCodeId);
             return barCode;
         }
 

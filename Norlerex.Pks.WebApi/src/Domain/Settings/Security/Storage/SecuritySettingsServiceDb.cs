@@ -23,8 +23,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Security.Storage
             if (SecuritySettingsDb != null)
                 return SecuritySettingsDb;
 
-            var securitySettingsDb = DataAccess.FirstOrDefault<SecuritySettingsDb>("Select * from SecuritySettingsDb LIMIT 1", null);
-            SecuritySettingsDb = securitySettingsDb;
+            SecuritySettingsDb = DataAccess.FirstOrDefault<SecuritySettingsDb>("Select * from SecuritySettingsDb LIMIT 1", null);
 
             return SecuritySettingsDb;
         }

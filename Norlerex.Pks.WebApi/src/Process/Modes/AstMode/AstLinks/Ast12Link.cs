@@ -86,8 +86,7 @@ namespace Norlerex.Pks.WebApi.Process.Modes.AstMode.AstLinks
             var astResult = new AstResult();
             var date = GetValue("#001", firstLine, secondline);
             var time = GetValue("#002", firstLine, secondline);
-            var dateTime = ParseDateTime(date, time);
-            astResult.StartedAt = dateTime;
+            astResult.StartedAt = ParseDateTime(date, time);
             astResult.AstResultCode = GetValue("#004", firstLine, secondline);
             astResult.ProcessTime = GetValue("#005", firstLine, secondline);
             astResult.Torque1 = GetValue("#010", firstLine, secondline);

@@ -80,8 +80,7 @@ namespace Norlerex.Pks.WebApi.Process.Modes.AstMode.AstLinks
             var astResult = new AstResult();
             var dateString = SafeToString.SafeGet(splittetResult, 0);
             var timeString = SafeToString.SafeGet(splittetResult, 1);
-            var dateTime = ParseDateTime(dateString, timeString);
-            astResult.StartedAt = dateTime;
+            astResult.StartedAt = ParseDateTime(dateString, timeString);
             astResult.AstResultCode = SafeToString.SafeGet(splittetResult, 3);
             astResult.ProcessTime = SafeToString.SafeGet(splittetResult, 4);
             astResult.Torque1 = SafeToString.SafeGet(splittetResult, 9);
