@@ -58,9 +58,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
         /// </summary>
         public async Task<bool> SetParameterAsync(ushort startAddress, byte[] outBytes)
         {
-            const int maximumWriteDataSize = 123;
-
-            if (outBytes.Length <= maximumWriteDataSize)
+            if (outBytes.Length <= FieldbusMaximumWriteSize)
             {
                 ushort[] drivingInputRegisters = ByteArrayToUShortArray(outBytes);
 
@@ -95,12 +93,10 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.Fieldbus.Infras
         /// </summary>
         public async Task<bool> WriteBlock(byte[] outBytes)
         {
-            const int outputAddress = 2002;
-
             ushort[] drivingInputRegisters = ByteArrayToUShortArray(outBytes);
 
 
-            await ModbusSerialMaster.WriteMultipleRegistersAsync(SlaveAddress, outputAddress, drivingInputRegisters);
+            await ModbusSerialMaster.WriteMultipleRegistersAsync(SlaveAddress, OutputAddressFix, drivingInputRegisters);
 
             return false;
         }
