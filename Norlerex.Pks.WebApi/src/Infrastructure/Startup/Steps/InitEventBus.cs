@@ -24,8 +24,8 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Startup.Steps
 
         public Task Execute()
         {
-            var _mqttService = (IAsyncSubscriptionService) ServiceProvider.GetService(typeof(IAsyncSubscriptionService));
-            _mqttService.Init("Norlerex.Pks.WebApi", ServiceProvider);
+            var asyncSubscriptionService = (IAsyncSubscriptionService) ServiceProvider.GetService(typeof(IAsyncSubscriptionService));
+            asyncSubscriptionService.Init("Norlerex.Pks.WebApi", ServiceProvider);
             return Task.CompletedTask;
         }
     }
