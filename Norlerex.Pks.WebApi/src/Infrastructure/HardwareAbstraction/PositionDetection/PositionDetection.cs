@@ -49,7 +49,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PositionDetecti
                 // Waits 10 s before the first read. The diagnostic setting is read once here, so
                 // later changes are not seen by this loop.
                 Thread.Sleep(PoolingTimes.WaitForPoolingAfterStart);
-                var isVerysensitive = DiagnosticSettingsService.GetDiagnosticSetting();
+                var diagnosticSetting = DiagnosticSettingsService.GetDiagnosticSetting();
                 // Starts from a default WorldPosition, so the first reading is published unless it
                 // compares equal to that default.
                 var oldPosition = new WorldPosition();
@@ -68,7 +68,7 @@ namespace Norlerex.Pks.WebApi.Infrastructure.HardwareAbstraction.PositionDetecti
                         
                         // Compares against the last published position, not the last read. Slow
                         // drift therefore triggers a publish once it adds up past the threshold.
-                        if (!newPosition.EqualsWorldCoordinate(oldPosition, isVerysensitive.DigitsDifferenceBetweenNotification))
+                        if (!newPosition.EqualsWorldCoordinate(oldPosition, diagnosticSetting.DigitsDifferenceBetweenNotification))
                         {
                             await AsyncEventPublisher.Publish(new NewPosition
                             {
