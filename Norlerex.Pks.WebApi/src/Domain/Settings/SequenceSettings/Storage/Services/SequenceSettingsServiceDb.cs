@@ -39,8 +39,7 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.SequenceSettings.Storage.Services
 
             ItemInDatabase = sequenceSettingsDb;
 
-            var sequenceSettingsChanged = new SequenceSettingsChangedEvent(sequenceSettingsDb);
-            await StartPart.HandleEvent(sequenceSettingsChanged);
+            await StartPart.HandleEvent(new SequenceSettingsChangedEvent(sequenceSettingsDb));
         }
     }
 }
