@@ -61,7 +61,7 @@ namespace Norlerex.Pks.WebApi.EventHub.WebSockets
                 }
                 else
                 {
-                    context.Response.StatusCode = 400;
+                    context.Response.StatusCode = StatusCodes.Status400BadRequest;
                 }
             }
             catch { }

@@ -86,7 +86,7 @@ public class WideAreaNetworkAccessMiddleware
     protected virtual async Task HandleUnAllowedResponse(HttpResponse response)
     {
         response.Clear();
-        response.StatusCode = 403;
+        response.StatusCode = StatusCodes.Status403Forbidden;
         response.ContentType = "text/html";
 
         // The body is empty; the write only completes the 403 response without passing the request
