@@ -93,8 +93,7 @@ namespace Norlerex.Pks.Website.Areas.Account.Login
 
 				await AuthenticationAndSignIn.AuthenticationAndSignInUser(loginModel.Name, loginModel.Password, HttpContext);
 
-				Uri returnUrl = loginModel.ReturnUrl == null ? null : loginModel.ReturnUrl;
-				return RedirectToLocalOrHome(returnUrl);
+				return RedirectToLocalOrHome(loginModel.ReturnUrl);
 			}
 			catch(Exception e)
 			{
