@@ -5,7 +5,7 @@ using Microsoft.AspNetCore.Mvc;
 
 namespace Norlerex.Pks.Website.Areas.Infrastructure
 {
-    [Area("Infrastructure")]
+    [Area(InfrastructureBaseController.AreaName)]
     [Authorize(Policy = "SettingsPolicy")]
     public class DownloadController : DownloadBaseController
     {

@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Mvc;
 
 namespace Norlerex.Pks.Website.Areas.Infrastructure
 {
-    [Area("Infrastructure")]
+    [Area(AreaName)]
     [Authorize(Policy = "SettingsPolicy")]
     public class InfrastructureBaseController : Controller
     {

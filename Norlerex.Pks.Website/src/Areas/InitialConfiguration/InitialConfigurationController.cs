@@ -15,7 +15,7 @@ using System.Threading.Tasks;
 
 namespace Norlerex.Pks.Website.Areas.InitialConfiguration
 {
-    [Area("InitialConfiguration")]
+    [Area(AreaName)]
     [AllowAnonymous]
     public class InitialConfigurationController : Controller
     {

@@ -7,7 +7,7 @@ namespace Norlerex.Pks.Website.Areas.ProcessData
     /// Every controller in this area inherits the area route and the SettingsPolicy check from
     /// here.
     /// </summary>
-    [Area("ProcessData")]
+    [Area(AreaName)]
     [Authorize(Policy = "SettingsPolicy")]
     public class ProcessDataBaseController : Controller
     {
