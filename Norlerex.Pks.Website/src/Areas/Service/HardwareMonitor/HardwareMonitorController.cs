@@ -15,7 +15,7 @@ using ExtensionMethods = Norlerex.Pks.Website.Infrastructure.Alerts.AlertExtensi
 namespace Norlerex.Pks.Website.Areas.Service.HardwareMonitor 
 {
     /// <summary>
-    /// Live hardware monitor; switching outputs needs the Tester level or higher.
+    /// Live hardware monitor; switching outputs needs the Supervisor level or higher.
     /// </summary>
     public sealed class HardwareMonitorController : ServiceBaseController
     {

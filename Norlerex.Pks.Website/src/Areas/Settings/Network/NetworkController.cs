@@ -120,7 +120,7 @@ namespace Norlerex.Pks.Website.Areas.Settings.Network
             // null.
             if (saved is NetworkSettingStatic settingStatic)
             {
-                // A static setting is always shown as Static, whatever its stored mode says.
+                // A static setting is always shown as Manual, whatever its stored mode says.
                 model.SelectedAssignNetworkConfigBy = AssignNetworkConfig.Manual;
                 model.IpAddress = settingStatic.IpAddress;
                 model.Subnet = settingStatic.Subnet;
