@@ -330,7 +330,7 @@ public sealed class CreateOrEditController : SequencesBaseController
         viewModel.DefaultTemplate.RetryOnNio.ProgramNumberScrewdriver = 15;
         viewModel.DefaultTemplate.RetryOnNio.RetryCountOnNioUntilPartFailure = 3;
 
-        // All three axes are checked by default with medium tolerance.
+        // All three axes are checked by default with standard tolerance.
         viewModel.DefaultTemplate.InterpretZCoordinate = true;
         viewModel.DefaultTemplate.InterpretYCoordinate = true;
         viewModel.DefaultTemplate.InterpretXCoordinate = true;
