@@ -94,7 +94,7 @@ namespace Norlerex.Smart.Website.Infrastructure.Middleware
         protected virtual async Task HandleUnAllowedResponse(HttpResponse response)
         {
             response.Clear();
-            response.StatusCode = 403;
+            response.StatusCode = StatusCodes.Status403Forbidden;
             response.ContentType = "text/html";
 
             await response.WriteAsync("");

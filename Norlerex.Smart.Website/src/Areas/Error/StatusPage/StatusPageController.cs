@@ -33,7 +33,7 @@ namespace Norlerex.Smart.Website.Areas.Error.StatusPage
         {
             try
             {
-                if (statusCode == 404 || statusCode == 500)
+                if (statusCode == StatusCodes.Status404NotFound || statusCode == StatusCodes.Status500InternalServerError)
                 {
                     StatusPageViewModel viewModel = new StatusPageViewModel {StatusCode = statusCode.Value};
                     return View("Index", viewModel);
