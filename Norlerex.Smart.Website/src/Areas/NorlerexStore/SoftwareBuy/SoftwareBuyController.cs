@@ -13,7 +13,7 @@ using System.Threading.Tasks;
 namespace Norlerex.Smart.Website.Areas.NorlerexStore.SoftwareBuy
 {
     /// <summary>
-    /// Store page that lists the modules in the Buy category.
+    /// Store page that lists the modules in the OptionalSoftware category.
     /// </summary>
     public sealed class SoftwareBuyController : NorlerexStoreBaseController
     {
@@ -40,7 +40,7 @@ namespace Norlerex.Smart.Website.Areas.NorlerexStore.SoftwareBuy
             try
             {
                 var modules = await this.ActivatableModulesService.GetActivatableModules();
-                // Only modules in the Buy category are shown on this page.
+                // Only modules in the OptionalSoftware category are shown on this page.
                 modules =  modules.Where(x => x.Category == ActivatableModuleCategory.OptionalSoftware).ToList();
                 SoftwareBuyViewModel model = new SoftwareBuyViewModel(modules);
                 return View("Index", model);

@@ -19,7 +19,7 @@ namespace Norlerex.Smart.Website.Areas.Settings.General
             TranslationService = translationService;
         }
         /// <summary>
-        /// message is a translation key shown as an alert for Failure or Success; tabNumber selects
+        /// message is a translation key shown as an alert for Error or Success; tabNumber selects
         /// the open tab.
         /// </summary>
         public IActionResult Index(string message, AlertType alertType, int tabNumber = 0)

@@ -68,7 +68,7 @@ public sealed class AuthenticationViewModelValidator : AbstractValidator<Authent
 {
     public AuthenticationViewModelValidator()
     {
-        // Both rules apply only in UsernamePassword mode; in other modes empty credentials pass
+        // Both rules apply only in ByCredentials mode; in other modes empty credentials pass
         // and are saved as they are.
         RuleFor(x => x.UserName).NotNull().NotEmpty().MaximumLength(255)
             .When(x => x.AuthenticationMode == AuthenticationMode.ByCredentials);

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace Norlerex.Smart.Website.Infrastructure.Internationalisation.EnumTranslation.Providers
 {
     /// <summary>
-    /// Maps LoggingSetting values to translation keys. Option order is ErrorOnly, Never, Always,
+    /// Maps LoggingSetting values to translation keys. Option order is OnlyAtError, Never, Always,
     /// following the Add calls.
     /// </summary>
     public class LoggingSettingsProvider
@@ -23,7 +23,7 @@ namespace Norlerex.Smart.Website.Infrastructure.Internationalisation.EnumTransla
         public IEnumerable<SelectListItem> All()
         {
             var returnValue = new List<SelectListItem>();
-            // Item values are enum member names such as "ErrorOnly", not numbers, so renaming a
+            // Item values are enum member names such as "OnlyAtError", not numbers, so renaming a
             // member changes the posted value.
             foreach (var translation in Translations)
             {
