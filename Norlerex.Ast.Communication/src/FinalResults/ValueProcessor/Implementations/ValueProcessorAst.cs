@@ -93,8 +93,8 @@ namespace Norlerex.Ast.Communication.FinalResults.ValueProcessor.Implementations
             finalResult.CreatedAt = ValueProcessorUtilities.GetDateTimeFromFinalValues(values[this.ExecutedAtDateColumnIndex], values[this.ExecutedAtTimeColumnIndex]);
 
             var processStatus = values[this.ProcessStatusColumnIndex];
-            // Only status "0" counts as Ok; any other value, including an empty string, counts as
-            // Nok.
+            // Only status "0" counts as Io; any other value, including an empty string, counts as
+            // Nio.
             finalResult.ProcessStatus = processStatus.IsTheSameIgnoreCase("0") ? ProcessStatus.Io : ProcessStatus.Nio;
 
             finalResult.HardwareType = this.GetHardwareType();
