@@ -39,11 +39,11 @@ namespace Norlerex.Mvc.Core.Extensions.Security
         /// </summary>
         public static string GetUserId(this ClaimsPrincipal principal)
         {
-            Claim? claim = principal.Claims.FirstOrDefault(IsName);
+            Claim? claim = principal.Claims.FirstOrDefault(IsNameIdentifier);
             return claim != null ? claim.Value : string.Empty;
         }
 
-        private static bool IsName(Claim x)
+        private static bool IsNameIdentifier(Claim x)
         {
             return x.Type.IsTheSameIgnoreCase(ClaimTypes.NameIdentifier);
         }
