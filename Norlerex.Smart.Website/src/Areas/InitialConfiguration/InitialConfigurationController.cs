@@ -1,4 +1,5 @@
 using Norlerex.Smart.Services.Hardware.Internal.KeyValueStorage;
+using Norlerex.Smart.Website.Areas.Home;
 using Norlerex.Smart.Website.Areas.InitialConfiguration.Logic;
 using Norlerex.Smart.Website.Areas.InitialConfiguration.ViewModels;
 using Norlerex.Smart.Website.Infrastructure.Alerts;
@@ -37,7 +38,7 @@ public class InitialConfigurationController : Controller
 
         if (string.IsNullOrEmpty(presentKey)) 
         { 
-            Uri forwardUrl = returnUrl ?? new Uri(Url.Action("Index", "Home", new { area = "Home" })!, UriKind.RelativeOrAbsolute);
+            Uri forwardUrl = returnUrl ?? new Uri(Url.Action("Index", "Home", new { area = HomeBaseController.AreaName })!, UriKind.RelativeOrAbsolute);
             
             //load settings
             WizardViewModel setting = await SettingLoader.LoadSetting(forwardUrl);
@@ -50,7 +51,7 @@ public class InitialConfigurationController : Controller
         }
 
         // No wizard needed
-        return Redirect(Url.Action("Index", "Home", new { area = "Home"} )!);
+        return Redirect(Url.Action("Index", "Home", new { area = HomeBaseController.AreaName } )!);
     }
 
     public async Task<IActionResult> ChangeLanguage([FromBody] WizardViewModel model)
@@ -145,6 +146,6 @@ public class InitialConfigurationController : Controller
 
     public IActionResult Skip(string redirectUrl) => Url.IsLocalUrl(redirectUrl)
         ? LocalRedirect(redirectUrl)
-        : Redirect(Url.Action("Index", "Home", new { area = "Home" })!);
+        : Redirect(Url.Action("Index", "Home", new { area = HomeBaseController.AreaName })!);
 
 }

@@ -1,4 +1,6 @@
 using Norlerex.Smart.Services.Hardware.Internal.KeyValueStorage;
+using Norlerex.Smart.Website.Areas.Home;
+using Norlerex.Smart.Website.Areas.InitialConfiguration;
 using Microsoft.AspNetCore.Authentication;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
@@ -25,9 +27,9 @@ public class StartController : StartBaseController
         if (await IsFirstStartOfCustomerSite())
         {            
             // The returnUrl is passed on so the target page can send the user back afterwards.
-            return RedirectToAction("Index", "InitialConfiguration", new { area = "InitialConfiguration", returnUrl });
+            return RedirectToAction("Index", "InitialConfiguration", new { area = InitialConfigurationController.AreaName, returnUrl });
         }
-        return RedirectToAction("Index", "Home", new { area = "Home", returnUrl });
+        return RedirectToAction("Index", "Home", new { area = HomeBaseController.AreaName, returnUrl });
     }
 
     protected virtual Task SignOutAsync(string norlerexSecurityScheme)

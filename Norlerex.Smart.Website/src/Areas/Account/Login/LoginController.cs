@@ -7,6 +7,7 @@ using Norlerex.Mvc.Core.Extensions.Alerts;
 using Norlerex.Mvc.Core.Extensions.ModelStateDictionary;
 using Norlerex.Smart.Services.Hardware.Internal.Security;
 using Norlerex.Smart.Services.Hardware.Settings.Users;
+using Norlerex.Smart.Website.Areas.Home;
 using Norlerex.Smart.Website.Areas.Settings.UserAdministration.Infrastructure.UserGroups;
 using Norlerex.Smart.Website.Infrastructure.Alerts;
 using Norlerex.Smart.Website.Infrastructure.GlobalMessages;
@@ -133,7 +134,7 @@ namespace Norlerex.Smart.Website.Areas.Account.Login
 		{
 			return RedirectToAction("Index", "Home", new
 			{
-				area = "Home"
+				area = HomeBaseController.AreaName
 			});
 		}
 
