@@ -57,16 +57,16 @@ public static class ByteExtensions
     public static byte[] HighWord(this int number)
     {
         // For example, 0x12345678 gives {0x12, 0x34}.
-        var lowWord = (short) ((number & 0xFFFF_0000) >> 16);
-        var result = BitConverter.GetBytes(lowWord);
+        var highWord = (short) ((number & 0xFFFF_0000) >> 16);
+        var result = BitConverter.GetBytes(highWord);
         Array.Reverse(result);
         return result;
     }
 
     public static byte[] HighWord(this uint number)
     {
-        var lowWord = (short) ((number & 0xFFFF_0000) >> 16);
-        var result = BitConverter.GetBytes(lowWord);
+        var highWord = (short) ((number & 0xFFFF_0000) >> 16);
+        var result = BitConverter.GetBytes(highWord);
         Array.Reverse(result);
         return result;
     }
