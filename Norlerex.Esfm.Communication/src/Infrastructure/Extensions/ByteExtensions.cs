@@ -47,7 +47,7 @@ public static class ByteExtensions
 
     public static byte[] LowWord(this int number)
     {
-        // For example, 0x12345678 gives {0x12... no, {0x56, 0x78}, in big-endian order.
+        // For example, 0x12345678 gives {0x56, 0x78}, in big-endian order.
         var lowWord = (short) (number & 0xFFFF);
         var result = BitConverter.GetBytes(lowWord);
         Array.Reverse(result);
