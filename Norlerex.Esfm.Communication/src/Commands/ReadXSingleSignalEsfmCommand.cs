@@ -58,9 +58,9 @@ namespace Norlerex.Esfm.Communication.Commands
 
         public void DoReceived(byte[] receivedBytes)
         {
-            var single = GetResultValueFromDataBytes(receivedBytes);
+            var xSignal = GetResultValueFromDataBytes(receivedBytes);
 
-            OnSuccess?.Invoke(this, new SuccessEventArgs(single));
+            OnSuccess?.Invoke(this, new SuccessEventArgs(xSignal));
         }
 
         public void DoError(Norlerex.Esfm.Communication.Commands.Model.ErrorCode errorCode, Exception exception)
