@@ -98,14 +98,14 @@ namespace Norlerex.DataExchange.View.Infrastructure.CompositionRoot
         public void RegisterLanguages()
         {
             LanguageLoadOptions languageLoadOptions = LanguageLoadOptions.OVERWRITE_WITH_NEW;
-            // Despite its name, this delegate returns the embedded Resources.Language bytes, not a
-            // path. Reading them is deferred until the service invokes it.
-            Func<byte[]> pathToLanguageRoot = () => Resources.Language;
+            // This delegate returns the embedded Resources.Language bytes. Reading them is deferred
+            // until the service invokes it.
+            Func<byte[]> translationBytesResource = () => Resources.Language;
 
             // Translations come from this application and from the two library assemblies below.
             DefaultTranslationService translationService = new DefaultTranslationService(
                 languageLoadOptions,
-                pathToLanguageRoot,
+                translationBytesResource,
 
                 //Third party dependency
                 () => new FileFormats.Core.AssemblyDefinitions().Translations,
