@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO.Ports;
 using System.Linq;
 using System.Threading;
+using Norlerex.Esfm.Communication.Commands;
 using Norlerex.Esfm.Communication.Infrastructure.CrcCalculation;
 
 namespace EsfmActuatorStandIn
@@ -80,7 +81,7 @@ namespace EsfmActuatorStandIn
         }
 
         private static int ExpectedLength(List<byte> frame) =>
-            frame[1] == 0x0F || frame[1] == 0x10 ? 9 + frame[6] : 8;
+            frame[1] == KnownFunctionCodes.OutputSignalBatchWrite || frame[1] == KnownFunctionCodes.WriteData ? 9 + frame[6] : 8;
 
         private byte[] Answer(byte[] request)
         {
@@ -89,20 +90,20 @@ namespace EsfmActuatorStandIn
             var count = (request[4] << 8) | request[5];
             switch (function)
             {
-                case 0x01:
+                case KnownFunctionCodes.ReadYSignals:
                     return Bits(request, count, i => Coils.Contains(address + i));
-                case 0x02:
+                case KnownFunctionCodes.ReadXSignals:
                     return Bits(request, count, i => Input(address + i));
-                case 0x03:
+                case KnownFunctionCodes.ReadData:
                     return request.Take(2).Concat(new[] { (byte)(count * 2) })
                         .Concat(Enumerable.Range(address, count).SelectMany(a => new[] { (byte)(Read(a) >> 8), (byte)Read(a) })).ToArray();
-                case 0x05:
+                case KnownFunctionCodes.ForcedYSignalOutput:
                     if (request[4] == 0xFF) Coils.Add(address); else Coils.Remove(address);
                     if (address == 0x1C && request[4] == 0xFF) Move(0);
                     return request.Take(6).ToArray();
-                case 0x08:
+                case KnownFunctionCodes.EchoBack:
                     return request.Take(6).ToArray();
-                case 0x10:
+                case KnownFunctionCodes.WriteData:
                     for (var i = 0; i < count; i++)
                     {
                         Registers[address + i] = (ushort)((request[7 + 2 * i] << 8) | request[8 + 2 * i]);
