@@ -1,5 +1,5 @@
 // Stand-in for Aspose.Cells.Cells, Cell, Row, Column and Range (the package is not served; see
-// README "Stubs"), handing on to ClosedXML. Indices are zero-based, as the callers use them.
+// README's stand-ins), handing on to ClosedXML. Indices are zero-based, as the callers use them.
 using System;
 using System.Globalization;
 using System.Linq;

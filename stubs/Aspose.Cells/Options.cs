@@ -1,5 +1,5 @@
 // Stand-in for the Aspose.Cells load and save options and format enums (the package is not
-// served; see README "Stubs"). The enum numbers are the ones the callers' own ExcelFormat uses.
+// served; see README's stand-ins). The enum numbers are the ones the callers' own ExcelFormat uses.
 using System.Text;
 
 namespace Aspose.Cells

@@ -1,4 +1,4 @@
-// Part of the Aspose.Cells stand-in (see README "Stubs"): prints the visible sheets to PDF with
+// Part of the Aspose.Cells stand-in (see README's stand-ins): prints the visible sheets to PDF with
 // PDFsharp, page by page down the used rows, each cell's shown value in its column and row size,
 // scaled by the sheet's print scale, within its margins, paper size and orientation. Fonts that
 // the machine lacks come from PDFsharp's own fallback font resolver.

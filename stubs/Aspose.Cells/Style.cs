@@ -1,5 +1,5 @@
 // Stand-in for Aspose.Cells.Style, Font and the style enums (the package is not served; see
-// README "Stubs"). A Style is a detached copy: GetStyle reads it from the ClosedXML cell style,
+// README's stand-ins). A Style is a detached copy: GetStyle reads it from the ClosedXML cell style,
 // SetStyle writes it back. Colours are System.Drawing colours; Color.Empty leaves a colour as it is.
 using System;
 using System.Collections.Generic;

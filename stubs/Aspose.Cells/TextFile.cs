@@ -1,4 +1,4 @@
-// Part of the Aspose.Cells stand-in (see README "Stubs"): reads and writes one worksheet as
+// Part of the Aspose.Cells stand-in (see README's stand-ins): reads and writes one worksheet as
 // delimited plain text (csv), fields quoted with '"' where they hold the separator, a quote or a
 // line break.
 using System.Collections.Generic;

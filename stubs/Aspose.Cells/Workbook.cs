@@ -1,5 +1,5 @@
 // Stand-in for Aspose.Cells.Workbook and its worksheet collection (the package is not served;
-// see README "Stubs"). xlsx is read and written by ClosedXML, csv and tab-delimited text by
+// see README's stand-ins). xlsx is read and written by ClosedXML, csv and tab-delimited text by
 // TextFile beside this file, pdf by PdfFile.
 using System;
 using System.Collections;

@@ -1,5 +1,5 @@
-// Stand-in for Aspose.Cells.Worksheet and PageSetup (the package is not served; see README
-// "Stubs"), handing on to a ClosedXML worksheet. Indices are zero-based, as the callers use them.
+// Stand-in for Aspose.Cells.Worksheet and PageSetup (the package is not served; see README's
+// stand-ins), handing on to a ClosedXML worksheet. Indices are zero-based, as the callers use them.
 using ClosedXML.Excel;
 
 namespace Aspose.Cells
