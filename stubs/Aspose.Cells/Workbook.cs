@@ -77,9 +77,9 @@ namespace Aspose.Cells
 
         public void Save(string fileName, SaveOptions saveOptions)
         {
-            var text = saveOptions as TxtSaveOptions ?? new TxtSaveOptions(saveOptions.SaveFormat);
+            var textOptions = saveOptions as TxtSaveOptions ?? new TxtSaveOptions(saveOptions.SaveFormat);
             using var stream = new FileStream(fileName, FileMode.Create, FileAccess.Write);
-            TextFile.Write(ActiveSheet(), stream, text.Separator, text.Encoding);
+            TextFile.Write(ActiveSheet(), stream, textOptions.Separator, textOptions.Encoding);
         }
 
         public void Save(Stream stream, SaveFormat saveFormat)
