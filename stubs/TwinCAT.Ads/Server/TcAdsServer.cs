@@ -159,17 +159,17 @@ namespace TwinCAT.Ads.Server
             Send(rAddr, 8, FlagRequest, invokeId, w =>
             {
                 var body = new MemoryStream();
-                var b = new BinaryWriter(body);
-                b.Write(numStampHeaders);
+                var bodyWriter = new BinaryWriter(body);
+                bodyWriter.Write(numStampHeaders);
                 foreach (var stamp in stampHeaders)
                 {
-                    b.Write(stamp.TimeStamp);
-                    b.Write((uint)stamp.NotificationSamples.Length);
+                    bodyWriter.Write(stamp.TimeStamp);
+                    bodyWriter.Write((uint)stamp.NotificationSamples.Length);
                     foreach (var sample in stamp.NotificationSamples)
                     {
-                        b.Write(sample.NotificationHandle);
-                        b.Write((uint)sample.SampleData.Length);
-                        b.Write(sample.SampleData);
+                        bodyWriter.Write(sample.NotificationHandle);
+                        bodyWriter.Write((uint)sample.SampleData.Length);
+                        bodyWriter.Write(sample.SampleData);
                     }
                 }
 
