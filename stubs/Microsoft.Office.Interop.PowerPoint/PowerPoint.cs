@@ -165,6 +165,6 @@ namespace Microsoft.Office.Interop.PowerPoint
         private int Current = 1;
         internal SlideShowView(Presentation presentation) { Presentation = presentation; }
         public Slide Slide => Presentation.Slides[Current];
-        public void GotoSlide(int index, MsoTriState resetSlide) { Slide unused = Presentation.Slides[index]; Current = index; }
+        public void GotoSlide(int index, MsoTriState resetSlide) { _ = Presentation.Slides[index]; Current = index; }
     }
 }
