@@ -105,7 +105,7 @@ public class WideAreaNetworkAccessMiddleware
     protected virtual async Task HandleUnAllowedResponse(HttpResponse response)
     {
         response.Clear();
-        response.StatusCode = 403;
+        response.StatusCode = StatusCodes.Status403Forbidden;
         response.ContentType = "text/html";
 
         await response.WriteAsync("<h1 style='color:red;'>Access denied!</h1>");
