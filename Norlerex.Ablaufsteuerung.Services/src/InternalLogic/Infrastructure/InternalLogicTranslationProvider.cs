@@ -24,8 +24,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.InternalLogic.Infrastructur
         {
             foreach (var internalLogicInformationProgram in programs)
             {
-                var translatedText = TranslationService.Translate(internalLogicInformationProgram.DescriptionLanguageKey);
-                internalLogicInformationProgram.DescriptionTranslated = translatedText;
+                internalLogicInformationProgram.DescriptionTranslated = TranslationService.Translate(internalLogicInformationProgram.DescriptionLanguageKey);
 
                 if (internalLogicInformationProgram.Children.Count > 0)
                 {
@@ -43,8 +42,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.InternalLogic.Infrastructur
         {
             foreach (var internalLogicInformationProgram in program.SequenceSteps)
             {
-                var translatedText = TranslationService.Translate(internalLogicInformationProgram.DescriptionLanguageKey);
-                internalLogicInformationProgram.DescriptionTranslated = translatedText;
+                internalLogicInformationProgram.DescriptionTranslated = TranslationService.Translate(internalLogicInformationProgram.DescriptionLanguageKey);
 
                 if (internalLogicInformationProgram.Children.Count > 0)
                 {
@@ -64,8 +62,7 @@ namespace Norlerex.Ablaufsteuerung.Services.Hardware.InternalLogic.Infrastructur
         {
             foreach (var programChild in programChildren)
             {
-                var translatedText = TranslationService.Translate(programChild.DescriptionLanguageKey);
-                programChild.DescriptionTranslated = translatedText;
+                programChild.DescriptionTranslated = TranslationService.Translate(programChild.DescriptionLanguageKey);
 
                 TranslateEnumsIfNecassary(programChild);
 
