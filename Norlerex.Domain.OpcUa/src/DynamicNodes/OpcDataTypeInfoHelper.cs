@@ -23,8 +23,7 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes
                 return GetTypeInfo(typeof(string)).TypeId;
             }
 
-            var data = GetTypeInfo(type);
-            return data.TypeId;
+            return GetTypeInfo(type).TypeId;
         }
 
         /// <summary>

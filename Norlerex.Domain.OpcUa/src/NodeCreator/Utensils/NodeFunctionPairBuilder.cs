@@ -87,7 +87,7 @@ namespace Norlerex.Domain.OpcUa.NodeCreator.Utensils
 
         private FunctionModel GetCorrespondingWriteFunction(Type readFunctionReturnType)
         {
-            var matchingModel = this.AllPostFunctionsList
+            return this.AllPostFunctionsList
 
                 // All functions with a single parameter (the input)
                 .Where(x => x.InputArguments.Length == 1).FirstOrDefault(x =>
@@ -103,8 +103,6 @@ namespace Norlerex.Domain.OpcUa.NodeCreator.Utensils
 
                     return correctType == readFunctionReturnType;
                 });
-
-            return matchingModel;
         }
     }
 }
