@@ -81,8 +81,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Documentation
                     var filePath = string.IsNullOrEmpty(Configuration.FileSaveTemplate) ? FileName() :
                         FileMappingCustom.FileName(component, ComponentIndividualNumber);
                     var path = Path.Combine(component.SaveProcessDataToFolder, filePath);
-                    path = CheckIfExcelFileAlreadyExistsAndModifyPathIfNecessaryRecursive(path);
-                    LastUsedFilePath = path;
+                    LastUsedFilePath = CheckIfExcelFileAlreadyExistsAndModifyPathIfNecessaryRecursive(path);
                 }
 
                 // Positions and file names are recomputed over the whole history before every
