@@ -8,7 +8,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.Events
             {
                 // A ratio from 0 to 1, not a percent: 512 of 2048 bytes gives 0.25. A zero total
                 // gives NaN or infinity instead of throwing.
-                return (double)BytesAlreadyTransfered / (double)TotalBytesToTransfer;
+                return (double)BytesAlreadyTransfered / TotalBytesToTransfer;
             }
         }
 

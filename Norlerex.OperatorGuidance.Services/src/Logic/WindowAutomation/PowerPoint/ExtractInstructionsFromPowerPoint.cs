@@ -171,7 +171,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.WindowAutomation.PowerPoint
             }
             catch
             {
-                return otherWise == null ? (decimal?) null : otherWise.Value;
+                return otherWise == null ? null : otherWise.Value;
             }
         }
 
