@@ -173,12 +173,11 @@ namespace Norlerex.OperatorGuidance.Ui.Pages.MainWindow
         {
             // The event can arrive off the UI thread, so the window is created and shown through
             // the dispatcher; the call returns at once.
-            Application.Current.Dispatcher.BeginInvoke((Action)(() =>
+            Application.Current.Dispatcher.BeginInvoke(() =>
             {
                 var window = Resolver.Resolve<Window>(eventMessage.TypeToShow);
                 OpenWindow(window, eventMessage.OpenModalDialog);
-            }
-            ));
+            });
         }
 
         public async void HandleEvent(OpenProcessPageRequest eventMessage)

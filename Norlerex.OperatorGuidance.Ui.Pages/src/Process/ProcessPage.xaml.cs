@@ -17,7 +17,7 @@ namespace Norlerex.OperatorGuidance.Ui.Pages.Process
             ViewModel = viewModel;
             DataContext = viewModel;
             // Results arrive on other threads, and a finished process may ask to close more than once.
-            viewModel.CloseAction = () => Dispatcher.BeginInvoke((Action)(() => { if (!IsClosed) Close(); }));
+            viewModel.CloseAction = () => Dispatcher.BeginInvoke(() => { if (!IsClosed) Close(); });
             InitializeComponent();
         }
 

@@ -1,4 +1,3 @@
-using System;
 using System.Windows;
 using MahApps.Metro.Controls;
 
@@ -13,7 +12,7 @@ namespace Norlerex.OperatorGuidance.Ui.Pages.SyncProgress
             ViewModel = viewModel;
             DataContext = viewModel;
             // Events of the sync arrive on other threads.
-            viewModel.CloseAction = () => Dispatcher.BeginInvoke((Action)Close);
+            viewModel.CloseAction = () => Dispatcher.BeginInvoke(Close);
             InitializeComponent();
             ContentRendered += async (sender, e) => await ViewModel.Sync();
         }
