@@ -12,19 +12,19 @@ namespace Norlerex.NodeProvider.Logic.ParameterHandlers
         public void HandleFunctionReturnParameter(MethodInfo singleMethodInfo, Models.FunctionModel function,
             ISet<Type> allUsedTypes)
         {
-            var parameterObject = singleMethodInfo.ReturnParameter;
+            var returnParameter = singleMethodInfo.ReturnParameter;
             // The void case still passes this check, because ReturnParameter exists for void
             // methods.
-            if (parameterObject == null) return;
+            if (returnParameter == null) return;
 
-            var parameterType = GetCorrectParameterTypeOfReturnValue(parameterObject.ParameterType);
+            var parameterType = GetCorrectParameterTypeOfReturnValue(returnParameter.ParameterType);
             if (parameterType == null) return;
 
             UpdateAllUsedTypes(parameterType, allUsedTypes);
 
             function.OutputArguments = new FunctionArgument[]
             {
-                new(parameterObject.Member.Name, parameterType)
+                new(returnParameter.Member.Name, parameterType)
             };
         }
 
@@ -36,16 +36,16 @@ namespace Norlerex.NodeProvider.Logic.ParameterHandlers
         public static Type GetCorrectParameterTypeOfReturnValue(Type parameterType)
         {
             if (parameterType.GenericTypeArguments.Length == 0) return parameterType;
-            var param = parameterType.GenericTypeArguments.FirstOrDefault();
+            var innerType = parameterType.GenericTypeArguments.FirstOrDefault();
 
-            if (param is {GenericTypeArguments: var typeArgs} &&
-                param.ImplementsGenericInterface(typeof(IEnumerable<>)) && typeArgs.Length != 0)
+            if (innerType is {GenericTypeArguments: var typeArgs} &&
+                innerType.ImplementsGenericInterface(typeof(IEnumerable<>)) && typeArgs.Length != 0)
             {
-                param = param.GenericTypeArguments[0];
+                innerType = innerType.GenericTypeArguments[0];
             }
 
             return
-                param;
+                innerType;
         }
 
         /// <summary>
@@ -54,11 +54,11 @@ namespace Norlerex.NodeProvider.Logic.ParameterHandlers
         /// </summary>
         private static void UpdateAllUsedTypes(Type parameterType, ISet<Type> allUsedTypes)
         {
-            var param = parameterType?.GenericTypeArguments.FirstOrDefault();
-            if (param != null && param.Namespace != null &&
-                !param.Namespace.StartsWith("System", StringComparison.InvariantCultureIgnoreCase))
+            var firstTypeArgument = parameterType?.GenericTypeArguments.FirstOrDefault();
+            if (firstTypeArgument != null && firstTypeArgument.Namespace != null &&
+                !firstTypeArgument.Namespace.StartsWith("System", StringComparison.InvariantCultureIgnoreCase))
             {
-                allUsedTypes.Add(param);
+                allUsedTypes.Add(firstTypeArgument);
             }
             else if (parameterType != null && parameterType.Namespace != null &&
                      !parameterType.Namespace.StartsWith("System", StringComparison.InvariantCultureIgnoreCase))
