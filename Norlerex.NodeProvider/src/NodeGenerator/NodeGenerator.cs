@@ -48,23 +48,23 @@ namespace Norlerex.NodeProvider.NodeGenerator
 
         private Dictionary<Type, Type> GetFilteredInterfaces(Assembly assembly, Func<Type, bool> filterFunction)
         {
-            Dictionary<Type, Type> FilteredInterfaceTypes = new();
-            var AllTypes = assembly.GetTypes();
-            foreach (var interfaceType in AllTypes.Where(filterFunction))
+            Dictionary<Type, Type> filteredInterfaceTypes = new();
+            var allTypes = assembly.GetTypes();
+            foreach (var interfaceType in allTypes.Where(filterFunction))
             {
                 // Only the first implementing type is used. Interfaces with no implementation in
                 // the same assembly are skipped entirely.
-                var concreteType = AllTypes.FirstOrDefault(type => ImplementsInterface(interfaceType, type));
+                var concreteType = allTypes.FirstOrDefault(type => ImplementsInterface(interfaceType, type));
                 if (concreteType != null)
                 {
-                    FilteredInterfaceTypes.Add(interfaceType, concreteType);
+                    filteredInterfaceTypes.Add(interfaceType, concreteType);
                     // Dictionary.Add throws if the same interface is found again in a later build
                     // on this instance.
                     AllInterfaceTypes.Add(interfaceType, concreteType);
                 }
             }
 
-            return FilteredInterfaceTypes;
+            return filteredInterfaceTypes;
         }
 
         private void BuildNodesForAllInterfaceTypes(Dictionary<Type, Type> allInterfaces)
