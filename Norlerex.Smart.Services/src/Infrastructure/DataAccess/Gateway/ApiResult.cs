@@ -16,26 +16,22 @@ public sealed class ApiResult<TSuccess, TFailure>
     /// </summary>
     public static ApiResult<TSuccess, TFailure> Failure(HttpStatusCode statusCode, TFailure failureContent)
     {
-        var apiResult = new ApiResult<TSuccess, TFailure>
+        return new ApiResult<TSuccess, TFailure>
         {
             FailureContent = failureContent,
             StatusCode = statusCode,
             Succeeded = false
         };
-
-        return apiResult;
     }
 
     public static ApiResult<TSuccess, TFailure> Success(HttpStatusCode statusCode, TSuccess successContent)
     {
-        var apiResult = new ApiResult<TSuccess, TFailure>
+        return new ApiResult<TSuccess, TFailure>
         {
             SuccessContent = successContent,
             StatusCode = statusCode,
             Succeeded = true
         };
-
-        return apiResult;
     }
 
     /// <summary>
