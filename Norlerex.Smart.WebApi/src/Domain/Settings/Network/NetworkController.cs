@@ -21,19 +21,15 @@ public sealed class NetworkController : ControllerBase
 	{
 		if (!RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
 		{
-			var linuxNetworkInterface = NetworkInterface.GetAllNetworkInterfaces()
+			return NetworkInterface.GetAllNetworkInterfaces()
 				.FirstOrDefault(c => c.NetworkInterfaceType != NetworkInterfaceType.Loopback &&
 				                     c.OperationalStatus == OperationalStatus.Up);
-
-			return linuxNetworkInterface;
 		}
 
-		var networkInterface = NetworkInterface.GetAllNetworkInterfaces()
+		return NetworkInterface.GetAllNetworkInterfaces()
 			.FirstOrDefault(c => c.NetworkInterfaceType != NetworkInterfaceType.Loopback &&
 			                     !HasInValidName(c.Name) &&
 			                     c.OperationalStatus == OperationalStatus.Up);
-
-		return networkInterface;
 	}
 
 	private static bool HasInValidName(string name)

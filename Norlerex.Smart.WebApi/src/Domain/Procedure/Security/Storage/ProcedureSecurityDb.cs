@@ -17,7 +17,7 @@ public sealed class ProcedureSecurityDb : ProcedureSecurity
 
     public OpcUaServerSecuritySettings ToServerSecuritySettings()
     {
-        var securitySettings = new OpcUaServerSecuritySettings
+        return new OpcUaServerSecuritySettings
         {
             General = new OpcUaServerSecuritySettingsGeneral
             {
@@ -39,6 +39,5 @@ public sealed class ProcedureSecurityDb : ProcedureSecurity
                 UserCertificatePassword = Authentication.UserCertificatePassword
             }
         };
-        return securitySettings;
     }
 }

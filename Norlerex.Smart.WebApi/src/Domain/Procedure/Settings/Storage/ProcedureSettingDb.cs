@@ -24,12 +24,11 @@ public sealed class ProcedureSettingDb : ProcedureSetting
 
     public OpcUaServerGeneralSettings ToServerGeneralSettings()
     {
-        var opcUaServerGeneralSettings = new OpcUaServerGeneralSettings()
+        return new OpcUaServerGeneralSettings()
         {
             AutoStart = AutoStartServer,
             IpAddressOrHostname = IpAddressOrHostname,
             Port = ServerPort,
         };
-        return opcUaServerGeneralSettings;
     }
 }

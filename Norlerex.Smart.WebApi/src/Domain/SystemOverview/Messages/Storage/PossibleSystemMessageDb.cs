@@ -13,7 +13,7 @@ namespace Norlerex.Smart.WebApi.Domain.SystemOverview.Messages.Storage
     private const int MessageVersion = 1;
     public static PossibleSystemMessageDb ForDbUpgradeFailure(Exception exception)
     {
-      PossibleSystemMessageDb newMessage = new()
+      return new PossibleSystemMessageDb
       {
         OccuredOn = DateTime.Now,
         ErrorCode = 1,
@@ -22,12 +22,11 @@ namespace Norlerex.Smart.WebApi.Domain.SystemOverview.Messages.Storage
         Category = ErrorCategory.Error,
         MessageVersion = MessageVersion
       };
-      return newMessage;
     }
 
     public static PossibleSystemMessageDb ForDebug(Exception e)
     {
-      PossibleSystemMessageDb newMessage = new()
+      return new PossibleSystemMessageDb
       {
         OccuredOn = DateTime.Now,
         ErrorCode = 1,
@@ -36,13 +35,11 @@ namespace Norlerex.Smart.WebApi.Domain.SystemOverview.Messages.Storage
         Category = ErrorCategory.Error,
         MessageVersion = MessageVersion
       };
-
-      return newMessage;
     }
 
     public static PossibleSystemMessageDb ForOpcUaError(string errorMessage)
     {
-      PossibleSystemMessageDb newMessage = new()
+      return new PossibleSystemMessageDb
       {
         OccuredOn = DateTime.Now,
         ErrorCode = 3,
@@ -51,12 +48,11 @@ namespace Norlerex.Smart.WebApi.Domain.SystemOverview.Messages.Storage
         Category = ErrorCategory.Error,
         MessageVersion = MessageVersion
       };
-      return newMessage;
     }
 
     public static PossibleSystemMessageDb ForOpcUaMethodCall(string errorMessage)
     {
-      PossibleSystemMessageDb newMessage = new()
+      return new PossibleSystemMessageDb
       {
         OccuredOn = DateTime.Now,
         ErrorCode = 4,
@@ -65,8 +61,6 @@ namespace Norlerex.Smart.WebApi.Domain.SystemOverview.Messages.Storage
         Category = ErrorCategory.Warning,
         MessageVersion = MessageVersion
       };
-
-      return newMessage;
     }
   }
 }

@@ -27,13 +27,12 @@ namespace Norlerex.Smart.WebApi.Domain.SystemOverview.SystemData.Storage
 
     private SystemDataItem GetItem(string key, string languageKey, string value)
     {
-      SystemDataItem returnValue = new()
+      return new SystemDataItem
       {
         Key = key,
         LocalizedText = TranslationService.Translate(languageKey),
         Value = value
       };
-      return returnValue;
     }
   }
 }

@@ -19,9 +19,8 @@ public sealed class ProcedureSecurityAudit : IAuditProfile
 
     private static List<Expression<Func<ProcedureSecurityDb, object>>> GetAuditExpressions()
     {
-        var auditExpressions = new List<Expression<Func<ProcedureSecurityDb, object>>>
+        return new List<Expression<Func<ProcedureSecurityDb, object>>>
         {
         };
-        return auditExpressions;
     }
 }

@@ -25,13 +25,11 @@ public sealed class ProcedureSettingsAudit : IAuditProfile
     /// </summary>
     private static List<Expression<Func<ProcedureSettingDb, object>>> GetAuditExpressions()
     {
-        var auditExpressions = new List<Expression<Func<ProcedureSettingDb, object>>>
+        return new List<Expression<Func<ProcedureSettingDb, object>>>
         {
             generalSettings => generalSettings.AutoStartServer,
             generalSettings => generalSettings.IpAddressOrHostname,
             generalSettings => generalSettings.ServerPort
         };
-
-        return auditExpressions;
     }
 }

@@ -86,13 +86,12 @@ public sealed class DownloadController : ControllerBase
     private BackupFile BackupFileResult(string outputZipFileName)
     {
         var urlPrefix = CreateUrlPrefix();
-        var backupFile = new BackupFile
+        return new BackupFile
         {
             DateTime = DateTimeProvider.CurrentDateTime,
             Name = outputZipFileName,
             Url = new Uri(urlPrefix.AbsoluteUri + outputZipFileName, UriKind.Absolute)
         };
-        return backupFile;
     }
 
     private Uri CreateUrlPrefix()

@@ -15,12 +15,11 @@ namespace Norlerex.Smart.WebApi.Domain.Settings.Users.Storage.Configuration
 
     private static List<System.Linq.Expressions.Expression<Func<global::Norlerex.Smart.Services.Hardware.Settings.Users.Model.User, object>>> GetAuditExpressions()
     {
-      List<System.Linq.Expressions.Expression<Func<global::Norlerex.Smart.Services.Hardware.Settings.Users.Model.User, object>>> expressions = [
+      return [
        u => u.UserName,
        u => u.UserGroup,
        u => u.IsUserActive
       ];
-      return expressions;
     }
   }
 }
