@@ -177,13 +177,11 @@ public class TcpClient : IDisposable, IOpcArrayItem
 
         ReceiveStopwatch.Stop();
 
-        var returnData = new TcpReceiveReturnValue
+        return new TcpReceiveReturnValue
         {
             ServerResponse = receivedString.ToString(),
             ServerResponseRaw = EncodingMapper.GetEncodingFromEncodingEnum(Encoding).GetBytes(receivedString.ToString())
         };
-
-        return returnData;
     }
 
     /// <summary>
@@ -211,13 +209,11 @@ public class TcpClient : IDisposable, IOpcArrayItem
         var encoding = EncodingMapper.GetEncodingFromEncodingEnum(Encoding);
         string partialResult = encoding.GetString(receivedByte, 0, readBytes);
 
-        var returnData = new TcpReceiveReturnValue
+        return new TcpReceiveReturnValue
         {
             ServerResponse = partialResult,
             ServerResponseRaw = receivedByte
         };
-
-        return returnData;
     }
 
     /// <summary>
