@@ -1,5 +1,6 @@
 using Norlerex.Core.Base.Crosscutting.Events;
 using Norlerex.Smart.Services.Hardware.Settings.GeneralSettings.Model;
+using Norlerex.Smart.Services.Websocket;
 using Norlerex.Smart.WebApi.Domain.Settings.GeneralSettings.Storage.Events;
 using Norlerex.Smart.WebApi.EventHub.WebSockets;
 
@@ -24,7 +25,7 @@ namespace Norlerex.Smart.WebApi.EventHub.DomainEvents
 
         public sealed class SettingsChangedEventMessage
         {
-            public string MessageType { get; set; } = "/settings/general";
+            public string MessageType { get; set; } = HubDiscriminators.GeneralSettings;
 
             public GeneralSetting Content { get; set; }
         }

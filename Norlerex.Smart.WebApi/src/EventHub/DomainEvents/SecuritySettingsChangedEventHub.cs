@@ -1,5 +1,6 @@
 using Norlerex.Core.Base.Crosscutting.Events;
 using Norlerex.Smart.Services.Hardware.Settings.SecuritySettings.Model;
+using Norlerex.Smart.Services.Websocket;
 using Norlerex.Smart.WebApi.Domain.Settings.Security.Events;
 using Norlerex.Smart.WebApi.EventHub.WebSockets;
 
@@ -24,7 +25,7 @@ namespace Norlerex.Smart.WebApi.EventHub.DomainEvents
 
         public sealed class SettingsChangedEventMessage
         {
-            public string MessageType { get; set; } = "/settings/security";
+            public string MessageType { get; set; } = HubDiscriminators.SecuritySettings;
 
             public SecuritySettings Content { get; set; }
         }
