@@ -95,9 +95,9 @@ public class DataAccess : IDataAccess
 
         if (typeOfProperty.BaseType == typeof(Enum))
         {
-            if (Enum.TryParse(typeOfProperty, value.ToString(), out var o))
+            if (Enum.TryParse(typeOfProperty, value.ToString(), out var enumValue))
             {
-                return o;
+                return enumValue;
             }
 
             throw new InvalidEnumArgumentException($"The value '{value}' cannot be converted to an value of '{propertyName}'");

@@ -43,10 +43,10 @@ namespace Norlerex.Smart.WebApi.OpcUa.Nodes.Folder
         {
             if (!NodeInfo.NodeDataType.IsArray) return;
             var nodeDataTypeWithoutArray = NodeInfo.NodeDataType.GetCorrectTypeWithoutArrayInformation();
-            IEnumerable arr = NodeInfo.Instance as IEnumerable ?? Array.Empty<object>();
+            IEnumerable instanceAsEnumerable = NodeInfo.Instance as IEnumerable ?? Array.Empty<object>();
 
             int index = 0;
-            foreach (object item in arr)
+            foreach (object item in instanceAsEnumerable)
             {
                 string nameOfChild = $"{GetInitialNameOfChild(item, index)}";
                 SmartNodeInfo childNodeInfo = new(this, nameOfChild, nodeDataTypeWithoutArray, item, NodeInfo.Instance, NodeInfo.NodeManagerContext);
