@@ -127,9 +127,9 @@ namespace Norlerex.Smart.WebApi
                         listenOptions.UseHttps(DefaultCertificateNamePath, DefaultCertificateKey);
                     });
                 }
-                catch (Exception ex2)
+                catch (Exception defaultCertificateException)
                 {
-                    TryToLog(ex2, options);
+                    TryToLog(defaultCertificateException, options);
                 }
             }
         }
@@ -145,9 +145,9 @@ namespace Norlerex.Smart.WebApi
                 Console.WriteLine(e);
                 using (var scope = options.ApplicationServices.CreateScope())
                 {
-                    var productMessageServiceDb = scope.ServiceProvider.GetRequiredService<ISystemMessageServiceDb>();
+                    var systemMessageServiceDb = scope.ServiceProvider.GetRequiredService<ISystemMessageServiceDb>();
                     var possibleSystemMessageDb = PossibleSystemMessageDbCreater.ForDebug(e);
-                    productMessageServiceDb.Insert(possibleSystemMessageDb);
+                    systemMessageServiceDb.Insert(possibleSystemMessageDb);
                 }
             }
             catch
