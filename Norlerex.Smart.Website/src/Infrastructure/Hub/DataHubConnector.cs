@@ -39,13 +39,13 @@ namespace Norlerex.Smart.Website.Infrastructure.Hub
         private Task HandlePayload(DataHubPayload payload)
         {
             // Message types are compared exactly and case-sensitively. Any other type is ignored.
-            if (payload.MessageType == @"/settings/security")
+            if (payload.MessageType == HubDiscriminators.SecuritySettings)
             {
                 var settings = JsonHelper.DeserializePayloadContent<SecuritySettings>(payload.Content);
                 SetPermission(settings);
             }
 
-            if (payload.MessageType == @"/settings/general")
+            if (payload.MessageType == HubDiscriminators.GeneralSettings)
             {
                 var settings = JsonHelper.DeserializePayloadContent<GeneralSetting>(payload.Content);
                 SettingsChanged(settings);
