@@ -52,7 +52,7 @@ namespace Norlerex.Smart.WebApi.EventHub.WebSockets
                 }
                 else
                 {
-                    context.Response.StatusCode = 400;
+                    context.Response.StatusCode = StatusCodes.Status400BadRequest;
                 }
             }
             catch
