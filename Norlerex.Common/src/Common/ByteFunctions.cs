@@ -26,9 +26,6 @@ namespace Norlerex.Common
         public static bool IsEqualTo(this byte[] data, byte[] other) => data.SequenceEqual(other);
 
         /// <summary>
-        /// Copies length bytes from start; next is set to the index after them.
-        /// </summary>
-        /// <summary>
         /// The bytes from start up to end (exclusive); next is set to end.
         /// </summary>
         public static byte[] MidByte(byte[] data, int start, int end, ref int next)
