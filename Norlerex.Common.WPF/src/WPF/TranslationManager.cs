@@ -38,8 +38,7 @@ namespace Norlerex.Common.WPF
         /// </summary>
         public object Translate(string key)
         {
-            var translatedValue = TranslationProvider?.Translate(key);
-            return translatedValue ?? $"!{key}!";
+            return TranslationProvider?.Translate(key) ?? $"!{key}!";
         }
     }
 }

@@ -99,13 +99,11 @@ namespace Norlerex.UI.Language
                 exact = allCultures.Where(ci => ci.TwoLetterISOLanguageName == LanguageSettings.Language);
                 if (exact.Count() > 0)
                 {
-                    CultureInfo foundByISO = new CultureInfo(LanguageSettings.Language);
-                    Thread.CurrentThread.CurrentCulture = foundByISO;
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo(LanguageSettings.Language);
                 }
                 else
                 {
-                    CultureInfo foundByISO = new CultureInfo("en");
-                    Thread.CurrentThread.CurrentCulture = foundByISO;
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo("en");
                 }
             }
             catch (Exception) { }
