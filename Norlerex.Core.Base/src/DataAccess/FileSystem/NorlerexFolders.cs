@@ -33,8 +33,7 @@ public class NorlerexFolders
     {
         // The root is shared by all users of the machine, so writing there may need extra rights.
         string systemWide = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-        var folder = new NorlerexFolders(systemWide, yourApplicationName);
-        return folder;
+        return new NorlerexFolders(systemWide, yourApplicationName);
     }
 
     /// <summary>
@@ -44,8 +43,7 @@ public class NorlerexFolders
     public static NorlerexFolders UsersRoamingProfile(string yourApplicationName)
     {
         var usersRoaming = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-        var folder = new NorlerexFolders(usersRoaming, yourApplicationName);
-        return folder;
+        return new NorlerexFolders(usersRoaming, yourApplicationName);
     }
 
     /// <summary>
@@ -55,8 +53,7 @@ public class NorlerexFolders
     public static NorlerexFolders LocalApplicationData(string yourApplicationName)
     {
         var usersLocalAppData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-        var folder = new NorlerexFolders(usersLocalAppData, yourApplicationName);
-        return folder;
+        return new NorlerexFolders(usersLocalAppData, yourApplicationName);
     }
 
     /// <summary>
@@ -65,8 +62,7 @@ public class NorlerexFolders
     /// <returns>NorlerexFolders</returns>
     public static NorlerexFolders Temp(string yourApplicationName)
     {
-        var folder = new NorlerexFolders(Path.GetTempPath(), yourApplicationName);
-        return folder;
+        return new NorlerexFolders(Path.GetTempPath(), yourApplicationName);
     }
 
     /// <summary>
@@ -79,8 +75,7 @@ public class NorlerexFolders
         // under "UnitTests".
         string unitTestFolder = Guid.NewGuid().ToString().Replace("-", string.Empty);
         // The backslash makes Path.Combine treat this as two nested folder levels on Windows.
-        var folder = new NorlerexFolders(Path.GetTempPath(), $"UnitTests\\{unitTestFolder}");
-        return folder;
+        return new NorlerexFolders(Path.GetTempPath(), $"UnitTests\\{unitTestFolder}");
     }
 
     private void EnsureFolderIsPresent()

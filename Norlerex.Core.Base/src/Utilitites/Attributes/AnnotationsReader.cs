@@ -41,11 +41,9 @@ namespace Norlerex.Core.Base.Utilitites.Attributes
             {
                 Type searchType = typeof(TAttribute);
 
-                var result = typeof(TReadFrom)
+                return typeof(TReadFrom)
                     .GetProperties()
                     .Where(property => property.IsDefined(searchType, false));
-
-                return result;
             }
         }
     }
