@@ -53,8 +53,7 @@ namespace Norlerex.Core.Base.DataAccess.Pdf.Signature
                     if (!string.IsNullOrWhiteSpace(timestampServerUrl))
                     {
                         // The timestamp server is called with no credentials and a SHA-1 digest.
-                        var timestampSettings = new Aspose.Pdf.TimestampSettings(timestampServerUrl, null, Aspose.Pdf.DigestHashAlgorithm.Sha1);
-                        pkcs7.TimestampSettings = timestampSettings;
+                        pkcs7.TimestampSettings = new Aspose.Pdf.TimestampSettings(timestampServerUrl, null, Aspose.Pdf.DigestHashAlgorithm.Sha1);
                     }
                     // NoChanges locks the document, so any edit after certification invalidates
                     // the signature.
