@@ -15,7 +15,7 @@ namespace nNorlerexFileEntryLib {
 		public uint? ByteCount {
 			get {
 				var temp = ZippedData?.Length;
-				return temp == null ? null : (uint?)(uint)temp;
+				return temp == null ? null : (uint)temp;
 			}
 		}
 		public byte[] ZippedData { get; set; }
