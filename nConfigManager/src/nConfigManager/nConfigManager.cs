@@ -110,9 +110,9 @@ namespace nConfigManager {
 					}
 					using (FileStream FS = new FileStream(usedname, FileMode.OpenOrCreate)) {
 						using (StreamReader SR = new StreamReader(FS)) {
-							var temp = SR.ReadToEnd();
+							var configJson = SR.ReadToEnd();
 
-							var cfgmng = JsonConvert.DeserializeObject<ConfigManager>(temp, new JsonSerializerSettings() {
+							var cfgmng = JsonConvert.DeserializeObject<ConfigManager>(configJson, new JsonSerializerSettings() {
 								TypeNameHandling = TypeNameHandling.All,
 								SerializationBinder = new NoAssemblySerializationBinder()
 							});

@@ -14,8 +14,8 @@ namespace nNorlerexFileEntryLib {
 		public uint? uID;
 		public uint? ByteCount {
 			get {
-				var temp = ZippedData?.Length;
-				return temp == null ? null : (uint)temp;
+				var zippedLength = ZippedData?.Length;
+				return zippedLength == null ? null : (uint)zippedLength;
 			}
 		}
 		public byte[] ZippedData { get; set; }
@@ -211,9 +211,9 @@ namespace nNorlerexFileEntryLib {
 					assemblies = AppDomain.CurrentDomain.GetAssemblies();//Reload Assemblies
 				}
 			}
-			var tempasm = assemblies.Where(x => x.GetType(typeName) != null);
-			if (tempasm.Count() > 0) {
-				return tempasm.First().GetType(typeName);
+			var assembliesWithType = assemblies.Where(x => x.GetType(typeName) != null);
+			if (assembliesWithType.Count() > 0) {
+				return assembliesWithType.First().GetType(typeName);
 			} else {
 				return null;
 			}
