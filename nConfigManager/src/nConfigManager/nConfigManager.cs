@@ -40,7 +40,7 @@ namespace nConfigManager {
 
 		public ConfigData(string dataName) {
 			confName = dataName;
-			var temp = Instance;
+			_ = Instance;
 		}
 
 	}
