@@ -20,16 +20,16 @@ namespace Norlerex.FFS.Chart
             ProcesTypes rt = ProcesTypes.Unknown;
             if(this.Header.Any(item => item.StartsWith("#110_")))
             {
-                var temp = this.Data[this.Header.FindIndex(item => item.StartsWith("#110_"))];
-                if(System.Globalization.CultureInfo.CurrentCulture.CompareInfo.IndexOf(temp.ToLower(), "threaded fastener", System.Globalization.CompareOptions.IgnoreCase) >= 0)
+                var processTypeText = this.Data[this.Header.FindIndex(item => item.StartsWith("#110_"))];
+                if(System.Globalization.CultureInfo.CurrentCulture.CompareInfo.IndexOf(processTypeText.ToLower(), "threaded fastener", System.Globalization.CompareOptions.IgnoreCase) >= 0)
                 {
                     rt = ProcesTypes.FlowForm;
                 }
-                else if(System.Globalization.CultureInfo.CurrentCulture.CompareInfo.IndexOf(temp.ToLower(), "push fastener plus", System.Globalization.CompareOptions.IgnoreCase) >= 0)
+                else if(System.Globalization.CultureInfo.CurrentCulture.CompareInfo.IndexOf(processTypeText.ToLower(), "push fastener plus", System.Globalization.CompareOptions.IgnoreCase) >= 0)
                 {
                     rt = ProcesTypes.FlowPusPlus;
                 }
-                else if(System.Globalization.CultureInfo.CurrentCulture.CompareInfo.IndexOf(temp.ToLower(), "push fastener", System.Globalization.CompareOptions.IgnoreCase) >= 0)
+                else if(System.Globalization.CultureInfo.CurrentCulture.CompareInfo.IndexOf(processTypeText.ToLower(), "push fastener", System.Globalization.CompareOptions.IgnoreCase) >= 0)
                 {
                     rt = ProcesTypes.FlowPush;
                 }
