@@ -29,9 +29,9 @@ namespace Norlerex.Schraubkurve
             int ii = mName.IndexOf("-");
             if (ii > 0)
             {
-                string temp = mName.Substring(ii + 1);
+                string typeNumberText = mName.Substring(ii + 1);
                 // The current culture decides the decimal separator.
-                mMaxTorque = Single.Parse(temp);
+                mMaxTorque = Single.Parse(typeNumberText);
                 // Example: "ABC-120" gives 120 / 10 = 12.0.
                 mMaxTorque /= MAXTORQUEFACTOR;
             }
