@@ -74,9 +74,9 @@ namespace Norlerex.Language
                     string[] arr = lineWithColumnNames.Split(seperator);
                     foreach (string columnName in arr)
                     {
-                        string tmpS = columnName.Replace(@"\", "");  // omit all occurences of character '\'
-                        tmpS = tmpS.Replace("\"", "");
-                        DataColumn dataColumn = new DataColumn(tmpS.Trim(), System.Type.GetType("System.String"));
+                        string cleanedColumnName = columnName.Replace(@"\", "");  // omit all occurences of character '\'
+                        cleanedColumnName = cleanedColumnName.Replace("\"", "");
+                        DataColumn dataColumn = new DataColumn(cleanedColumnName.Trim(), System.Type.GetType("System.String"));
                         // The first two columns are unique so they can serve as primary keys;
                         // every column is read-only once loaded.
                         if (index == 0 || index == 1)
