@@ -64,28 +64,27 @@ namespace Norlerex.Schraubkurve
             pane.Title.Text = Path.GetFileName(path);
             pane.XAxis.Title.Text = LanguageSwitcher.TranslateText("Time [ms]");
 
-            var c = Converter;
             using (var stream = File.OpenRead(path))
             {
-                if (c.Convert(stream, TorqueUnits.Nm))
+                if (Converter.Convert(stream, TorqueUnits.Nm))
                 {
-                    AddCurve("Torque [Nm]", c.Torque, c.HasTorqueCurve, Color.Red, c.MinTorque, c.MaxTorque);
-                    AddCurve("Angle [°]", c.Angle, c.HasAngleCurve, Color.Blue, c.MinAngle, c.MaxAngle);
-                    AddCurve("Speed [rpm]", c.Speed, c.HasSpeedCurve, Color.Green, c.MinSpeed, c.MaxSpeed);
-                    AddCurve("Position", c.Position, c.HasPositionCurve, Color.Brown);
-                    AddCurve("Current [A]", c.Current, c.HasCurrentCurve, Color.Orange, c.MinCurrent, c.MaxCurrent);
-                    AddCurve("Temperature [°C]", c.Temperature, c.HasTemperatureCurve, Color.Magenta);
-                    AddCurve("Motor torque [Nm]", c.TorqueMotor, c.HasTorqueMotorCurve, Color.DarkRed);
-                    AddCurve("Motor angle [°]", c.AngleMotor, c.HasAngleMotorCurve, Color.DarkBlue, c.MinAngleMotor, c.MaxAngleMotor);
-                    AddCurve("Torque sensor 1 [Nm]", c.TorqueMeasUnit1, c.HasTorqueMeasUnit1Curve, Color.Coral);
-                    AddCurve("Angle sensor 1 [°]", c.AngleMeasUnit1, c.HasAngleMeasUnit1Curve, Color.SteelBlue, c.MinAngleMeasUnit1, c.MaxAngleMeasUnit1);
-                    AddCurve("Torque sensor 2 [Nm]", c.TorqueMeasUnit2, c.HasTorqueMeasUnit2Curve, Color.Crimson);
-                    AddCurve("Angle sensor 2 [°]", c.AngleMeasUnit2, c.HasAngleMeasUnit2Curve, Color.Navy, c.MinAngleMeasUnit2, c.MaxAngleMeasUnit2);
-                    AddCurve("Extra 1", c.Extra1, c.HasExtra1Curve, Color.Olive, c.MinExtra1, c.MaxExtra1);
-                    AddCurve("Extra 2", c.Extra2, c.HasExtra2Curve, Color.Teal, c.MinExtra2, c.MaxExtra2);
-                    AddCurve("Extra 3", c.Extra3, c.HasExtra3Curve, Color.Purple, c.MinExtra3, c.MaxExtra3);
-                    AddCurve("Extra 4", c.Extra4, c.HasExtra4Curve, Color.Gray, c.MinExtra4, c.MaxExtra4);
-                    AddCurve("Extra 5", c.Extra5, c.HasExtra5Curve, Color.Black, c.MinExtra5, c.MaxExtra5);
+                    AddCurve("Torque [Nm]", Converter.Torque, Converter.HasTorqueCurve, Color.Red, Converter.MinTorque, Converter.MaxTorque);
+                    AddCurve("Angle [°]", Converter.Angle, Converter.HasAngleCurve, Color.Blue, Converter.MinAngle, Converter.MaxAngle);
+                    AddCurve("Speed [rpm]", Converter.Speed, Converter.HasSpeedCurve, Color.Green, Converter.MinSpeed, Converter.MaxSpeed);
+                    AddCurve("Position", Converter.Position, Converter.HasPositionCurve, Color.Brown);
+                    AddCurve("Current [A]", Converter.Current, Converter.HasCurrentCurve, Color.Orange, Converter.MinCurrent, Converter.MaxCurrent);
+                    AddCurve("Temperature [°C]", Converter.Temperature, Converter.HasTemperatureCurve, Color.Magenta);
+                    AddCurve("Motor torque [Nm]", Converter.TorqueMotor, Converter.HasTorqueMotorCurve, Color.DarkRed);
+                    AddCurve("Motor angle [°]", Converter.AngleMotor, Converter.HasAngleMotorCurve, Color.DarkBlue, Converter.MinAngleMotor, Converter.MaxAngleMotor);
+                    AddCurve("Torque sensor 1 [Nm]", Converter.TorqueMeasUnit1, Converter.HasTorqueMeasUnit1Curve, Color.Coral);
+                    AddCurve("Angle sensor 1 [°]", Converter.AngleMeasUnit1, Converter.HasAngleMeasUnit1Curve, Color.SteelBlue, Converter.MinAngleMeasUnit1, Converter.MaxAngleMeasUnit1);
+                    AddCurve("Torque sensor 2 [Nm]", Converter.TorqueMeasUnit2, Converter.HasTorqueMeasUnit2Curve, Color.Crimson);
+                    AddCurve("Angle sensor 2 [°]", Converter.AngleMeasUnit2, Converter.HasAngleMeasUnit2Curve, Color.Navy, Converter.MinAngleMeasUnit2, Converter.MaxAngleMeasUnit2);
+                    AddCurve("Extra 1", Converter.Extra1, Converter.HasExtra1Curve, Color.Olive, Converter.MinExtra1, Converter.MaxExtra1);
+                    AddCurve("Extra 2", Converter.Extra2, Converter.HasExtra2Curve, Color.Teal, Converter.MinExtra2, Converter.MaxExtra2);
+                    AddCurve("Extra 3", Converter.Extra3, Converter.HasExtra3Curve, Color.Purple, Converter.MinExtra3, Converter.MaxExtra3);
+                    AddCurve("Extra 4", Converter.Extra4, Converter.HasExtra4Curve, Color.Gray, Converter.MinExtra4, Converter.MaxExtra4);
+                    AddCurve("Extra 5", Converter.Extra5, Converter.HasExtra5Curve, Color.Black, Converter.MinExtra5, Converter.MaxExtra5);
                 }
             }
             Graph.AxisChange();
