@@ -95,12 +95,12 @@ namespace nConfigManager {
                 usedFilename = Path.Combine(DirectoryPath, usedFilename);
                 FileStream ss = new FileStream(usedFilename, FileMode.OpenOrCreate);
                 StreamReader sr = new StreamReader(ss);
-                string output = sr.ReadToEnd();
+                string configJson = sr.ReadToEnd();
                 sr.Close();
                 ss.Close();
-                MultiConfigManager t = JsonConvert.DeserializeObject<MultiConfigManager>(output, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, SerializationBinder = new NoAssemblySerializationBinder() });
-                if (t != null) {
-                    Configurations = t.Configurations;
+                MultiConfigManager cfgmng = JsonConvert.DeserializeObject<MultiConfigManager>(configJson, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, SerializationBinder = new NoAssemblySerializationBinder() });
+                if (cfgmng != null) {
+                    Configurations = cfgmng.Configurations;
                 }
                 ret = true;
             }

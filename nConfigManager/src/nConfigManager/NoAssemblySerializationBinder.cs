@@ -23,10 +23,10 @@ namespace nConfigManager
                     assemblies = AppDomain.CurrentDomain.GetAssemblies();
             }
 
-            var t = assemblies.Where(x => x.GetType(typeName) != null);
-            if (t.Count() <= 0)
+            var assembliesWithType = assemblies.Where(x => x.GetType(typeName) != null);
+            if (assembliesWithType.Count() <= 0)
                 return null;
-            return t.First().GetType(typeName);
+            return assembliesWithType.First().GetType(typeName);
         }
     }
 }
