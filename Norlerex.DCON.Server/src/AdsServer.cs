@@ -706,8 +706,8 @@ namespace Norlerex.DCON.Server
                     var skipDeviceReader = false;
                     // Group 0x10000 requests are only logged when ShowMouseMessages is set; all
                     // other groups are always logged.
-                    if (msg.indexGroup == 0x10000 && FormFunctions.ShowMouseMessages ||
-                        msg.indexGroup != 0x10000)
+                    if (msg.indexGroup == LocalDeviceKnownOffsets.GroupOffset_Read_Mouse && FormFunctions.ShowMouseMessages ||
+                        msg.indexGroup != LocalDeviceKnownOffsets.GroupOffset_Read_Mouse)
                     {
                         var infoStr =
                             $"[AdsReadInd] << id:{msg.invokeId} group:0x{msg.indexGroup:X5} IndexOffset:0x{msg.indexOffset:X}";
