@@ -44,7 +44,7 @@ namespace Norlerex.ADSHttp.AST12.XP.Internal
             var index = msg.indexOffset;
             switch (index)
             {
-                case 1:
+                case AST_ReadWriteOffsets.NoLoadCurrentAdjustment_IndexOffset_Start:
                     // Only a failed start is reported as ClientError, and it returns no data.
                     if (!HandleStart())
                     {
@@ -52,19 +52,19 @@ namespace Norlerex.ADSHttp.AST12.XP.Internal
                     }
 
                     break;
-                case 2:
+                case AST_ReadWriteOffsets.NoLoadCurrentAdjustment_IndexOffset_Status:
                     var status = GetStatus();
                     resultData = status.ToByteArray();
                     break;
-                case 3:
+                case AST_ReadWriteOffsets.NoLoadCurrentAdjustment_IndexOffset_Result:
                     var actualResult = GetResult();
                     resultData = actualResult.ToByteArray();
                     break;
-                case 4:
+                case AST_ReadWriteOffsets.NoLoadCurrentAdjustment_IndexOffset_Reset:
                     var wasAbgleichResetted = HandleReset();
                     resultData = wasAbgleichResetted.ToByteArray();
                     break;
-                case 5:
+                case AST_ReadWriteOffsets.NoLoadCurrentAdjustment_IndexOffset_DebugMessages:
                     resultData = GetDebugMessages();
                     break;
 
