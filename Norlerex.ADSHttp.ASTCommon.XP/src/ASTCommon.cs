@@ -132,7 +132,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
                     case 0x0000:
                         switch (msg.indexOffset)
                         {
-                            case 0x01:
+                            case AST_ReadOffsets.IndexOffset_Read_Ip:
                                 aResult = AST.Url;
                                 // There must be room for the trailing NUL. For example, with
                                 // cbLength 10, a URL of at most 9 characters is sent with the NUL
@@ -146,9 +146,9 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
                                 }
                                 else adsError = AdsErrorCode.DeviceInvalidSize;
                                 break;
-                            case 0x03:
-                            case 0x04:
-                            case 0x05:
+                            case AST_ReadOffsets.IndexOffset_Read_VersionData:
+                            case AST_ReadOffsets.IndexOffset_Read_ToolData:
+                            case AST_ReadOffsets.IndexOffset_Read_SystemData:
                                 adsError = AST.Load(msg);
                                 break;
                             default:
@@ -170,14 +170,14 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
                                 break;
                         }
                         break;
-                    case 0x10:
-                    case 0x100:
-                    case 0x200:
-                    case 0x300:
-                    case 0x400:
-                    case 0x500:
-                    case 0x600:
-                    case 0x901:
+                    case AST_ReadOffsets.ReadDateTime:
+                    case AST_ReadOffsets.ReadVersionData:
+                    case AST_ReadOffsets.ReadToolData:
+                    case AST_ReadOffsets.ReadSystemData:
+                    case AST_ReadOffsets.ReadVersiondata_withReload:
+                    case AST_ReadOffsets.ReadToolData_withReload:
+                    case AST_ReadOffsets.ReadSystemData_withReload:
+                    case AST_ReadOffsets.ReadSpecialProgramData:
                         adsError = AST.Read(msg.indexGroup, msg.indexOffset, out aResult);
                         if (adsError == AdsErrorCode.NoError)
                         {
@@ -189,7 +189,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
                             else adsError = AdsErrorCode.DeviceInvalidSize;
                         }
                         break;
-                    case 0x800:
+                    case AST_ReadOffsets.ReadActualData:
                         adsError = AST.Read(msg.indexGroup, msg.indexOffset, out aResult);
                         if (adsError == AdsErrorCode.NoError)
                         {
@@ -208,7 +208,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
                             else adsError = AdsErrorCode.DeviceInvalidSize;
                         }
                         break;
-                    case 0x700:
+                    case AST_ReadOffsets.ReadFieldbusSetting:
                         adsError = AST.Read(msg.indexGroup, msg.indexOffset, out aResult);
                         if (adsError == AdsErrorCode.NoError)
                         {
@@ -222,13 +222,13 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
                             adsError = AdsErrorCode.ClientError;
                         }
                         break;
-                    case 0x902:
+                    case AST_ReadOffsets.ReadProgramInfo:
                         // No null check here: a null program info makes ToByteArray throw, and the
                         // catch then emits an error result.
                         object aProgNfo = AST.ReadProgramInfo(msg.indexOffset);
                         data = aProgNfo.ToByteArray();
                         break;
-                    case 0x903:
+                    case AST_ReadOffsets.ReadProgramInfoEx:
                         object aProgNfoEx = AST.ReadProgramInfoEx(msg.indexOffset);
                         // Null means the program was not found.
                         if (aProgNfoEx != null)
@@ -261,14 +261,14 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
                 byte[] data = new byte[msg.cbReadLength];
                 switch (msg.indexGroup & 0xF0FFF)
                 {
-                    case 0x50:
-                    case 0x55:
-                    case 0x205:
-                    case 0x206:
-                    case 0x305:
-                    case 0x505:
-                    case 0x506:
-                    case 0x605:
+                    case AST_ReadWriteOffsets.ReadGeneralSetting:
+                    case AST_ReadWriteOffsets.ReadGeneralSetting_withReload:
+                    case AST_ReadWriteOffsets.ReadToolDataByString:
+                    case AST_ReadWriteOffsets.ReadToolStateByString:
+                    case AST_ReadWriteOffsets.ReadSystemDataByString:
+                    case AST_ReadWriteOffsets.ReadToolDataByString_withReload:
+                    case AST_ReadWriteOffsets.ReadToolStateByString_withReload:
+                    case AST_ReadWriteOffsets.ReadSystemDataByString_withReload:
                         try
                         {
                             // The request data holds the query string. Trim0 strips the NUL
@@ -291,7 +291,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
                             adsError = AdsErrorCode.DeviceServiceNotSupported;
                         }
                         break;
-                    case 0x940:
+                    case AST_ReadWriteOffsets.NoLoadCurrentAdjustment:
                         try
                         {
                             adsError = AST.NoLoadCurrentAdjustment.Handle(msg, out data);
