@@ -148,9 +148,9 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 			{
                 Slot = msg.slot;
 
-                var t1 = new Task(() => { Load(msg.indexGroup, 3); });	// version
-			    var t2 = new Task(() => { Load(msg.indexGroup, 4); });	// tool
-			    var t3 = new Task(() => { Load(msg.indexGroup, 5); });	// system
+                var t1 = new Task(() => { Load(msg.indexGroup, AST_ReadOffsets.IndexOffset_Read_VersionData); });	// version
+			    var t2 = new Task(() => { Load(msg.indexGroup, AST_ReadOffsets.IndexOffset_Read_ToolData); });	// tool
+			    var t3 = new Task(() => { Load(msg.indexGroup, AST_ReadOffsets.IndexOffset_Read_SystemData); });	// system
 
 				Task[] tasks = { t1, t2, t3 };
 
@@ -182,17 +182,17 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 				if (wGroup == 0x0000)
 					switch (aIndex)
 						{
-							case 3:	// version
+							case AST_ReadOffsets.IndexOffset_Read_VersionData:	// version
 								if(versionData == null)//if init failed
 									rc = AdsErrorCode.ADSERR_CLIENT_SYNCINTERNAL;
 								versionData?.Load(aGroup, aIndex);
 								break;
 
-							case 4:	// tool
+							case AST_ReadOffsets.IndexOffset_Read_ToolData:	// tool
 								toolData?.Load(aGroup, aIndex);
 								break;
 
-						    case 5:	// system
+						    case AST_ReadOffsets.IndexOffset_Read_SystemData:	// system
 								systemData?.Load(aGroup, aIndex);
 								break;
 
@@ -340,7 +340,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 						break;
 					}
 
-				case 0x10:	// system time
+				case AST_ReadOffsets.ReadDateTime:	// system time
 					{
 						string dateTimeString = string.Empty;
 						if (readtimeData != null)
@@ -364,14 +364,14 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 					break;
 
                     
-				case 0x100:
-				case 0x400:
+				case AST_ReadOffsets.ReadVersionData:
+				case AST_ReadOffsets.ReadVersiondata_withReload:
 					parName = GetVersionParName(aIndex);
 					if (!string.IsNullOrEmpty(parName))
 					{
 						if (versionData != null)
 						{
-							result = versionData.Read(parName, (aGroup & 0xF00) == 0x400);
+							result = versionData.Read(parName, (aGroup & 0xF00) == AST_ReadOffsets.ReadVersiondata_withReload);
                             Logger.LogDebug($"versionData.Read({aIndex})-> {result}");
                         }
 						else
@@ -383,14 +383,14 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 						rc = AdsErrorCode.ADSERR_DEVICE_SYMBOLNOTFOUND;
 					break;
 
-				case 0x200:
-				case 0x500:
+				case AST_ReadOffsets.ReadToolData:
+				case AST_ReadOffsets.ReadToolData_withReload:
 					parName = GetToolParName(aIndex);
 					if (!string.IsNullOrEmpty(parName))
 					{
 						if (toolData != null)
 						{
-							result = toolData.Read(parName, (aGroup & 0xF00) == 0x500);
+							result = toolData.Read(parName, (aGroup & 0xF00) == AST_ReadOffsets.ReadToolData_withReload);
                             Logger.LogDebug($"toolData.Read({aIndex})-> {result}");
 						}
 						else
@@ -401,14 +401,14 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 					else
 						rc = AdsErrorCode.ADSERR_DEVICE_SYMBOLNOTFOUND;
 					break;
-				case 0x300:
-				case 0x600:
+				case AST_ReadOffsets.ReadSystemData:
+				case AST_ReadOffsets.ReadSystemData_withReload:
 					parName = GetSystemParName(aIndex);
 					if (!string.IsNullOrEmpty(parName))
 					{
 						if (systemData != null)
 						{
-							result = systemData.Read(parName, (aGroup & 0xF00) == 0x600);
+							result = systemData.Read(parName, (aGroup & 0xF00) == AST_ReadOffsets.ReadSystemData_withReload);
                             Logger.LogDebug($"systemData.Read({aIndex})-> {result}");
 						}
 						else
@@ -421,7 +421,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 					break;
                         
                     // Fieldbus Settings read
-				case 0x700:
+				case AST_ReadOffsets.ReadFieldbusSetting:
                     if (fieldbusSettings.IsFieldBusWriting())
 					{
 						Logger.LogError("[ASTDevice.Write] write fieldbus settings. Fieldbus modul is already written.");
@@ -432,7 +432,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 					result = JsonConvert.SerializeObject(fieldBusSet);
 					break;
 
-				case 0x800:	// actual data
+				case AST_ReadOffsets.ReadActualData:	// actual data
 					if (actualData != null)
 					{
 						result = actualData.Read(aIndex.ToString(CultureInfo.InvariantCulture), true);
@@ -443,7 +443,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 					}
 					break;
 
-				case 0x901:	// special limit data
+				case AST_ReadOffsets.ReadSpecialProgramData:	// special limit data
 					if (specialLimitData != null)
 					{
 						result = specialLimitData.Read(aIndex.ToString(CultureInfo.InvariantCulture), true);
@@ -489,12 +489,12 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 				switch (aGroup.SlotIndependentValue())
 				{
 
-				case 0x50:			// General settings
-				case 0x55:
+				case AST_ReadWriteOffsets.ReadGeneralSetting:			// General settings
+				case AST_ReadWriteOffsets.ReadGeneralSetting_withReload:
 					string res = string.Empty;
 					if (GeneralSettings != null)
 					{
-						res = GeneralSettings.Read(parameterName, aGroup.EqualsSlotIndependent(0x55));
+						res = GeneralSettings.Read(parameterName, aGroup.EqualsSlotIndependent(AST_ReadWriteOffsets.ReadGeneralSetting_withReload));
 					}
 					else
 					{
@@ -513,13 +513,13 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 
 					break;
                     
-				case 0x205:							// Controller Read
-				case 0x505:
+				case AST_ReadWriteOffsets.ReadToolDataByString:							// Controller Read
+				case AST_ReadWriteOffsets.ReadToolDataByString_withReload:
 					if (!string.IsNullOrEmpty(parameterName))
 					{
 						if (toolData != null)
 						{
-							result = toolData.Read(parameterName, aGroup.EqualsSlotIndependent(0x505));
+							result = toolData.Read(parameterName, aGroup.EqualsSlotIndependent(AST_ReadWriteOffsets.ReadToolDataByString_withReload));
 							Logger.LogDebug("ToolData.ReadByString( " + parameterName + " ) -> '" + result + "'");
 							if (string.IsNullOrEmpty(result))
 							{
@@ -535,13 +535,13 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 						rc = AdsErrorCode.ADSERR_DEVICE_SYMBOLNOTFOUND;
 					break;
 
-				case 0x206:					// ToolState Read
-				case 0x506:
+				case AST_ReadWriteOffsets.ReadToolStateByString:					// ToolState Read
+				case AST_ReadWriteOffsets.ReadToolStateByString_withReload:
 					if (!string.IsNullOrEmpty(parameterName))
 					{
 						if (toolState != null)
 						{
-							result = toolState.Read(parameterName, aGroup.EqualsSlotIndependent(0x506));
+							result = toolState.Read(parameterName, aGroup.EqualsSlotIndependent(AST_ReadWriteOffsets.ReadToolStateByString_withReload));
 							Logger.LogDebug("ToolState.ReadByString( " + parameterName + " ) -> '" + result + "'");
 							if (string.IsNullOrEmpty(result))
 							{
@@ -557,13 +557,13 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 						rc = AdsErrorCode.ADSERR_DEVICE_SYMBOLNOTFOUND;
 					break;
 
-				case 0x305:								// System Read
-				case 0x605:
+				case AST_ReadWriteOffsets.ReadSystemDataByString:								// System Read
+				case AST_ReadWriteOffsets.ReadSystemDataByString_withReload:
 					if (!string.IsNullOrEmpty(parameterName))
 					{
 						if (systemData != null)
 						{
-							result = systemData.Read(parameterName, aGroup.EqualsSlotIndependent(0x605));
+							result = systemData.Read(parameterName, aGroup.EqualsSlotIndependent(AST_ReadWriteOffsets.ReadSystemDataByString_withReload));
 							Logger.LogDebug("SystemData.ReadByString( " + parameterName + " ) -> " + result);
 							if (result == null)
 							{
@@ -625,7 +625,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 
 				switch (aGroup & 0xFF0FFF)
 				{
-                    case 0x05:    // authentication
+                    case AST_WriteOffsets.Authenticate:    // authentication
 					    if (Authenticate != null)
 					    {
 						    rc = HandleAuthenticateDevice(data);
@@ -636,15 +636,15 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 					    }
                         break;
 
-					case 0x10:			// system time
+					case AST_WriteOffsets.SetDateTime:			// system time
 						rc = HandleSetSystemTime(trimmedData);
 						break;
 
-					case 0x50: 	// general settings
+					case AST_WriteOffsets.WriteGeneralSettings: 	// general settings
 						rc = HandleWriteGeneralSettings(data);
 						break;
 
-					case 0x100:	// fieldbus settings
+					case AST_WriteOffsets.WriteFieldbusSetting:	// fieldbus settings
 						try
 					    {
 							if (fieldbusSettings != null)
@@ -662,7 +662,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 					    }
 						break;
                         
-    				case 0x205:		// Controller Tool Write
+    				case AST_WriteOffsets.WriteToolDataByString:		// Controller Tool Write
 					    try
 					    {
 						    rc = toolData.WriteValue(ByteFunctions.ToStructure<ST_StringKeyValuePair>(data));
@@ -677,7 +677,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 					    }
 						break;
 
-				    case 0x305:		               // System Parameter Write
+				    case AST_WriteOffsets.WriteSystemDataByString:		               // System Parameter Write
 					    try
 					    {
 						    rc = systemData.WriteValue(ByteFunctions.ToStructure<ST_StringKeyValuePair>(data));
@@ -692,7 +692,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 					    }
 						break;
 
-				    case 0x300:	// System Parameter Write by index
+				    case AST_WriteOffsets.SetSystemData:	// System Parameter Write by index
 					    string parNameStop = GetSystemParName(aIndex);
 					    if (!string.IsNullOrEmpty(parNameStop))
 					    {
@@ -713,7 +713,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 						    rc = AdsErrorCode.ADSERR_DEVICE_SYMBOLNOTFOUND;
 					    break;
 
-				    case 0x700:	// screw program
+				    case AST_WriteOffsets.WriteProgramString:	// screw program
 					    if (progData != null)
 					    {
 						    string dataString = Encoding.ASCII.GetString(trimmedData, 0, trimmedData.Length);
@@ -729,7 +729,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 					    }
 						break;
 
-				    case 0x710:	// curve download
+				    case AST_WriteOffsets.SaveCurveData:	// curve download
 					    if (curveData != null)
 					    {
 						    string fileName = Encoding.UTF8.GetString(trimmedData, 0, trimmedData.Length);
@@ -745,33 +745,33 @@ namespace Norlerex.ADSHttp.ASTCommon.XP
 					    }
 						break;
 
-					case 0x720:	// backup
+					case AST_WriteOffsets.BackupData:	// backup
 						rc = HandleBackup(aIndex, trimmedData);
 						break;
 
 				    // System image backup as zip file.
-				    case 0x725:
+				    case AST_WriteOffsets.CreateSystemImage:
 					    rc = HandleCreateSystemImage(data);
 					    break;
 
-					case 0x730:	// restore screw programs
+					case AST_WriteOffsets.RestoreScrewPrograms:	// restore screw programs
 						rc = HandleRestoreScrewPrograms(aIndex, trimmedData);
 						break;
 
-					case 0x740:	// restore default settings
+					case AST_WriteOffsets.RestoreDefaultSettings:	// restore default settings
 						rc = HandleRestoreDefaultSettings(aIndex);
 						break;
 
-				    case 0x750:	// restore individual settings
+				    case AST_WriteOffsets.RestoreIndividualSettings:	// restore individual settings
 					    string filePath = Encoding.UTF8.GetString(trimmedData, 0, trimmedData.Length);
 					    rc = HandleRestoreIndividualSettings(filePath, aIndex);
 					    break;
 
-					case 0x950:	// restart controller
+					case AST_WriteOffsets.RestartController:	// restart controller
 						rc = HandleRestartController();
 						break;
 
-					case 0x10100:	// tool calibration
+					case AST_WriteOffsets.ASTSetCalibrationValue:	// tool calibration
 						rc = HandleAstSetToolCalibrationValue(data);
 						break;
 
