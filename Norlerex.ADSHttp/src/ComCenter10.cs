@@ -90,7 +90,7 @@ namespace Norlerex.ADSHttp
                     case 0x0000:
                         switch (msg.indexOffset)
                         {
-                            case 0x01:
+                            case ASTCommon.XP.AST_ReadOffsets.IndexOffset_Read_Ip:
                                 if (cc10 != null)
                                 {
                                     ln = cc10.Url;
@@ -113,9 +113,9 @@ namespace Norlerex.ADSHttp
 
                             // Offsets 3 to 5 are passed to Load with the whole message, which sets
                             // the error code itself; readData stays empty here.
-                            case 0x03:
-                            case 0x04:
-                            case 0x05:
+                            case ASTCommon.XP.AST_ReadOffsets.IndexOffset_Read_VersionData:
+                            case ASTCommon.XP.AST_ReadOffsets.IndexOffset_Read_ToolData:
+                            case ASTCommon.XP.AST_ReadOffsets.IndexOffset_Read_SystemData:
                                 if (cc10 != null)
                                     adsError = cc10.Load(msg);
                                 else
@@ -130,14 +130,14 @@ namespace Norlerex.ADSHttp
                         }
                         break;
 
-                    case 0x00010:
-                    case 0x00100:
-                    case 0x00200:
-                    case 0x00300:
-                    case 0x00400:
-                    case 0x00500:
-                    case 0x00600:
-                    case 0x00800:
+                    case ASTCommon.XP.AST_ReadOffsets.ReadDateTime:
+                    case ASTCommon.XP.AST_ReadOffsets.ReadVersionData:
+                    case ASTCommon.XP.AST_ReadOffsets.ReadToolData:
+                    case ASTCommon.XP.AST_ReadOffsets.ReadSystemData:
+                    case ASTCommon.XP.AST_ReadOffsets.ReadVersiondata_withReload:
+                    case ASTCommon.XP.AST_ReadOffsets.ReadToolData_withReload:
+                    case ASTCommon.XP.AST_ReadOffsets.ReadSystemData_withReload:
+                    case ASTCommon.XP.AST_ReadOffsets.ReadActualData:
                         if (cc10 != null)
                             adsError = cc10.Read(msg.indexGroup, msg.indexOffset, out ln);
                         else
