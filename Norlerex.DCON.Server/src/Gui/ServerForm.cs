@@ -445,8 +445,7 @@ public static ushort ADSServerPort { get; private set; } = 27000;
         private void CreateTrayIcon()
         {
             TrayMenu = new ContextMenuStrip();
-            var m = new ToolStripMenuItem("Exit", ResourcesXP.exit, this.OnMenuExit);
-            TrayMenu.Items.Add(m);
+            TrayMenu.Items.Add(new ToolStripMenuItem("Exit", ResourcesXP.exit, this.OnMenuExit));
             TrayMenu.Items.Add("-");
             TrayMenu.Items.Add("Show Window", ResourcesXP.restorewindow, this.OnMenuShow);
             TrayMenu.Items.Add("Reset Window Position", ResourcesXP.resetposition, this.OnMenuResetPosition);

@@ -42,13 +42,11 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.FileSearch
 			fileList = MakeRelativePathFileList(fileList, input.SearchPath);
 
 
-			var result = new FileSearchResult
+			return new FileSearchResult
 				{
 					CountOfFoundFiles = Convert.ToInt16(Math.Min(fileList.Count(), ArrayLength)),
                     FoundFiles = new AdsBinaryStringArray(ArrayLength).GetByteArrayRepresentation(fileList.Take(ArrayLength))
 				};
-
-			return result;
 		}
 
         

@@ -27,13 +27,11 @@ namespace Norlerex.DCON.Server.LocalPlugins.Functions.UrlQuery
             var endPosition = Math.Min(startPosition + 255, totalLength);
             var requestedRange = websiteContentFull.Substring(startPosition, endPosition - startPosition);
 
-            var result = new UrlQueryResult
+            return new UrlQueryResult
             {
                 WebsiteContent = requestedRange,
                 CompleteLength = totalLength
             };
-
-            return result;
         }
     }
 }
