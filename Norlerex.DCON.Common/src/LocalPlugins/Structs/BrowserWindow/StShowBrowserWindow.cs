@@ -34,7 +34,7 @@ namespace Norlerex.DCON.Common.LocalPlugins.Structs.BrowserWindow
 
         public StShowBrowserWindowEx ToExtendedStructure()
         {
-            var showBrowserWindow = new StShowBrowserWindowEx
+            return new StShowBrowserWindowEx
             {
                 URL = URL,
                 XPos = XPos,
@@ -44,7 +44,6 @@ namespace Norlerex.DCON.Common.LocalPlugins.Structs.BrowserWindow
                 ZoomLevel = StShowBrowserWindowEx.DefaultZoomLevel,
                 ShowZoomButtons = StShowBrowserWindowEx.DefaultZoomButtonsVisibleState
             };
-            return showBrowserWindow;
         }
 
         /// <summary>
