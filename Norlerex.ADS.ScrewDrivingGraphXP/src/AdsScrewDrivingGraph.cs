@@ -133,7 +133,7 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP
         {
             var stshowstruct = data.ToStructureVerifyPackMode<StShowWindow>("GetParametersFromData");
 
-            var parameters = new ScrewDrivingGraphParams
+            return new ScrewDrivingGraphParams
             {
                 ShowSelectFileBtn = stshowstruct.ShowFileLoadButton != 0,
                 SelectFilePath = stshowstruct.DefaultPath,
@@ -144,7 +144,6 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP
                 Language = stshowstruct.Language,
                 Path = stshowstruct.Path
             };
-            return parameters;
         }
 
         /// <summary>

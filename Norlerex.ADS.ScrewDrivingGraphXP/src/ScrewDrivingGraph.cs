@@ -71,9 +71,8 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP
                 return true;
             }
 
-            var result = GraphViewerWindowProvider.RunGraphViewer("--SpsMode --UseSingleInstance ---Hide",
+            return GraphViewerWindowProvider.RunGraphViewer("--SpsMode --UseSingleInstance ---Hide",
                 GraphViewerShowMethod.Hide);
-            return result;
         }
 
         /// <summary>
