@@ -18,15 +18,15 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP.Infrastructure
         /// </summary>
         public static string GetExecutablePath()
         {
-            using (var _ = Registry.LocalMachine.OpenSubKey( UninstallRegKey32Bit ))
+            using (var uninstallFolder = Registry.LocalMachine.OpenSubKey( UninstallRegKey32Bit ))
             {
-                if (GetInstallLocation( _, out string installLocation ))
+                if (GetInstallLocation( uninstallFolder, out string installLocation ))
                     return Path.Combine( installLocation, GraphViewerUiExe );
             }
 
-            using (var _ = Registry.LocalMachine.OpenSubKey( UninstallRegKey64Bit ))
+            using (var uninstallFolder = Registry.LocalMachine.OpenSubKey( UninstallRegKey64Bit ))
             {
-                if (GetInstallLocation( _, out string installLocation ))
+                if (GetInstallLocation( uninstallFolder, out string installLocation ))
                     return Path.Combine( installLocation, GraphViewerUiExe );
             }
 
