@@ -31,7 +31,7 @@ namespace Norlerex.ADS.ScrewDrivingGraphXP.Infrastructure
             }
 
             var ownerDir = Path.GetDirectoryName( Common.Tools.ApplicationPath );
-            var path = Path.Combine( ownerDir, @"..\Norlerex GraphViewer\Norlerex.GraphViewer.Ui.exe" );
+            var path = Path.Combine( ownerDir, @"..\Norlerex GraphViewer\" + GraphViewerUiExe );
             return Path.GetFullPath( path );
         }
 
