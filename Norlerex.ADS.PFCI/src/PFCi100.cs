@@ -122,7 +122,7 @@ namespace Norlerex.ADS.PFCI {
 					HandleCreateOrDelete(msg);
 				}
 				else {
-					var middata1 = new MessageDataWrite {
+					var middata = new MessageDataWrite {
 						aGroup = msg.indexGroup,
 						aIndex = msg.indexOffset,
 						data = msg.data,
@@ -131,7 +131,7 @@ namespace Norlerex.ADS.PFCI {
 						port = ((AmsAddress) msg.rAddr).Port
 					};
 					// if(group != 0) then slot number!
-					_ipc.Send(middata1, IPCQueue.SendTimeout);
+					_ipc.Send(middata, IPCQueue.SendTimeout);
 				}
 			} catch (Exception exc) {
 				Logger.LogError("[PFCi100.ThreadFuncAdsWrite] Error:" + exc.Message);
