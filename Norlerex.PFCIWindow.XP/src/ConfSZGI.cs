@@ -47,10 +47,10 @@ namespace Norlerex.ADS.PFCI
 
         internal void EthSequence()
         {
-            IPAddress iP1 = IPAddress.Parse(_PFCI.DCollection.Com_IP);
+            IPAddress newIp = IPAddress.Parse(_PFCI.DCollection.Com_IP);
             // The address bytes are packed in network order into the platform's native UInt32
             // layout, little-endian on Windows, which is the layout the packet fields take here.
-            CVE.NewIP = BitConverter.ToUInt32(iP1.GetAddressBytes(), 0);
+            CVE.NewIP = BitConverter.ToUInt32(newIp.GetAddressBytes(), 0);
             CVE.hostBits = 8;
             CVE.keepAlive = 45;
             // The password field holds at most four ASCII bytes; a longer one is rejected before
@@ -65,8 +65,8 @@ namespace Norlerex.ADS.PFCI
                 return;
             }
 
-            IPAddress iP2 = IPAddress.Parse("0.0.0.0");
-            CVE.Gateway = BitConverter.ToUInt32(iP2.GetAddressBytes(), 0);
+            IPAddress gateway = IPAddress.Parse("0.0.0.0");
+            CVE.Gateway = BitConverter.ToUInt32(gateway.GetAddressBytes(), 0);
             //Port 1 Stuff
             CVE.Port1.MySBitCount = Serial_BitCount.Bit8;
             CVE.Port1.MySStopBits = Serial_StopBits.StopBit1;

@@ -460,8 +460,8 @@ namespace Norlerex.ADS.PFCI
             try
             {
                 var nextIndex = 0;
-                byte[] tmp = ByteFunctions.MidByte(data, nextIndex, 2, ref nextIndex);
-                Param.Language = ByteFunctions.BarraytoS(tmp);
+                byte[] languageCode = ByteFunctions.MidByte(data, nextIndex, 2, ref nextIndex);
+                Param.Language = ByteFunctions.BarraytoS(languageCode);
                 nextIndex++;
                 Param.UsrLVL = ByteFunctions.MidByte<short>(data, nextIndex, ref nextIndex);
                 Param.x = ByteFunctions.MidByte<short>(data, nextIndex, ref nextIndex);

@@ -92,8 +92,8 @@ namespace Norlerex.ADS.PFCI
                                 if (Pfci.ConectedEvent.WaitOne(15000, false))
                                 {
                                     AdsError = AdsErrorCode.NoError;
-                                    var tmp = Encoding.UTF8.GetString(data, 0, data.Length).Trim0();
-                                    string report = $"Device instance created. Slot:{slot} ({Type}@{tmp})";
+                                    var deviceName = Encoding.UTF8.GetString(data, 0, data.Length).Trim0();
+                                    string report = $"Device instance created. Slot:{slot} ({Type}@{deviceName})";
                                     FormFunctions.LoggerItemAddEx(report, LogMessageType.Success);
                                 }
                                 else

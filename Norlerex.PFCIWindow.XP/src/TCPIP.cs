@@ -69,8 +69,8 @@ namespace Norlerex.ADS.PFCI
         {
             try
             {
-                IPAddress add = IPAddress.Parse(IP);
-                Client.Connect(add, _Port);
+                IPAddress address = IPAddress.Parse(IP);
+                Client.Connect(address, _Port);
             }
             catch (Exception ex)
             {
