@@ -24,24 +24,24 @@ namespace Norlerex.DCON.Server.Tests
         {
             var invokeId = NextInvokeId++;
             var frame = new MemoryStream();
-            var w = new BinaryWriter(frame);
-            w.Write((ushort)0);
-            w.Write((uint)(32 + body.Length));
-            w.Write(new byte[] { 127, 0, 0, 1, 1, 1 });
-            w.Write(ServerPort);
-            w.Write(new byte[] { 127, 0, 0, 1, 1, 2 });
-            w.Write((ushort)851);
-            w.Write(command);
-            w.Write((ushort)4);
-            w.Write((uint)body.Length);
-            w.Write(0u);
-            w.Write(invokeId);
-            w.Write(body);
+            var writer = new BinaryWriter(frame);
+            writer.Write((ushort)0);
+            writer.Write((uint)(32 + body.Length));
+            writer.Write(new byte[] { 127, 0, 0, 1, 1, 1 });
+            writer.Write(ServerPort);
+            writer.Write(new byte[] { 127, 0, 0, 1, 1, 2 });
+            writer.Write((ushort)851);
+            writer.Write(command);
+            writer.Write((ushort)4);
+            writer.Write((uint)body.Length);
+            writer.Write(0u);
+            writer.Write(invokeId);
+            writer.Write(body);
             Client.GetStream().Write(frame.ToArray(), 0, (int)frame.Length);
 
-            var r = new BinaryReader(Client.GetStream());
-            r.ReadUInt16();
-            var answer = new BinaryReader(new MemoryStream(r.ReadBytes((int)r.ReadUInt32())));
+            var reader = new BinaryReader(Client.GetStream());
+            reader.ReadUInt16();
+            var answer = new BinaryReader(new MemoryStream(reader.ReadBytes((int)reader.ReadUInt32())));
             answer.ReadBytes(16);
             Assert(answer.ReadUInt16() == command && answer.ReadUInt16() == 5, "answer to another command");
             answer.ReadBytes(8);
@@ -71,11 +71,11 @@ namespace Norlerex.DCON.Server.Tests
         private static byte[] Body(params object[] values)
         {
             var body = new MemoryStream();
-            var w = new BinaryWriter(body);
+            var writer = new BinaryWriter(body);
             foreach (var value in values)
             {
-                if (value is uint u) w.Write(u);
-                else w.Write((byte[])value);
+                if (value is uint u) writer.Write(u);
+                else writer.Write((byte[])value);
             }
 
             return body.ToArray();

@@ -211,8 +211,8 @@ namespace Norlerex.DCON.Server.Tests
             Func<AdsClient, uint, uint, string> read = (client, offset, length) =>
             {
                 var (result, data) = client.Read(0x10000, offset, length);
-                var r = new BinaryReader(new MemoryStream(data));
-                return result == 0 && data.Length == 8 ? $"{r.ReadUInt32()} {r.ReadInt16()} {r.ReadInt16()}" : $"{result} {data.Length}";
+                var reader = new BinaryReader(new MemoryStream(data));
+                return result == 0 && data.Length == 8 ? $"{reader.ReadUInt32()} {reader.ReadInt16()} {reader.ReadInt16()}" : $"{result} {data.Length}";
             };
             using (var client = new AdsClient(Fixture.RouterPort, ServerFixture.AmsPort))
             {
