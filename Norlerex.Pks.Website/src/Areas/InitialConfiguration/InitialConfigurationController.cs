@@ -4,6 +4,7 @@ using Norlerex.Pks.Services.Hardware.SystemOverview.SystemMessages.Rest;
 using Norlerex.Pks.Services.Infrastructure.Exceptions;
 using Norlerex.Pks.Website.Areas.InitialConfiguration.Logic;
 using Norlerex.Pks.Website.Areas.InitialConfiguration.ViewModels;
+using Norlerex.Pks.Website.Areas.Toolbox;
 using Norlerex.Pks.Website.Infrastructure.Internationalisation;
 using Kendo.Mvc.Extensions;
 using Microsoft.AspNetCore.Authorization;
@@ -39,13 +40,13 @@ namespace Norlerex.Pks.Website.Areas.InitialConfiguration
         {
             var presentKey = await KeyValueStorageService.GetValueFromKey("FirstStartupDate");
             if (!string.IsNullOrEmpty(presentKey))
-                return Redirect(Url.Action("Index", "Overview", new {area = "Toolbox"}));
+                return Redirect(Url.Action("Index", "Overview", new {area = ToolboxBaseController.AreaName}));
 
 
             var forwardUrl = returnUrl;
             if (string.IsNullOrEmpty(forwardUrl))
             {
-                forwardUrl = Url.Action("Index", "Overview", new { area = "Toolbox" });
+                forwardUrl = Url.Action("Index", "Overview", new { area = ToolboxBaseController.AreaName });
             }
 
 

@@ -1,5 +1,7 @@
 using System.Threading.Tasks;
 using Norlerex.Pks.Services.Hardware.Internal.KeyValueStorage;
+using Norlerex.Pks.Website.Areas.InitialConfiguration;
+using Norlerex.Pks.Website.Areas.Toolbox;
 using Microsoft.AspNetCore.Authentication;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
@@ -21,10 +23,10 @@ namespace Norlerex.PKS.Website.Areas.Start
         {
             if (await IsFirstStartOfCustomerSite())
             {
-                return RedirectToAction("Index", "InitialConfiguration", new { area = "InitialConfiguration", returnUrl });
+                return RedirectToAction("Index", "InitialConfiguration", new { area = InitialConfigurationController.AreaName, returnUrl });
             }
 
-            return RedirectToAction("Index", "Overview", new { area = "Toolbox", returnUrl });
+            return RedirectToAction("Index", "Overview", new { area = ToolboxBaseController.AreaName, returnUrl });
         }
 
         protected virtual Task SignOutAsync(string norlerexSecurityScheme)

@@ -7,6 +7,7 @@ using Norlerex.Mvc.Core.Extensions.Alerts;
 using Norlerex.Mvc.Core.Extensions.ModelStateDictionary;
 using Norlerex.Pks.Services.Hardware.Internal.Security;
 using Norlerex.Pks.Services.Hardware.Settings.Users;
+using Norlerex.Pks.Website.Areas.Home;
 using Norlerex.Pks.Website.Areas.Settings.UserAdministration.Infrastructure.UserGroups;
 using Norlerex.Pks.Website.Infrastructure.Alerts;
 using Norlerex.Pks.Website.Infrastructure.GlobalMessages;
@@ -133,7 +134,7 @@ namespace Norlerex.Pks.Website.Areas.Account.Login
 		{
 			return RedirectToAction("Index", "Home", new
 			{
-				area = "Home"
+				area = HomeBaseController.AreaName
 			});
 		}
 

@@ -2,6 +2,8 @@ using Norlerex.Pks.Services;
 using Norlerex.Pks.Services.Hardware.Settings.GeneralSettings;
 using Norlerex.Pks.Services.Hardware.Settings.GeneralSettings.Model;
 using Norlerex.Pks.Services.Infrastructure.Update;
+using Norlerex.Pks.Website.Areas.Home;
+using Norlerex.Pks.Website.Areas.UpdateAvailable;
 using Norlerex.Pks.Website.Infrastructure.Alerts;
 using Norlerex.Core.Internationalisation.Language;
 using Microsoft.AspNetCore.Mvc;
@@ -55,7 +57,7 @@ namespace Norlerex.Pks.Website.Areas.Toolbox.Overview
             return RedirectToAction(
                 "Index",
                 "Home",
-                new { area = "Home" });
+                new { area = HomeBaseController.AreaName });
         }
 
         private IActionResult RedirectToUpdatePage()
@@ -63,7 +65,7 @@ namespace Norlerex.Pks.Website.Areas.Toolbox.Overview
             return RedirectToAction(
                 "Index",
                 "UpdateAvailable",
-                new { area = "UpdateAvailable" });
+                new { area = UpdateAvailableBaseController.AreaName });
         }
     }
 }
