@@ -171,7 +171,7 @@ namespace Norlerex.OperatorGuidance.Services.Logic.WindowAutomation.PowerPoint
             }
             catch
             {
-                return otherWise == null ? null : otherWise.Value;
+                return otherWise;
             }
         }
 
