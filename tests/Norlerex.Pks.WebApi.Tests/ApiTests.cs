@@ -9,14 +9,17 @@ using MessagePack.Resolvers;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.DependencyInjection;
+using Norlerex.Pks.Services.Hardware.Internal.Diagnostic.Model;
 using Norlerex.Pks.Services.Hardware.Sequences;
 using Norlerex.Pks.Services.Hardware.Sequences.Model;
 using Norlerex.Pks.Services.Hardware.Sequences.Model.Enums;
 using Norlerex.Pks.Services.Hardware.Sequences.Model.Sequences;
 using Norlerex.Pks.Services.Hardware.Settings.DateTimeSettings.Model;
 using Norlerex.Pks.Services.Hardware.Settings.SequenceSettings.Model;
+using Norlerex.Pks.WebApi.Domain.Internal.Diagnostic.Storage;
 using Norlerex.Pks.WebApi.Domain.Settings.DateTime.Api;
 using Norlerex.Pks.WebApi.Infrastructure.Authentication.Handler;
+using Norlerex.Pks.WebApi.Infrastructure.Database.Access;
 using Norlerex.Pks.WebApi.Process.Infrastructure.Model.Process;
 using Norlerex.Pks.WebApi.Process.Modes.AstMode.PositionDetectionState;
 using Norlerex.Pks.WebApi.Process.Modes.BarCode;
@@ -291,6 +294,16 @@ public sealed class ApiTests(PksWebApiHost api)
         Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("internal/keyvaluestorage", new { Key = key, Value = "one" })).StatusCode);
         Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("internal/keyvaluestorage", new { Key = key, Value = "two" })).StatusCode);
         Assert.Equal("two", await Client.GetStringAsync($"internal/keyvaluestorage/{key}"));
+    }
+
+    [Fact]
+    public async Task EveryPostedDiagnosticSettingIsStoredInTheDatabase()
+    {
+        var setting = await Client.GetFromJsonAsync<DiagnosticSetting>("internal/diagnostic");
+        setting!.LockToolAfterPartSensor = !setting.LockToolAfterPartSensor;
+        Assert.Equal(HttpStatusCode.OK, (await Client.PostAsJsonAsync("internal/diagnostic", setting)).StatusCode);
+        var stored = api.Host.Services.GetRequiredService<IDataAccess>().FirstOrDefault<DiagnosticSettingDb>("Select * from DiagnosticSettings Limit 1");
+        Assert.Equal(setting.LockToolAfterPartSensor, stored.LockToolAfterPartSensor);
     }
 
     [Fact]

@@ -22,7 +22,7 @@ public class DiagnosticSettingsServiceDb : IDiagnosticSettingsServiceDb
     public void SaveDiagnosticSetting(DiagnosticSettingDb setting)
     {
         DataAccess.Execute(
-            "Update DiagnosticSettings SET ShouldEnableVendorDiagnosticInterface = @ShouldEnableVendorDiagnosticInterface, ShouldEnableVendorAccounts = @ShouldEnableVendorAccounts, DigitsDifferenceBetweenNotification = @DigitsDifferenceBetweenNotification, DigitsMaximumDifference = @DigitsMaximumDifference, DigitsMinimumDifference = @DigitsMinimumDifference, DigitsStandardDifference = @DigitsStandardDifference, SetStartReleaseAfterStartTightening = @SetStartReleaseAfterStartTightening",
+            "Update DiagnosticSettings SET ShouldEnableVendorDiagnosticInterface = @ShouldEnableVendorDiagnosticInterface, ShouldEnableVendorAccounts = @ShouldEnableVendorAccounts, DigitsDifferenceBetweenNotification = @DigitsDifferenceBetweenNotification, DigitsMaximumDifference = @DigitsMaximumDifference, DigitsMinimumDifference = @DigitsMinimumDifference, DigitsStandardDifference = @DigitsStandardDifference, LockToolAfterPartSensor = @LockToolAfterPartSensor, SetStartReleaseAfterStartTightening = @SetStartReleaseAfterStartTightening",
             new
             {
                 setting.ShouldEnableVendorDiagnosticInterface,
@@ -31,6 +31,7 @@ public class DiagnosticSettingsServiceDb : IDiagnosticSettingsServiceDb
                 setting.DigitsMaximumDifference,
                 setting.DigitsMinimumDifference,
                 setting.DigitsStandardDifference,
+                setting.LockToolAfterPartSensor,
                 setting.SetStartReleaseAfterStartTightening
             });
         Cache = setting;
