@@ -169,6 +169,14 @@ public sealed class ApiTests(PksWebApiHost api)
     }
 
     [Fact]
+    public async Task NetworkSettingsWithAMalformedAddressAreRefused()
+    {
+        var refused = await Client.PostAsJsonAsync("settings/network", new { IpAddress = "192.168.1.x", Subnet = "255.255.255.0", Gateway = "192.168.1.1", Dns = "192.168.1.1" });
+        Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
+        Assert.Contains("Errors", await refused.Content.ReadAsStringAsync());
+    }
+
+    [Fact]
     public async Task SavedSequenceSettingsRestartTheProcessInTheirOperatingMode_AndAMissingSequenceIsRefused()
     {
         var process = api.Host.Services.GetRequiredService<ProcessModel>();

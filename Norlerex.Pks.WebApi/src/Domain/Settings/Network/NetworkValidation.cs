@@ -100,14 +100,15 @@ namespace Norlerex.Pks.WebApi.Domain.Settings.Network
 
         /// <summary>
         /// Validate, that the Gateway is in the same subnet als IP.
-        /// No error, if one of ip, subnet, gateway, dns is empty
+        /// No error, if one of ip, subnet, gateway, dns is empty or ip, subnet, gateway is no address
         /// </summary>
         private static void IsSameSubnet(NetworkSettingStatic settings, ValidationContext<NetworkSettingStatic> context, ITranslationService translationService)
         {
-            // The subnet check is skipped when any one of the four values is empty.
-            if (string.IsNullOrEmpty(settings.IpAddress) ||
-                string.IsNullOrEmpty(settings.Subnet) ||
-                string.IsNullOrEmpty(settings.Gateway) ||
+            // The subnet check is skipped when any one of the four values is empty, or one of the
+            // three it compares is no address; the rules above report those.
+            if (!IPAddress.TryParse(settings.IpAddress, out _) ||
+                !IPAddress.TryParse(settings.Subnet, out _) ||
+                !IPAddress.TryParse(settings.Gateway, out _) ||
                 string.IsNullOrEmpty(settings.Dns))
             {
                 return;
