@@ -20,8 +20,10 @@ using Norlerex.Pks.WebApi.Domain.Internal.Diagnostic.Storage;
 using Norlerex.Pks.WebApi.Domain.Settings.DateTime.Api;
 using Norlerex.Pks.WebApi.Infrastructure.Authentication.Handler;
 using Norlerex.Pks.WebApi.Infrastructure.Database.Access;
+using Norlerex.Pks.WebApi.Process.Infrastructure.Model;
 using Norlerex.Pks.WebApi.Process.Infrastructure.Model.Process;
 using Norlerex.Pks.WebApi.Process.Modes.AstMode.PositionDetectionState;
+using Norlerex.Pks.WebApi.Process.Modes.AstModeNetwork;
 using Norlerex.Pks.WebApi.Process.Modes.BarCode;
 using Norlerex.Pks.WebApi.Process.Modes.PlcMode;
 
@@ -214,6 +216,16 @@ public sealed class ApiTests(PksWebApiHost api)
         await Task.Delay(500);
         Assert.Equal(typeof(ScanBarCode), process.CurrentState);
         Assert.True(string.IsNullOrEmpty(process.BarcodeOfPart));
+    }
+
+    [Fact]
+    public async Task AStateThatCannotBeEnteredIsReportedAsSystemMessage()
+    {
+        var process = api.Host.Services.GetRequiredService<ProcessModel>();
+        await process.Stop();
+        await process.HandleEvent(new ChangeProcessState(typeof(EnterState)));
+        process.CurrentState = null;
+        Assert.Contains("ProcessModel.HandleEvent", (await GetJson("systemoverview/systemmessages")).ToString());
     }
 
     [Fact]

@@ -6,6 +6,7 @@ using Norlerex.Core.Base.Crosscutting.Events.AsyncEvents;
 using Norlerex.Pks.Services.Hardware.Sequences;
 using Norlerex.Pks.Services.Hardware.Sequences.Model;
 using Norlerex.Pks.WebApi.Domain.Settings.SequenceSettings.Storage;
+using Norlerex.Pks.WebApi.Domain.SystemOverview.Messages.Storage;
 using Norlerex.Pks.WebApi.Process.Modes;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -109,8 +110,8 @@ namespace Norlerex.Pks.WebApi.Process.Infrastructure.Model.Process
 
         /// <summary>
         /// The previous state always leaves before the destination enters. Exceptions are
-        /// swallowed, so a failing LeaveState or StateEnter leaves CurrentState as it stood when
-        /// the failure happened.
+        /// stored as system messages, and a failing LeaveState or StateEnter leaves CurrentState
+        /// as it stood when the failure happened.
         /// </summary>
         public async Task HandleEvent(ChangeProcessState eventMessage)
         {
@@ -134,12 +135,15 @@ namespace Norlerex.Pks.WebApi.Process.Infrastructure.Model.Process
                     await service.StateEnter();
                 }
             }
-            catch
+            catch (Exception e)
             {
+                ((ISystemMessageServiceDb) ServiceProvider.GetService(typeof(ISystemMessageServiceDb))).Insert(PossibleSystemMessageDbCreater.ForDebug(e));
             }
-            // This is reached after the catch, so the semaphore is released even when a handler
-            // throws.
-            SyncRoot.Release();
+            finally
+            {
+                // The semaphore is released even when a handler or the message insert throws.
+                SyncRoot.Release();
+            }
         }
 
         public async Task Stop()
