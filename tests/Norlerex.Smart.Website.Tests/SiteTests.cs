@@ -93,6 +93,15 @@ public sealed partial class SiteTests(SmartSiteHost host)
     }
 
     [Fact]
+    public async Task AnUpdateReportedAtAFailedLoginIsNotStored()
+    {
+        await Configure();
+        var update = JsonSerializer.Serialize(new { HasNewerVersion = true, NewestVersionNumber = "8.8.8", ChangeLogUrl = "http://127.0.0.1/changelog" });
+        await host.NewBrowser().Post("/Account/Login/", "/Account/Login/LoginUser", ("Name", "admin"), ("Password", "wrong1"), ("UpdateJson", update));
+        Assert.DoesNotContain("8.8.8", await (await LoggedIn()).Get("/UpdateAvailable/UpdateAvailable"));
+    }
+
+    [Fact]
     public async Task AnUnauthenticatedRequestIsSentToTheLogin()
     {
         var response = await host.NewBrowser().Client.GetAsync("/Settings/GeneralTab");
