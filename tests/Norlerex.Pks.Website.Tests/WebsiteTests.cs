@@ -44,6 +44,19 @@ public sealed class WebsiteTests(PksWebsiteHost site)
     }
 
     [Fact]
+    public async Task AnUpdateReportedAtAFailedLoginIsNotStored()
+    {
+        var client = site.NewClient();
+        var update = JsonSerializer.Serialize(new { HasNewerVersion = true, NewestVersionNumber = "8.8.8", ChangeLogUrl = "http://127.0.0.1/changelog" });
+        await client.PostAsync("/Account/Login/LoginUser", new FormUrlEncodedContent(new Dictionary<string, string>
+        {
+            ["Name"] = "admin", ["Password"] = site.AdminPassword + "x", ["UpdateJson"] = update,
+            ["__RequestVerificationToken"] = PksWebsiteHost.Token(await client.GetStringAsync("/Account/Login/"))
+        }));
+        Assert.DoesNotContain("8.8.8", await (await site.ApiClient.GetAsync("internal/keyvaluestorage/UpdateResult")).Content.ReadAsStringAsync());
+    }
+
+    [Fact]
     public async Task HomePageShowsTheDashboardOfTheDevice()
     {
         var home = await (await AdminClient()).GetStringAsync("/Home/Home");

@@ -90,9 +90,9 @@ namespace Norlerex.Pks.Website.Areas.Account.Login
 					return View("Login", loginModel);
 				}
 
-				await UpdateProviderForLogin.SafeSetUpdate(loginModel);
-
 				await AuthenticationAndSignIn.AuthenticationAndSignInUser(loginModel.Name, loginModel.Password, HttpContext);
+
+				await UpdateProviderForLogin.SafeSetUpdate(loginModel);
 
 				return RedirectToLocalOrHome(loginModel.ReturnUrl);
 			}
