@@ -286,6 +286,20 @@ public sealed class ApiTests(SmartWebApiHost api)
         Assert.IsType<BasicAuthenticationHandler>(determination.FindAuthenticationHandlerForRequest(context.Request));
     }
 
+    [Theory]
+    [InlineData("/api/v1.0/service/backup/filedownload/backup.zip", typeof(AnonymousHandler))]
+    [InlineData("/api/v1.0/settings/users/backup/filedownload", typeof(BasicAuthenticationHandler))]
+    public void ARequestFromAnotherHostWithoutCredentialsIsLetInOnlyToTheBackupFileDownload(string path, Type handlerType)
+    {
+        using var scope = api.Host.Services.CreateScope();
+        var determination = scope.ServiceProvider.GetRequiredService<AuthenticationHandlerDetermination>();
+        var context = new DefaultHttpContext();
+        context.Connection.RemoteIpAddress = IPAddress.Parse("192.168.1.20");
+        context.Request.Path = path;
+
+        Assert.IsType(handlerType, determination.FindAuthenticationHandlerForRequest(context.Request));
+    }
+
     [Fact]
     public void APublicIpv6AddressEndingIn127001IsNotLocal()
     {

@@ -1,3 +1,4 @@
+using Norlerex.Smart.WebApi.Domain.Service.Backup.FileDownload.Api;
 using Norlerex.Smart.WebApi.Infrastructure.Extensions;
 using Microsoft.AspNetCore.Http;
 
@@ -38,7 +39,7 @@ namespace Norlerex.Smart.WebApi.Infrastructure.Authentication.Handler
                 return request.Headers.ContainsKey("X-API-Key") ? ApiKeyAuthenticationHandler : BasicAuthenticationHandler;
             else if (request.Path.ToString().Contains("/internal/", StringComparison.InvariantCultureIgnoreCase))
                 return request.Headers.ContainsKey("X-API-Key") ? ApiKeyAuthenticationHandler : BasicAuthenticationHandler;
-            else if (request.Path.ToString().Contains("/backup/filedownload", StringComparison.InvariantCultureIgnoreCase))
+            else if (request.Path.ToString().StartsWith(FileDownloadController.FileDownloadUrl, StringComparison.InvariantCultureIgnoreCase))
                 return AnonymousHandler;
             else if (request.Headers.ContainsKey("X-API-Key"))
                 return ApiKeyAuthenticationHandler;
