@@ -284,6 +284,23 @@ public sealed class ApiTests(PksWebApiHost api)
         Assert.IsType<BasicAuthenticationHandler>(handler);
     }
 
+    [Theory]
+    [InlineData("/api/v1.0/service/backup/filedownload/backup.zip", typeof(AnonymousHandler))]
+    [InlineData("/api/v1.0/sequences/GetImage/1/0", typeof(AnonymousHandler))]
+    [InlineData("/api/v1.0/sequences/GetImageForDisplayText/1/0", typeof(AnonymousHandler))]
+    [InlineData("/api/v1.0/settings/users/backup/filedownload", typeof(BasicAuthenticationHandler))]
+    [InlineData("/api/v1.0/settings/users/GetImage", typeof(BasicAuthenticationHandler))]
+    public void ARemoteCallWithoutCredentialsIsLetInOnlyToTheSequenceImagesAndTheBackupFileDownload(string path, Type handlerType)
+    {
+        using var scope = api.Host.Services.CreateScope();
+        var context = new DefaultHttpContext { RequestServices = scope.ServiceProvider };
+        context.Connection.RemoteIpAddress = IPAddress.Parse("192.168.1.20");
+        context.Request.Path = path;
+
+        var handler = scope.ServiceProvider.GetRequiredService<AuthenticationHandlerDetermination>().FindAuthenticationHandlerForRequest(context.Request);
+        Assert.IsType(handlerType, handler);
+    }
+
     [Fact]
     public void DateAndTimeAreSetOnTheSystemAndTheHardwareClock_WhereTheDeviceHasOne()
     {

@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Http;
 using System;
 
+using Norlerex.Pks.WebApi.Domain.Service.Backup.FileDownload.Api;
 using Norlerex.Pks.WebApi.Infrastructure.Extensions;
 
 namespace Norlerex.Pks.WebApi.Infrastructure.Authentication.Handler
@@ -32,13 +33,13 @@ namespace Norlerex.Pks.WebApi.Infrastructure.Authentication.Handler
             }
             else if (request.HttpContext.WebSockets.IsWebSocketRequest)
                 return WebSocketAuthHandler;
-            else if (request.Path.ToString().Contains("GetImageForDisplayText", StringComparison.InvariantCultureIgnoreCase))
+            else if (request.Path.ToString().StartsWith("/api/v1.0/sequences/GetImageForDisplayText/", StringComparison.InvariantCultureIgnoreCase))
                 return AnonymousHandler;
-            else if (request.Path.ToString().Contains("GetImage", StringComparison.InvariantCultureIgnoreCase))
+            else if (request.Path.ToString().StartsWith("/api/v1.0/sequences/GetImage/", StringComparison.InvariantCultureIgnoreCase))
                 return AnonymousHandler;
             else if (request.Path.ToString().Contains("/internal/", StringComparison.InvariantCultureIgnoreCase))
                 return request.Headers.ContainsKey("X-API-Key") ? ApiKeyAuthenticationHandler : BasicAuthenticationHandler;
-            else if (request.Path.ToString().Contains("/backup/filedownload", StringComparison.InvariantCultureIgnoreCase))
+            else if (request.Path.ToString().StartsWith(FileDownloadController.FileDownloadUrl, StringComparison.InvariantCultureIgnoreCase))
                 return AnonymousHandler;
             else if (request.Headers.ContainsKey("X-API-Key"))
                 return ApiKeyAuthenticationHandler;
