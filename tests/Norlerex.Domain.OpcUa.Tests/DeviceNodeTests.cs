@@ -184,5 +184,26 @@ namespace Norlerex.Domain.OpcUa.Tests
                 server.Stop();
             }
         }
+
+        [Fact]
+        public void Certificate_setting_with_an_unreadable_certificate_leaves_anonymous_clients_refused()
+        {
+            var port = FreePort();
+            var server = StartServer(port);
+            var security = new OpcUaServerSecuritySettings();
+            security.General.SecurityMode = OpcSecurityMode.None;
+            security.Authentication.AuthenticationMode = AuthenticationMode.ByCertificate;
+            security.Authentication.UserCertificate = Convert.ToBase64String(new byte[] { 1, 2, 3 });
+            Assert.ThrowsAny<Exception>(() => server.ChangeSecuritySettings(security));
+            server.Start();
+            try
+            {
+                Assert.ThrowsAny<Exception>(() => new DefaultOpcUaClient().StartClient($"opc.tcp://127.0.0.1:{port}", new OpcUaServerSecuritySettings()));
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
     }
 }

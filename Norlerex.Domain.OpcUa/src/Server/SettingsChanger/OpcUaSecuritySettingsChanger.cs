@@ -59,14 +59,15 @@ namespace Norlerex.Domain.OpcUa.Server.SettingsChanger
         private static void HandleAuthenticationByCertificate(OpcUaServerSecuritySettings securitySettings, IOpcServer opcServer)
         {
             // Only the certificate mode adds an ACL entry; an unreadable or invalid Base64
-            // certificate throws here.
+            // certificate throws here, after anonymous access is switched off, so no client is
+            // admitted until a certificate loads.
             if (securitySettings.Authentication.AuthenticationMode != AuthenticationMode.ByCertificate) return;
             var opcCertificateAcl = opcServer.Server.Security.CertificateAcl;
+            opcServer.Server.Security.AnonymousAcl.IsEnabled = false;
 
             // Add validation entry
             opcCertificateAcl.AddEntry(LoadCertificateFrom(securitySettings.Authentication.UserCertificate, securitySettings.Authentication.UserCertificatePassword));
             opcCertificateAcl.IsEnabled = true;
-            opcServer.Server.Security.AnonymousAcl.IsEnabled = false;
         }
 
         private static void HandleAuthenticationByUser(OpcUaServerSecuritySettings securitySettings, IOpcServer opcServer)
