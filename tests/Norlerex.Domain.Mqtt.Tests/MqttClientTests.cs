@@ -97,6 +97,26 @@ namespace Norlerex.Domain.Mqtt.Tests
         }
 
         [Fact]
+        public async Task Callbacks_subscribed_to_two_topics_each_receive_the_messages_of_their_own_topic()
+        {
+            await using var broker = await Broker.StartAsync();
+            var client = new DefaultMqttClient { PreventSendingConnectStateInformation = true };
+            client.ChangeSettingsWithoutDisconnect(Settings(broker.Port, "area1"));
+            await client.Connect(new DefaultMqttClientCredentials("user", "secret"));
+            var received = new ConcurrentQueue<string>();
+
+            await client.SubscribeWithCallback("area1/devices/dev7/command", m => received.Enqueue("command: " + m.Topic));
+            await client.SubscribeWithCallback("area1/devices/dev7/settings", m => received.Enqueue("settings: " + m.Topic));
+            foreach (var topic in new[] { "area1/devices/dev7/command", "area1/devices/dev7/settings" })
+                await broker.Server.InjectApplicationMessage(new V5.Server.InjectedMqttApplicationMessage(
+                    new V5.MqttApplicationMessageBuilder().WithTopic(topic).WithPayload("x").Build()));
+            for (var i = 0; i < 100 && received.Count < 2; i++) await Task.Delay(50);
+
+            Assert.Equal(new[] { "command: area1/devices/dev7/command", "settings: area1/devices/dev7/settings" }, received);
+            await client.Disconnect();
+        }
+
+        [Fact]
         public async Task Changed_settings_reconnect_and_move_the_topics_to_the_new_area()
         {
             await using var broker = await Broker.StartAsync();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Security.Authentication;
 using System.Threading.Tasks;
 
@@ -14,6 +15,7 @@ using MQTTnet.Client.Options;
 using MQTTnet.Client.Publishing;
 using MQTTnet.Extensions.ManagedClient;
 using MQTTnet.Protocol;
+using MQTTnet.Server.Internal;
 
 using Newtonsoft.Json;
 
@@ -35,6 +37,8 @@ namespace Norlerex.Domain.Mqtt.Client
         private DefaultMqttClientCredentials Credentials;
 
         private IManagedMqttClientStorage Storage;
+
+        private readonly ConcurrentDictionary<string, Action<MqttApplicationMessage>> SubscribedCallbacks = new ConcurrentDictionary<string, Action<MqttApplicationMessage>>();
 
         public IManagedMqttClient MqttClient { get; set; }
 
@@ -273,11 +277,13 @@ namespace Norlerex.Domain.Mqtt.Client
         public async Task SubscribeWithCallback(string topic, Action<MqttApplicationMessage> messageReceiveCallback)
         {
             await MqttClient.SubscribeAsync(topic);
-            // Replaces any earlier received handler, so only the last callback registered gets
-            // messages for all topics.
+            // Each topic keeps its own callback, which gets the messages matching that topic.
+            SubscribedCallbacks[topic] = messageReceiveCallback;
             MqttClient.UseApplicationMessageReceivedHandler(e =>
             {
-                messageReceiveCallback?.Invoke(e.ApplicationMessage);
+                foreach (var subscribed in SubscribedCallbacks)
+                    if (MqttTopicFilterComparer.IsMatch(e.ApplicationMessage.Topic, subscribed.Key))
+                        subscribed.Value?.Invoke(e.ApplicationMessage);
             });
         }
 

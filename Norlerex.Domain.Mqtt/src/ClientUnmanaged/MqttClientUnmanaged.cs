@@ -4,7 +4,9 @@ using MQTTnet.Client.Connecting;
 using MQTTnet.Client.Disconnecting;
 using MQTTnet.Client.Options;
 using MQTTnet.Client.Publishing;
+using MQTTnet.Server.Internal;
 using System;
+using System.Collections.Concurrent;
 using System.Security.Authentication;
 using System.Threading;
 using System.Threading.Tasks;
@@ -33,6 +35,8 @@ namespace Norlerex.Domain.Mqtt.ClientUnmanaged
         /// Replaced on every Connect, so the settings always reflect the latest connection info.
         /// </summary>
         protected Lazy<IMqttClientOptions> MqttClientOptions;
+
+        private readonly ConcurrentDictionary<string, Action<MqttApplicationMessage>> SubscribedCallbacks = new ConcurrentDictionary<string, Action<MqttApplicationMessage>>();
 
         /// <summary>
         /// The constructor to initialize the unmanaged MQTT client.
@@ -228,10 +232,15 @@ namespace Norlerex.Domain.Mqtt.ClientUnmanaged
         /// </summary>
         public async Task SubscribeWithCallback(string topic, Action<MqttApplicationMessage> messageReceiveCallback)
         {
-            // The receive handler replaces any earlier one, so only the last callback registered
-            // on this client is invoked, whatever the topic.
             await Client.SubscribeAsync(topic);
-            Client.UseApplicationMessageReceivedHandler(e => messageReceiveCallback?.Invoke(e.ApplicationMessage));
+            // Each topic keeps its own callback, which gets the messages matching that topic.
+            SubscribedCallbacks[topic] = messageReceiveCallback;
+            Client.UseApplicationMessageReceivedHandler(e =>
+            {
+                foreach (var subscribed in SubscribedCallbacks)
+                    if (MqttTopicFilterComparer.IsMatch(e.ApplicationMessage.Topic, subscribed.Key))
+                        subscribed.Value?.Invoke(e.ApplicationMessage);
+            });
         }
     }
 }
