@@ -97,6 +97,23 @@ namespace Norlerex.Domain.Mqtt.Tests
         }
 
         [Fact]
+        public async Task Subscribed_callback_receives_the_retained_message_of_its_topic()
+        {
+            await using var broker = await Broker.StartAsync();
+            var client = new DefaultMqttClient { PreventSendingConnectStateInformation = true };
+            client.ChangeSettingsWithoutDisconnect(Settings(broker.Port, "area1"));
+            await client.Connect(new DefaultMqttClientCredentials("user", "secret"));
+            await broker.Server.InjectApplicationMessage(new V5.Server.InjectedMqttApplicationMessage(
+                new V5.MqttApplicationMessageBuilder().WithTopic("area1/devices/dev7/command").WithPayload("start").WithRetainFlag().Build()));
+            var received = new TaskCompletionSource<string>();
+
+            await client.SubscribeWithCallback("area1/devices/dev7/command", m => received.TrySetResult(Encoding.UTF8.GetString(m.Payload)));
+
+            Assert.Equal("start", await received.Task.WaitAsync(TimeSpan.FromSeconds(10)));
+            await client.Disconnect();
+        }
+
+        [Fact]
         public async Task Callbacks_subscribed_to_two_topics_each_receive_the_messages_of_their_own_topic()
         {
             await using var broker = await Broker.StartAsync();

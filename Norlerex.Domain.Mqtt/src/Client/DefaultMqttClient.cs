@@ -276,8 +276,9 @@ namespace Norlerex.Domain.Mqtt.Client
 
         public async Task SubscribeWithCallback(string topic, Action<MqttApplicationMessage> messageReceiveCallback)
         {
-            await MqttClient.SubscribeAsync(topic);
-            // Each topic keeps its own callback, which gets the messages matching that topic.
+            // Each topic keeps its own callback, which gets the messages matching that topic. The
+            // handler is in place before the subscribe, so a retained message sent at once is not
+            // missed.
             SubscribedCallbacks[topic] = messageReceiveCallback;
             MqttClient.UseApplicationMessageReceivedHandler(e =>
             {
@@ -285,6 +286,7 @@ namespace Norlerex.Domain.Mqtt.Client
                     if (MqttTopicFilterComparer.IsMatch(e.ApplicationMessage.Topic, subscribed.Key))
                         subscribed.Value?.Invoke(e.ApplicationMessage);
             });
+            await MqttClient.SubscribeAsync(topic);
         }
 
         private void AddGeneralOptions(DefaultMqttClientCredentials credentials, MqttClientOptionsBuilder optionsBuilder)

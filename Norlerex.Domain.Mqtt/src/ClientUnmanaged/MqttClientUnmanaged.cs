@@ -232,8 +232,9 @@ namespace Norlerex.Domain.Mqtt.ClientUnmanaged
         /// </summary>
         public async Task SubscribeWithCallback(string topic, Action<MqttApplicationMessage> messageReceiveCallback)
         {
-            await Client.SubscribeAsync(topic);
-            // Each topic keeps its own callback, which gets the messages matching that topic.
+            // Each topic keeps its own callback, which gets the messages matching that topic. The
+            // handler is in place before the subscribe, so a retained message sent at once is not
+            // missed.
             SubscribedCallbacks[topic] = messageReceiveCallback;
             Client.UseApplicationMessageReceivedHandler(e =>
             {
@@ -241,6 +242,7 @@ namespace Norlerex.Domain.Mqtt.ClientUnmanaged
                     if (MqttTopicFilterComparer.IsMatch(e.ApplicationMessage.Topic, subscribed.Key))
                         subscribed.Value?.Invoke(e.ApplicationMessage);
             });
+            await Client.SubscribeAsync(topic);
         }
     }
 }
