@@ -136,6 +136,17 @@ namespace Norlerex.DCON.Server.Tests
         }
 
         [Fact]
+        public void UrlQuery_OfAPageNotFound_IsAnsweredWithAnError()
+        {
+            var port = Serve(request => "HTTP/1.1 404 Not Found\r\nContent-Length: 0\r\n\r\n");
+            using (var client = new AdsClient(Fixture.RouterPort, ServerFixture.AmsPort))
+            {
+                var query = new UrlQueryInput { Url = $"http://127.0.0.1:{port}/status" };
+                Assert.Equal(Code(AdsErrorCode.InternalError), client.ReadWrite(0x10070, 0, 260, ByteFunctions.ToByteArray(query)).Result);
+            }
+        }
+
+        [Fact]
         public void XmlErrorText_IsLookedUpByPrefixNumberAndLanguage()
         {
             var file = Path.Combine(Path.GetTempPath(), "dcon-errors.xml");

@@ -450,6 +450,7 @@ namespace Norlerex.DCON.Server.LocalPlugins
             catch (Exception ex)
             {
                 Logger.LogError("[LocalDevice.ThreadFuncAdsReadWrite] " + ex);
+                adsError = AdsErrorCode.InternalError;
             }
             EmitReadWriteResult(msg, adsError);
         }
