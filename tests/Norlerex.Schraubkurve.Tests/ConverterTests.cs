@@ -40,5 +40,30 @@ namespace Norlerex.Schraubkurve.Tests
             Assert.Equal(new double[] { 0, -90 }, converter.AngleMotor.Take(2).Select(p => p.Y));
             Assert.Equal(4.0, converter.MaxTorqueMotor, 6);
         }
+
+        [Fact]
+        public void ExtendedHeaderWhoseLengthLeavesRoomForTheDisplayMode_ReadsIt()
+        {
+            var data = new MemoryStream();
+            using (var w = new BinaryWriter(data, Encoding.ASCII, true))
+            {
+                w.Write(40);                // length of the block after it
+                w.Write(0);                 // reserved
+                w.Write((short)7);          // start index
+                w.Write(100);
+                w.Write(1.5);
+                w.Write(2.5);
+                w.Write((short)0);          // no markers
+                foreach (short value in new short[] { 1, 0, 1, 1 })
+                    w.Write(value);
+                w.Write(2);                 // display mode
+            }
+            data.Position = 0;
+
+            var info = new ExtInfo(new BinaryReader(data));
+
+            Assert.Equal((7, 2), (info.mStartIndex, info.mDisplayMode));
+            Assert.Equal(data.Length, data.Position);
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Windows.Forms;
 using ZedGraph;
@@ -58,13 +59,13 @@ namespace Norlerex.Schraubkurve
 		public ExtInfo(BinaryReader channel)
 		{
 			byte[] buffer = new byte[EXTSIZESIZE];
-			// These four bytes and the four reserved bytes after them are not interpreted; the
-			// fields start after these eight bytes.
+			// These four bytes give the length of the block after them; four reserved bytes
+			// follow, and the fields start after these eight bytes.
 			channel.Read(buffer, 0, EXTSIZESIZE);
-			int extSize = EXTSIZESIZE;
+			int extSize = BitConverter.ToInt32(buffer, 0);
 			
-			byte[] reserved = new byte[extSize];
-			channel.Read(reserved, 0, extSize);
+			byte[] reserved = new byte[EXTSIZESIZE];
+			channel.Read(reserved, 0, EXTSIZESIZE);
 			
 			mStartIndex = channel.ReadInt16();
 			int read = 4;
