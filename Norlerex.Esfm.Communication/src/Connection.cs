@@ -279,13 +279,14 @@ public class Connection : IConnection
             DataBits = 8,
             Parity = System.IO.Ports.Parity.None,
             StopBits = System.IO.Ports.StopBits.One,
-            Timeout = 5000
+            Timeout = 5000,
+            WaitTime = 500
         };
         // The caller changes the defaults in place; any field left unset keeps its default value.
         options?.Invoke(defaultOptions);
         var result = SerialPortFactory.Create(defaultOptions);
         // WaitTime is static, so the last connection opened sets the reply delay for every
-        // instance; the default is 0.
+        // instance; the default is 500.
         WaitTime = defaultOptions.WaitTime;
         return result;
     }

@@ -91,6 +91,24 @@ namespace Norlerex.Esfm.Communication.Tests
         }
 
         [Fact]
+        public void ConnectionOpenedWithDefaultWaitTime_ReceivesTheFirstAnswer()
+        {
+            Connection.Close();
+            var connection = new Connection(new SerialPortFactory(), new Crc16());
+            connection.Open(o => o.ComPort = ControllerSide, CancellationToken.None);
+            short? echoed = null;
+            var done = new ManualResetEventSlim();
+            var command = new EchoBack(connection, 0x1234);
+            command.OnSuccess += (s, e) => { echoed = (short)e.Data; done.Set(); };
+
+            command.Execute();
+
+            Assert.True(done.Wait(5000));
+            Assert.Equal((short)0x1234, echoed);
+            connection.Close();
+        }
+
+        [Fact]
         public void StateMonitor_PublishesServoReadyWhenServoIsOn()
         {
             var publisher = new RecordingPublisher();
