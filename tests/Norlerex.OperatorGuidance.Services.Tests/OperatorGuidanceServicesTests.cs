@@ -150,6 +150,27 @@ namespace Norlerex.OperatorGuidance.Services.Tests
         }
 
         [Fact]
+        public async Task Program_selection_posts_back_the_settings_the_box_shows_now_after_they_were_changed_on_the_box()
+        {
+            using var ast = new AstController("ComCenter 10").WithPluginPages();
+            var postedNames = new List<string>();
+            ast.Handlers.Insert(0, r =>
+            {
+                if (r.Method != "POST" || r["site"] != "syssettings") return null;
+                postedNames.Add(r["devname"]);
+                return AstReply.Html("");
+            });
+            var programChoice = new ComCenterGeneralSettingsAlgorithm(new HttpClientService(new System.Net.Http.HttpClient()), new ComCenterGeneralSettingsParsingService());
+
+            ast.Settings["devname"] = "Line1";
+            Assert.True(await programChoice.SetHttpProgramChoice(ast.Address));
+            ast.Settings["devname"] = "Line2";
+            Assert.True(await programChoice.SetHttpProgramChoice(ast.Address));
+
+            Assert.Equal(new[] { "Line1", "Line2" }, postedNames);
+        }
+
+        [Fact]
         public async Task Ast40_tool_enable_refuses_a_missing_program_file_before_calling_the_controller()
         {
             Configuration.Object.FilePathToAst40Programms = Path.Combine(Folder, "missing.tar.gz");

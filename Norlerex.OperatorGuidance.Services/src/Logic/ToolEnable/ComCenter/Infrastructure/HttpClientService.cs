@@ -22,19 +22,14 @@ namespace Norlerex.OperatorGuidance.Services.Logic.ToolEnable.ComCenter.Infrastr
     }
 
     /// <summary>
-    /// Static, so cached page contents are shared by every instance for the process lifetime; a
-    /// page is fetched once per address and path and later reads return the stored copy.
+    /// Static, so the last page read per address and path is shared by every instance for the
+    /// process lifetime; each read still fetches the page, as its values are posted back.
     /// </summary>
     private static readonly Dictionary<string, string> SiteContents = new Dictionary<string, string>();
 
     public async Task<string> GetSiteContent(string address, string urlPart)
     {
       var completeAdress = address + urlPart;
-
-      if (SiteContents.ContainsKey(completeAdress))
-      {
-        return SiteContents[completeAdress];
-      }
 
       var url = address.HttpUrlWithPath(urlPart);
 
