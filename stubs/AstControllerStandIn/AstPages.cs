@@ -84,7 +84,9 @@ namespace AstControllerStandIn
             if (r["site"] == (IsAst40 ? "prgrestore" : "3r") && r.Uploads.TryGetValue("ulfile", out var backup))
             {
                 RestorePrograms(backup);
-                return AstReply.Html("<html><head><title>Restore</title></head><body>Programs restored</body></html>");
+                // The answer is the program page, where each program the controller holds is marked 'existing'.
+                return AstReply.Html("<html><head><title>Restore</title></head><body>Programs restored<script>\n" +
+                                     string.Concat(FilesIn("programs").Select(f => $"$(\"#{Name(f)}\").addClass('existing');\n")) + "</script></body></html>");
             }
             return null;
         }

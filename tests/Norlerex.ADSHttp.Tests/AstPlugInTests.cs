@@ -36,7 +36,7 @@ namespace Norlerex.ADSHttp.Tests
     [Collection("Port 80")]
     public class AstPlugInTests
     {
-        private const uint NoError = 0, DeviceLicenseNotFound = 0x724;
+        private const uint NoError = 0, DeviceInvalidData = 0x706, DeviceLicenseNotFound = 0x724;
         private readonly PlugInServerFixture Fixture;
 
         public AstPlugInTests(PlugInServerFixture fixture)
@@ -104,6 +104,31 @@ namespace Norlerex.ADSHttp.Tests
                     controller.Files.Remove(program);
                     Assert.Equal(NoError, client.Write(0x3730, 0, AdsClient.PlcString(backup)));
                     Assert.Equal("Wheel", Encoding.ASCII.GetString(client.Read(0x3902, 1, 100).Data, 0, 17).TrimEnd('\0'));
+                }
+                finally
+                {
+                    client.Write(0x3000, 2, new byte[0]);
+                }
+            }
+        }
+
+        /// <summary>A program restore that the controller no longer answers (it was switched off) is reported as failed.</summary>
+        [Theory]
+        [InlineData("AST11")]
+        [InlineData("AST40")]
+        public void RestoreOfThePrograms_FailsWhenTheControllerDoesNotAnswer(string platform)
+        {
+            var backup = Path.Combine(Path.GetTempPath(), platform + "-programs.bak");
+            File.WriteAllText(backup, "{}");
+            using (var client = new AdsClient(Fixture.Server.RouterPort, ServerFixture.AmsPort))
+            {
+                using (new AstController(platform, 80).WithPluginPages())
+                {
+                    Assert.Equal(NoError, client.Write(0x3000, 1, AdsClient.PlcString("127.0.0.1")));
+                }
+                try
+                {
+                    Assert.Equal(DeviceInvalidData, client.Write(0x3730, 0, AdsClient.PlcString(backup)));
                 }
                 finally
                 {

@@ -38,8 +38,7 @@ namespace Norlerex.ADSHttp.ASTCommon.XP.AST10 {
                 CheckBusy();
                 Send(sPath);
                 WaitForLoaded(10000);
-                // Set to true once the wait returns, whatever Convert found.
-                Result = true;
+                // True only when Convert found the controller's answer to the upload.
                 return Result;
             } catch (Exception ex) {
                 Logger.LogError("[AST10RestoreScrewProgs.Restore] " + ex.Message);

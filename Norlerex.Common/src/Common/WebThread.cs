@@ -121,13 +121,13 @@ namespace Norlerex.Common
         lPart.Add(part);
 
         // The target comes from _URL, which must be set beforehand and hold an IP host. The
-        // response is discarded.
+        // response, headers included, goes to the handler.
         using (var toHost = GetWebPage.SendFile(_URL, lPart))
         {
+          // This is raised even when SendFile failed, because SendFile logs errors and
+          // returns an empty stream; the handler then gets no data.
+          Completed(new ASTHttpEventArgs("", (int)GetWebPage.ErrorCode.eOk, false, toHost.ToArray()));
         }
-                // This is raised even when SendFile failed, because SendFile logs errors and
-                // returns an empty stream.
-                Completed(new ASTHttpEventArgs("", (int)GetWebPage.ErrorCode.eOk, false, new byte[0]));
             }
             catch (Exception err)
       {
