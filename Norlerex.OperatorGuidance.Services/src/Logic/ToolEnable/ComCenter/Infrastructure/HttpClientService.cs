@@ -21,22 +21,11 @@ namespace Norlerex.OperatorGuidance.Services.Logic.ToolEnable.ComCenter.Infrastr
       HttpClient = httpClient;
     }
 
-    /// <summary>
-    /// Static, so the last page read per address and path is shared by every instance for the
-    /// process lifetime; each read still fetches the page, as its values are posted back.
-    /// </summary>
-    private static readonly Dictionary<string, string> SiteContents = new Dictionary<string, string>();
-
     public async Task<string> GetSiteContent(string address, string urlPart)
     {
-      var completeAdress = address + urlPart;
-
       var url = address.HttpUrlWithPath(urlPart);
 
-      var siteContent = await HttpClient.GetStringAsync(url);
-      SiteContents[completeAdress] = siteContent;
-
-      return siteContent;
+      return await HttpClient.GetStringAsync(url);
     }
 
     /// <summary>
