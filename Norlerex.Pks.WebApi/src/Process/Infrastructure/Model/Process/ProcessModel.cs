@@ -137,7 +137,7 @@ namespace Norlerex.Pks.WebApi.Process.Infrastructure.Model.Process
             }
             catch (Exception e)
             {
-                ((ISystemMessageServiceDb) ServiceProvider.GetService(typeof(ISystemMessageServiceDb))).Insert(PossibleSystemMessageDbCreater.ForDebug(e));
+                ServiceProvider.GetRequiredService<ISystemMessageServiceDb>().Insert(PossibleSystemMessageDbCreater.ForDebug(e));
             }
             finally
             {
