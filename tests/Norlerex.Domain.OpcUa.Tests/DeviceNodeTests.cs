@@ -64,6 +64,31 @@ namespace Norlerex.Domain.OpcUa.Tests.Services
         public Task SetReading(Reading reading) { Stored = reading; return Task.CompletedTask; }
         public Task Clear() { Stored = new Reading { Name = "cleared", Values = new int[0] }; return Task.CompletedTask; }
     }
+
+    public class Gauge
+    {
+        public int Limit { get; set; }
+    }
+
+    public class Station
+    {
+        public string Name { get; set; }
+        public Gauge Gauge { get; set; }
+    }
+
+    [ApiPath("settings/station")]
+    public interface IStationService
+    {
+        [ApiMethod(ApiMethod.Get)] Task<Station> GetStation();
+        [ApiMethod(ApiMethod.Post)] Task SetStation(Station station);
+    }
+
+    public class StationService : IStationService
+    {
+        public static Station Stored = new Station { Name = "press", Gauge = new Gauge { Limit = 1 } };
+        public Task<Station> GetStation() => Task.FromResult(new Station { Name = Stored.Name, Gauge = new Gauge { Limit = Stored.Gauge.Limit } });
+        public Task SetStation(Station station) { Stored = station; return Task.CompletedTask; }
+    }
 }
 
 namespace Norlerex.Domain.OpcUa.Tests
@@ -152,6 +177,30 @@ namespace Norlerex.Domain.OpcUa.Tests
 
                 client.CallMethod(readingFolder, readingFolder + "Clear", new object[0]);
                 Assert.Equal("cleared", ReadingService.Stored.Name);
+            }
+            finally
+            {
+                client.StopClient();
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void Write_to_a_property_of_a_nested_object_reaches_the_roots_write_function()
+        {
+            const string stationFolder = "ns=2;s=Devices/Dev1/settings/station/";
+            var port = FreePort();
+            var server = StartServer(port);
+            var client = new DefaultOpcUaClient();
+            try
+            {
+                client.StartClient($"opc.tcp://127.0.0.1:{port}", new OpcUaServerSecuritySettings());
+                client.CallMethod("ns=2;s=Devices", "ns=2;s=Devices/CreateDevice", new object[] { "Dev1", new object[0] });
+
+                var written = client.WriteNodeValue(stationFolder + "Station/Gauge/Limit", 7);
+                Assert.Equal(OpcStatusCode.Good, written.Code);
+                Assert.Equal(7, StationService.Stored.Gauge.Limit);
+                Assert.Equal("press", StationService.Stored.Name);
             }
             finally
             {

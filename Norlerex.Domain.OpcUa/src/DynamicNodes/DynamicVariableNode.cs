@@ -458,21 +458,28 @@ namespace Norlerex.Domain.OpcUa.DynamicNodes
                 return base.WriteVariableValueCore(context, value);
             }
 
-            // A child write reads the parent's whole value fresh from the controller. It changes
-            // this one property on it and then writes the whole object back through the parent's
-            // write function.
-            var apiResult = parentNode.CallReadApiFunction().GetAwaiter().GetResult();
-
-            if (apiResult is System.Collections.ICollection)
+            // A child write reads the root's whole value fresh from the controller. It changes
+            // this one property on the parent's object inside it, found by the names of the child
+            // nodes between the root and this node, and then writes the whole root value back
+            // through the root's write function.
+            DynamicVariableNode rootNode = this.GetOperationExecutorAndPathToParentNode(out string pathToParent);
+            var apiResult = rootNode.CallReadApiFunction().GetAwaiter().GetResult();
+            object parentValue = apiResult;
+            foreach (var parentName in pathToParent.Split('/', StringSplitOptions.RemoveEmptyEntries))
             {
-                this.SetArrayValue(apiResult);
+                parentValue = ValueProviderFromParentNode.GetValueFromParentProperty(rootNode, parentValue, parentName.RemoveArraySuffix());
+            }
+
+            if (parentValue is System.Collections.ICollection)
+            {
+                this.SetArrayValue(parentValue);
             }
             else
             {
-                this.SetNonArrayValue(value, apiResult);
+                this.SetNonArrayValue(value, parentValue);
             }
 
-            parentNode.CallWriteApiFunction(apiResult).GetAwaiter().GetResult();
+            rootNode.CallWriteApiFunction(apiResult).GetAwaiter().GetResult();
 
             if (((DynamicVariableNode)this.Parent).Status.Code != OpcStatusCode.Good)
             {
