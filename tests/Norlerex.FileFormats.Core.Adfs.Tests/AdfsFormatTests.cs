@@ -71,6 +71,16 @@ public class AdfsFormatTests
     }
 
     [Fact]
+    public void HoldDownForceSetpointIsAForce()
+    {
+        var serie = new AdfsFormat("Test", BuildAdfsFile("@TEXT_Niederhalter_Kraft @TEXT_Sollwert")).Read().MeasuredSeries[0];
+
+        Assert.Equal(SeriesType.HoldDownSetpoint, serie.SeriesType);
+        Assert.IsType<Norlerex.Core.Internationalisation.Units.Model.Force>(serie.UnitY);
+        Assert.IsType<Norlerex.Core.Internationalisation.Units.Model.Force>(serie.Points[0].Y);
+    }
+
+    [Fact]
     public void ProcessDataJsonBecomesATree()
     {
         var sets = new JsonToProcessDataConverter("{\"Feed\":{\"Speed\":3,\"Force\":\"{\\\"Max\\\":5}\"}},{\"Id\":7}").GetDataSet();

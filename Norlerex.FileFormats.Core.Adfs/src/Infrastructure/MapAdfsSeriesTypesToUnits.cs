@@ -56,7 +56,7 @@ namespace Norlerex.FileFormats.Core.Adfs.Infrastructure
                 case SeriesType.Found:
                     return new NoUnit(value);
                 case SeriesType.HoldDownSetpoint:
-                    return new Length(value);
+                    return new Force(value);
                 case SeriesType.MotorCurrentScrew:
                     return new Current(value);
                 default:
