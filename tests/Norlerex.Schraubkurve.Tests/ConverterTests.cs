@@ -42,6 +42,33 @@ namespace Norlerex.Schraubkurve.Tests
         }
 
         [Fact]
+        public void BlankScrewdriverName_StillGivesTheCurve_AndTheTorqueAxisFromItsValues()
+        {
+            var data = new MemoryStream();
+            using (var w = new BinaryWriter(data, Encoding.ASCII, true))
+            {
+                w.Write((short)0);
+                w.Write(new char[16]);      // no screwdriver name
+                w.Write(250);
+                w.Write((short)80);
+                w.Write(1000);
+                w.Write(100);
+                w.Write((short)1);
+                for (var i = 0; i < 30; i++)
+                    w.Write(i == 1 ? (short)1 : (short)0);   // torque
+                foreach (short torque in new short[] { 500, 2000, 0 })
+                    w.Write(torque);
+            }
+            data.Position = 0;
+
+            var converter = new ScrewingDataConverter();
+            Assert.True(converter.Convert(data, TorqueUnits.Nm));
+
+            Assert.Equal(new[] { 1.0, 4.0 }, converter.Torque.Select(p => p.Y));
+            Assert.Equal(4.0, converter.MaxTorque, 6);
+        }
+
+        [Fact]
         public void ExtendedHeaderWhoseLengthLeavesRoomForTheDisplayMode_ReadsIt()
         {
             var data = new MemoryStream();

@@ -278,17 +278,19 @@ namespace Norlerex.Schraubkurve
 
 				HeaderInformation.ScrewdriverName = new string(reader.ReadChars(ScrewingDataConstants.ScrewdriverNameLength));
 
-				// The name must contain "-" followed by a number; that number divided by 10
-				// becomes the starting MaxTorque, so "X-120" gives 12.0. Text that cannot be
-				// parsed throws, and ReadHeader returns false.
+				// The number after "-" in the name, divided by 10, becomes the starting
+				// MaxTorque, so "X-120" gives 12.0. A blank name or one without that number
+				// leaves MaxTorque at 0.
 				if(HeaderInformation.ScrewdriverName != string.Empty)
 				{
 					HeaderInformation.ScrewdriverName = HeaderInformation.ScrewdriverName.Trim0();
 
 					int begin = HeaderInformation.ScrewdriverName.IndexOf("-", StringComparison.InvariantCultureIgnoreCase);
 					string typeNumberText = HeaderInformation.ScrewdriverName.Substring(begin + 1);
-					MaxTorque = System.Convert.ToDouble(typeNumberText, CultureInfo.InvariantCulture);
-					MaxTorque = MaxTorque / 10;
+					if (Double.TryParse(typeNumberText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out Double typeNumber))
+					{
+						MaxTorque = typeNumber / 10;
+					}
 				}
 				
 				HeaderInformation.Transmission = reader.ReadInt32();
