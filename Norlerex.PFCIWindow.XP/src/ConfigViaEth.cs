@@ -188,7 +188,7 @@ namespace Norlerex.ADS.PFCI
         return;
       }
 
-      b1 = (byte)((byte)MySMode | (byte)MySBitCount | (byte)this.MySStopBits);
+      b1 = (byte)((byte)MySMode | (byte)MySBitCount | (byte)MySParity | (byte)this.MySStopBits);
       b2 = (byte)this.MySBaudrate;
       b3 = (byte)this.MySFlow;
       b4 = 0;

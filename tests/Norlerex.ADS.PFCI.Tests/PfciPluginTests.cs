@@ -193,6 +193,34 @@ namespace Norlerex.ADS.PFCI.Tests
         }
 
         [Fact]
+        public void ExtendedDialog_SetsUpLineTwoOfTheNetworkModule_WithEvenParity()
+        {
+            using (var client = new AdsClient(Fixture.RouterPort, 27000))
+            {
+                Assert.Equal(NoError, Create(client, 2));
+                try
+                {
+                    var before = Fixture.Device.LastConfiguration;
+                    var show = new byte[] { (byte)'d', (byte)'e', 0, 7, 0, 100, 0, 100, 0, 202, 1, 79, 1 };
+                    Assert.Equal(NoError, client.Write(0x2920, 1, show));
+                    Thread.Sleep(1000);
+                    FakeInput.Click(100 + 386, 100 + 132); // the network part's Set button, password "0000"
+                    for (var i = 0; i < 30 && Fixture.Device.LastConfiguration == before; i++) Thread.Sleep(100);
+
+                    // line 2 follows line 1's 48 bytes: RS-232, 8 bits, even parity, 1 stop bit, port 10002
+                    var packet = Fixture.Device.LastConfiguration;
+                    Assert.Equal(10002, BitConverter.ToUInt16(packet, 72));
+                    Assert.Equal(0x7C, packet[68]);
+                    Assert.Equal(NoError, client.Write(0x2920, 2, new byte[0]));
+                }
+                finally
+                {
+                    Assert.Equal(NoError, Delete(client, 2));
+                }
+            }
+        }
+
+        [Fact]
         public void CreateSpecial_FailsWhenTheHelperEndsBeforeItConnects()
         {
             using (var client = new AdsClient(Fixture.RouterPort, 27000))
