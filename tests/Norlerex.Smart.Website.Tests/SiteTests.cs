@@ -171,6 +171,16 @@ public sealed partial class SiteTests(SmartSiteHost host)
     }
 
     [Fact]
+    public async Task ProcedureSettingsWithPortZeroAreRefused_AndThePageKeepsTheHostChoices()
+    {
+        var browser = await LoggedIn();
+        var refused = await browser.Post("/Procedure/Settings", "/Procedure/Settings/SaveSettings", ("AutoStartServer", "true"), ("ServerPort", "0"), ("IpAddressOrHostname", "localhost"));
+        var page = await refused.Content.ReadAsStringAsync();
+        Assert.Contains("This field must not be empty.", page);
+        Assert.Contains("<option selected=\"selected\" value=\"localhost\">localhost</option>", page);
+    }
+
+    [Fact]
     public async Task ProcedureSecurityIsSavedThroughTheApi()
     {
         var browser = await LoggedIn();

@@ -121,10 +121,9 @@ public sealed class SettingsController : ProcedureBaseController
     [ValidateAntiForgeryToken]
     public async Task<IActionResult> SaveSettings(SettingsViewModel viewModel)
     {
-        // This returns before FillSelectables runs, so an invalid post renders with
-        // SelectableIpAddresses null.
-        if (!ModelState.IsValid) return View("Index",viewModel);
+        // Filled before the validity check, so an invalid post also renders with the host choices.
        FillSelectables(viewModel);
+        if (!ModelState.IsValid) return View("Index",viewModel);
 
         try
         {
