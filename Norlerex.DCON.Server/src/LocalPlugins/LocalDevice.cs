@@ -264,6 +264,7 @@ namespace Norlerex.DCON.Server.LocalPlugins
             catch (Exception ex)
             {
                 Logger.LogError("[LocalDevice.ThreadFuncAdsWrite] Exception:" + ex);
+                adsError = AdsErrorCode.InternalError;
             }
             EmitWriteResult(msg, adsError);
         }
